@@ -171,7 +171,7 @@ namespace JalvaTec.eForms.TotalInstanceUpdate.Util
                 }
 
                 //conversão do valor de true e false para ser lido corretamente na desserialização
-                xml = xml.Replace("True", "true").Replace("False", "false");
+                xml = System.Text.RegularExpressions.Regex.Replace(xml, @"(?<=>|=""|=')(True|False)(?=<|""|')", m => m.Value.ToLower());
 
                 XmlSerializer xsSubmit = new XmlSerializer(typeof(T));
 
