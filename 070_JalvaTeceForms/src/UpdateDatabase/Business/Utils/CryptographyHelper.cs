@@ -64,6 +64,6 @@ namespace JalvaTec.eForms.UpdateDatabase.Business.Utils
             return ms.ToArray();
         }
 
-        public static string DefaultKey = "DEFAULT_KEY_PLACEHOLDER";
+        public static readonly string DefaultKey = "DEFAULT_KEY_PLACEHOLDER";
     }
 }
