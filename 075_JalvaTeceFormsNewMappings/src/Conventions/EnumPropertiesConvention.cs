@@ -7,7 +7,7 @@ namespace JalvaTec.eForms.New.Mappings.Conventions
     /// <summary>
     /// Classe responsável por tratar todas as colunas que possuem valores provindos de Enumerators.
     /// </summary>
-    public class EnumPropertiesConvention : IPropertyConvention
+    public class EnumPropertiesConvention : IPropertyConvention, IPropertyConventionAcceptance
     {
         /// <summary>
         /// Método onde é aplicada a convenção na criação dos mapeamentos das entidades seguindo o criterio passado 
