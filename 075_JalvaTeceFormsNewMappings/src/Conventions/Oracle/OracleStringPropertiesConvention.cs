@@ -19,9 +19,9 @@ namespace JalvaTec.eForms.New.Mappings.Conventions.Oracle
             // Every string property becomes NCLOB, overriding any Length given in the maps.
             if (instance.Property.PropertyType == typeof(String))
             {
-                // AnsiString is paired here with a national character column type, which differs
+                // StringClob is paired here with a national character column type, which differs
                 // from the SQL Server convention.
-                instance.CustomType("AnsiString");
+                instance.CustomType("StringClob");
                 instance.CustomSqlType("NCLOB");
             }
         }
