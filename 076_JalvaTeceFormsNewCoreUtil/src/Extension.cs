@@ -86,10 +86,10 @@ namespace JalvaTec.eForms.New.Core.Util
 				{
 					var ex = expression as MemberExpression;
 
-					// A member not declared on T is taken as a nested path such as x.A.B; the
-					// leading parameter name is dropped and the path is resolved from T's first
-					// property.
-					if (ex.Member.ReflectedType != type)
+					// A member not read straight from the parameter is taken as a nested path such
+					// as x.A.B; the leading parameter name is dropped and the path is resolved from
+					// T's first property.
+					if (!(ex.Expression is ParameterExpression))
 					{
 						var exSplit = ex.ToString().Split('.').Skip(1).ToArray();
 
@@ -607,7 +607,11 @@ namespace JalvaTec.eForms.New.Core.Util
 			object result = null;
 			var type = instance.GetType();
 
-			if (expression.Member.ReflectedType != type)
+			if (!IsRootedInParameter(expression))
+			{
+				result = Expression.Lambda(expression).Compile().DynamicInvoke();
+			}
+			else if (!(expression.Expression is ParameterExpression))
 			{
 				// Text such as "x.A.B" becomes "A.B"; A is read from the instance and the rest is
 				// followed from there.
@@ -624,6 +628,14 @@ namespace JalvaTec.eForms.New.Core.Util
 			}
 
 			return result;
+		}
+
+		private static bool IsRootedInParameter(Expression expression)
+		{
+			while (expression is MemberExpression)
+				expression = ((MemberExpression)expression).Expression;
+
+			return expression is ParameterExpression;
 		}
 
 		public static object ParseExpression(this MethodCallExpression expression, object instance)
@@ -644,6 +656,16 @@ namespace JalvaTec.eForms.New.Core.Util
 				{
 					arguments.Add(Expression.Constant(
 						ParseExpression(argument as MethodCallExpression, instance)));
+				}
+				else if (argument is ParameterExpression)
+				{
+					arguments.Add(Expression.Constant(instance, argument.Type));
+				}
+				else if (argument is UnaryExpression && ((UnaryExpression)argument).Operand is MemberExpression)
+				{
+					var unary = (UnaryExpression)argument;
+					arguments.Add(unary.Update(Expression.Constant(
+						ParseExpression(unary.Operand as MemberExpression, instance), unary.Operand.Type)));
 				}
 				else
 				{
@@ -682,13 +704,12 @@ namespace JalvaTec.eForms.New.Core.Util
 				if (proxyType.IsAbstract
 					|| proxyType.GetNestedTypes().Length > 0)
 				{
-					// These compare the Type of a Type object (its reflection type) with other's
-					// runtime type.
-					return (NHibernateUtil.GetClass(entity).GetType() == other.GetType());
+					// These compare the persistent class with other's runtime type.
+					return (NHibernateUtil.GetClass(entity) == other.GetType());
 				}
 				else
 				{
-					return (lazyInitializer.PersistentClass.GetType() == other.GetType());
+					return (lazyInitializer.PersistentClass == other.GetType());
 				}
 			}
 			else
@@ -709,12 +730,12 @@ namespace JalvaTec.eForms.New.Core.Util
 					if (proxyType.IsAbstract
 						|| proxyType.GetNestedTypes().Length > 0)
 					{
-						if (NHibernateUtil.GetClass(entity).GetType() == other.GetType())
+						if (NHibernateUtil.GetClass(entity) == other.GetType())
 							return true;
 					}
 					else
 					{
-						if (lazyInitializer.PersistentClass.GetType() == other.GetType())
+						if (lazyInitializer.PersistentClass == other.GetType())
 							return true;
 					}
 				}

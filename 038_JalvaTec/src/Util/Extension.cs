@@ -777,9 +777,14 @@ namespace JalvaTec.Util
             object value = null;
             Type type = instance.GetType();
 
-            // A member that is not declared on the instance type is resolved as a nested path
-            // taken from the expression text, as in ToDataTable.
-            if (expression.Member.ReflectedType != type)
+            // A member not reached from the lambda parameter, such as a captured local or a
+            // static member, is evaluated on its own; one not read straight from the parameter
+            // is resolved as a nested path taken from the expression text, as in ToDataTable.
+            if (!IsRootedInParameter(expression))
+            {
+                value = Expression.Lambda(expression).Compile().DynamicInvoke();
+            }
+            else if (!(expression.Expression is ParameterExpression))
             {
                 var path = expression.ToString().Split('.').Skip(1).ToArray();
                 value = type.GetProperty(path.First()).GetComplexPropertyValue(string.Join(".", path), instance);
@@ -790,6 +795,12 @@ namespace JalvaTec.Util
             }
 
             return value;
+        }
+
+        private static bool IsRootedInParameter(Expression expression)
+        {
+            while (expression is MemberExpression) expression = (expression as MemberExpression).Expression;
+            return expression is ParameterExpression;
         }
 
         public static object ParseExpression(this MethodCallExpression expression, object instance)
@@ -809,6 +820,15 @@ namespace JalvaTec.Util
                 else if (argumentExpression is MethodCallExpression)
                 {
                     arguments.Add(Expression.Constant((argumentExpression as MethodCallExpression).ParseExpression(instance)));
+                }
+                else if (argumentExpression is ParameterExpression)
+                {
+                    arguments.Add(Expression.Constant(instance, argumentExpression.Type));
+                }
+                else if (argumentExpression is UnaryExpression && (argumentExpression as UnaryExpression).Operand is MemberExpression)
+                {
+                    var unary = argumentExpression as UnaryExpression;
+                    arguments.Add(unary.Update(Expression.Constant((unary.Operand as MemberExpression).ParseExpression(instance), unary.Operand.Type)));
                 }
                 else
                 {

@@ -803,9 +803,15 @@ namespace JalvaTec.eForms.TotalInstanceUpdate.Util
             object result = null;
             Type instanceType = instance.GetType();
 
-            // The same path rule as ToDataTable applies: the first dotted segment is the lambda
-            // parameter and is skipped before the nested value is looked up.
-            if (expression.Member.ReflectedType != instanceType)
+            // A member not reached from the lambda parameter, such as a captured local or a
+            // static member, is evaluated on its own. Otherwise the same path rule as ToDataTable
+            // applies: the first dotted segment is the lambda parameter and is skipped before the
+            // nested value is looked up.
+            if (!IsRootedInParameter(expression))
+            {
+                result = Expression.Lambda(expression).Compile().DynamicInvoke();
+            }
+            else if (!(expression.Expression is ParameterExpression))
             {
                 string[] path = expression.ToString().Split('.').Skip(1).ToArray();
 
@@ -819,12 +825,22 @@ namespace JalvaTec.eForms.TotalInstanceUpdate.Util
             return result;
         }
 
+        private static bool IsRootedInParameter(Expression expression)
+        {
+            while (expression is MemberExpression)
+            {
+                expression = ((MemberExpression)expression).Expression;
+            }
+
+            return expression is ParameterExpression;
+        }
+
         public static object ParseExpression(this MethodCallExpression expression, object instance)
         {
             var arg = new List<Expression>();
 
-            // Arguments taken from the entity become constants; any other argument, such as a
-            // literal, is kept as it is. Only member and method call arguments are resolved.
+            // Arguments taken from the entity, the entity itself included, become constants; any
+            // other argument, such as a literal, is kept as it is.
             for (var i = 0; i < expression.Arguments.Count; i++)
             {
                 var arg_i = expression.Arguments[i];
@@ -836,6 +852,15 @@ namespace JalvaTec.eForms.TotalInstanceUpdate.Util
                 else if (arg_i is MethodCallExpression)
                 {
                     arg.Add(Expression.Constant(ParseExpression(arg_i as MethodCallExpression, instance)));
+                }
+                else if (arg_i is ParameterExpression)
+                {
+                    arg.Add(Expression.Constant(instance, arg_i.Type));
+                }
+                else if (arg_i is UnaryExpression && ((UnaryExpression)arg_i).Operand is MemberExpression)
+                {
+                    var unary = (UnaryExpression)arg_i;
+                    arg.Add(unary.Update(Expression.Constant(ParseExpression(unary.Operand as MemberExpression, instance), unary.Operand.Type)));
                 }
                 else
                 {
