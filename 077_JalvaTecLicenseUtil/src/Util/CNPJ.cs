@@ -326,9 +326,9 @@ public sealed class Cnpj : IEquatable<Cnpj>
     /// </summary>
     public static Cnpj Parse(string input)
     {
-        if (!ValidarStringCnpj(input))
+        if (!TryParse(input, out var result))
             throw new ArgumentException("CNPJ inválido");
-        return new Cnpj(input);
+        return result;
     }
 
     // Pesos fixos para cálculo dos DVs
