@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.Security;
 using System.Security.Cryptography;
 using Microsoft.Win32;
 using JalvaTec.License.VO;
@@ -118,7 +119,9 @@ public static class RegistryUtil
 
             var subValue = GetSubKeysValue(subKey);
 
-            xmlNode += $"<{subKeyName}>{value}{subValue}</{subKeyName}>";
+            var elementName = subKeyName.Replace(" ", "-");
+
+            xmlNode += $"<{elementName}>{value}{subValue}</{elementName}>";
         }
 
         return xmlNode;
@@ -134,9 +137,11 @@ public static class RegistryUtil
         {
             if (!string.IsNullOrWhiteSpace(name))
             {
-                var value = register.GetValue(name, "").ToString();
+                var data = register.GetValue(name, "");
+                var value = SecurityElement.Escape(data is string[] lines ? string.Join(";", lines) : data.ToString());
+                var elementName = name.Replace(" ", "-");
 
-                xmlNode += $"<{name}>{value}</{name}>";
+                xmlNode += $"<{elementName}>{value}</{elementName}>";
             }
         }
 
