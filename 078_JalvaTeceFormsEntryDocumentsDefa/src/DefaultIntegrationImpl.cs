@@ -200,9 +200,16 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
                     return xml1;
             }
             // This parse throws on input that is not well-formed XML, such as semicolon-delimited
-            // text. Callers catch that exception and log it.
-            XDocument document = XDocument.Parse(uUtil.RemoveNamespaceFromXml(xml));
-            xml1 = document.FindElements("chNFe").LastOrDefault<XElement>()?.Value?.RemoveDocumentKeyPrefix();
+            // text. That case leaves the key empty so the text-based checks below can find it.
+            try
+            {
+                XDocument document = XDocument.Parse(uUtil.RemoveNamespaceFromXml(xml));
+                xml1 = document.FindElements("chNFe").LastOrDefault<XElement>()?.Value?.RemoveDocumentKeyPrefix();
+            }
+            catch (System.Xml.XmlException)
+            {
+                xml1 = string.Empty;
+            }
             if (xml.Contains("<retorno chNFe="))
                 xml1 = xmlManipulation.TagSeekAttribute(uUtil.RemoveNamespaceFromXml(xml), "retorno", "chNFe");
             if (xml.Contains("validNFe"))
