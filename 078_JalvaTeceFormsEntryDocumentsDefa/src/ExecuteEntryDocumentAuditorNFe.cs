@@ -4,6 +4,7 @@ using JalvaTec.Services.Util;
 using JalvaTec.Util;
 using JalvaTec.Util.Log;
 using System;
+using System.Linq;
 using System.Text;
 using System.Xml.Linq;
 
@@ -49,9 +50,9 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
 
                 if (docAndID.ConfigVO.FileType.Equals("txt", StringComparison.InvariantCultureIgnoreCase))
                 {
-                    // Semicolons are turned into commas before parsing so the values cannot break
-                    // the record fields.
-                    docAndID.Doc = GetText(docAndID.Doc.Replace(";", ","));
+                    // Semicolons in values are turned into commas after parsing so they cannot
+                    // break the record fields.
+                    docAndID.Doc = GetText(docAndID.Doc);
                     fileType = "txt";
                 }
                 else
@@ -91,7 +92,7 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
 
             if (docAndID.ConfigVO.FileType.Equals("txt", StringComparison.InvariantCultureIgnoreCase))
             {
-                docAndID.Doc = GetText(docAndID.Doc.Replace(";", ","));
+                docAndID.Doc = GetText(docAndID.Doc);
                 fileType = "txt";
             }
             else
@@ -131,6 +132,10 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
 
             // Namespaces are removed first so FindElement can match on local names alone.
             XDocument outPutDocument = XDocument.Parse(uUtil.RemoveNamespaceFromXml(xml.ToString()));
+            foreach (XText t in outPutDocument.DescendantNodes().OfType<XText>().ToList())
+                t.Value = t.Value.Replace(";", ",");
+            foreach (XAttribute a in outPutDocument.Descendants().Attributes().ToList())
+                a.Value = a.Value.Replace(";", ",");
 
 
             string valStatus = outPutDocument.FindElement("status").ValueOrDefault();
