@@ -53,9 +53,7 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
                 this._log.DebugFormat("Iniciando integração de AD-e do documento {0}", (object)key);
                 StringBuilder data = new StringBuilder();
                 string fileType = "txt";
-                // Equals here is case-sensitive, unlike the other workers, so "TXT" produces XML
-                // output.
-                if (docAndEntryJobVo.ConfigVO.FileType.Equals("txt"))
+                if (docAndEntryJobVo.ConfigVO.FileType.Equals("txt", StringComparison.InvariantCultureIgnoreCase))
                     data.Append(this.GetText(docAndEntryJobVo.Doc.Replace(";", ",")));
                 else
                 {

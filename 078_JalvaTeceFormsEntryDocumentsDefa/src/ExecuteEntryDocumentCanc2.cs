@@ -51,9 +51,9 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
                 _log.DebugFormat("Iniciando integração de cancelamento reduzido do documento {0}", key);
 
                 string fileType;
-                // Unlike the other handlers this test is case-sensitive, so "TXT" falls through to
-                // XML output.
-                if (docAndID.ConfigVO.FileType.Equals("txt"))
+                // As in the other handlers this test ignores case, so "TXT" also selects text
+                // output.
+                if (docAndID.ConfigVO.FileType.Equals("txt", StringComparison.InvariantCultureIgnoreCase))
                 {
                     content.Append(GetText(docAndID.Doc.Replace(";", ",")));
                     fileType = "txt";

@@ -53,9 +53,7 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
                 _log.DebugFormat("Iniciando integração de rejeição do documento {0}", key);
 
                 string fileType;
-                // This comparison is case sensitive, so "TXT" here gives XML output while the
-                // other handlers would give text.
-                if (docAndID.ConfigVO.FileType.Equals("txt"))
+                if (docAndID.ConfigVO.FileType.Equals("txt", StringComparison.InvariantCultureIgnoreCase))
                 {
                     // Semicolons are always replaced, with no job setting, before the text is
                     // built, so no field can break the separator.
