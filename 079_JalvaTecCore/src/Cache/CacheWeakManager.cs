@@ -48,14 +48,15 @@ namespace JalvaTec.Core.Cache
                     {
                         if (_refreshReference != null)
                         {
-                            // Target is read after IsAlive was false, so it is normally null.
-                            // Refreshing then cannot succeed, and the entry is removed.
-                            ICacheObject cacheObject = (ICacheObject) objReference.Target;
+                            // The collected entry is rebuilt from the refreshed value; when no
+                            // value comes back, the entry is removed.
+                            ICacheObject cacheObject = new RefreshedCacheObject(key);
                             object obj;
                             _refreshReference(key, out obj);
                             if (obj != null && cacheObject != null)
                             {
                                 cacheObject.Value = obj;
+                                objReference.Target = cacheObject;
                                 return cacheObject;
                             }
                             _caches.Remove(key);
@@ -69,6 +70,23 @@ namespace JalvaTec.Core.Cache
             }
         }
         
+        private class RefreshedCacheObject : ICacheObject
+        {
+            private readonly object _key;
+
+            public RefreshedCacheObject(object key)
+            {
+                _key = key;
+            }
+
+            public object Key
+            {
+                get { return _key; }
+            }
+
+            public object Value { get; set; }
+        }
+
         public void Clear()
         {
             lock (lockObject)

@@ -171,7 +171,7 @@ namespace JalvaTec.Services.Business.Printer
         public PrinterVO GetPrinter(string printerKey)
         {
             PrinterVO printer = null;
-            var p = (PrinterKeyCache)this._cacheManager.GetCacheObject(printerKey);
+            var p = this._cacheManager.GetCacheObject(printerKey);
             if (p != null) printer = (PrinterVO)p.Value;
 
             if (printer == null)
