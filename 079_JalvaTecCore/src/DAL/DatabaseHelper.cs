@@ -219,11 +219,12 @@ namespace JalvaTec.Core.DAL
 
                 dataAdapter.SelectCommand = command;
 
+                IDataReader reader = null;
                 try
                 {
                     // SequentialAccess means columns must be read in ascending ordinal order,
-                    // which the steps below follow. The reader is never disposed here.
-                    var reader = dataAdapter.SelectCommand.ExecuteReader(CommandBehavior.SequentialAccess);
+                    // which the steps below follow. The reader is closed once reading ends.
+                    reader = dataAdapter.SelectCommand.ExecuteReader(CommandBehavior.SequentialAccess);
                     dataSet.Tables.Add(new DataTable());
                     dataSet.Tables[0].Columns.Add("Content");
                     dataSet.Tables[0].Columns.Add("MascaraID");
@@ -271,6 +272,11 @@ namespace JalvaTec.Core.DAL
                 }
                 catch (Exception)
                 { }
+                finally
+                {
+                    if (reader != null)
+                        reader.Close();
+                }
 
 
                 // The connection is closed only if PrepareCommand had to open it, so a caller's
