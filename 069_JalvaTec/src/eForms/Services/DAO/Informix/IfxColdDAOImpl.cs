@@ -1551,10 +1551,8 @@ namespace JalvaTec.eForms.Services.DAO.Informix
 
                 DataBaseHelper.ExecuteScalar(this.dbConnection, this.dbTransaction, CommandType.Text, strInsert, dbParameters);
 
-                // The new row's OID is read back as MAX(OID) of the table. This only identifies
-                // the row just inserted if nothing else inserts into the table between the two
-                // statements.
-                var oidDest = long.Parse(DataBaseHelper.ExecuteScalar(this.dbConnection, this.dbTransaction, CommandType.Text, "SELECT MAX(OID) FROM " + tableName).ToString());
+                // The new row's OID is the SERIAL8 value this session's insert just generated.
+                var oidDest = long.Parse(DataBaseHelper.ExecuteScalar(this.dbConnection, this.dbTransaction, CommandType.Text, "SELECT DBINFO('serial8') FROM systables WHERE tabid = 1").ToString());
 
                 // Events are looked up by the source OID and written under the destination OID. A
                 // stop request inside the event copy returns true straight away, so the progress
