@@ -95,7 +95,7 @@ namespace TORRELIO.Space.Base.Middleware.NServiceBus
                 var message = $"Erro crítico:'{context.Error}'.";
                 try
                 {
-                    _logger.FatalFormat(message, context.Exception);
+                    _logger.Fatal(message, context.Exception);
                     if (logFinalizandoApp) _logger.FatalFormat("Finalizando a aplicação.");
                 }
                 finally
