@@ -35,7 +35,15 @@ namespace TORRELIO.Space.Base.Middleware.NServiceBus
         private void _fileWatcher_Renamed(object sender, RenamedEventArgs e)
         {
             // Unlike the Changed handler, an empty file is forwarded here too.
-            var xml = File.ReadAllText(e.FullPath);
+            string xml;
+            try
+            {
+                xml = File.ReadAllText(e.FullPath);
+            }
+            catch (IOException)
+            {
+                return;
+            }
             _alterarMiddlewareXml(_middleware, xml);
         }
 
@@ -43,7 +51,7 @@ namespace TORRELIO.Space.Base.Middleware.NServiceBus
         {
             // Shared read/write access lets the file be read while the editing process still holds
             // it open; a single save can raise several Changed events, each reloading the text.
-            using (var fileStream = new FileStream(e.FullPath, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite))
+            using (var fileStream = new FileStream(e.FullPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 using (var streamReader = new StreamReader(fileStream))
                 {
