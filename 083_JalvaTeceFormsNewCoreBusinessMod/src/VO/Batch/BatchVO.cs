@@ -64,13 +64,13 @@ namespace JalvaTec.eForms.New.Core.Business.Model.VO.Batch
         /// </summary>
         public virtual string ProcessIdList
         {
-            // Reading this requires ProcessIDListLong to be assigned, because the constructor does
-            // not create it. For example, ids 4, 9 and 15 give "(4,9,15)".
+            // Reading this gives an empty string while ProcessIDListLong is unassigned, because the
+            // constructor does not create it. For example, ids 4, 9 and 15 give "(4,9,15)".
             get
             {
                 // caso o lote não tenha processes vinculados, é tratado para retornar um *string.Empty* ao invés de *()*
                 // pois o banco de dados não aceita um relacionamento vazio desta forma
-                if (ProcessIDListLong.Count == 0)
+                if (ProcessIDListLong == null || ProcessIDListLong.Count == 0)
                     return string.Empty;
 
                 string temp = "(";
