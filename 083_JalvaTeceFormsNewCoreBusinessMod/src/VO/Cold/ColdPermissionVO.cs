@@ -15,8 +15,8 @@ namespace JalvaTec.eForms.New.Core.Business.Model.VO.Cold
         public virtual long? ProfileId { get; set; }
 
         /// <summary>
-        /// Equals compares the user, connection, field and Denied, but GetHashCode uses Id, so two
-        /// equal permissions with different Ids get different hash codes in hashed collections.
+        /// Equals compares the user, connection, field and Denied, and GetHashCode uses the same
+        /// fields, so equal permissions get equal hash codes in hashed collections.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -33,7 +33,15 @@ namespace JalvaTec.eForms.New.Core.Business.Model.VO.Cold
 
         public override int GetHashCode()
         {
-            return Id.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + UserId.GetHashCode();
+                hash = hash * 31 + ColdConnectionId.GetHashCode();
+                hash = hash * 31 + (FieldName == null ? 0 : FieldName.GetHashCode());
+                hash = hash * 31 + Denied.GetHashCode();
+                return hash;
+            }
         }
     }
 }
