@@ -87,7 +87,11 @@ namespace JalvaTec.eForms.New.Core.Business.Model.VO.Connection
                 catch (Exception ex) { return false; }
             }
             // Stored as "True"/"False", which Boolean.Parse reads back.
-            set { this.ConfigXmlObject.Fields.UseOnlyDefaultNamespace = value.ToString(); }
+            set
+            {
+                if (this.ConfigXmlObject == null) this.ConfigXmlObject = new CteConnectionConfigXmlVO();
+                this.ConfigXmlObject.Fields.UseOnlyDefaultNamespace = value.ToString();
+            }
         }
 
         public virtual bool ConnectionCte400
@@ -97,7 +101,11 @@ namespace JalvaTec.eForms.New.Core.Business.Model.VO.Connection
                 try { return Boolean.Parse(this.ConfigXmlObject.Fields.ConnectionCte400); }
                 catch (Exception ex) { return false; }
             }
-            set { this.ConfigXmlObject.Fields.ConnectionCte400 = value.ToString(); }
+            set
+            {
+                if (this.ConfigXmlObject == null) this.ConfigXmlObject = new CteConnectionConfigXmlVO();
+                this.ConfigXmlObject.Fields.ConnectionCte400 = value.ToString();
+            }
         }
 
         public virtual bool UseHyphen
@@ -107,7 +115,11 @@ namespace JalvaTec.eForms.New.Core.Business.Model.VO.Connection
                 try { return Boolean.Parse(this.ConfigXmlObject.Fields.UseHyphen); }
                 catch (Exception ex) { return false; }
             }
-            set { this.ConfigXmlObject.Fields.UseHyphen = value.ToString(); }
+            set
+            {
+                if (this.ConfigXmlObject == null) this.ConfigXmlObject = new CteConnectionConfigXmlVO();
+                this.ConfigXmlObject.Fields.UseHyphen = value.ToString();
+            }
         }
 
         public virtual int TimeZone
