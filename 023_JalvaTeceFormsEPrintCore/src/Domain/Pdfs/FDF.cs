@@ -167,6 +167,8 @@ namespace JalvaTec.eForms.EPrint.Core.Domain.Pdfs
                 // Starting a new block drops anything buffered by an unclosed earlier block.
                 if (attribute.IndexOf("__RESUME_START") != -1)
                 {
+                    if (resumeFieldAction == fieldAction.FinalizedSucess)
+                        content.AppendLine(resumeContentBuilder.ToString());
                     resumeFieldAction = fieldAction.Beginned;
                     resumeContentBuilder = new StringBuilder();
                     contentBuilder = new StringBuilder();
@@ -199,6 +201,9 @@ namespace JalvaTec.eForms.EPrint.Core.Domain.Pdfs
                     resumeFieldAction = value != "" ? fieldAction.FinalizedSucess : fieldAction.FinalizedFailed;
                 }
             }
+            // An end tag on the last row has no following row to flush a successful block.
+            if (resumeFieldAction == fieldAction.FinalizedSucess)
+                content.AppendLine(resumeContentBuilder.ToString());
             content.AppendLine("]");
             content.AppendLine(">>");
             content.AppendLine(">>");

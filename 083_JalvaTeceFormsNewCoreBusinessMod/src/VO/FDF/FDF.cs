@@ -165,6 +165,8 @@ namespace JalvaTec.eForms.New.Core.Business.Model.VO.FDF
                 // containing __RESUME_END are held back until the block closes.
                 if (attributeName.IndexOf("__RESUME_START") != -1)
                 {
+                    if (actionStatus == fieldAction.FinalizedSucess)
+                        fdfContent.AppendLine(resumeFdfText.ToString());
                     actionStatus  = fieldAction.Beginned;
                     resumeFdfText = new StringBuilder();
                     resumeText    = new StringBuilder();
@@ -197,6 +199,9 @@ namespace JalvaTec.eForms.New.Core.Business.Model.VO.FDF
                 if (attributeName.IndexOf("__RESUME_END") != -1)
                     actionStatus = result != "" ? fieldAction.FinalizedSucess : fieldAction.FinalizedFailed;
             }
+
+            if (actionStatus == fieldAction.FinalizedSucess)
+                fdfContent.AppendLine(resumeFdfText.ToString());
 
             fdfContent.AppendLine("]");
             fdfContent.AppendLine(">>");

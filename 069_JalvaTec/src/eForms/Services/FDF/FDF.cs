@@ -163,6 +163,8 @@ namespace JalvaTec.eForms.Services.FDF
                 // fieldStatement.
                 if (_tag.IndexOf("__RESUME_START") != -1)
                 {
+                    if (fieldControl == fieldAction.FinalizedSucess)
+                        _fdfFileContent.AppendLine(secondFieldStatement.ToString());
                     fieldControl = fieldAction.Beginned;
                     secondFieldStatement = new StringBuilder();
                     fieldStatement = new StringBuilder();

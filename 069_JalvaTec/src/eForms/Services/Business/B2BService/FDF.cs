@@ -127,6 +127,8 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                 // "a", row "b", END "", then X gives << /T(X) /V(ab) >>.
                 if (attribute.IndexOf("__RESUME_START") != -1)
                 {
+                    if (actresum == fieldAction.FinalizedSucess)
+                        sbFDF.AppendLine(sbTransitionalField.ToString());
                     actresum = fieldAction.Beginned;
                     sbTransitionalField = new StringBuilder();
                     sbTransitionalData = new StringBuilder();
@@ -158,6 +160,10 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                     actresum = (value != "" ? fieldAction.FinalizedSucess : fieldAction.FinalizedFailed);
                 }
             }
+
+            // An end tag on the last row has no following row to flush a successful summary.
+            if (actresum == fieldAction.FinalizedSucess)
+                sbFDF.AppendLine(sbTransitionalField.ToString());
 
             sbFDF.AppendLine("]");
             sbFDF.AppendLine(">>");
