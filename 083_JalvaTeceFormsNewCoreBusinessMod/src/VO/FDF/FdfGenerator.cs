@@ -186,8 +186,8 @@ namespace JalvaTec.eForms.New.Core.Business.Model.VO.FDF
         }
         public string Mount()
         {
-            // Only the field names are deduplicated, not the URL list, so after a repeat the two
-            // lists can fall out of step when InsertQrCodeValues pairs them by index.
+            // Field names are deduplicated together with their URLs, so the two lists stay in
+            // step when InsertQrCodeValues pairs them by index.
             DistinctListValues();
 
             XDocument xDoc;
@@ -204,10 +204,21 @@ namespace JalvaTec.eForms.New.Core.Business.Model.VO.FDF
         public void DistinctListValues()
         {
             var qrCodeFieldList = new List<string>();
+            var qrCodeUrlList   = new List<string>();
 
-            qrCodeFieldList.AddRange(_qrCodeFieldList);
+            for (int i = 0; i < _qrCodeFieldList.Count; i++)
+            {
+                if (qrCodeFieldList.Contains(_qrCodeFieldList[i]))
+                    continue;
+
+                qrCodeFieldList.Add(_qrCodeFieldList[i]);
+                qrCodeUrlList.Add(_qrCodeUrlList[i]);
+            }
+
             _qrCodeFieldList.Clear();
-            _qrCodeFieldList.AddRange(qrCodeFieldList.Distinct());
+            _qrCodeFieldList.AddRange(qrCodeFieldList);
+            _qrCodeUrlList.Clear();
+            _qrCodeUrlList.AddRange(qrCodeUrlList);
         }
 
         public void InsertFDFValues(XDocument xDoc)
