@@ -19,6 +19,7 @@ namespace JalvaTec.eForms.New.Core.Business.Model.VO.FormatField
     /// <summary>
     /// Total de campos dinamicos
     /// </summary>
+    [XmlInclude(typeof(Field))]
     public class Fields
     {
         /// <summary>
