@@ -30,12 +30,11 @@ namespace JalvaTec.eForms.New.Core.Business.Model.VO.Parameters
         [XmlElement(ElementName = "Separator")]
         public string SeparatorString
         {
-            // The default char is '\0', so it is written as a one-character string holding that
-            // control character.
-            get { return this.Separator.ToString(); }
-            // Convert.ToChar on a string needs exactly one character. An empty or longer value
-            // throws FormatException, and so does a null value.
-            set { this.Separator = Convert.ToChar(value); }
+            // The default char is '\0', which XML cannot hold, so the element is left out.
+            get { return this.Separator == '\0' ? null : this.Separator.ToString(); }
+            // An empty value gives the default char. Otherwise Convert.ToChar needs exactly one
+            // character: a longer value throws FormatException, and a null value also throws.
+            set { this.Separator = value == string.Empty ? '\0' : Convert.ToChar(value); }
         }
         #endregion
 
