@@ -380,7 +380,10 @@ namespace NFE.Impression.Control.Service
 
                     sttr.Close();
 
-                    _filesToDelete.Add(_workFolderPrintsToConfirm + document + ".txt");
+                    lock (_lockTable)
+                    {
+                        _filesToDelete.Add(_workFolderPrintsToConfirm + document + ".txt");
+                    }
                 }
                 // Processo normal
                 else
@@ -584,7 +587,12 @@ namespace NFE.Impression.Control.Service
             Registry.Write(RegistryRoot.LocalMachine, "SOFTWARE\\JalvaTec\\eForms\\ImpressionControl", "LastId-" + serverName + instanceServiceName, _lastId.ToString());
 
             // Remove os arquivos que estão na lista de arquivos a serem monitorados.
-            foreach(string file in _filesToDelete)
+            string[] files;
+            lock (_lockTable)
+            {
+                files = _filesToDelete.ToArray();
+            }
+            foreach(string file in files)
             {
                 try
                 {
