@@ -172,6 +172,7 @@ namespace NFE.Impression.Control.Service
         private void IsOpen(string strFile)
         {
             bool isMoveOk = false;
+            int attempts = 0;
 
             // Enquanto não estiver disponivel o arquivo.
             while (!isMoveOk)
@@ -186,6 +187,10 @@ namespace NFE.Impression.Control.Service
                 catch
                 {
                     isMoveOk = false;
+
+                    // Desiste após várias tentativas; o arquivo será tratado na próxima execução.
+                    if (++attempts >= 20)
+                        throw;
 
                     // Dorme 500 milisegundos e tenta novamente.
                     Thread.Sleep(500);
@@ -248,7 +253,7 @@ namespace NFE.Impression.Control.Service
                 key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(regSubKeyName);
                 key.SetValue(regValueName, "4195");
 
-                if (key2.GetValue("PrintMessageLastExecution") != null)
+                if (key2 != null && key2.GetValue("PrintMessageLastExecution") != null)
                     key.SetValue(regValueName2, key2.GetValue("PrintMessageLastExecution").ToString());
 
                 port = 4195;
