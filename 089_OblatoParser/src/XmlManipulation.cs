@@ -273,9 +273,8 @@ namespace Oblato.Parser
         /// <param name="xml"></param>
         public XmlManipulation(string xml)
         {
-            // This constructor does not call InitializeComponent, so the action tables stay null.
-            // Any Insert, Update, Delete or ProcessXML call throws until InitializeComponent runs.
-            XMLBase = xml;
+            // The action tables are created first, then the XML is stored.
+            InitializeComponent(xml);
         }
 
         /// <summary>
@@ -440,6 +439,10 @@ namespace Oblato.Parser
             if (htTagsAction.ContainsKey(RefTag) == false)
             {
                 htTagsAction.Add(RefTag, new ArrayList());
+            }
+
+            if (htTagsXml.ContainsKey(RefTag) == false)
+            {
                 htTagsXml.Add(RefTag, new XmlData());
             }
 
@@ -469,17 +472,22 @@ namespace Oblato.Parser
             if (htTagsAction.ContainsKey(Tag) == false)
             {
                 htTagsAction.Add(Tag, new ArrayList());
+            }
+
+            if (htTagsXml.ContainsKey(Tag) == false)
+            {
                 htTagsXml.Add(Tag, new XmlData());
             }
 
             if (((ArrayList)htTagsAction[Tag]).Contains("!At") == false)
             {
                 ((ArrayList)htTagsAction[Tag]).Add("!At");
-                // Queues a delete for the same attribute name the first time a tag gets an
-                // inserted attribute. This way the inserted value replaces an existing one instead
-                // of duplicating it.
-                DeleteTagAttribute(Tag, Name);
             }
+
+            // Queues a delete for the same attribute name each time a tag gets an inserted
+            // attribute. This way the inserted value replaces an existing one instead of
+            // duplicating it.
+            DeleteTagAttribute(Tag, Name);
 
             ((XmlData)htTagsXml[Tag]).sbAttribute.Append(" " + Name + "=" + Quote + Value + Quote);
         }
@@ -495,6 +503,10 @@ namespace Oblato.Parser
             if (htTagsAction.ContainsKey(RefTag) == false)
             {
                 htTagsAction.Add(RefTag, new ArrayList());
+            }
+
+            if (htTagsXml.ContainsKey(RefTag) == false)
+            {
                 htTagsXml.Add(RefTag, new XmlData());
             }
 
@@ -644,7 +656,10 @@ namespace Oblato.Parser
                 ((ArrayList)htTagsAction[RefTag]).Add("IG@");
             }
 
-            ((XmlDataGroup)htTagsXml[RefTag]).htValues.Add(Index, new XmlData());
+            if (((XmlDataGroup)htTagsXml[RefTag]).htValues.ContainsKey(Index) == false)
+            {
+                ((XmlDataGroup)htTagsXml[RefTag]).htValues.Add(Index, new XmlData());
+            }
 
             if (IsAfter == false)
             {
@@ -943,7 +958,7 @@ namespace Oblato.Parser
                                             // when DeleteTagAttribute ran for this same Name.
                                             if (((ArrayList)htTagsDeleteAttribute[Name]).Contains(xmlt.Name) == false)
                                             {
-                                                sb.Append(" " + xmlt.Name + "=" + xmlt.QuoteChar + xmlt.Value + xmlt.QuoteChar);
+                                                sb.Append(" " + xmlt.Name + "=" + xmlt.QuoteChar + System.Security.SecurityElement.Escape(xmlt.Value) + xmlt.QuoteChar);
                                             }
                                         }
                                     }else
@@ -952,7 +967,7 @@ namespace Oblato.Parser
                                         for (I = 0; I < xmlt.AttributeCount; I++)
                                         {
                                             xmlt.MoveToAttribute(I);
-                                            sb.Append(" " + xmlt.Name + "=" + xmlt.QuoteChar + xmlt.Value + xmlt.QuoteChar);
+                                            sb.Append(" " + xmlt.Name + "=" + xmlt.QuoteChar + System.Security.SecurityElement.Escape(xmlt.Value) + xmlt.QuoteChar);
                                         }
                                     }
 
@@ -1058,7 +1073,7 @@ namespace Oblato.Parser
                                 for (I = 0; I < xmlt.AttributeCount; I++)
                                 {
                                     xmlt.MoveToAttribute(I);
-                                    sb.Append(" " + xmlt.Name + "=" + xmlt.QuoteChar + xmlt.Value + xmlt.QuoteChar);
+                                    sb.Append(" " + xmlt.Name + "=" + xmlt.QuoteChar + System.Security.SecurityElement.Escape(xmlt.Value) + xmlt.QuoteChar);
                                 }
                                 xmlt.MoveToElement();
                             }
@@ -1075,9 +1090,21 @@ namespace Oblato.Parser
                     #region "Text (Characteres)"
 
                     case XmlNodeType.Text:
-                        // Text is written from its decoded Value without escaping again, so
-                        // "&amp;" in the input is written as "&".
-                        sb.Append(xmlt.Value.ToString());
+                        // Text is written from its decoded Value escaped again, so "&amp;" in
+                        // the input is written as "&amp;".
+                        sb.Append(System.Security.SecurityElement.Escape(xmlt.Value));
+                        break;
+
+                    case XmlNodeType.CDATA:
+                        sb.Append("<![CDATA[" + xmlt.Value + "]]>");
+                        break;
+
+                    case XmlNodeType.Comment:
+                        sb.Append("<!--" + xmlt.Value + "-->");
+                        break;
+
+                    case XmlNodeType.ProcessingInstruction:
+                        sb.Append("<?" + xmlt.Name + " " + xmlt.Value + "?>");
                         break;
                     #endregion
 
@@ -1340,10 +1367,9 @@ namespace Oblato.Parser
                     this.MtReader = this.RgReader.Match(this.XML.ToString(), 0);
                 }else
                 {
-                    // The next search starts at the previous match start plus its content length,
-                    // not its full length. This is enough to skip that entry, because the match
-                    // itself starts before the content.
-                    this.MtReader = this.RgReader.Match(this.XML.ToString(), this.MtReader.Index + this.MtReader.Groups[1].Value.Length);
+                    // The next search starts at the end of the previous match, so that entry is
+                    // skipped even when its content is empty.
+                    this.MtReader = this.RgReader.Match(this.XML.ToString(), this.MtReader.Index + this.MtReader.Length);
 
                 }
                 return this.MtReader.Success;
@@ -1409,9 +1435,8 @@ namespace Oblato.Parser
         /// <returns></returns>
         public string TagSeekAttribute(string Xml,string Attribute)
         {
-            // The pattern needs spaces around '=', so attribute="x" without them does not match.
-            // The greedy group runs to the last quote in the text.
-            Rg = new Regex(Attribute + " = \"(.*)\"", RegexOptions.Singleline);
+            // Spaces around '=' are optional, and the value ends at the next quote.
+            Rg = new Regex(Attribute + "\\s*=\\s*\"(.*?)\"", RegexOptions.Singleline);
             Mt = Rg.Match(Xml);
             if (Mt.Success)
             {
@@ -1442,7 +1467,7 @@ namespace Oblato.Parser
                 {
                     // Serialized mode continues from just past the previous value. A miss resets
                     // FastPoint to 0, so the next call starts over.
-                    FastPoint = Mt.Index + Mt.Groups[2].Value.Length;
+                    FastPoint = Mt.Index + Mt.Length;
                     return Mt.Groups[2].Value;
                 }else
                 {
@@ -1643,9 +1668,9 @@ namespace Oblato.Parser
                 Mt = Rg.Match(Xml, FastPoint);
                 if (Mt.Success == true)
                 {
-                    // Advancing by the value length from the match start always moves past the
-                    // opening tag, so the next call finds the next occurrence.
-                    FastPoint = Mt.Index + Mt.Groups[1].Value.Length;
+                    // Advancing to the end of the match always moves past the element, so the
+                    // next call finds the next occurrence.
+                    FastPoint = Mt.Index + Mt.Length;
                     return Mt.Groups[1].Value;
                 }else
                 {
@@ -1654,7 +1679,7 @@ namespace Oblato.Parser
                     Mt = Rg.Match(Xml, FastPoint);
                     if (Mt.Success == true)
                     {
-                        FastPoint = Mt.Index + Mt.Groups[1].Value.Length;
+                        FastPoint = Mt.Index + Mt.Length;
                         return Mt.Groups[1].Value;
                     }else
                     {
