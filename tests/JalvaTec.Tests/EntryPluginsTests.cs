@@ -135,6 +135,20 @@ namespace JalvaTec.Tests
             Assert.Contains("1000;NFe" + Key + ";123", data);
             Assert.Contains("2000;Pecas & servicos, conferidos", data);
         }
+
+        [Fact]
+        public void AuditorNFeReturn_WithAnAmpersandInItsMessage_IsWrittenAsTextByTheDefaultIntegration()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "s1-default-auditor-" + Guid.NewGuid().ToString("N"));
+            var settings = new DefaultIntegrationVO { Id = 7802, FilePath = folder, FileType = "txt", PatternFileNameAuditorNFe = "{chave}_audit" };
+            var plugin = LoadPlugin(typeof(JalvaTec.eForms.EntryDocuments.DefaultIntegration.DefaultIntegrationImpl), 7802, settings);
+
+            plugin.AuditorNFe("<retorno chNFe=\"NFe" + Key + "\"><status>1</status><mensagem>Pecas &amp; servicos; conferidos</mensagem></retorno>", 7802);
+
+            string file = ERPIntegrationPluginTests.WaitForFile(folder, Key + "_audit");
+            Assert.NotNull(file);
+            Assert.Contains("2000;Pecas & servicos, conferidos", File.ReadAllText(file, Encoding.UTF8));
+        }
     
         [Fact]
         public void ReceivedNFe_WhenTheERPDatabaseIsOffline_IsSavedUnderEnvioForReplay()
