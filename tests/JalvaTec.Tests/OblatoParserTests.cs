@@ -21,6 +21,17 @@ namespace JalvaTec.Tests
         }
 
         [Fact]
+        public void ProcessXml_keeps_escaped_characters_of_the_text()
+        {
+            var parser = new XmlManipulation();
+            parser.UpdateTagValue("serie", "7");
+
+            string result = parser.ProcessXML("<NFe><emit><xNome>A &amp; B Ltda</xNome></emit><ide><serie>1</serie></ide></NFe>");
+
+            Assert.Contains("<xNome>A &amp; B Ltda</xNome>", result);
+        }
+
+        [Fact]
         public void SelectTag_returns_the_element_whose_attribute_matches()
         {
             var parser = new XmlManipulation();
