@@ -102,6 +102,21 @@ namespace JalvaTec.Tests
         }
 
         [Fact]
+        public void PdfGeneration_FillsASummaryBlockThatEndsTheRegisters()
+        {
+            var registers = new System.Data.DataTable();
+            registers.Columns.Add("attribute");
+            registers.Columns.Add("value");
+            registers.Rows.Add("ITENS__RESUME_START", "");
+            registers.Rows.Add("NOME", "Carta");
+            registers.Rows.Add("ITENS__RESUME_END", "1");
+
+            var pdf = new GeneratePdfService().GeneratePdf(MaskWithField("NOME"), registers, null, "cce");
+
+            Assert.Equal("Carta", new PdfReader(pdf.Value).AcroFields.GetField("NOME"));
+        }
+
+        [Fact]
         public void PrintCommand_PdfRepositoryWinsOverPcl5AndArchivesByYear()
         {
             var command = new PrintCommand("#pcl5:device=ljet4#pdfrepository=/arch", "NFe_1.xml");
