@@ -50,11 +50,11 @@ namespace JalvaTec.Core.Cache
                         {
                             // The collected entry is rebuilt from the refreshed value; when no
                             // value comes back, the entry is removed.
-                            ICacheObject cacheObject = new RefreshedCacheObject(key);
                             object obj;
                             _refreshReference(key, out obj);
-                            if (obj != null && cacheObject != null)
+                            if (obj != null)
                             {
+                                ICacheObject cacheObject = new RefreshedCacheObject(key);
                                 cacheObject.Value = obj;
                                 objReference.Target = cacheObject;
                                 return cacheObject;
