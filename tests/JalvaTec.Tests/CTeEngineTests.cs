@@ -46,7 +46,7 @@ namespace JalvaTec.Tests
             public override void Process() { }
         }
 
-        // Issue 8: an unlicensed CNPJ is refused; the document is marked failed, its message and
+        // An unlicensed CNPJ is refused; the document is marked failed, its message and
         // status are written and the follow-up goes through the engine's IntegrationHelper.
         [Fact]
         public void VerifyLicense_UnlicensedCnpj_RefusesAndMarksTheDocumentFailed()
