@@ -29,8 +29,7 @@ namespace JalvaTec.eForms.FormsSettings
 			string xml = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "printer.config"));
 			// A missing element or bad XML lands in the catch below and yields an empty name,
 			// meaning no default.
-			string text = XDocument.Parse(xml).FindElement("ePrintPrinterDefault").ValueOrDefault();
-			result = text;
+			result = XDocument.Parse(xml).FindElement("ePrintPrinterDefault").ValueOrDefault();
 		}
 		catch
 		{
@@ -60,8 +59,7 @@ namespace JalvaTec.eForms.FormsSettings
 			}
 			// Fires only when a non-blank saved name matches no installed printer; an empty or
 			// unreadable config never warns.
-			bool flag = !string.IsNullOrWhiteSpace(currentPrinterName) && !this.PrinterList.Exists((Printer x) => x.PrinterName == currentPrinterName);
-			if (flag)
+			if (!string.IsNullOrWhiteSpace(currentPrinterName) && !this.PrinterList.Exists((Printer x) => x.PrinterName == currentPrinterName))
 			{
 				global::System.Windows.MessageBox.Show("A impressora anteriormente marcada para uso não está mais instalada no sitema operacional. O arquivo de configuração será automaticamente atualizado.", "JalvaTec Forms Settings");
 				this.LimparPrinterSelecionada();
@@ -75,25 +73,21 @@ namespace JalvaTec.eForms.FormsSettings
 		private void ButtonSalvar_Click(object sender, global::System.Windows.RoutedEventArgs e)
 		{
 			Printer printer = this.PrinterList.Find((Printer x) => x.Selected);
-			string text = (printer != null) ? printer.PrinterName : string.Empty;
-			bool flag = !string.IsNullOrEmpty(text);
-			if (flag)
+			string printerName = (printer != null) ? printer.PrinterName : string.Empty;
+			if (!string.IsNullOrEmpty(printerName))
 			{
-				bool flag2 = false;
+				bool installed = false;
 				// Re-enumerates installed printers at save time, since one may have been removed
 				// after the list was built.
-				foreach (object obj in PrinterSettings.InstalledPrinters)
+				foreach (string installedPrinter in PrinterSettings.InstalledPrinters)
 				{
-					string text2 = (string)obj;
-					bool flag3 = text2.Equals(text);
-					if (flag3)
+					if (installedPrinter.Equals(printerName))
 					{
-						flag2 = true;
+						installed = true;
 						break;
 					}
 				}
-				bool flag4 = !flag2;
-				if (flag4)
+				if (!installed)
 				{
 					global::System.Windows.MessageBox.Show("A impressora marcada para uso não está mais instalada no sitema operacional.", "JalvaTec Forms Settings");
 					this.LimparPrinterSelecionada();
@@ -104,7 +98,7 @@ namespace JalvaTec.eForms.FormsSettings
 					return;
 				}
 			}
-			this.SalvarArquivo(text);
+			this.SalvarArquivo(printerName);
 			global::System.Windows.MessageBox.Show("Configuração salva com sucesso! Reinicie o serviço do Forms Server para que ela entre em vigor.", "JalvaTec Forms Settings");
 		}
 
@@ -120,8 +114,7 @@ namespace JalvaTec.eForms.FormsSettings
 
 		private void ButtonLimparSelecao_Click(object sender, global::System.Windows.RoutedEventArgs e)
 		{
-			bool flag = global::System.Windows.MessageBox.Show("Deseja limpar a seleção?", "Confirmação", global::System.Windows.MessageBoxButton.YesNo, global::System.Windows.MessageBoxImage.Question) == global::System.Windows.MessageBoxResult.Yes;
-			if (flag)
+			if (global::System.Windows.MessageBox.Show("Deseja limpar a seleção?", "Confirmação", global::System.Windows.MessageBoxButton.YesNo, global::System.Windows.MessageBoxImage.Question) == global::System.Windows.MessageBoxResult.Yes)
 			{
 				this.LimparPrinterSelecionada();
 			}
@@ -142,8 +135,7 @@ namespace JalvaTec.eForms.FormsSettings
 
 		private void ButtonSelecionar_Click(object sender, global::System.Windows.RoutedEventArgs e)
 		{
-			bool flag = this.listPrinters.Items.Count > 0 && this.listPrinters.SelectedItem != null;
-			if (flag)
+			if (this.listPrinters.Items.Count > 0 && this.listPrinters.SelectedItem != null)
 			{
 				foreach (Printer printer in this.PrinterList)
 				{
@@ -159,13 +151,10 @@ namespace JalvaTec.eForms.FormsSettings
 
 		private void Window_Closing(object sender, CancelEventArgs e)
 		{
-			bool flag = this.changesNotSaved;
-			if (flag)
+			if (this.changesNotSaved)
 			{
 				global::System.Windows.MessageBoxResult messageBoxResult = global::System.Windows.MessageBox.Show("As configurações não foram salvas. Deseja prosseguir?", "Confirmação", global::System.Windows.MessageBoxButton.YesNo, global::System.Windows.MessageBoxImage.Question);
-				global::System.Windows.MessageBoxResult messageBoxResult2 = messageBoxResult;
-				global::System.Windows.MessageBoxResult messageBoxResult3 = messageBoxResult2;
-				if (messageBoxResult3 != global::System.Windows.MessageBoxResult.Yes)
+				if (messageBoxResult != global::System.Windows.MessageBoxResult.Yes)
 				{
 					e.Cancel = true;
 				}
