@@ -186,65 +186,65 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
         public string GetKey(string xml)
         {
             Oblato.Parser.XmlManipulation xmlManipulation = new Oblato.Parser.XmlManipulation();
-            string xml1 = string.Empty;
+            string key = string.Empty;
             if (xml.Contains("procEventoMDFe"))
             {
-                xml1 = xmlManipulation.TagSeek(uUtil.RemoveNamespaceFromXml(xml), "chMDFe");
-                if (!string.IsNullOrWhiteSpace(xml1))
-                    return xml1;
+                key = xmlManipulation.TagSeek(uUtil.RemoveNamespaceFromXml(xml), "chMDFe");
+                if (!string.IsNullOrWhiteSpace(key))
+                    return key;
             }
             if (xml.Contains("mdfeProc"))
             {
-                xml1 = XDocument.Parse(uUtil.RemoveNamespaceFromXml(xml)).FindElement("protMDFe").FindChild("chMDFe").ValueOrDefault().RemoveDocumentKeyPrefix();
-                if (!string.IsNullOrWhiteSpace(xml1))
-                    return xml1;
+                key = XDocument.Parse(uUtil.RemoveNamespaceFromXml(xml)).FindElement("protMDFe").FindChild("chMDFe").ValueOrDefault().RemoveDocumentKeyPrefix();
+                if (!string.IsNullOrWhiteSpace(key))
+                    return key;
             }
             // This parse throws on input that is not well-formed XML, such as semicolon-delimited
             // text. That case leaves the key empty so the text-based checks below can find it.
             try
             {
                 XDocument document = XDocument.Parse(uUtil.RemoveNamespaceFromXml(xml));
-                xml1 = document.FindElements("chNFe").LastOrDefault<XElement>()?.Value?.RemoveDocumentKeyPrefix();
+                key = document.FindElements("chNFe").LastOrDefault<XElement>()?.Value?.RemoveDocumentKeyPrefix();
             }
             catch (System.Xml.XmlException)
             {
-                xml1 = string.Empty;
+                key = string.Empty;
             }
             if (xml.Contains("<retorno chNFe="))
-                xml1 = xmlManipulation.TagSeekAttribute(uUtil.RemoveNamespaceFromXml(xml), "retorno", "chNFe");
+                key = xmlManipulation.TagSeekAttribute(uUtil.RemoveNamespaceFromXml(xml), "retorno", "chNFe");
             if (xml.Contains("validNFe"))
-                xml1 = xmlManipulation.TagSeekAttribute(uUtil.RemoveNamespaceFromXml(xml), "validNFe", "chNFe");
+                key = xmlManipulation.TagSeekAttribute(uUtil.RemoveNamespaceFromXml(xml), "validNFe", "chNFe");
             if (xml.Contains("infDOCCTe"))
-                xml1 = xmlManipulation.TagSeek(uUtil.RemoveNamespaceFromXml(xml), "chCTe");
-            if (string.IsNullOrEmpty(xml1) && xml.StartsWith("<infProt"))
-                xml1 = xmlManipulation.TagSeek(xml.ToString(), "chCTe");
-            if (string.IsNullOrEmpty(xml1) && xml.Contains("procEventoCTe"))
+                key = xmlManipulation.TagSeek(uUtil.RemoveNamespaceFromXml(xml), "chCTe");
+            if (string.IsNullOrEmpty(key) && xml.StartsWith("<infProt"))
+                key = xmlManipulation.TagSeek(xml, "chCTe");
+            if (string.IsNullOrEmpty(key) && xml.Contains("procEventoCTe"))
             {
-                xml1 = xmlManipulation.TagSeek(uUtil.RemoveNamespaceFromXml(xml), "chCTe");
-                if (!string.IsNullOrWhiteSpace(xml1))
-                    return xml1;
+                key = xmlManipulation.TagSeek(uUtil.RemoveNamespaceFromXml(xml), "chCTe");
+                if (!string.IsNullOrWhiteSpace(key))
+                    return key;
             }
             // This branch is the NF-e fallback and only runs when the document is not a CT-e
             // cancellation, CT-e, event envelope, or event type 610110 or 610111. Those CT-e
             // related shapes go to the else-if branch, which looks up chCTe instead.
-            if (string.IsNullOrEmpty(xml1) && !xml.Contains("<cancCTe") && (!xml.Contains("<infCte") && !xml.Contains("<envEvento")) && !xml.Contains("<tpEvento>610110") && !xml.Contains("<tpEvento>610111"))
+            if (string.IsNullOrEmpty(key) && !xml.Contains("<cancCTe") && (!xml.Contains("<infCte") && !xml.Contains("<envEvento")) && !xml.Contains("<tpEvento>610110") && !xml.Contains("<tpEvento>610111"))
             {
                 if (xml.Contains("infNFe"))
                 {
-                    xml1 = xmlManipulation.TagSeekAttribute(xml, "infNFe", "Id");
+                    key = xmlManipulation.TagSeekAttribute(xml, "infNFe", "Id");
                 }
                 else
                 {
-                    int num1 = xml.IndexOf("NFe");
+                    int nfeIndex = xml.IndexOf("NFe");
                     // Takes the 44 characters that follow the first "NFe" in the document.
                     // Substring throws if fewer than 44 characters remain.
-                    if (num1 != -1)
-                        xml1 = xml.Substring(num1 + 3, 44);
-                    if (string.IsNullOrEmpty(xml1))
+                    if (nfeIndex != -1)
+                        key = xml.Substring(nfeIndex + 3, 44);
+                    if (string.IsNullOrEmpty(key))
                     {
-                        int num2 = xml.IndexOf("CANCELAR;");
-                        if (num2 != -1)
-                            xml1 = xml.Substring(num2 + 9, 44);
+                        int cancelIndex = xml.IndexOf("CANCELAR;");
+                        if (cancelIndex != -1)
+                            key = xml.Substring(cancelIndex + 9, 44);
                     }
                 }
             }
@@ -252,32 +252,32 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
             {
                 if (xml.Contains("<infProt"))
                 {
-                    string xml2 = xmlManipulation.TagSeekWithAttribute(xml, "infProt");
-                    xml1 = xmlManipulation.TagSeekWithAttribute(xml2, "chCTe");
+                    string protocol = xmlManipulation.TagSeekWithAttribute(xml, "infProt");
+                    key = xmlManipulation.TagSeekWithAttribute(protocol, "chCTe");
                 }
                 else
-                    xml1 = xmlManipulation.TagSeek(xml.ToString(), "chCTe");
-                if (string.IsNullOrEmpty(xml1))
+                    key = xmlManipulation.TagSeek(xml, "chCTe");
+                if (string.IsNullOrEmpty(key))
                 {
-                    int num3 = xml.IndexOf("CTe");
-                    if (num3 != -1)
-                        xml1 = xml.Substring(num3 + 3, 44);
-                    if (string.IsNullOrEmpty(xml1))
+                    int cteIndex = xml.IndexOf("CTe");
+                    if (cteIndex != -1)
+                        key = xml.Substring(cteIndex + 3, 44);
+                    if (string.IsNullOrEmpty(key))
                     {
-                        int num = xml.IndexOf("CANCELAR;");
-                        xml1 = xml.Substring(num + 9, 44);
+                        int cancelIndex = xml.IndexOf("CANCELAR;");
+                        key = xml.Substring(cancelIndex + 9, 44);
                     }
                 }
             }
-            if (string.IsNullOrEmpty(xml1) && xml.Contains("infEvento") && xml.Contains("chCTe"))
+            if (string.IsNullOrEmpty(key) && xml.Contains("infEvento") && xml.Contains("chCTe"))
             {
-                xml1 = xmlManipulation.TagSeek(uUtil.RemoveNamespaceFromXml(xml), "chCTe", "infEvento");
+                key = xmlManipulation.TagSeek(uUtil.RemoveNamespaceFromXml(xml), "chCTe", "infEvento");
             }
-            if (string.IsNullOrEmpty(xml1) && xml.Contains("infEvento") && xml.Contains("chMDFe"))
+            if (string.IsNullOrEmpty(key) && xml.Contains("infEvento") && xml.Contains("chMDFe"))
             {
-                xml1 = xmlManipulation.TagSeek(xml, "chMDFe");
+                key = xmlManipulation.TagSeek(xml, "chMDFe");
             }
-            return xml1;
+            return key;
         }
 
         /// <summary>
