@@ -348,7 +348,7 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
         {
             if (string.IsNullOrEmpty(folder))
                 folder = configVO.FilePath;
-            bool flag = true;
+            bool written = true;
             if (configVO.HaveHierarchy)
                 folder = folder + DefaultIntegrationImpl.separator + (configVO.HyphenSeparator ? DateTime.Now.ToString("yyyy-MM-dd") : DateTime.Now.ToString("yyyy_MM_dd"));
             folder = JalvaTec.Util.uIO.VerifyAndCreateFolder(folder);
@@ -358,11 +358,11 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
                 // decides what happens when a file with this name already exists.
                 fileName = JalvaTec.Util.uIO.VerifyAndDuplicateFile(folder, fileName, fileType);
                 this._log.DebugFormat("Gravando arquivo {0} no diretório {1}", (object) fileName, (object) folder);
-                flag = JalvaTec.Util.uIO.WriteFile(folder + fileName, data.ToString(), this.GetEncode(configVO));
-                if (flag)
+                written = JalvaTec.Util.uIO.WriteFile(folder + fileName, data.ToString(), this.GetEncode(configVO));
+                if (written)
                     this._log.DebugFormat("Arquivo {0} salvo com sucesso no diretório {1}", (object) fileName, (object) folder);
             }
-            if (!flag || folder == null)
+            if (!written || folder == null)
             {
                 this._log.DebugFormat("Falha ao gravar o arquivo {0} no diretório {1}. Salvando arquivo no diretório {2}", (object) fileName, (object) folder, (object) this.PathTemp);
                 JalvaTec.Util.uIO.WriteFile(JalvaTec.Util.uIO.VerifyAndCreateFolder(this.PathTemp) + fileName, data.ToString(), this.GetEncode(configVO));

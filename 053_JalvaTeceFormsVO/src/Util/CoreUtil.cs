@@ -352,7 +352,7 @@ namespace JalvaTec.eForms.VO.Util
         /// </summary>
         public static bool TagIsValid(string xml, string tag, string group)
         {
-            bool flag = false;
+            bool hasTag = false;
 
             try
             {
@@ -364,17 +364,17 @@ namespace JalvaTec.eForms.VO.Util
                 {
                     if (childNode.Name == tag)
                     {
-                        flag = true;
+                        hasTag = true;
                         break;
                     }
                 }
             }
             catch (Exception)
             {
-                flag = false;
+                hasTag = false;
             }
 
-            return flag;
+            return hasTag;
         }
         #endregion Public Methods
 

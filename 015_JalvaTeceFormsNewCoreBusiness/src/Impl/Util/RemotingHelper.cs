@@ -177,9 +177,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util {
                         // that is picked.
                         for(int cont = 0; cont <= lstProcess.Count - 1; cont++)
                         {
-                            bool flag = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(logDocID, LogDocumentStatusEnum.EPECAuthorized));
+                            bool epecAuthorized = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(logDocID, LogDocumentStatusEnum.EPECAuthorized));
 
-                            if (lstProcess[cont].ProcessStatus == ProcessStatusEnum.Processed && !flag) continue;
+                            if (lstProcess[cont].ProcessStatus == ProcessStatusEnum.Processed && !epecAuthorized) continue;
 
                             var processData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(lstProcess[cont].ProcessDataId));
                             lstProcess[cont].ProcessData = processData;

@@ -83,12 +83,12 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Abort
 				// written.
 				CTeTypeEnum cTeTypeEnum = (CTeTypeEnum)int.Parse(XDocument.Parse(processor.ProcessorData.eXml).FindElement("tpCTe").ValueOrDefault());
 				// Only NORMAL and SUBSTITUTO count as eligible here; every other tpCTe value
-				// leaves flag false and can lead to rejection in the two branches below.
-				bool flag = cTeTypeEnum.IsEqualsAny(CTeTypeEnum.Normal, CTeTypeEnum.Substituto);
+				// leaves normalOrSubstitute false and can lead to rejection in the two branches below.
+				bool normalOrSubstitute = cTeTypeEnum.IsEqualsAny(CTeTypeEnum.Normal, CTeTypeEnum.Substituto);
 				// Rejection path for normal emission (TpEmis "1"): it applies only to CteSend,
 				// with EPEC automation enabled and SVC, AutomateNullify and
 				// AutomateContingDocGenEpec all off.
-				if ((processor.ProcessorData.TpEmis == "1" && !flag) && torrelioCteJobVO.JobConfigXmlObject.Fields.UseEPEC && torrelioCteJobVO.AutomateContingencyDocumentsGenerationSend
+				if ((processor.ProcessorData.TpEmis == "1" && !normalOrSubstitute) && torrelioCteJobVO.JobConfigXmlObject.Fields.UseEPEC && torrelioCteJobVO.AutomateContingencyDocumentsGenerationSend
 					&& !torrelioCteJobVO.JobConfigXmlObject.Fields.UseSVC && !torrelioCteJobVO.AutomateNullify && !torrelioCteJobVO.JobConfigXmlObject.Fields.AutomateContingDocGenEpec
 					&& (processorType == ProcessorEnum.CteSend))
 				{
@@ -99,7 +99,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Abort
 					RejectDocument(process, logDocument, processor, processorType, 720, Messages.DocNaoAutomatizadoParaEpecPorTpCTeDiferenteDeZero);
 				}
 				else
-				if ((processor.ProcessorData.TpEmis.IsEqualsAny(new string[] { "1", "4" }) && !flag)
+				if ((processor.ProcessorData.TpEmis.IsEqualsAny(new string[] { "1", "4" }) && !normalOrSubstitute)
 					&& torrelioCteJobVO.AutomateContingencyDocumentsGenerationSend && torrelioCteJobVO.JobConfigXmlObject.Fields.UseSVC
 					&& (!torrelioCteJobVO.AutomateNullify || !processor.ProcessorData.TpEmis.Equals("1"))
 					&& (!torrelioCteJobVO.JobConfigXmlObject.Fields.AutomateNullifyEPEC || !processor.ProcessorData.TpEmis.Equals("4"))
@@ -108,7 +108,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Abort
 				{
 					// With TpEmis "1" and EPEC enabled, the EPEC refusal is also logged, so both
 					// the EPEC and the SVC reasons end up on the document.
-					if (torrelioCteJobVO.JobConfigXmlObject.Fields.UseEPEC && processor.ProcessorData.TpEmis.Equals("1") && !flag)
+					if (torrelioCteJobVO.JobConfigXmlObject.Fields.UseEPEC && processor.ProcessorData.TpEmis.Equals("1") && !normalOrSubstitute)
 					{
 						logger.DebugFormat("O documento {0} não pode ser automatizado para EPEC porque o tpCTe é diferente de 0.", processor.ProcessorData.DocumentKey);
 						_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Erro, Messages.DocNaoAutomatizadoParaEpecPorTpCTeDiferenteDeZero.GetHashCode(), null));
@@ -373,7 +373,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Abort
 			// "7"/"8".
 			bool connectionCte400 = ((CteConnectionVO)job.TorrelioLinkComponent.OutputConnection).ConnectionCte400;
 			// A missing SVC connection counts as not flagged, so voiding is still allowed.
-			bool flag = job.SVCConnection != null && job.SVCConnection.ConnectionCte400;
+			bool svcConnectionCte400 = job.SVCConnection != null && job.SVCConnection.ConnectionCte400;
 			switch (processor.ProcessorData.TpEmis)
 			{
 				case "4":
@@ -414,14 +414,14 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Abort
 					{
 						if (job.JobConfigXmlObject.Fields.AutomateNullifySVC)
 						{
-							if (!flag)
+							if (!svcConnectionCte400)
 							{
 								log.DebugFormat("Criando processo de Inutilização para o documento {0}", processor.ProcessorData.DocumentKey);
 								CreateNullifyProcess(processor);
 							}
 							else
 							{
-								log.DebugFormat("Não sera criado processo de Inutilização para o documento {0}, envio foi desativado para o cabeçalho {1}", processor.ProcessorData.DocumentKey, flag);
+								log.DebugFormat("Não sera criado processo de Inutilização para o documento {0}, envio foi desativado para o cabeçalho {1}", processor.ProcessorData.DocumentKey, svcConnectionCte400);
 							}
 						}
 						// An SVC contingency needs FSDA, EPEC or Offline; SVC itself is excluded.
