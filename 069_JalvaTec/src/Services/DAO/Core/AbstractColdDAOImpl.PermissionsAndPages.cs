@@ -514,11 +514,11 @@ namespace JalvaTec.Services.DAO.Core
 				var vfieldname = documentFieldName;
 				if (metadata.SpecialKind == SpecialMetadataKind.MDFe)
 				{
-					var str = Compression.DeCompress(row["XML_MDFe"].ToString());
-					if (str.Contains("qrCodMDFe"))
+					var mdfeXml = Compression.DeCompress(row["XML_MDFe"].ToString());
+					if (mdfeXml.Contains("qrCodMDFe"))
 					{
 						XDocument doc =
-							XDocument.Parse(str);
+							XDocument.Parse(mdfeXml);
 						string qrcodemdfe = doc.FindElement("infMDFeSupl").FindChild("qrCodMDFe")?.ValueOrDefault();
 						page.QrCode["INFMDFESUPL_QRCODMDFE"] = QrCode.QRGen(qrcodemdfe);
 					}
@@ -526,11 +526,11 @@ namespace JalvaTec.Services.DAO.Core
 
 				if (metadata.SpecialKind == SpecialMetadataKind.CTe)
 				{
-					var str = Compression.DeCompress(row["XML_CTe"].ToString());
-					if (str.Contains("qrCodCTe"))
+					var cteXml = Compression.DeCompress(row["XML_CTe"].ToString());
+					if (cteXml.Contains("qrCodCTe"))
 					{
 						XDocument doc =
-							XDocument.Parse(str);
+							XDocument.Parse(cteXml);
 						string qrcodecte = doc.FindElement("infCTeSupl").FindChild("qrCodCTe")?.ValueOrDefault();
 						page.QrCode["INFCTESUPL_QRCODCTE"] = QrCode.QRGen(qrcodecte);
 					}
@@ -546,22 +546,22 @@ namespace JalvaTec.Services.DAO.Core
                 {
 					// For NFe metadata this reads DOC_NFe, so the selected document column must be
 					// DOC_NFe or this lookup throws.
-					var teste = row["DOC_NFe"].ToString();
+					var docNfe = row["DOC_NFe"].ToString();
 
-					if (teste.Contains("PIX_QRCODE")) 
+					if (docNfe.Contains("PIX_QRCODE")) 
 					{
 						var qrcodefull = "PIX_QRCODE";
-						var init1 = "<< /T(PIX_QRCODE) /V(";
+						var fieldStart = "<< /T(PIX_QRCODE) /V(";
 						// The text between "<< /T(PIX_QRCODE) /V(" and the next ") >>" becomes the
 						// QR code, and that whole field entry is removed from the page content.
 						// Example: "<< /T(PIX_QRCODE) /V(abc) >>" yields "abc" and is deleted.
-						var init = teste.IndexOf(init1);
-						var fim = teste.IndexOf(") >>", init);
-						var qrcode = teste.Substring(init + init1.Length, fim - (init + init1.Length));
+						var init = docNfe.IndexOf(fieldStart);
+						var fim = docNfe.IndexOf(") >>", init);
+						var qrcode = docNfe.Substring(init + fieldStart.Length, fim - (init + fieldStart.Length));
 
 						page.QrCode[qrcodefull] = QrCode.QRGen(qrcode);
 
-						page.Content = page.Content.Replace(init1 + qrcode + ") >>", string.Empty);
+						page.Content = page.Content.Replace(fieldStart + qrcode + ") >>", string.Empty);
 					}
 				}
 
@@ -717,15 +717,15 @@ namespace JalvaTec.Services.DAO.Core
 
 			if (!String.IsNullOrWhiteSpace(cartaCorrecao))
 			{
-				var doc3 = XDocument.Parse(cartaCorrecao);
+				var correctionLetterDoc = XDocument.Parse(cartaCorrecao);
 
-				string childFormName = HelperXml.GetTagValue(doc3.ToString(), "FormName");
+				string childFormName = HelperXml.GetTagValue(correctionLetterDoc.ToString(), "FormName");
 
 				DocumentPage documentPage = new DocumentPage();
 
 				documentPage.MaskId = childFormName;
 
-				documentPage.Content = doc3.FindElement("Document").FindChild("FDF").ToString().Replace("<![CDATA[", "");
+				documentPage.Content = correctionLetterDoc.FindElement("Document").FindChild("FDF").ToString().Replace("<![CDATA[", "");
 				documentPage.Content = documentPage.Content.Substring(0, documentPage.Content.Length - 3);
 
 				byte[] layoutBufferAux;
