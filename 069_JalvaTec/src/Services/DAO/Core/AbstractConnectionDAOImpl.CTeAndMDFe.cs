@@ -23,20 +23,20 @@ namespace JalvaTec.Services.DAO.Core
         /// </summary>
         public CteConnectionVO FindCteByCabUFAmbient(string cabVersion, int ufCode, int ambType, ProcessorEnum proc, params int[] contingencyConnectionsIds)
         {
-            var str = string.Empty;
+            var cabVersionColumn = string.Empty;
             // The version is matched against a different column depending on the processor. Event
             // processors use the event version, NFe cancel uses the canceling version, version
             // "4.00" uses the synchronous version, and everything else uses the receipt version.
             if (proc == ProcessorEnum.EntryProcCancNFe)
-                str = "CABVERSIONCANCELING";
+                cabVersionColumn = "CABVERSIONCANCELING";
             else if (proc == ProcessorEnum.EntrySearchEventsCTe ||
                      proc == ProcessorEnum.EntrySearchEventsCTeOS ||
                      proc == ProcessorEnum.CTeEvent)
-                str = "CABVERSIONEVENT";
+                cabVersionColumn = "CABVERSIONEVENT";
             else if (cabVersion == "4.00")
-                str = "CABVERSIONCTESYNCHRONOUS";
+                cabVersionColumn = "CABVERSIONCTESYNCHRONOUS";
             else
-                str = "CABVERSIONRECEIPT";
+                cabVersionColumn = "CABVERSIONRECEIPT";
 
 
             var sql = @"SELECT
@@ -51,7 +51,7 @@ namespace JalvaTec.Services.DAO.Core
                                  AMBIENTTYPE = {0}AMBIENTTYPE";
             // A column name cannot be bound as a parameter, so {1} is filled with one of the fixed
             // column names chosen above. {0} is the provider's parameter prefix.
-            sql = string.Format(sql, dbProvider.DBParameterPrefix(), str);
+            sql = string.Format(sql, dbProvider.DBParameterPrefix(), cabVersionColumn);
             var parms = new DataBaseParameters(dbProvider);
             parms.Add("CABVERSION", cabVersion, ParameterDirection.Input);
             parms.Add("UF", ufCode, ParameterDirection.Input);
@@ -63,9 +63,9 @@ namespace JalvaTec.Services.DAO.Core
 
             // The first row is used when the helper returns null.
             var row = SelectConnectionWhichIsNotContingency(ds.Tables[0].Rows, contingencyConnectionsIds) ?? ds.Tables[0].Rows[0];
-            var obj = new CteConnectionVO();
-            FillCTeConnection(obj, row);
-            return obj;
+            var cte = new CteConnectionVO();
+            FillCTeConnection(cte, row);
+            return cte;
         }
 
         /// <summary>
@@ -417,9 +417,9 @@ namespace JalvaTec.Services.DAO.Core
             if (ds.Tables[0].Rows.Count == 0)
                 return null;
 
-            var obj = new MdfeConnectionVO();
-            FillMDFeConnection(obj, ds.Tables[0].Rows[0]);
-            return obj;
+            var mdfe = new MdfeConnectionVO();
+            FillMDFeConnection(mdfe, ds.Tables[0].Rows[0]);
+            return mdfe;
         }
 
         /// <summary>
@@ -544,9 +544,9 @@ namespace JalvaTec.Services.DAO.Core
             if (ds.Tables[0].Rows.Count == 0)
                 return null;
 
-            var obj = new MdfeConnectionVO();
-            FillMDFeConnection(obj, ds.Tables[0].Rows[0]);
-            return obj;
+            var mdfe = new MdfeConnectionVO();
+            FillMDFeConnection(mdfe, ds.Tables[0].Rows[0]);
+            return mdfe;
         }
         #endregion
     }

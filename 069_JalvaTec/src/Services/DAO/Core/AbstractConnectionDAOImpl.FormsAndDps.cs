@@ -636,14 +636,14 @@ namespace JalvaTec.Services.DAO.Core
                 // The job DAO is given the current connection and transaction, so the printer
                 // lookup runs in the same unit of work.
                 IJobDAO jobDao = (IJobDAO)DatabaseContext.Instance.Provider.GetDAO(DAOConst.JobDAO, dbConnection, dbTransaction);
-                DataSet ds1 = jobDao.GetPrinter(Convert.ToInt32(row["PRINTERID"]), InitField.iTextOpt);
+                DataSet printerData = jobDao.GetPrinter(Convert.ToInt32(row["PRINTERID"]), InitField.iTextOpt);
 
                 // When the printer lookup returns no row, Printer is left unset.
-                if (ds1.Tables[0].Rows.Count > 0)
+                if (printerData.Tables[0].Rows.Count > 0)
                 {
                     eForms.VO.Printer.PrinterVO objPrinter = new eForms.VO.Printer.PrinterVO();
-                    objPrinter.id = Convert.ToInt32(ds1.Tables[0].Rows[0]["ID"]);
-                    objPrinter.name = Convert.ToString(ds1.Tables[0].Rows[0]["NAME"]);
+                    objPrinter.id = Convert.ToInt32(printerData.Tables[0].Rows[0]["ID"]);
+                    objPrinter.name = Convert.ToString(printerData.Tables[0].Rows[0]["NAME"]);
                     dps.Printer = objPrinter;
                 }
             }

@@ -79,10 +79,10 @@ namespace JalvaTec.Services.DAO.Core
             if (dataSet.Tables[0].Rows.Count == 0)
                 return null;
 
-            MdfeConnectionVO obj = new MdfeConnectionVO();
-            this.FillMDFeConnection(obj, dataSet.Tables[0].Rows[0]);
+            MdfeConnectionVO mdfe = new MdfeConnectionVO();
+            this.FillMDFeConnection(mdfe, dataSet.Tables[0].Rows[0]);
 
-            return obj;
+            return mdfe;
         }
 
         public void SetMdfeConnection(MdfeConnectionVO objMdfeConnection)
@@ -348,15 +348,15 @@ namespace JalvaTec.Services.DAO.Core
                 return null;
 
             DataRow dr = dataSet.Tables[0].Rows[0];
-            FileOutputConnectionVO obj = new FileOutputConnectionVO();
+            FileOutputConnectionVO connection = new FileOutputConnectionVO();
 
             // Convert.ToString turns a NULL NAME or OUTPUTFILEPATH into an empty string, while a
             // NULL ID would throw.
-            obj.id = Convert.ToInt32(dr["ID"]);
-            obj.name = Convert.ToString(dr["NAME"]);
-            obj.OutputFilePath = Convert.ToString(dr["OUTPUTFILEPATH"]);
+            connection.id = Convert.ToInt32(dr["ID"]);
+            connection.name = Convert.ToString(dr["NAME"]);
+            connection.OutputFilePath = Convert.ToString(dr["OUTPUTFILEPATH"]);
 
-            return obj;
+            return connection;
         }
 
         /// <summary>
@@ -480,21 +480,21 @@ namespace JalvaTec.Services.DAO.Core
                 return null;
 
             DataRow dr = dataSet.Tables[0].Rows[0];
-            DataBaseOutputConnectionVO obj = new DataBaseOutputConnectionVO();
+            DataBaseOutputConnectionVO connection = new DataBaseOutputConnectionVO();
 
-            obj.id = Convert.ToInt32(dr["ID"]);
-            obj.name = Convert.ToString(dr["NAME"]);
-            obj.ConnectionString = Convert.ToString(dr["CONNECTIONSTRING"]);
-            obj.JobKey = Convert.ToString(dr["JOBKEY"]);
-            obj.TableName = Convert.ToString(dr["TABLENAME"]);
+            connection.id = Convert.ToInt32(dr["ID"]);
+            connection.name = Convert.ToString(dr["NAME"]);
+            connection.ConnectionString = Convert.ToString(dr["CONNECTIONSTRING"]);
+            connection.JobKey = Convert.ToString(dr["JOBKEY"]);
+            connection.TableName = Convert.ToString(dr["TABLENAME"]);
             // The stored integer is cast to DBProviders as it is, with no check against the
             // defined values.
-            obj.DataBaseProvider = (DBProviders)Convert.ToInt32(dr["PROVIDERKIND"]);
+            connection.DataBaseProvider = (DBProviders)Convert.ToInt32(dr["PROVIDERKIND"]);
             // Convert.ToBoolean reads any nonzero stored number as true, so a stored 1 comes back
             // as true and 0 as false. A NULL here throws.
-            obj.UseJobEncoding = Convert.ToBoolean(dr["USEJOBENCODING"]);
+            connection.UseJobEncoding = Convert.ToBoolean(dr["USEJOBENCODING"]);
 
-            return obj;
+            return connection;
         }
 
         /// <summary>
