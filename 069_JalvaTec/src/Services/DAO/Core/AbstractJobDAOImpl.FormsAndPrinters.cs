@@ -117,11 +117,11 @@ namespace JalvaTec.Services.DAO.Core
             // contingency reference inside a CTeOS job's XML, and a reference in the cold import
             // configuration. Any hit blocks the delete with a BusinessException.
             string sql = "SELECT COUNT(*) FROM TBNDDJOB WHERE FORMULARYSETTINGSID = " + id.ToString();
-            object obj = DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction, System.Data.CommandType.Text, sql);
+            object count = DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction, System.Data.CommandType.Text, sql);
 
             // The count is compared through its text, so only an exact "0" allows the later checks
             // to run.
-            if (obj.ToString() == "0")
+            if (count.ToString() == "0")
             {
 
 
@@ -301,9 +301,9 @@ namespace JalvaTec.Services.DAO.Core
 			// Deletion is blocked only by job references: a direct MDFEFORMULARYSETTINGSID, or a
 			// contingencyFormularyId in an MDFe distribution job's XML.
 			string sql = "SELECT COUNT(*) FROM TBNDDJOB WHERE MDFEFORMULARYSETTINGSID = " + id.ToString();
-			object obj = DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction, System.Data.CommandType.Text, sql);
+			object count = DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction, System.Data.CommandType.Text, sql);
 
-			if (obj.ToString() == "0")
+			if (count.ToString() == "0")
 			{
 				bool existsContingencyFormulary = false;
 
@@ -453,9 +453,9 @@ namespace JalvaTec.Services.DAO.Core
             // A mapping is blocked from deletion while any TBFORMULARY row refers to it through
             // MAPPERID.
             string sql = "SELECT COUNT(MAPPERID) FROM TBFORMULARY WHERE MAPPERID = " + id.ToString();
-			object obj = DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction, System.Data.CommandType.Text, sql);
+			object count = DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction, System.Data.CommandType.Text, sql);
 
-			if (obj.ToString() == "0")
+			if (count.ToString() == "0")
 			{
 				sql = "DELETE FROM TBMAPPER WHERE ID = " + id.ToString();
 				DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, System.Data.CommandType.Text, sql);
@@ -569,9 +569,9 @@ namespace JalvaTec.Services.DAO.Core
         {
             // A form is blocked from deletion while any mapping refers to it through FORMID.
             string sql = "SELECT COUNT(FORMID) FROM TBMAPPER WHERE FORMID = " + id.ToString();
-			object obj = DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction, System.Data.CommandType.Text, sql);
+			object count = DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction, System.Data.CommandType.Text, sql);
 
-			if (obj.ToString() == "0")
+			if (count.ToString() == "0")
 			{
 				sql = "DELETE FROM TBFORM WHERE ID = " + id.ToString();
 				DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, System.Data.CommandType.Text, sql);

@@ -476,12 +476,12 @@ namespace JalvaTec.Services.DAO.Core
                 // CT-e jobs can also name a layout as their contingency layout inside
                 // CTEFORMULARYXML, which no column exposes. So every CT-e job's XML is parsed and
                 // searched.
-                string sql2 = string.Format("SELECT CTEFORMULARYXML FROM TBNDDJOB WHERE KIND = {0}", TorrelioJobType.CTe.GetHashCode());
-                DataSet dataSet2 = JalvaTec.Core.DAL.DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql2);
+                string cteJobsSql = string.Format("SELECT CTEFORMULARYXML FROM TBNDDJOB WHERE KIND = {0}", TorrelioJobType.CTe.GetHashCode());
+                DataSet cteJobs = JalvaTec.Core.DAL.DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, cteJobsSql);
 
-                foreach (DataRow dataRow2 in dataSet2.Tables[0].Rows)
+                foreach (DataRow cteJobRow in cteJobs.Tables[0].Rows)
                 {
-                    XDocument xml = XDocument.Parse(dataRow2["CTEFORMULARYXML"].ToString());
+                    XDocument xml = XDocument.Parse(cteJobRow["CTEFORMULARYXML"].ToString());
                     string contingencyFormularyId = xml.FindElement("contingencyFormularyId").ValueOrDefault();
 
                     // An empty or missing element means the job has no contingency layout.
@@ -497,8 +497,8 @@ namespace JalvaTec.Services.DAO.Core
 
                 // Only the first TBPARAMETERS row of type 12 is read. With no such row, the
                 // freshly constructed configuration is searched instead.
-                string sql3 = "SELECT PARAMETERSXML FROM TBPARAMETERS WHERE TYPE = 12";
-                DataTable customImprTable = JalvaTec.Core.DAL.DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql3).Tables[0];
+                string coldImportSql = "SELECT PARAMETERSXML FROM TBPARAMETERS WHERE TYPE = 12";
+                DataTable customImprTable = JalvaTec.Core.DAL.DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, coldImportSql).Tables[0];
 
                 ConfigColdImportXmlVO configColdImportXmlVO = new ConfigColdImportXmlVO();
                 if (customImprTable.Rows.Count > 0)

@@ -213,36 +213,36 @@ namespace JalvaTec.Services.DAO.Core
 		{
 			List<AutomaticField> list = new List<AutomaticField>();
 			var decoding = new StringReader(xml);
-			using (XmlTextReader torrelioXml2 = new XmlTextReader(decoding))
+			using (XmlTextReader reader = new XmlTextReader(decoding))
 			{
-				torrelioXml2.DtdProcessing = DtdProcessing.Prohibit;
+				reader.DtdProcessing = DtdProcessing.Prohibit;
 				// The writer indents its output, so whitespace nodes are dropped to let the
 				// back-to-back element reads land directly on name and value.
-				torrelioXml2.WhitespaceHandling = WhitespaceHandling.None;
-				torrelioXml2.ReadStartElement("automaticfields");
+				reader.WhitespaceHandling = WhitespaceHandling.None;
+				reader.ReadStartElement("automaticfields");
 				// The total attribute sits on the fields element, where the reader now stands, so
 				// it must be read before ReadStartElement moves past it; a missing attribute makes
 				// int.Parse throw.
-				int num = int.Parse(torrelioXml2["total"]);
-				torrelioXml2.ReadStartElement("fields");
-				for (int i = 0; i < num; i++)
+				int total = int.Parse(reader["total"]);
+				reader.ReadStartElement("fields");
+				for (int i = 0; i < total; i++)
 				{
 					AutomaticField automaticField = new AutomaticField();
-					torrelioXml2.ReadStartElement("field");
+					reader.ReadStartElement("field");
 					// Name and value are read by position, not by tag, so name must come before
 					// value inside each field, as EncodeAutomaticFields writes them.
-					automaticField.Name = torrelioXml2.ReadElementContentAsString();
-					automaticField.Value = torrelioXml2.ReadElementContentAsString();
-					torrelioXml2.ReadEndElement();
+					automaticField.Name = reader.ReadElementContentAsString();
+					automaticField.Value = reader.ReadElementContentAsString();
+					reader.ReadEndElement();
 					list.Add(automaticField);
 				}
 				// When the list was empty the writer emitted a self-closing fields element, so
 				// this read already consumes the closing automaticfields tag and the next read
 				// hits the end of input; the empty catch absorbs that case.
-				torrelioXml2.ReadEndElement();
+				reader.ReadEndElement();
 				try
 				{
-					torrelioXml2.ReadEndElement();
+					reader.ReadEndElement();
 				}
 				catch
 				{

@@ -549,8 +549,8 @@ namespace JalvaTec.Services.DAO.Core
                     String queryInput = $@"SELECT COUNT(JOB.ID) FROM TBNDDJOB JOB
                                         WHERE JOB.ENTRYXML LIKE '%<EventInputConnectionId>{inputId}</EventInputConnectionId>%'";
 
-                    var result2 = DataBaseHelper.ExecuteScalar(this.dbConnection, dbTransaction, CommandType.Text, queryInput);
-                    return Convert.ToInt32(result2) > 0 ? true : false;
+                    var jobCount = DataBaseHelper.ExecuteScalar(this.dbConnection, dbTransaction, CommandType.Text, queryInput);
+                    return Convert.ToInt32(jobCount) > 0 ? true : false;
                 }
             }
 
@@ -578,8 +578,8 @@ namespace JalvaTec.Services.DAO.Core
                                         WHERE JOB.ENTRYXML LIKE '%<EmailAccount>{idEmail}</EmailAccount>%' OR 
                                               JOB.ENTRYXML LIKE '%<SharedEmailAccountID>{idEmail}</SharedEmailAccountID>%'";
 
-                    var result2 = DataBaseHelper.ExecuteScalar(this.dbConnection, dbTransaction, CommandType.Text, queryXmlEntry);
-                    return Convert.ToInt32(result2) > 0 ? true : false;
+                    var jobCount = DataBaseHelper.ExecuteScalar(this.dbConnection, dbTransaction, CommandType.Text, queryXmlEntry);
+                    return Convert.ToInt32(jobCount) > 0 ? true : false;
                 }
             }
             return false;

@@ -178,13 +178,13 @@ namespace JalvaTec.Services.DAO.Core
                     else
                     {
                         /* CTe */
-                        TorrelioCteJobVO cte2 = objTorrelioJob as TorrelioCteJobVO;
-                        if (cte2 != null)
+                        TorrelioCteJobVO cteJob = objTorrelioJob as TorrelioCteJobVO;
+                        if (cteJob != null)
                         {
-                            cteFormularyXml = EncodeCTeFormulary(cte2);
+                            cteFormularyXml = EncodeCTeFormulary(cteJob);
                             // CTe jobs must have FormularyCTe set, or this dereference throws
                             // NullReferenceException.
-                            cteFormularyId = cte2.FormularyCTe.Id;
+                            cteFormularyId = cteJob.FormularyCTe.Id;
 
                             // verifica se ambiente central
                             if (JalvaTec.Services.Util.GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
@@ -192,28 +192,28 @@ namespace JalvaTec.Services.DAO.Core
                                 // The formulary type is read only in the central environment.
                                 // Elsewhere it keeps its initial value of 1, and that value is not
                                 // written at all.
-                                FormularyType = cte2.FormularyType;
+                                FormularyType = cteJob.FormularyType;
                                 // Only type 3 also encodes the landscape formulary, and then
                                 // FormularyCTeLandscape must be non-null.
-                                if (cte2.FormularyType == 3)
+                                if (cteJob.FormularyType == 3)
                                 {
-                                    cteLandscapeFormularyXml = EncodeCTeLandscapeFormulary(cte2);
-                                    cteLandscapeFormularyId = cte2.FormularyCTeLandscape.Id;
+                                    cteLandscapeFormularyXml = EncodeCTeLandscapeFormulary(cteJob);
+                                    cteLandscapeFormularyId = cteJob.FormularyCTeLandscape.Id;
                                 }
                             }
-                            B2BEmailAccountId = cte2.B2BEmailAccountId;
-                            B2BBodySubjectId = cte2.B2BBodySubjectId;
-                            NotPrintDetVag = cte2.NotPrintDetVag;
-                            HideREMDocuments = cte2.HideRemDocuments;
-                            ContingencyEpecTotalPrint = cte2.ContingencyEPECTotalPrint;
-                            addvICMSSTOnEPEC = cte2.AddvICMSSTOnEPEC;
-                            eventsJobKey = cte2.EventsJobKey;
-                            if (cte2.SVCConnection != null)
-                                svcConnectionId = ((ConnectionVO)cte2.SVCConnection).id;
+                            B2BEmailAccountId = cteJob.B2BEmailAccountId;
+                            B2BBodySubjectId = cteJob.B2BBodySubjectId;
+                            NotPrintDetVag = cteJob.NotPrintDetVag;
+                            HideREMDocuments = cteJob.HideRemDocuments;
+                            ContingencyEpecTotalPrint = cteJob.ContingencyEPECTotalPrint;
+                            addvICMSSTOnEPEC = cteJob.AddvICMSSTOnEPEC;
+                            eventsJobKey = cteJob.EventsJobKey;
+                            if (cteJob.SVCConnection != null)
+                                svcConnectionId = ((ConnectionVO)cteJob.SVCConnection).id;
 
-                            if (cte2.PowerBIConfig != null)
+                            if (cteJob.PowerBIConfig != null)
                             {
-                                fPowerBIConfig = Newtonsoft.Json.JsonConvert.SerializeObject(cte2.PowerBIConfig);
+                                fPowerBIConfig = Newtonsoft.Json.JsonConvert.SerializeObject(cteJob.PowerBIConfig);
                             }
                         }
                     }
