@@ -27,38 +27,38 @@ namespace JalvaTec.Services.Business.Cold
 	{
 		private void BuildDataList(string xmlDataDocument, ColdMetadataVO metadata, string xmlDataAuthorization, string xmlDocument, string xmlAdditionalData, List<EntryItemVO> fieldsList, IDictionary<string, ColdFieldVO> dict, bool firstPage, bool isForbidden)
 		{
-			XmlDocument xmlDocument2 = new XmlDocument();
+			XmlDocument dataDocument = new XmlDocument();
 			xmlDataDocument = this.AdjustERPControlField(xmlDataDocument);
-			xmlDocument2.LoadXml(xmlDataDocument);
-			XmlElement documentElement = xmlDocument2.DocumentElement;
+			dataDocument.LoadXml(xmlDataDocument);
+			XmlElement documentElement = dataDocument.DocumentElement;
 			// Only the first Groups element and only the first child of Groups are looked at,
 			// because both loops break after one pass. Within XMLBody, every register is scanned.
-			foreach (XmlNode childNode in documentElement.ChildNodes)
+			foreach (XmlNode groupsNode in documentElement.ChildNodes)
 			{
-				if (childNode.Name == "Groups")
+				if (groupsNode.Name == "Groups")
 				{
-					foreach (XmlNode item in childNode)
+					foreach (XmlNode formulary in groupsNode)
 					{
-						if (item.Name == "Formulary")
+						if (formulary.Name == "Formulary")
 						{
-							foreach (XmlNode childNode2 in item.ChildNodes)
+							foreach (XmlNode bodyNode in formulary.ChildNodes)
 							{
-								if (childNode2.Name == "XMLBody")
+								if (bodyNode.Name == "XMLBody")
 								{
-									foreach (XmlNode childNode3 in childNode2.ChildNodes)
+									foreach (XmlNode register in bodyNode.ChildNodes)
 									{
-										if (childNode3.Name != "register")
+										if (register.Name != "register")
 										{
 											continue;
 										}
-										foreach (XmlNode childNode4 in childNode3.ChildNodes)
+										foreach (XmlNode attributeNode in register.ChildNodes)
 										{
 											// An attribute element with no child node makes this
 											// throw. A register with two matching attribute
 											// elements is added twice.
-											if (childNode4.Name == "attribute" && dict.TryGetValue(childNode4.FirstChild.Value, out var value2))
+											if (attributeNode.Name == "attribute" && dict.TryGetValue(attributeNode.FirstChild.Value, out var field))
 											{
-												this.AddToDataList(childNode3, fieldsList, value2);
+												this.AddToDataList(register, fieldsList, field);
 											}
 										}
 									}
@@ -71,7 +71,7 @@ namespace JalvaTec.Services.Business.Cold
 					break;
 				}
 			}
-			string text = "";
+			string accessKey = "";
 			if (metadata.SpecialKind == SpecialMetadataKind.NFe)
 			{
 				if (firstPage)
@@ -89,10 +89,10 @@ namespace JalvaTec.Services.Business.Cold
 						// additional data has both tags.
 						if (xmlAdditionalData.Contains("<impressaoControlada>") && xmlAdditionalData.Contains("<PACOTE>"))
 						{
-							EntryItemVO entryItemVO = new EntryItemVO();
-							entryItemVO.FieldName = "PACKAGE";
-							entryItemVO.QueryValue = XDocument.Parse(xmlAdditionalData).FindElement("PACOTE").Value;
-							fieldsList.Add(entryItemVO);
+							EntryItemVO packageItem = new EntryItemVO();
+							packageItem.FieldName = "PACKAGE";
+							packageItem.QueryValue = XDocument.Parse(xmlAdditionalData).FindElement("PACOTE").Value;
+							fieldsList.Add(packageItem);
 						}
 					}
 				}
@@ -106,7 +106,7 @@ namespace JalvaTec.Services.Business.Cold
 						this.AddAdditionalDataItem(fieldsList, this.CompactDocument(xmlAdditionalData), metadata);
 					}
 				}
-				text = this.GetAccessKeyValue(xmlDataAuthorization, xmlDocument).Replace("NFe", "");
+				accessKey = this.GetAccessKeyValue(xmlDataAuthorization, xmlDocument).Replace("NFe", "");
 			}
 			if (metadata.SpecialKind == SpecialMetadataKind.MDFe)
 			{
@@ -124,7 +124,7 @@ namespace JalvaTec.Services.Business.Cold
 				{
 					this.AddAdditionalDataItem(fieldsList, this.CompactDocument(xmlAdditionalData), metadata);
 				}
-				text = this.GetAccessKeyValue(xmlDataAuthorization, xmlDocument).Replace("MDFe", "");
+				accessKey = this.GetAccessKeyValue(xmlDataAuthorization, xmlDocument).Replace("MDFe", "");
 			}
 			else if (metadata.SpecialKind.IsIn(SpecialMetadataKind.CTe, SpecialMetadataKind.CTeEntrada, SpecialMetadataKind.CTeOS))
 			{
@@ -142,7 +142,7 @@ namespace JalvaTec.Services.Business.Cold
 				{
 					this.AddAdditionalDataItem(fieldsList, this.CompactDocument(xmlAdditionalData), metadata);
 				}
-				text = this.GetAccessKeyValue(xmlDataAuthorization, xmlDocument).Replace("CTe", "");
+				accessKey = this.GetAccessKeyValue(xmlDataAuthorization, xmlDocument).Replace("CTe", "");
 			}
 			// Every kind except CTeEntrada, including the zero kind, gets the document, MASCARAID
 			// and HASHCODE entries. CreateInsertString adds these columns under the same
@@ -162,27 +162,27 @@ namespace JalvaTec.Services.Business.Cold
 					{
 					}
 				}
-				EntryItemVO entryItemVO2 = new EntryItemVO();
+				EntryItemVO documentItem = new EntryItemVO();
 				// Returns null when metadata has no DocumentFieldVO, so the next line then throws.
 				// The metadata must hold one.
 				DocumentFieldVO documentField = this.GetDocumentField(metadata.fields);
-				entryItemVO2.FieldName = documentField.databaseName;
+				documentItem.FieldName = documentField.databaseName;
 				bool isCTeSimp = xmlDocument.Contains("<CTeSimp");
-				string value = this.ConvertToFDF(xmlDataDocument, version, isCTeSimp);
+				string fdf = this.ConvertToFDF(xmlDataDocument, version, isCTeSimp);
 				if (!string.IsNullOrEmpty(xmlDocument))
 				{
-					value = HelperXml.ReplaceFDFCSTAndTpDocValues(value, xmlDocument);
+					fdf = HelperXml.ReplaceFDFCSTAndTpDocValues(fdf, xmlDocument);
 				}
-				entryItemVO2.QueryValue = this.CompactDocument(value);
-				fieldsList.Add(entryItemVO2);
-				EntryItemVO entryItemVO3 = new EntryItemVO();
-				entryItemVO3.FieldName = "MASCARAID";
+				documentItem.QueryValue = this.CompactDocument(fdf);
+				fieldsList.Add(documentItem);
+				EntryItemVO maskItem = new EntryItemVO();
+				maskItem.FieldName = "MASCARAID";
 				string formName = this.GetFormName(xmlDataDocument);
-				entryItemVO3.QueryValue = formName;
-				fieldsList.Add(entryItemVO3);
-				EntryItemVO entryItemVO4 = new EntryItemVO();
-				entryItemVO4.FieldName = "HASHCODE";
-				int num;
+				maskItem.QueryValue = formName;
+				fieldsList.Add(maskItem);
+				EntryItemVO hashItem = new EntryItemVO();
+				hashItem.FieldName = "HASHCODE";
+				int hash;
 				try
 				{
 					// The hash leaves out the 43 characters starting at the protocol-number
@@ -190,16 +190,16 @@ namespace JalvaTec.Services.Business.Cold
 					// HASHCODE. If the marker is missing, IndexOf gives -1 and Substring throws;
 					// the same happens if fewer than 43 characters follow it. Either way the whole
 					// value is hashed instead.
-					int num2 = entryItemVO2.QueryValue.IndexOf("(PROTCTE_INFPROT_NPROT)");
-					string oldValue = entryItemVO2.QueryValue.Substring(num2, 43);
-					num = entryItemVO2.QueryValue.Replace(oldValue, "").GetHashCode();
+					int protocolIndex = documentItem.QueryValue.IndexOf("(PROTCTE_INFPROT_NPROT)");
+					string oldValue = documentItem.QueryValue.Substring(protocolIndex, 43);
+					hash = documentItem.QueryValue.Replace(oldValue, "").GetHashCode();
 				}
 				catch
 				{
-					num = entryItemVO2.QueryValue.GetHashCode();
+					hash = documentItem.QueryValue.GetHashCode();
 				}
-				entryItemVO4.QueryValue = num.ToString();
-				fieldsList.Add(entryItemVO4);
+				hashItem.QueryValue = hash.ToString();
+				fieldsList.Add(hashItem);
 			}
 		}
 
@@ -423,29 +423,29 @@ namespace JalvaTec.Services.Business.Cold
 			XmlElement documentElement = xmlDocument.DocumentElement;
 			StringBuilder stringBuilder = new StringBuilder();
 			stringBuilder.Append("%FDF-1.2 \n 1 0 obj <</FDF<</Fields[");
-			string text = string.Empty;
-			foreach (XmlNode childNode in documentElement.ChildNodes)
+			string automaticFields = string.Empty;
+			foreach (XmlNode groupsNode in documentElement.ChildNodes)
 			{
-				if (childNode.Name == "Groups")
+				if (groupsNode.Name == "Groups")
 				{
-					foreach (XmlNode item in childNode)
+					foreach (XmlNode formulary in groupsNode)
 					{
-						if (item.Name == "Formulary")
+						if (formulary.Name == "Formulary")
 						{
 							// Automatic fields are written after the body fields inside the same
 							// Fields array.
-							text += this.GetAutomaticFields(item);
-							foreach (XmlNode childNode2 in item.ChildNodes)
+							automaticFields += this.GetAutomaticFields(formulary);
+							foreach (XmlNode bodyNode in formulary.ChildNodes)
 							{
-								if (childNode2.Name != "XMLBody")
+								if (bodyNode.Name != "XMLBody")
 								{
 									continue;
 								}
-								foreach (XmlNode childNode3 in childNode2.ChildNodes)
+								foreach (XmlNode register in bodyNode.ChildNodes)
 								{
-									if (childNode3.Name == "register")
+									if (register.Name == "register")
 									{
-										stringBuilder.Append(this.GetFDFField(childNode3));
+										stringBuilder.Append(this.GetFDFField(register));
 									}
 								}
 								break;
@@ -456,9 +456,9 @@ namespace JalvaTec.Services.Business.Cold
 					break;
 				}
 			}
-			if (!string.IsNullOrEmpty(text))
+			if (!string.IsNullOrEmpty(automaticFields))
 			{
-				stringBuilder.Append(text);
+				stringBuilder.Append(automaticFields);
 			}
 			stringBuilder.Append("]>> >>\n endobj \n trailer \n << /Root 1 0 R >> \n %%EOF");
 			string result = stringBuilder.ToString();
@@ -468,32 +468,32 @@ namespace JalvaTec.Services.Business.Cold
 
 		private string GetAutomaticFields(XmlNode node)
 		{
-			string text = string.Empty;
-			foreach (XmlNode childNode in node.ChildNodes)
+			string fields = string.Empty;
+			foreach (XmlNode headNode in node.ChildNodes)
 			{
 				// Automatic fields are read only when XMLHead is the first child of the Formulary.
 				// The loop stops after one pass either way.
-				if (childNode.Name != "XMLHead")
+				if (headNode.Name != "XMLHead")
 				{
 					break;
 				}
-				foreach (XmlNode childNode2 in childNode.ChildNodes)
+				foreach (XmlNode formNode in headNode.ChildNodes)
 				{
-					if (childNode2.Name != "Form")
+					if (formNode.Name != "Form")
 					{
 						continue;
 					}
-					foreach (XmlNode childNode3 in childNode2.ChildNodes)
+					foreach (XmlNode automaticFieldsNode in formNode.ChildNodes)
 					{
-						if (childNode3.Name != "AutomaticFields")
+						if (automaticFieldsNode.Name != "AutomaticFields")
 						{
 							continue;
 						}
-						foreach (XmlNode childNode4 in childNode3.ChildNodes)
+						foreach (XmlNode register in automaticFieldsNode.ChildNodes)
 						{
-							if (childNode4.Name == "register")
+							if (register.Name == "register")
 							{
-								text += this.GetFDFField(childNode4);
+								fields += this.GetFDFField(register);
 							}
 						}
 						break;
@@ -501,31 +501,31 @@ namespace JalvaTec.Services.Business.Cold
 				}
 				break;
 			}
-			return text;
+			return fields;
 		}
 
 		private string GetFDFField(XmlNode register)
 		{
-			string text = string.Empty;
+			string attribute = string.Empty;
 			string value = string.Empty;
-			string text2 = string.Empty;
+			string dataType = string.Empty;
 			// When a child kind repeats, the last one wins. An empty value element gives "".
 			foreach (XmlNode childNode in register.ChildNodes)
 			{
 				switch (childNode.Name)
 				{
 				case "attribute":
-					text = childNode.FirstChild.Value;
+					attribute = childNode.FirstChild.Value;
 					break;
 				case "value":
 					value = ((!childNode.HasChildNodes) ? "" : childNode.FirstChild.Value);
 					break;
 				case "datatype":
-					text2 = childNode.FirstChild.Value;
+					dataType = childNode.FirstChild.Value;
 					break;
 				}
 			}
-			switch (text2)
+			switch (dataType)
 			{
 			case "CB_128A":
 				value = BarcodeWrapper.Code128A(value);
@@ -550,18 +550,18 @@ namespace JalvaTec.Services.Business.Cold
 			}
 			// Only the value is escaped; the field name is written as is. Example: attribute X,
 			// value a(b) gives << /T(X) /V(a\(b\)) >>.
-			return "<< /T(" + text + ") /V(" + this.formateFdfValue(this.GetCodeValue(text, value)) + ") >>";
+			return "<< /T(" + attribute + ") /V(" + this.formateFdfValue(this.GetCodeValue(attribute, value)) + ") >>";
 		}
 
 		private string GetCodeValue(string attributeName, string value)
 		{
-			string text = value;
+			string codeValue = value;
 			// The lookup uses the name before the first dot. Example: IDE_TPCTE.1 is looked up as
 			// IDE_TPCTE.
-			int num = attributeName.IndexOf(".");
-			if (num != -1)
+			int dotIndex = attributeName.IndexOf(".");
+			if (dotIndex != -1)
 			{
-				attributeName = attributeName.Substring(0, num);
+				attributeName = attributeName.Substring(0, dotIndex);
 			}
 			try
 			{
@@ -569,15 +569,15 @@ namespace JalvaTec.Services.Business.Cold
 				// value is kept.
 				if (this._codeFields.Keys.Contains(attributeName) && this._codeFields[attributeName].Contains(value))
 				{
-					text = Convert.ToString(this._codeFields[attributeName][value]);
+					codeValue = Convert.ToString(this._codeFields[attributeName][value]);
 				}
 			}
 			catch
 			{
 			}
-			text = HelperXml.MakeCanonical(text);
-			text = text.Replace("TORRELIOBreakLineHere", "\n");
-			return text;
+			codeValue = HelperXml.MakeCanonical(codeValue);
+			codeValue = codeValue.Replace("TORRELIOBreakLineHere", "\n");
+			return codeValue;
 		}
 
 		private string formateFdfValue(string value)
@@ -608,7 +608,7 @@ namespace JalvaTec.Services.Business.Cold
 
 		public string CreateInsertString(ColdConnectionVO coldConnection, ColdMetadataVO metadata)
 		{
-			string arg = string.Empty;
+			string parameterPrefix = string.Empty;
 			// OLEDB, SQL Server and MySQL use the @ prefix and Oracle uses :. Any other provider
 			// gets no prefix.
 			switch (coldConnection.providerKind)
@@ -616,10 +616,10 @@ namespace JalvaTec.Services.Business.Cold
 			case DBProviders.OLEDB:
 			case DBProviders.SQLServer:
 			case DBProviders.MySql:
-				arg = "@";
+				parameterPrefix = "@";
 				break;
 			case DBProviders.Oracle:
-				arg = ":";
+				parameterPrefix = ":";
 				break;
 			}
 			// Columns and parameters are written in the same order. Example for SQL Server, fields
@@ -629,8 +629,8 @@ namespace JalvaTec.Services.Business.Cold
 			stringBuilder.Append("INSERT INTO ").Append(coldConnection.tablename.ToUpper());
 			stringBuilder.Append("(");
 			int count = metadata.fields.Count;
-			string[] array = new string[count];
-			string text;
+			string[] parameterNames = new string[count];
+			string insertCommand;
 			for (int i = 0; i < count; i++)
 			{
 				ColdFieldVO coldFieldVO = metadata.fields[i];
@@ -638,16 +638,16 @@ namespace JalvaTec.Services.Business.Cold
 				{
 					stringBuilder.Append(",");
 				}
-				string text2 = coldFieldVO.databaseName.ToUpper();
-				stringBuilder.Append(text2);
-				array[i] = arg + text2;
+				string columnName = coldFieldVO.databaseName.ToUpper();
+				stringBuilder.Append(columnName);
+				parameterNames[i] = parameterPrefix + columnName;
 			}
 			if (metadata.SpecialKind != 0)
 			{
 				string[] specialFields = ColdServiceImpl.SpecialFields;
-				foreach (string value in specialFields)
+				foreach (string specialField in specialFields)
 				{
-					stringBuilder.Append(",").Append(value);
+					stringBuilder.Append(",").Append(specialField);
 				}
 			}
 			if (metadata.AllowMultiplePages)
@@ -661,76 +661,76 @@ namespace JalvaTec.Services.Business.Cold
 				stringBuilder.Append(",MASCARAID, HASHCODE");
 			}
 			stringBuilder.Append(") VALUES(");
-			for (int k = 0; k < array.Length; k++)
+			for (int k = 0; k < parameterNames.Length; k++)
 			{
 				if (k > 0)
 				{
 					stringBuilder.Append(",");
 				}
-				stringBuilder.Append(array[k]);
+				stringBuilder.Append(parameterNames[k]);
 			}
 			if (metadata.SpecialKind != 0)
 			{
 				string[] specialFields = ColdServiceImpl.SpecialFields;
-				foreach (string value2 in specialFields)
+				foreach (string specialField in specialFields)
 				{
-					stringBuilder.Append(",").Append(arg).Append(value2);
+					stringBuilder.Append(",").Append(parameterPrefix).Append(specialField);
 				}
 			}
 			if (metadata.AllowMultiplePages)
 			{
-				stringBuilder.Append(",").Append(arg).Append("DOCSEQUENCE");
+				stringBuilder.Append(",").Append(parameterPrefix).Append("DOCSEQUENCE");
 			}
 			if (metadata.SpecialKind != SpecialMetadataKind.CTeEntrada)
 			{
-				stringBuilder.Append(",").Append(arg).Append("MASCARAID");
-				stringBuilder.Append(",").Append(arg).Append("HASHCODE");
+				stringBuilder.Append(",").Append(parameterPrefix).Append("MASCARAID");
+				stringBuilder.Append(",").Append(parameterPrefix).Append("HASHCODE");
 			}
 			stringBuilder.Append(")");
-			text = stringBuilder.ToString();
+			insertCommand = stringBuilder.ToString();
 			stringBuilder = null;
-			return text;
+			return insertCommand;
 		}
 
 		public bool ValidateInsertDocument(ColdConnectionVO coldConnection, ColdMetadataVO metadata, InsertProcessVO ipvo)
 		{
 			NameValueCollection coldFieldsFromXMLData = this.GetColdFieldsFromXMLData(ipvo.XmlData, metadata.fields);
-			List<ColdMetadataValidateDetailVO> list = this.ValidateFields(coldFieldsFromXMLData, metadata);
-			if (!IsValid(list))
+			List<ColdMetadataValidateDetailVO> validateDetails = this.ValidateFields(coldFieldsFromXMLData, metadata);
+			if (!IsValid(validateDetails))
 			{
 				StringBuilder stringBuilder = new StringBuilder();
 				stringBuilder.Append(string.Format("Problema de inserção no cold. Conexão de saída: {0} - {1} do arquivo: {2}", coldConnection.id, coldConnection.name, Path.GetFileName(ipvo.FileName)));
 				stringBuilder.Append(Environment.NewLine);
-				foreach (ColdMetadataValidateDetailVO validateDetail in list)
+				foreach (ColdMetadataValidateDetailVO validateDetail in validateDetails)
 				{
-					string arg = string.Empty;
+					string reason = string.Empty;
 					switch (validateDetail.Kind)
 					{
 					case MetadataError.FieldIsMandatory:
-						arg = "Campo obrigatório não informado.";
+						reason = "Campo obrigatório não informado.";
 						break;
 					case MetadataError.LayoutNotFound:
 						// For CTeEntrada a missing layout gives no reason, so no line is written
 						// for that field.
 						if (metadata.SpecialKind != SpecialMetadataKind.CTeEntrada)
 						{
-							arg = "O layout informado não foi cadastrado. O arquivo de layout referente a este documento deve ser importado para o sistema.";
+							reason = "O layout informado não foi cadastrado. O arquivo de layout referente a este documento deve ser importado para o sistema.";
 						}
 						break;
 					case MetadataError.MandatoryFieldWhitoutValue:
-						arg = "Campos obrigatórios não permitem valores vazios.";
+						reason = "Campos obrigatórios não permitem valores vazios.";
 						break;
 					case MetadataError.UnexpectedError:
-						arg = "Um erro inesperado ocorreu durante a operação. Contate o administrador do sistema.";
+						reason = "Um erro inesperado ocorreu durante a operação. Contate o administrador do sistema.";
 						break;
 					default:
-						arg = string.Empty;
+						reason = string.Empty;
 						break;
 					}
 					// Only fields with a reason are listed in the log message.
-					if (!string.IsNullOrEmpty(arg))
+					if (!string.IsNullOrEmpty(reason))
 					{
-						stringBuilder.Append(string.Format("Campo: {0} apresentou o seguinte problema: {1}", validateDetail.Field.name, arg)).Append(Environment.NewLine);
+						stringBuilder.Append(string.Format("Campo: {0} apresentou o seguinte problema: {1}", validateDetail.Field.name, reason)).Append(Environment.NewLine);
 					}
 				}
 				ILog logger = LogFactory.Instance.GetLogger(LogFactory.ColdLog);
@@ -743,22 +743,22 @@ namespace JalvaTec.Services.Business.Cold
 
 		public List<ColdMetadataValidateDetailVO> ValidateFields(NameValueCollection fieldsToValidate, ColdMetadataVO metadata)
 		{
-			List<ColdMetadataValidateDetailVO> list = new List<ColdMetadataValidateDetailVO>();
+			List<ColdMetadataValidateDetailVO> details = new List<ColdMetadataValidateDetailVO>();
 			foreach (ColdFieldVO field in metadata.fields)
 			{
-				ColdMetadataValidateDetailVO coldMetadataValidateDetailVO = new ColdMetadataValidateDetailVO();
-				coldMetadataValidateDetailVO.Field = field;
-				coldMetadataValidateDetailVO.Kind = MetadataError.None;
+				ColdMetadataValidateDetailVO detail = new ColdMetadataValidateDetailVO();
+				detail.Field = field;
+				detail.Kind = MetadataError.None;
 				// Document fields are generated rather than read from the data, so they are never
 				// flagged. A field that is present with an empty value counts as supplied.
 				if (field.required && !(field is DocumentFieldVO) && fieldsToValidate[field.name] == null)
 				{
-					coldMetadataValidateDetailVO.Kind = MetadataError.FieldIsMandatory;
+					detail.Kind = MetadataError.FieldIsMandatory;
 				}
 				// One detail is added per metadata field, including valid ones with Kind None.
-				list.Add(coldMetadataValidateDetailVO);
+				details.Add(detail);
 			}
-			return list;
+			return details;
 		}
 
 		private string GetFormName(string xmlData)
@@ -774,8 +774,8 @@ namespace JalvaTec.Services.Business.Cold
 		private bool GetInsertInCold(string xmlData)
 		{
 			XmlManipulation xmlManipulation = new XmlManipulation(xmlData);
-			int num = Convert.ToInt32(xmlManipulation.TagSeek("InsertInCold"));
-			return num != 0;
+			int insertInCold = Convert.ToInt32(xmlManipulation.TagSeek("InsertInCold"));
+			return insertInCold != 0;
 		}
 
 		public NameValueCollection GetColdFieldsFromXMLData(string xmlDataDocument, List<ColdFieldVO> metadataFields)
@@ -790,29 +790,29 @@ namespace JalvaTec.Services.Business.Cold
 			XmlDocument xmlDocument = new XmlDocument();
 			xmlDocument.LoadXml(xmlDataDocument);
 			XmlElement documentElement = xmlDocument.DocumentElement;
-			foreach (XmlNode childNode in documentElement.ChildNodes)
+			foreach (XmlNode groupsNode in documentElement.ChildNodes)
 			{
-				if (childNode.Name == "Groups")
+				if (groupsNode.Name == "Groups")
 				{
-					foreach (XmlNode item in childNode)
+					foreach (XmlNode formulary in groupsNode)
 					{
-						if (item.Name == "Formulary")
+						if (formulary.Name == "Formulary")
 						{
-							foreach (XmlNode childNode2 in item.ChildNodes)
+							foreach (XmlNode bodyNode in formulary.ChildNodes)
 							{
-								if (childNode2.Name == "XMLBody")
+								if (bodyNode.Name == "XMLBody")
 								{
-									foreach (XmlNode childNode3 in childNode2.ChildNodes)
+									foreach (XmlNode register in bodyNode.ChildNodes)
 									{
-										if (childNode3.Name != "register")
+										if (register.Name != "register")
 										{
 											continue;
 										}
-										foreach (XmlNode childNode4 in childNode3.ChildNodes)
+										foreach (XmlNode attributeNode in register.ChildNodes)
 										{
-											if (childNode4.Name == "attribute" && dict.TryGetValue(childNode4.FirstChild.Value, out var value))
+											if (attributeNode.Name == "attribute" && dict.TryGetValue(attributeNode.FirstChild.Value, out var value))
 											{
-												this.AddColdFieldToList(childNode3, nameValueCollection);
+												this.AddColdFieldToList(register, nameValueCollection);
 											}
 										}
 									}
@@ -832,7 +832,7 @@ namespace JalvaTec.Services.Business.Cold
 
 		private void AddColdFieldToList(XmlNode registerNode, NameValueCollection coldFields)
 		{
-			string text = string.Empty;
+			string attribute = string.Empty;
 			string value = string.Empty;
 			foreach (XmlNode childNode in registerNode.ChildNodes)
 			{
@@ -850,21 +850,21 @@ namespace JalvaTec.Services.Business.Cold
 				else if (childNode.Name == "attribute")
 				{
 					// An attribute element with no child throws here. This is not caught.
-					text = childNode.FirstChild.Value;
+					attribute = childNode.FirstChild.Value;
 				}
 			}
 			// If the same attribute appears in several registers, NameValueCollection joins the
 			// values with commas under one key.
-			coldFields.Add(text, value);
+			coldFields.Add(attribute, value);
 		}
 
 		private List<string> CreateXmlDataList(string completeXmlData, ColdMetadataVO metadata, List<string> associatedXmlDataList)
 		{
 			List<string> list = new List<string>();
 			XDocument xDocument = XDocument.Parse(completeXmlData);
-			foreach (XElement item in xDocument.FindElement("XMLDataFile").FindChildren("Groups"))
+			foreach (XElement groups in xDocument.FindElement("XMLDataFile").FindChildren("Groups"))
 			{
-				foreach (XElement item2 in item.FindChildren("Formulary"))
+				foreach (XElement formulary in groups.FindChildren("Formulary"))
 				{
 					try
 					{
@@ -873,28 +873,28 @@ namespace JalvaTec.Services.Business.Cold
 						// other value sends it to associatedXmlDataList.
 						if (metadata.SpecialKind != 0)
 						{
-							int num = Convert.ToInt32(item2.FindChild("InsertInCold").ValueOrDefault());
-							if (num == 0)
+							int insertInCold = Convert.ToInt32(formulary.FindChild("InsertInCold").ValueOrDefault());
+							if (insertInCold == 0)
 							{
 								continue;
 							}
 							// Each Formulary is wrapped as the only Formulary in its own document,
 							// so the first-Formulary walks in BuildDataList and ConvertToFDF see
 							// exactly this one.
-							StringBuilder stringBuilder = new StringBuilder().AppendFormat("<XMLDataFile><Groups>{0}</Groups></XMLDataFile>", item2.ToString());
-							if (Convert.ToInt32(item2.FindChild("IsDanfe").ValueOrDefault()) == 1)
+							StringBuilder xmlData = new StringBuilder().AppendFormat("<XMLDataFile><Groups>{0}</Groups></XMLDataFile>", formulary.ToString());
+							if (Convert.ToInt32(formulary.FindChild("IsDanfe").ValueOrDefault()) == 1)
 							{
-								list.Add(stringBuilder.ToString());
+								list.Add(xmlData.ToString());
 							}
 							else
 							{
-								associatedXmlDataList.Add(stringBuilder.ToString());
+								associatedXmlDataList.Add(xmlData.ToString());
 							}
 						}
 						else
 						{
-							StringBuilder stringBuilder2 = new StringBuilder().AppendFormat("<XMLDataFile><Groups>{0}</Groups></XMLDataFile>", item2.ToString());
-							list.Add(stringBuilder2.ToString());
+							StringBuilder xmlData = new StringBuilder().AppendFormat("<XMLDataFile><Groups>{0}</Groups></XMLDataFile>", formulary.ToString());
+							list.Add(xmlData.ToString());
 						}
 					}
 					catch
@@ -908,7 +908,7 @@ namespace JalvaTec.Services.Business.Cold
 		public void CancelDocumentInCold(ColdConnectionVO coldConnection, ColdMetadataVO metadata, List<InsertProcessVO> toProcess, IDictionary<string, string> filesToUnprocess, IDictionary<string, UpdatePending> updatePending, bool throwExceptionForEachItem)
 		{
 			ILog logger = LogFactory.Instance.GetLogger(LogFactory.ColdLog);
-			List<InsertProcessVO> list = new List<InsertProcessVO>();
+			List<InsertProcessVO> archived = new List<InsertProcessVO>();
 			ColdFieldVO cancelFieldFromMetadata = this.GetCancelFieldFromMetadata(metadata);
 			ColdFieldVO statusFieldFromMetadata = this.GetStatusFieldFromMetadata(metadata);
 			IProvider provider = this.GetProvider();
@@ -924,14 +924,14 @@ namespace JalvaTec.Services.Business.Cold
 				{
 					cancelFieldFromMetadata = null;
 					statusFieldFromMetadata = null;
-					foreach (InsertProcessVO item2 in toProcess)
+					foreach (InsertProcessVO item in toProcess)
 					{
-						logger.Debug("Iniciando processamento de arquivo: " + item2.FileName);
+						logger.Debug("Iniciando processamento de arquivo: " + item.FileName);
 						try
 						{
-							item2.DocumentKey = this.GetAccessKeyCancelamento(item2.XmlDocument);
-							string document = this.CompactDocument(item2.XmlDocument);
-							HelperXml.GetDocumentNumberFields(item2.DocumentKey, out var _, out var _, out var numero, out var autorizacao, out var _);
+							item.DocumentKey = this.GetAccessKeyCancelamento(item.XmlDocument);
+							string document = this.CompactDocument(item.XmlDocument);
+							HelperXml.GetDocumentNumberFields(item.DocumentKey, out var _, out var _, out var numero, out var autorizacao, out var _);
 							// These positions must follow the parameter order used by
 							// CreateCancelParameters. 101 is the status written for a
 							// cancellation.
@@ -941,34 +941,34 @@ namespace JalvaTec.Services.Business.Cold
 							// throws OverflowException, which the per-item catch handles.
 							dataBaseParameters[2].Value = Convert.ToInt16(numero);
 							dataBaseParameters[3].Value = Convert.ToInt32(autorizacao);
-							dataBaseParameters[4].Value = item2.DocumentKey;
-							int num = coldDAO.ExecuteCancelCommand(command, dataBaseParameters);
+							dataBaseParameters[4].Value = item.DocumentKey;
+							int affectedRows = coldDAO.ExecuteCancelCommand(command, dataBaseParameters);
 							// Runs whether or not a row matched.
-							coldDAO.UpdateLastInteraction(item2.DocumentOID, coldConnection.tablename);
+							coldDAO.UpdateLastInteraction(item.DocumentOID, coldConnection.tablename);
 							// Zero affected rows means no archived row matched this key. The file
 							// then goes to the pending list, keyed by its full path, and is not
 							// passed to the file generator.
-							if (num > 0)
+							if (affectedRows > 0)
 							{
-								logger.Debug("Documento inserido no banco: " + item2.FileName);
-								if (item2.LogDocId > 0 && item2.ProcessId > 0)
+								logger.Debug("Documento inserido no banco: " + item.FileName);
+								if (item.LogDocId > 0 && item.ProcessId > 0)
 								{
-									MessagesManager.InsertLogMessage(item2.ProcessId, item2.LogDocId, Messages.CANCELED_DOCUMENT_ARCHIVED, StatusMessages.Sucesso, null);
-									this._logDocumentService.SetAllowDelete(item2.LogDocId, true);
+									MessagesManager.InsertLogMessage(item.ProcessId, item.LogDocId, Messages.CANCELED_DOCUMENT_ARCHIVED, StatusMessages.Sucesso, null);
+									this._logDocumentService.SetAllowDelete(item.LogDocId, true);
 								}
-								list.Add(item2);
+								archived.Add(item);
 							}
 							else
 							{
-								UpdatePending updatePending2 = new UpdatePending();
-								updatePending2.FullName = Path.Combine(item2.Directory, item2.FileName);
-								updatePending[updatePending2.FullName] = updatePending2;
-								logger.InfoFormat("Autorização para o Documento {0} ainda não foi inserida. Movendo documento para a lista de pendências.", item2.FileName);
+								UpdatePending pending = new UpdatePending();
+								pending.FullName = Path.Combine(item.Directory, item.FileName);
+								updatePending[pending.FullName] = pending;
+								logger.InfoFormat("Autorização para o Documento {0} ainda não foi inserida. Movendo documento para a lista de pendências.", item.FileName);
 							}
 						}
 						catch (Exception ex)
 						{
-							logger.ErrorFormat("Não foi possível inserir cancelamento do arquivo: {0}. Erro reportado: {1}", item2.FileName, ex.Message);
+							logger.ErrorFormat("Não foi possível inserir cancelamento do arquivo: {0}. Erro reportado: {1}", item.FileName, ex.Message);
 							logger.Info(ex.StackTrace);
 							if (throwExceptionForEachItem)
 							{
@@ -976,7 +976,7 @@ namespace JalvaTec.Services.Business.Cold
 								// in this batch are not committed here.
 								throw ex;
 							}
-							filesToUnprocess[item2.FileName] = item2.FileName;
+							filesToUnprocess[item.FileName] = item.FileName;
 						}
 					}
 				}
@@ -984,7 +984,7 @@ namespace JalvaTec.Services.Business.Cold
 				// There is one transaction for the whole batch. The file-generator request is made
 				// only after the commit and gets only the items that matched a row.
 				provider.CommitTransaction(transaction);
-				CreateColdFileGeneratorRequest(coldConnection, list, logger);
+				CreateColdFileGeneratorRequest(coldConnection, archived, logger);
 			}
 		}
 	}

@@ -60,7 +60,7 @@ internal partial class ColdServiceImpl : IColdService, IBusinessService
     public bool HasRequestStatus(long requestId, RequestStatus status)
     {
         IProvider provider = this.GetProvider();
-        using (IDbConnection connection = provider.CreateConnection((string) null))
+        using (IDbConnection connection = provider.CreateConnection())
         {
             IColdDAO dao = (IColdDAO) provider.GetDAO(DAOConst.ColdDAO, connection);
             dao.DBProvider = provider;
@@ -74,7 +74,7 @@ internal partial class ColdServiceImpl : IColdService, IBusinessService
     public void InsertRequestDocument(ColdRequestDocumentVO document)
     {
         IProvider provider = this.GetProvider();
-        using (IDbConnection connection = provider.CreateConnection((string) null))
+        using (IDbConnection connection = provider.CreateConnection())
         {
             provider.OpenConnection(connection);
             IDbTransaction transaction = provider.BeginTransaction(connection);
@@ -91,7 +91,7 @@ internal partial class ColdServiceImpl : IColdService, IBusinessService
     public DataSet GetColdRegisterValues(long OID, List<string> columnsToRetrieve)
     {
         IProvider provider = this.GetProvider();
-        using (IDbConnection connection = provider.CreateConnection((string) null))
+        using (IDbConnection connection = provider.CreateConnection())
         {
             IColdDAO dao = (IColdDAO) provider.GetDAO(DAOConst.ColdDAO, connection);
             dao.DBProvider = provider;
@@ -102,29 +102,29 @@ internal partial class ColdServiceImpl : IColdService, IBusinessService
     public List<DocumentPage> RetrieveAllDocumentPages(long OID, string fdfColumn)
     {
         IProvider provider = this.GetProvider();
-        using (IDbConnection connection = provider.CreateConnection((string) null))
+        using (IDbConnection connection = provider.CreateConnection())
         {
-            IColdDAO documentPages = (IColdDAO) provider.GetDAO(DAOConst.ColdDAO, connection);
-            documentPages.DBProvider = provider;
-            return documentPages.RetrieveAllDocumentPages(OID, fdfColumn, this.ConnectionData.tablename);
+            IColdDAO dao = (IColdDAO) provider.GetDAO(DAOConst.ColdDAO, connection);
+            dao.DBProvider = provider;
+            return dao.RetrieveAllDocumentPages(OID, fdfColumn, this.ConnectionData.tablename);
         }
     }
 
     public DataSet GetOIDs(DateTime minEmissionDate)
     {
         IProvider provider = this.GetProvider();
-        using (IDbConnection connection = provider.CreateConnection((string) null))
+        using (IDbConnection connection = provider.CreateConnection())
         {
-            IColdDAO oiDs = (IColdDAO) provider.GetDAO(DAOConst.ColdDAO, connection);
-            oiDs.DBProvider = provider;
-            return oiDs.GetOIDs(this.ConnectionData.tablename, minEmissionDate);
+            IColdDAO dao = (IColdDAO) provider.GetDAO(DAOConst.ColdDAO, connection);
+            dao.DBProvider = provider;
+            return dao.GetOIDs(this.ConnectionData.tablename, minEmissionDate);
         }
     }
 
     public void DeleteDownloadRequest(long requestId)
     {
         IProvider provider = this.GetProvider();
-        using (IDbConnection connection = provider.CreateConnection((string) null))
+        using (IDbConnection connection = provider.CreateConnection())
         {
             provider.OpenConnection(connection);
             IDbTransaction transaction = provider.BeginTransaction(connection);
@@ -138,7 +138,7 @@ internal partial class ColdServiceImpl : IColdService, IBusinessService
     public DataSet GetExtraFields(long oid, string fields, string tableName)
     {
         IProvider provider = this.GetProvider();
-        using (IDbConnection connection = provider.CreateConnection((string) null))
+        using (IDbConnection connection = provider.CreateConnection())
         {
             IColdDAO dao = (IColdDAO) provider.GetDAO(DAOConst.ColdDAO, connection);
             dao.DBProvider = provider;
@@ -153,14 +153,14 @@ internal partial class ColdServiceImpl : IColdService, IBusinessService
     public DataSet ExecuteSelectCSVQuery(CSVQueryVO CSVQuery)
     {
         IProvider provider = this.GetProvider();
-        using (IDbConnection connection = provider.CreateConnection((string) null))
+        using (IDbConnection connection = provider.CreateConnection())
         {
             IColdDAO dao = (IColdDAO) provider.GetDAO(DAOConst.ColdDAO, connection);
             dao.DBProvider = provider;
             DataBaseParameters baseParameters = new DataBaseParameters();
-            foreach (JalvaTec.eForms.VO.Cold.Parameter parameters in CSVQuery.ParametersList)
+            foreach (JalvaTec.eForms.VO.Cold.Parameter queryParameter in CSVQuery.ParametersList)
             {
-                IDataParameter parameter = provider.CreateParameter(parameters.Name, (object) parameters.Value.Text, ParameterDirection.Input, (DbType) parameters.Kind);
+                IDataParameter parameter = provider.CreateParameter(queryParameter.Name, queryParameter.Value.Text, ParameterDirection.Input, (DbType) queryParameter.Kind);
                 baseParameters.Add(parameter);
             }
             return dao.ExecuteSelectQueryWithParameters(CSVQuery.Query.Text, baseParameters);
@@ -170,14 +170,14 @@ internal partial class ColdServiceImpl : IColdService, IBusinessService
     public DataSet ExecuteSelectReportQuery(ReportQueryVO reportQuery)
     {
         IProvider provider = this.GetProvider();
-        using (IDbConnection connection = provider.CreateConnection((string) null))
+        using (IDbConnection connection = provider.CreateConnection())
         {
             IColdDAO dao = (IColdDAO) provider.GetDAO(DAOConst.ColdDAO, connection);
             dao.DBProvider = provider;
             DataBaseParameters baseParameters = new DataBaseParameters();
-            foreach (JalvaTec.eForms.VO.Cold.Parameter parameters in reportQuery.ParametersList)
+            foreach (JalvaTec.eForms.VO.Cold.Parameter queryParameter in reportQuery.ParametersList)
             {
-                IDataParameter parameter = provider.CreateParameter(parameters.Name, (object) parameters.Value.Text, ParameterDirection.Input, (DbType) parameters.Kind);
+                IDataParameter parameter = provider.CreateParameter(queryParameter.Name, queryParameter.Value.Text, ParameterDirection.Input, (DbType) queryParameter.Kind);
                 baseParameters.Add(parameter);
             }
             return dao.ExecuteSelectQueryWithParameters(reportQuery.Query.Text, baseParameters);
@@ -191,12 +191,12 @@ internal partial class ColdServiceImpl : IColdService, IBusinessService
     /// </summary>
     public List<ColdFieldVO> LoadVisibleColumns(ColdMetadataVO metadata, ColdConnectionVO conn)
     {
-        List<ColdFieldVO> coldFieldVoList1 = new List<ColdFieldVO>();
+        List<ColdFieldVO> visibleColumns = new List<ColdFieldVO>();
         try
         {
-            IDictionary<string, object> dictionary = (IDictionary<string, object>) new Dictionary<string, object>();
-            List<ColdFieldVO> coldFieldVoList2 = new List<ColdFieldVO>();
-            coldFieldVoList2.Add(new ColdFieldVO()
+            IDictionary<string, object> seenNames = new Dictionary<string, object>();
+            List<ColdFieldVO> orderedFields = new List<ColdFieldVO>();
+            orderedFields.Add(new ColdFieldVO()
             {
                 IsIdentifier = true,
                 visible = false,
@@ -210,30 +210,30 @@ internal partial class ColdServiceImpl : IColdService, IBusinessService
                 foreach (ColdFieldVO field in metadata.fields)
                 {
                     if (field.Order == index)
-                        coldFieldVoList2.Add(field);
+                        orderedFields.Add(field);
                 }
             }
             // The first entry with a given name wins. Since OID is added first, a metadata field
             // also named OID is skipped. The check is case-sensitive and uses the name before any
             // lowercasing.
-            foreach (ColdFieldVO cold in coldFieldVoList2)
+            foreach (ColdFieldVO column in orderedFields)
             {
-                if (dictionary.ContainsKey(cold.databaseName))
+                if (seenNames.ContainsKey(column.databaseName))
                     continue;
-                dictionary.Add(cold.databaseName, (object) null);
+                seenNames.Add(column.databaseName, null);
                 // BLOB and LONGTEXT names are still recorded in the dictionary, but the fields are
                 // never returned for display.
-                if (cold.type != FieldType.BLOB && cold.type != FieldType.LONGTEXT)
+                if (column.type != FieldType.BLOB && column.type != FieldType.LONGTEXT)
                 {
                     // For Informix the name is lowercased on the caller's ColdFieldVO itself, so
                     // the metadata object is changed too.
                     if (conn.providerKind == DBProviders.Informix)
-                        cold.databaseName = cold.databaseName.ToLower();
-                    coldFieldVoList1.Add(cold);
+                        column.databaseName = column.databaseName.ToLower();
+                    visibleColumns.Add(column);
                 }
             }
-            dictionary.Clear();
-            dictionary = (IDictionary<string, object>) null;
+            seenNames.Clear();
+            seenNames = null;
         }
         catch (IOException ex)
         {
@@ -247,24 +247,24 @@ internal partial class ColdServiceImpl : IColdService, IBusinessService
         {
             throw new BusinessException("Um erro ocorreu ao carregar os campos para exibição.");
         }
-        return coldFieldVoList1;
+        return visibleColumns;
     }
 
     public DataSet GetXmlAdditionalData(string documentKey, string tableName)
     {
         IProvider provider = this.GetProvider();
-        using (IDbConnection connection = provider.CreateConnection((string) null))
+        using (IDbConnection connection = provider.CreateConnection())
         {
-            IColdDAO additionalData = (IColdDAO) provider.GetDAO(DAOConst.ColdDAO, connection);
-            additionalData.DBProvider = provider;
-            return additionalData.GetXmlAdditionalData(documentKey, tableName);
+            IColdDAO dao = (IColdDAO) provider.GetDAO(DAOConst.ColdDAO, connection);
+            dao.DBProvider = provider;
+            return dao.GetXmlAdditionalData(documentKey, tableName);
         }
     }
 
     public IList<ColdNFeEventVO> FindEventsByOid(long oId, string coldTableName)
     {
         IProvider provider = this.GetProvider();
-        using (IDbConnection connection = provider.CreateConnection((string) null))
+        using (IDbConnection connection = provider.CreateConnection())
         {
             IColdDAO dao = (IColdDAO) provider.GetDAO(DAOConst.ColdDAO, connection);
             dao.DBProvider = provider;
@@ -275,7 +275,7 @@ internal partial class ColdServiceImpl : IColdService, IBusinessService
     public bool EVTHasImgCom(long EventId, string tableName)
     {
         IProvider provider = this.GetProvider();
-        using (IDbConnection connection = provider.CreateConnection((string) null))
+        using (IDbConnection connection = provider.CreateConnection())
         {
             IColdDAO dao = (IColdDAO) provider.GetDAO(DAOConst.ColdDAO, connection);
             dao.DBProvider = provider;
@@ -290,18 +290,18 @@ internal partial class ColdServiceImpl : IColdService, IBusinessService
         int nSeq)
     {
         IProvider provider = this.GetProvider();
-        using (IDbConnection connection = provider.CreateConnection((string) null))
+        using (IDbConnection connection = provider.CreateConnection())
         {
-            IColdDAO forDeliveryReceiptEvent = (IColdDAO) provider.GetDAO(DAOConst.ColdDAO, connection);
-            forDeliveryReceiptEvent.DBProvider = provider;
-            return forDeliveryReceiptEvent.GetImgFromDeliveryReceiptEvent(oId, coldTableName, tpEvento, nSeq);
+            IColdDAO dao = (IColdDAO) provider.GetDAO(DAOConst.ColdDAO, connection);
+            dao.DBProvider = provider;
+            return dao.GetImgFromDeliveryReceiptEvent(oId, coldTableName, tpEvento, nSeq);
         }
     }
 
     public bool HaveEventsByOid(long oId, string coldTableName)
     {
         IProvider provider = this.GetProvider();
-        using (IDbConnection connection = provider.CreateConnection((string) null))
+        using (IDbConnection connection = provider.CreateConnection())
         {
             IColdDAO dao = (IColdDAO) provider.GetDAO(DAOConst.ColdDAO, connection);
             dao.DBProvider = provider;
@@ -315,7 +315,7 @@ internal partial class ColdServiceImpl : IColdService, IBusinessService
     public bool HaveEventsByOid(string coldTableName, params long[] oId)
     {
         IProvider provider = this.GetProvider();
-        using (IDbConnection connection = provider.CreateConnection((string) null))
+        using (IDbConnection connection = provider.CreateConnection())
         {
             IColdDAO dao = (IColdDAO) provider.GetDAO(DAOConst.ColdDAO, connection);
             dao.DBProvider = provider;
@@ -326,18 +326,18 @@ internal partial class ColdServiceImpl : IColdService, IBusinessService
     public DataSet GetEventsSummary(string coldTableName, List<string> docKeys)
     {
         IProvider provider = this.GetProvider();
-        using (IDbConnection connection = provider.CreateConnection((string) null))
+        using (IDbConnection connection = provider.CreateConnection())
         {
-            IColdDAO eventsSummary = (IColdDAO) provider.GetDAO(DAOConst.ColdDAO, connection);
-            eventsSummary.DBProvider = provider;
-            return eventsSummary.GetEventsSummary(coldTableName, docKeys);
+            IColdDAO dao = (IColdDAO) provider.GetDAO(DAOConst.ColdDAO, connection);
+            dao.DBProvider = provider;
+            return dao.GetEventsSummary(coldTableName, docKeys);
         }
     }
 
     public ColdNFeEventVO FindEventById(long eventId, string coldTableName)
     {
         IProvider provider = this.GetProvider();
-        using (IDbConnection connection = provider.CreateConnection((string) null))
+        using (IDbConnection connection = provider.CreateConnection())
         {
             IColdDAO dao = (IColdDAO) provider.GetDAO(DAOConst.ColdDAO, connection);
             dao.DBProvider = provider;
@@ -365,16 +365,16 @@ internal partial class ColdServiceImpl : IColdService, IBusinessService
         DataBaseParameters parameters = new DataBaseParameters(provider);
         foreach (InsertProcessVO insert in toProcess)
         {
-            using (IDbConnection connection = provider.CreateConnection((string) null))
+            using (IDbConnection connection = provider.CreateConnection())
             {
-                logger.Debug((object) "Abrindo conexão com o banco.");
+                logger.Debug("Abrindo conexão com o banco.");
                 provider.OpenConnection(connection);
                 IDbTransaction transaction = provider.BeginTransaction(connection);
                 IColdDAO dao = (IColdDAO) provider.GetDAO(DAOConst.ColdDAO, connection, transaction);
                 dao.DBProvider = provider;
-                using (IDbCommand idbCommand = dao.CreateNullifyParameters(parameters, coldConnection))
+                using (IDbCommand command = dao.CreateNullifyParameters(parameters, coldConnection))
                 {
-                    logger.Debug((object) ("Iniciando processamento de arquivo de inutilização: " + insert.FileName));
+                    logger.Debug("Iniciando processamento de arquivo de inutilização: " + insert.FileName);
                     try
                     {
                         // Duplicate check against the table name plus "_INUT" (T becomes T_INUT),
@@ -385,7 +385,7 @@ internal partial class ColdServiceImpl : IColdService, IBusinessService
                         long nullifyId = dao.GetNullifyID(coldConnection.tablename + "_INUT", insert.NullifyFields.Cnpj, insert.NullifyFields.NNFIni, insert.NullifyFields.NNFEnd, insert.NullifyFields.Serie, insert.NullifyFields.Model);
                         if (nullifyId > 0L)
                         {
-                            logger.ErrorFormat("A inutilização já está inserido na tabela de eventos. O arquivo {0} foi movido para a pasta de documentos não processados", (object) insert.FileName);
+                            logger.ErrorFormat("A inutilização já está inserido na tabela de eventos. O arquivo {0} foi movido para a pasta de documentos não processados", insert.FileName);
                             // Assigning through the indexer lets the same file name be listed
                             // again without an exception, which Add would throw.
                             filesToUnprocess[insert.FileName] = insert.FileName;
@@ -395,50 +395,50 @@ internal partial class ColdServiceImpl : IColdService, IBusinessService
                         {
                             // Parameter 11 takes the parsed alphanumeric CNPJ when it is not
                             // blank, and otherwise the raw CNPJ.
-                            CNPJCPFAlfanumerico alpanumericCnpj = HelperXml.GetParamsCNPJAlfa(insert.NullifyFields.Cnpj);
-                            long num = 0;
-                            parameters[0].Value = (object) insert.NullifyFields.CUf;
-                            parameters[1].Value = (object) insert.NullifyFields.Year;
+                            CNPJCPFAlfanumerico alphanumericCnpj = HelperXml.GetParamsCNPJAlfa(insert.NullifyFields.Cnpj);
+                            long cnpj = 0;
+                            parameters[0].Value = insert.NullifyFields.CUf;
+                            parameters[1].Value = insert.NullifyFields.Year;
                             // Parameter 2 is always 0 on this path.
-                            parameters[2].Value = (object) num;
-                            parameters[3].Value = (object) insert.NullifyFields.Model;
-                            parameters[4].Value = (object) insert.NullifyFields.Serie;
-                            parameters[5].Value = (object) insert.NullifyFields.NNFIni;
-                            parameters[6].Value = (object) insert.NullifyFields.NNFEnd;
-                            parameters[7].Value = (object) insert.NullifyFields.xJust;
-                            parameters[8].Value = (object) insert.NullifyFields.DhReceive;
-                            parameters[9].Value = (object) insert.NullifyFields.NProt;
+                            parameters[2].Value = cnpj;
+                            parameters[3].Value = insert.NullifyFields.Model;
+                            parameters[4].Value = insert.NullifyFields.Serie;
+                            parameters[5].Value = insert.NullifyFields.NNFIni;
+                            parameters[6].Value = insert.NullifyFields.NNFEnd;
+                            parameters[7].Value = insert.NullifyFields.xJust;
+                            parameters[8].Value = insert.NullifyFields.DhReceive;
+                            parameters[9].Value = insert.NullifyFields.NProt;
                             // The XML is compacted before it is stored.
-                            parameters[10].Value = (object) this.CompactDocument(insert.XmlDocument);
-                            parameters[11].Value = string.IsNullOrWhiteSpace(alpanumericCnpj.CnpjStr) ? (object) insert.NullifyFields.Cnpj : (object) alpanumericCnpj.CnpjStr;
-                            int affectedRows = dao.ExecuteNullifyInsertCommand(idbCommand, parameters, coldConnection.tablename + "_INUT");
+                            parameters[10].Value = this.CompactDocument(insert.XmlDocument);
+                            parameters[11].Value = string.IsNullOrWhiteSpace(alphanumericCnpj.CnpjStr) ? insert.NullifyFields.Cnpj : alphanumericCnpj.CnpjStr;
+                            int affectedRows = dao.ExecuteNullifyInsertCommand(command, parameters, coldConnection.tablename + "_INUT");
                             // When no row is affected, the file is marked unprocessed but the
                             // connector status is left alone. The commit and the file generator
                             // request below still run.
                             if (affectedRows > 0)
                             {
-                                logger.Debug((object) ("Inutilização inserida no banco: " + insert.FileName));
+                                logger.Debug("Inutilização inserida no banco: " + insert.FileName);
                                 this.UpdateConnectorStatus(insert.LogDocId, insert.ProcessId);
                             }
                             else
                             {
-                                logger.Debug((object) ("Inutilização não foi inserida no banco: " + insert.FileName));
+                                logger.Debug("Inutilização não foi inserida no banco: " + insert.FileName);
                                 filesToUnprocess[insert.FileName] = insert.FileName;
                             }
-                            logger.Debug((object) "Confirmando inserções da inutilização (Commit).");
+                            logger.Debug("Confirmando inserções da inutilização (Commit).");
                             // The commit comes before the file generator request. An exception
                             // thrown by that request reaches the catch with this insert already
                             // committed, and the file is then also marked unprocessed.
                             provider.CommitTransaction(transaction);
                             // The generator request is made per item, as a list of one element.
-                            List<InsertProcessVO> insertProcessVoList = new List<InsertProcessVO>();
-                            insertProcessVoList.Add(insert);
-                            this.CreateColdFileGeneratorRequest(coldConnection, insertProcessVoList, logger);
+                            List<InsertProcessVO> generatorItems = new List<InsertProcessVO>();
+                            generatorItems.Add(insert);
+                            this.CreateColdFileGeneratorRequest(coldConnection, generatorItems, logger);
                         }
                     }
                     catch (Exception ex)
                     {
-                        logger.ErrorFormat("Não foi possível inserir a inutilização do arquivo: {0}. Erro reportado: {1}. StackTrace: {2}.", (object) insert.FileName, (object) ex.Message, (object) ex.StackTrace);
+                        logger.ErrorFormat("Não foi possível inserir a inutilização do arquivo: {0}. Erro reportado: {1}. StackTrace: {2}.", insert.FileName, ex.Message, ex.StackTrace);
                         // When set, the exception leaves the method and the remaining items are
                         // not processed.
                         if (throwExceptionForEachItem)
@@ -459,28 +459,28 @@ internal partial class ColdServiceImpl : IColdService, IBusinessService
     {
         if (processId <= 0L || logDocId <= 0L)
             return;
-        List<long> longList1 = this._processService.GetProcessIdList(logDocId, NewProcessStatus.Processed, new ProcessorEnum[4]
+        List<long> processIds = this._processService.GetProcessIdList(logDocId, NewProcessStatus.Processed, new ProcessorEnum[4]
         {
             ProcessorEnum.CTeNullify,
             ProcessorEnum.NFeNullify,
             ProcessorEnum.CTeCancelOrInut,
             ProcessorEnum.NFeCancelOrInut
         });
-        if (!((IEnumerable<long>) longList1).Any<long>())
+        if (!processIds.Any())
             return;
         // Takes the highest process id: {12, 40, 7} gives 40.
-        long num = ((IEnumerable<long>) longList1).OrderByDescending<long, long>((Func<long, long>) (x => x)).FirstOrDefault<long>();
-        List<long> longList2 = this._logDocumentService.FindAllLogDocIDsByProcessId(num);
-        foreach (long logDocId1 in longList2)
+        long lastProcessId = processIds.OrderByDescending(x => x).FirstOrDefault();
+        List<long> logDocIds = this._logDocumentService.FindAllLogDocIDsByProcessId(lastProcessId);
+        foreach (long relatedLogDocId in logDocIds)
         {
             // Checking the status first keeps reruns from adding a second Colded message or
             // repeating SetAllowDelete.
-            if (!this._logDocumentService.HasStatus(logDocId1, LogDocumentStatusEnum.Colded))
+            if (!this._logDocumentService.HasStatus(relatedLogDocId, LogDocumentStatusEnum.Colded))
             {
                 // The message is recorded under the processId argument, not under the process id
                 // found above.
-                MessagesManager.InsertLogMessageAndStatus(processId, logDocId1, LogDocumentStatusEnum.Colded, JalvaTec.eFormsMessages.Messages.DocumentColded, JalvaTec.eFormsMessages.StatusMessages.Sucesso);
-                this._logDocumentService.SetAllowDelete(logDocId1, true);
+                MessagesManager.InsertLogMessageAndStatus(processId, relatedLogDocId, LogDocumentStatusEnum.Colded, JalvaTec.eFormsMessages.Messages.DocumentColded, JalvaTec.eFormsMessages.StatusMessages.Sucesso);
+                this._logDocumentService.SetAllowDelete(relatedLogDocId, true);
             }
         }
     }
@@ -497,7 +497,7 @@ internal partial class ColdServiceImpl : IColdService, IBusinessService
         short model)
     {
         IProvider provider = this.GetProvider();
-        using (IDbConnection connection = provider.CreateConnection((string) null))
+        using (IDbConnection connection = provider.CreateConnection())
         {
             IColdDAO dao = (IColdDAO) provider.GetDAO(DAOConst.ColdDAO, connection);
             dao.DBProvider = provider;
@@ -511,7 +511,7 @@ internal partial class ColdServiceImpl : IColdService, IBusinessService
     public string GetProcInutByID(long id)
     {
         IProvider provider = this.GetProvider();
-        using (IDbConnection connection = provider.CreateConnection((string) null))
+        using (IDbConnection connection = provider.CreateConnection())
         {
             IColdDAO dao = (IColdDAO) provider.GetDAO(DAOConst.ColdDAO, connection);
             dao.DBProvider = provider;

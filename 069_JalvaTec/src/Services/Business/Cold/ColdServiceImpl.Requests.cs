@@ -159,7 +159,7 @@ namespace JalvaTec.Services.Business.Cold
         {
             IProvider provider = GetProvider();
 
-            int num;
+            int totalRows;
             using (IDbConnection conn = provider.CreateConnection())
             {
                 provider.OpenConnection(conn);
@@ -167,11 +167,11 @@ namespace JalvaTec.Services.Business.Cold
                 IColdDAO dao = (IColdDAO)provider.GetDAO(DAOConst.ColdDAO, conn, trans);
                 dao.DBProvider = provider;
 
-                num = dao.GetTotalRows(tableName, lastId);
+                totalRows = dao.GetTotalRows(tableName, lastId);
                 provider.CommitTransaction(trans);
             }
 
-            return num;
+            return totalRows;
         }
 
         /// <summary>
