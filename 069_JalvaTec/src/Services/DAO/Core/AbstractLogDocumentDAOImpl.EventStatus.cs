@@ -335,10 +335,10 @@ namespace JalvaTec.Services.DAO.Core
 
 			foreach (DataRow row in data.Tables[0].Rows)
 			{
-				LogDocumentStatusVO status1 = new LogDocumentStatusVO();
-				FillLogDocumentStatusVO(status1, row);
+				LogDocumentStatusVO statusVO = new LogDocumentStatusVO();
+				FillLogDocumentStatusVO(statusVO, row);
 
-				statusList.Add(status1);
+				statusList.Add(statusVO);
 			}
 
 			return statusList;
@@ -363,16 +363,16 @@ namespace JalvaTec.Services.DAO.Core
 
 			DataSet data = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, query, parameters);
 
-			List<LogDocumentStatusVO> statusList1 = new List<LogDocumentStatusVO>();
+			List<LogDocumentStatusVO> lastStatus = new List<LogDocumentStatusVO>();
 			// Only the newest row is kept, so the list holds zero or one entry.
 			if (data.Tables[0].Rows.Count > 0)
 			{
 				LogDocumentStatusVO status = new LogDocumentStatusVO();
 				FillLogDocumentStatusVO(status, data.Tables[0].Rows[0]);
-				statusList1.Add(status);
+				lastStatus.Add(status);
 			}
 
-			return statusList1;
+			return lastStatus;
 		}
 
 		public List<LogDocumentStatusVO> FindAllLogDocumentStatusByKind(long logDocId, long processId, LogDocumentStatusEnum status)
@@ -392,10 +392,10 @@ namespace JalvaTec.Services.DAO.Core
 
 			foreach (DataRow row in data.Tables[0].Rows)
 			{
-				LogDocumentStatusVO status1 = new LogDocumentStatusVO();
-				FillLogDocumentStatusVO(status1, row);
+				LogDocumentStatusVO statusVO = new LogDocumentStatusVO();
+				FillLogDocumentStatusVO(statusVO, row);
 
-				statusList.Add(status1);
+				statusList.Add(statusVO);
 			}
 
 			return statusList;

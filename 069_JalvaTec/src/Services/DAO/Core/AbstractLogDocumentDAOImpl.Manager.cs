@@ -426,7 +426,7 @@ namespace JalvaTec.Services.DAO.Core
                     LastManifestation = (JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum)(r["LASTMANIFESTATION"] != null && !(r["LASTMANIFESTATION"] is DBNull) ? Convert.ToInt32(r["LASTMANIFESTATION"]) : 100),
                     LogDocumentAdjustStatus = r["CORRECTIONSTATUS"] != null && !(r["CORRECTIONSTATUS"] is DBNull) ? (JalvaTec.eForms.Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum?)Convert.ToInt32(r["CORRECTIONSTATUS"]) : (LogDocumentCorrectionStatusEnum?)null,
                     TotalValue = r["TOTALVALUE"] != null && !(r["TOTALVALUE"] is DBNull) ? Convert.ToString(r["TOTALVALUE"]) : null,
-                    TotalValueDFe = r["TOTALVALUEDFE"] != null && !(r["TOTALVALUEDFE"] is DBNull) ? Convert.ToString(r["TOTALVALUEDFE"]) : (string)null,
+                    TotalValueDFe = r["TOTALVALUEDFE"] != null && !(r["TOTALVALUEDFE"] is DBNull) ? Convert.ToString(r["TOTALVALUEDFE"]) : null,
                     XPed = Convert.ToString(r["XPED"]),
                     DestName = Convert.ToString(r["DESTNAME"]),
                 };

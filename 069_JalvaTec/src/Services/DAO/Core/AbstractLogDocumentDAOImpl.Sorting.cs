@@ -297,15 +297,15 @@ namespace JalvaTec.Services.DAO.Core
                     DataBaseParameters param = new DataBaseParameters(JalvaTec.Core.DAL.DatabaseContext.Instance.Provider);
                     param.Add("PROCESSID", Convert.ToInt32(row["PROCESSID"]));
 
-                    DataSet ds1 = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sqlStatus.ToString(), param);
+                    DataSet eventData = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sqlStatus, param);
 
                     List<int> csstats = new List<int>();
                     // Rows come newest EVENTID first, and the loop breaks after one, so only the
                     // latest event's CSTAT is checked. A document with no events leaves the list
                     // empty and its process is kept.
-                    foreach (DataRow r in ds1.Tables[0].Rows)
+                    foreach (DataRow eventRow in eventData.Tables[0].Rows)
                     {
-                        csstats.Add(GetInt(r["CSTAT"]));
+                        csstats.Add(GetInt(eventRow["CSTAT"]));
                         break;
                     }
 
