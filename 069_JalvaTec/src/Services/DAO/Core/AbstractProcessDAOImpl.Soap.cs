@@ -59,14 +59,14 @@ namespace JalvaTec.Services.DAO.Core
 
             DataBaseParameters dbParameters = new DataBaseParameters(DatabaseContext.Instance.Provider)
             {
-                { "TIPOFILIAL", (object) soap.TipoFilial },
-                { "DATA", (object) soap.Data },
-                { "ENVELOPE", (object) soap.Envelope },
-                { "RETORNO", (object) soap.Retorno },
-                { "STATUS", (object) soap.Status },
-                { "CHAVE", (object) soap.Chave },
-                { "TIPOPROCESSO", (object) soap.TipoProcesso },
-                { "XML", (object) soap.Xml }
+                { "TIPOFILIAL", soap.TipoFilial },
+                { "DATA", soap.Data },
+                { "ENVELOPE", soap.Envelope },
+                { "RETORNO", soap.Retorno },
+                { "STATUS", soap.Status },
+                { "CHAVE", soap.Chave },
+                { "TIPOPROCESSO", soap.TipoProcesso },
+                { "XML", soap.Xml }
             };
 
             // All four issuer parameters must always be bound, with values or DBNull, because the
@@ -80,10 +80,10 @@ namespace JalvaTec.Services.DAO.Core
             }
             else
             {
-                dbParameters.Add("CNPJSTR", (object)DBNull.Value);
-                dbParameters.Add("CNPJBASE", (object)DBNull.Value);
-                dbParameters.Add("CNPJORDEM", (object)DBNull.Value);
-                dbParameters.Add("CNPJDV", (object)DBNull.Value);
+                dbParameters.Add("CNPJSTR", DBNull.Value);
+                dbParameters.Add("CNPJBASE", DBNull.Value);
+                dbParameters.Add("CNPJORDEM", DBNull.Value);
+                dbParameters.Add("CNPJDV", DBNull.Value);
             }
 
             // The insert runs on the DAO's current connection and transaction.
