@@ -34,15 +34,15 @@
               // "NFe3519" becomes "3519". The stripped key is used for the id, chNFe and the
               // return block, so all three stay consistent.
               docKey = docKey.Replace("NFe", "");
-              NfeProcEventoNFeVO procEventoNFe1 = new NfeProcEventoNFeVO();
-              procEventoNFe1.versao = conn.CabEvents;
-              EventoNFe evento1 = new EventoNFe();
-              evento1.versao = conn.CabEvents;
+              NfeProcEventoNFeVO procEvento = new NfeProcEventoNFeVO();
+              procEvento.versao = conn.CabEvents;
+              EventoNFe eventoNFe = new EventoNFe();
+              eventoNFe.versao = conn.CabEvents;
               NFeInfEvento nfeInfEvento = new NFeInfEvento();
               // The id is "ID" + event type + key + sequence as two digits. With key "3519" this
               // gives "ID210210351901". If tpEvento or nSeqEvento below change, this string has to
               // change with them, or the id no longer matches the fields.
-              nfeInfEvento.id = string.Format("ID210210{0}01", (object)docKey);
+              nfeInfEvento.id = string.Format("ID210210{0}01", docKey);
               nfeInfEvento.cOrgao = conn.uf.ToString();
               nfeInfEvento.tpAmb = conn.ambientType.ToString();
               nfeInfEvento.cnpj = "00000000000000";
@@ -54,13 +54,13 @@
               nfeInfEvento.tpEvento = "210210";
               nfeInfEvento.nSeqEvento = "1";
               nfeInfEvento.verEvento = conn.CabEvents;
-              evento1.infEvento = nfeInfEvento;
+              eventoNFe.infEvento = nfeInfEvento;
               DetEventoNFeOperationKnowledge eventoNfeOperationKnowledge = new DetEventoNFeOperationKnowledge();
               eventoNfeOperationKnowledge.versao = conn.CabEvents;
               // Only null gets the default description. An empty string passes through as an empty
               // descEvento.
               eventoNfeOperationKnowledge.descEvento = descEvento ?? "Ciencia da Operacao";
-              (evento1.infEvento as NFeInfEvento).detEvento = eventoNfeOperationKnowledge;
+              (eventoNFe.infEvento as NFeInfEvento).detEvento = eventoNfeOperationKnowledge;
               NFeRetEventoVO nfeRetEventoVO = new NFeRetEventoVO();
               nfeRetEventoVO.versao = conn.CabEvents;
               // The return block's infEvento has to be created here before its fields are set.
@@ -77,20 +77,20 @@
               nfeRetEventoVO.infEvento.dhRegEvento = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ssK");
               // The event and return blocks are attached only after both are fully filled, so the
               // serializer sees the complete tree.
-              procEventoNFe1.evento = evento1;
-              procEventoNFe1.retEvento = nfeRetEventoVO;
+              procEvento.evento = eventoNFe;
+              procEvento.retEvento = nfeRetEventoVO;
               // An unset Id serializes as an empty attribute. Removing the exact text ' Id=""'
               // (with its leading space) keeps a blank Id out of the output. This has to happen
               // before the empty-tag pass, which works on elements.
-              string procEventoNFe2 = CoreUtil.SerializeWithoutNamespace((object)procEventoNFe1).Replace(" Id=\"\"", "");
-              string str1 = HelperXml.RemoveEmptyTagFromXml(procEventoNFe2);
+              string serialized = CoreUtil.SerializeWithoutNamespace(procEvento).Replace(" Id=\"\"", "");
+              string withoutEmptyTags = HelperXml.RemoveEmptyTagFromXml(serialized);
               // This drops anything the serializer writes before the root element, such as an XML
               // declaration. If "<procEventoNFe" is missing, IndexOf returns -1 and Substring
               // throws ArgumentOutOfRangeException.
-              string str2 = str1.Substring(str1.IndexOf("<procEventoNFe"));
+              string fromRoot = withoutEmptyTags.Substring(withoutEmptyTags.IndexOf("<procEventoNFe"));
               // Namespaces are added only at the end, because serialization runs without them and
               // the trimming above searches for the bare element name.
-              return DataServiceHelper.InsertXmlnsNFeTags(str2);
+              return DataServiceHelper.InsertXmlnsNFeTags(fromRoot);
           }
 
           /// <summary>
