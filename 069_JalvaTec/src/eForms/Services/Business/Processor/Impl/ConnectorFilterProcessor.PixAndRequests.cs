@@ -205,16 +205,16 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
         /// </summary>
         private string CheckPixData(XDocument extraDoc, XElement document)
         {
-            var hash = GetPixTags();
-            var array = extraDoc.Root.Element("pix").Element("dados");
+            var pixTags = GetPixTags();
+            var pixData = extraDoc.Root.Element("pix").Element("dados");
 
-            foreach (var item in hash)
+            foreach (var item in pixTags)
             {
-                if (array.Element(item.Key) == null)
-                    array.Add(new XElement(item.Key));
+                if (pixData.Element(item.Key) == null)
+                    pixData.Add(new XElement(item.Key));
 
-                if (array.Element(item.Key).Value.IsNullOrWhiteSpace())
-                    array.Element(item.Key).Value = document.XPathSelectElement(item.Value)?.Value ?? "";
+                if (pixData.Element(item.Key).Value.IsNullOrWhiteSpace())
+                    pixData.Element(item.Key).Value = document.XPathSelectElement(item.Value)?.Value ?? "";
             }
             return extraDoc.Root.Element("pix").ToString();
         }
