@@ -578,8 +578,8 @@ namespace JalvaTec.eForms.Services.Business.Events
                 // 3-digit padding and anything else gives 2. For example, seq "1" becomes "001"
                 // against a 55-character Id and "01" against a 54-character one. An Id shorter
                 // than 52 characters throws and returns false.
-                int val = idEvent.Substring(52).Length == 3 ? 3 : 2;
-                var validEventID = string.Format("ID{0}{1}{2}", event_tpEvento, event_chMDFe, event_nSeqEvento.PadLeft(val, '0'));
+                int seqDigits = idEvent.Substring(52).Length == 3 ? 3 : 2;
+                var validEventID = string.Format("ID{0}{1}{2}", event_tpEvento, event_chMDFe, event_nSeqEvento.PadLeft(seqDigits, '0'));
 
                 return idEvent == validEventID;
             }

@@ -29,7 +29,7 @@ namespace JalvaTec.eForms.Services.Business.Events
 {
     public static partial class EventsHelper
     {
-        #region EFORMS-4 - Processamento de eventos pendentes
+        #region Processamento de eventos pendentes
 
         /// <summary>
         /// Gera processo de evento de operação não realizada
@@ -246,7 +246,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                 }
             }
         }
-        #endregion EFORMS-4 - Processamento de eventos pendentes
+        #endregion Processamento de eventos pendentes
 
         #region Converter pedido de eventos
 
