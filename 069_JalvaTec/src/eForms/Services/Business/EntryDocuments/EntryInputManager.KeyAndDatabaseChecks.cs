@@ -21,7 +21,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
         /// </summary>
         private bool ValidateDocKey(FileItem currentFile)
         {
-            _log.Debug((object)"Validando se a chave de acesso do documento é a mesma da autorização");
+            _log.Debug("Validando se a chave de acesso do documento é a mesma da autorização");
             string cKeyDoc1 = string.Empty;
             string cKeyDoc2 = string.Empty;
             // XDocument.Parse throws an XmlException on malformed content. It is not caught here.
@@ -56,7 +56,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
             if (cKeyDoc1 != cKeyDoc2)
             {
                 currentFile.RejectReason = RejectMessages.DivergenceInKey;
-                _log.DebugFormat("O documento {0} possui a chave de acesso do documento diferente da chave de acesso da autorização.", (object)currentFile.AcessKey);
+                _log.DebugFormat("O documento {0} possui a chave de acesso do documento diferente da chave de acesso da autorização.", currentFile.AcessKey);
                 return false;
             }
 
@@ -67,13 +67,13 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
         /// </summary>
         private bool ValidateJobConfig(FileItem currentFile)
         {
-            _log.Debug((object)"Validando se o Job permite processamento de eventos");
+            _log.Debug("Validando se o Job permite processamento de eventos");
             if (currentFile.ProcessType.IsEqualsAny(ProcessorEnum.EntrySearchEventsNFe, ProcessorEnum.EntrySearchEventsCTe, ProcessorEnum.EntrySearchEventsCTeOS))
             {
                 if (!currentFile.Job.ProcessEvents)
                 {
                     currentFile.RejectReason = RejectMessages.EventsDisabled;
-                    _log.DebugFormat("O Job {0} não permite processamento de eventos. Chave do documento rejeitado: {1} .", (object)currentFile.Job.jobName, (object)currentFile.AcessKey);
+                    _log.DebugFormat("O Job {0} não permite processamento de eventos. Chave do documento rejeitado: {1} .", currentFile.Job.jobName, currentFile.AcessKey);
                     return false;
                 }
             }
@@ -85,7 +85,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
         /// </summary>
         private bool ValidateDocInDatabase(FileItem currentFile)
         {
-            _log.Debug((object)"Validando se o documento consta na base de processamento");
+            _log.Debug("Validando se o documento consta na base de processamento");
             if (currentFile.ProcessType.IsEqualsAny(ProcessorEnum.EntrySearchEventsNFe, ProcessorEnum.EntrySearchEventsCTe, ProcessorEnum.EntrySearchEventsCTeOS))
             {
                 List<LogDocumentVO> logDocumentVOList = this._logDocumentService.FindLogDocumentsByKeyInEntryJobs(currentFile.AcessKey);
@@ -122,7 +122,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
 					// Outside the central environment, an event for an unknown document is
 					// rejected.
 					currentFile.RejectReason = RejectMessages.DocumentNotFound;
-					_log.DebugFormat("O documento {0} não consta na base de processamento.", (object)currentFile.AcessKey);
+					_log.DebugFormat("O documento {0} não consta na base de processamento.", currentFile.AcessKey);
 					return false;
                 }
                 
