@@ -82,9 +82,9 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
                         string strProcessName = instance.ServiceName + " /A";
                         Utility.ExecuteProcess(strExeFilePath, strProcessName);
 
-                        string strExeFilePath2 = Path.Combine(RegConfig.Instance.InstallLocation, "Componentes\\", "ToolSI.exe");
+                        string toolSIFilePath = Path.Combine(RegConfig.Instance.InstallLocation, "Componentes\\", "ToolSI.exe");
                         strProcessName = "/s /u /Name:" + instance.ServiceName;
-                        Utility.ExecuteProcess(strExeFilePath2, strProcessName);
+                        Utility.ExecuteProcess(toolSIFilePath, strProcessName);
 
                         string path = "eFormsEntry" + instance.ControlId.ToString();
                         string completePathNewEntry = Path.Combine(RegConfig.Instance.EntryDocumentsFolder, path);
@@ -119,9 +119,9 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
                         // written back is "1". The count is stored as a string, and a non-numeric
                         // value makes int.Parse throw here, after the service has already been
                         // uninstalled and its folder deleted.
-                        int num2 = int.Parse(oDest.GetValue("InstanceTotal", 2).ToString());
-                        num2--;
-                        oDest.SetValue("InstanceTotal", num2.ToString());
+                        int instanceTotal = int.Parse(oDest.GetValue("InstanceTotal", 2).ToString());
+                        instanceTotal--;
+                        oDest.SetValue("InstanceTotal", instanceTotal.ToString());
                     }
 
                     // The database record is removed only after the service cleanup has finished
