@@ -447,12 +447,12 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
                     }
                 }
             }
-            catch (Exception ex1)
+            catch (Exception ex)
             {
                 // This catch handles a failure of the TableExists check itself. A
                 // failure to create the table is handled by the inner catch.
                 Infra.Utility.ShowMessageBox(String.Format("A conexão Cold '{0}' não pode ser ligada ao job, pois não foi possível\nconectar no seu banco de dados para verificar a estrutura de armazenamento de eventos.", con.name), Main.MessageEnum.Warning);
-                uUtil.WriteExceptionOnEventViewer(ex1, "JalvaTec eForms Connector Settings");
+                uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec eForms Connector Settings");
                 return false;
             }
             return true;
@@ -770,10 +770,10 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
                             }
                         }
                     }
-                    catch (Exception ex1)
+                    catch (Exception ex)
                     {
                         Infra.Utility.ShowMessageBox(String.Format("A opção 'Processar eventos' não pode ser habilitada no job, pois não foi possível\nconectar no banco de dados da conexão Cold '{0}' para verificar a\nestrutura de armazenamento de eventos.", con.name), Main.MessageEnum.Warning);
-                        uUtil.WriteExceptionOnEventViewer(ex1, "JalvaTec eForms Connector Settings");
+                        uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec eForms Connector Settings");
                         e.Cancel = true;
                     }
                 }

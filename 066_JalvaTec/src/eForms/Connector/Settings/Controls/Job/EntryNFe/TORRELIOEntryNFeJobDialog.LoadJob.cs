@@ -458,7 +458,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
                 {
                     // Holds the previous value of the setting flag, which is restored after the
                     // controls are filled.
-                    var s = false;
+                    var previousSetting = false;
 
                     // In a central environment the combos and text boxes are not touched.
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
@@ -469,7 +469,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
                     {
                         _job.XMLConfig = _formularyControl.Get(_job.XMLConfig);
 
-                        s = setting;
+                        previousSetting = setting;
 
                         setting = true;
 
@@ -491,7 +491,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
                         // Without a Cold connection, layouts are typed in by hand. Only empty
                         // names and zero or empty quantities are filled, so entries already in the
                         // form are kept.
-                        s = setting;
+                        previousSetting = setting;
                         setting = true;
                         if (string.IsNullOrEmpty(txtDanfe1.Text))
                         {
@@ -515,7 +515,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
                         }
                     }
 
-                    setting = s;
+                    setting = previousSetting;
                 }
             }
         }
@@ -530,13 +530,13 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
             {
                 if (!string.IsNullOrEmpty(_job.XMLConfig.Formulary1))
                 {
-                    var s = false;
+                    var previousSetting = false;
 
                     // With a Cold connection, the saved names are selected in the combos. Each
                     // name must match an item added by BindComboBox.
                     if (_job.XMLConfig.NFeColdConnectionID > 0)
                     {
-                        s = setting;
+                        previousSetting = setting;
 
                         // Raised so the selection changes below are treated as loading, not as
                         // user edits.
@@ -559,7 +559,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
                     {
                         // Only empty names and zero or empty quantities are filled, so values the
                         // user already typed are kept.
-                        s = setting;
+                        previousSetting = setting;
                         setting = true;
                         if (string.IsNullOrEmpty(txtDanfe1.Text))
                         {
@@ -583,7 +583,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
                         }
                     }
 
-                    setting = s;
+                    setting = previousSetting;
                 }
             }
         }
