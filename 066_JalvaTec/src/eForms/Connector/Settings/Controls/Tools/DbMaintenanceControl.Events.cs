@@ -770,9 +770,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
         }
         private void btnAddJob_Click(object sender, EventArgs e)
         {
-            var test = TestConnection(_databaseConnectionConfig, false);
-
-            if (test)
+            if (TestConnection(_databaseConnectionConfig, false))
             {
                 // SQL Server Express Edition has no SQL Server Agent, so jobs cannot be scheduled
                 // there. The edition is compared in lower case.
@@ -785,8 +783,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                 // Scheduling requires the cleaning procedures to be installed already.
                 if (_dbMaintenanceService.CleaningProceduresExist())
                 {
-                    var DbCleaningScheduleDialog = new DbCleaningScheduleDialog(_dbCleaningParams.Version, _databaseConnectionConfig, _originalUser, JobTypeEnum.Cleaning);
-                    DbCleaningScheduleDialog.ShowDialog();
+                    var form = new DbCleaningScheduleDialog(_dbCleaningParams.Version, _databaseConnectionConfig, _originalUser, JobTypeEnum.Cleaning);
+                    form.ShowDialog();
                     // The jobs grid is reloaded after the dialog closes, whatever the user chose.
                     LoadCleaningJobsGrid();
                 }
