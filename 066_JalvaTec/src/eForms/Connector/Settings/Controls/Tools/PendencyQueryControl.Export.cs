@@ -85,29 +85,29 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
 
                         StringBuilder sb = new StringBuilder();
 
-                        foreach (var t in list)
+                        foreach (var document in list)
                         {
-                            int lastRelevantCStat = t.GetLastRelevantCStat();
+                            int lastRelevantCStat = document.GetLastRelevantCStat();
                             // A cStat of -1 means there is none, and the column is left empty.
                             var cStat = lastRelevantCStat != -1 ? lastRelevantCStat.ToString() : string.Empty;
 
-                            if (!dictSimpleJob.ContainsKey(t.JobId))
-                                dictSimpleJob.Add(t.JobId, _jobService.GetSimpleJob(Convert.ToInt32(t.JobId)).JobName);
+                            if (!dictSimpleJob.ContainsKey(document.JobId))
+                                dictSimpleJob.Add(document.JobId, _jobService.GetSimpleJob(Convert.ToInt32(document.JobId)).JobName);
 
-                            string jobName = dictSimpleJob[t.JobId];
+                            string jobName = dictSimpleJob[document.JobId];
 
                             // The document line leaves the message columns empty; each logged
                             // message follows on its own line carrying only the access key and the
                             // message fields.
-                            sb.AppendLine(string.Format(line, jobName, t.DocNumber, t.DocSeries, t.DocKey, t.ShowDate, t.GetStatus(), cStat, string.Empty, string.Empty, string.Empty));
+                            sb.AppendLine(string.Format(line, jobName, document.DocNumber, document.DocSeries, document.DocKey, document.ShowDate, document.GetStatus(), cStat, string.Empty, string.Empty, string.Empty));
 
-                            List<LogDocumentMessageVO> logMessages = _logDocumentService.FindAllMessagesByDocumentId(t.DocumentId);
+                            List<LogDocumentMessageVO> logMessages = _logDocumentService.FindAllMessagesByDocumentId(document.DocumentId);
 
                             if (logMessages.Count > 0)
                             {
                                 foreach (LogDocumentMessageVO msg in logMessages)
                                 {
-                                    sb.AppendLine(string.Format(line, string.Empty, string.Empty, string.Empty, t.DocKey, string.Empty, string.Empty, string.Empty, msg.MessageDesc, msg.Status, msg.MessageDate));
+                                    sb.AppendLine(string.Format(line, string.Empty, string.Empty, string.Empty, document.DocKey, string.Empty, string.Empty, string.Empty, msg.MessageDesc, msg.Status, msg.MessageDate));
                                 }
                             }
                         }
