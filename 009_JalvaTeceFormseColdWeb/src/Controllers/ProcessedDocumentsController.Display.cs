@@ -44,7 +44,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                     }
 
                     _showData = true;
-                    var objean = new XmlManipulation();
+                    var xmlUtil = new XmlManipulation();
                     var metadata = StoreContext.GetMetadataByName(this, StoreContext.GetSelectedMetadataName(this));
                     string statusfield = string.Empty;
                     string xmlfieldAuthorization = string.Empty;
@@ -114,15 +114,15 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                         // and the stylesheet match the elements.
                         xmlContent = uUtil.RemoveNamespaceFromXml(HelperXml.RemovePrefixesFromXml(xmlContent));
 
-                        objean.ExecuteXMLReader(xmlContent, "NFe", "NFe", true);
-                        xmlContent = objean.XMLResult;
+                        xmlUtil.ExecuteXMLReader(xmlContent, "NFe", "NFe", true);
+                        xmlContent = xmlUtil.XMLResult;
                         // The stylesheet is picked by the infNFe version attribute. A version v
                         // gives the prefix followed by v and ".xslt", so an unknown version points
                         // to a stylesheet name with no file behind it.
                         _xslUrl = _nfeTransformSourcePrefixP + GetDocumentVersion(xmlContent, "infNFe") + ".xslt";
                         xmlContent = FormatDate(xmlContent);
-                        string dig = objean.TagSeek(xmlContent, "DigestValue");
-                        string idKeyField = objean.TagSeekAttribute(xmlContent, "infNFe", "Id");
+                        string dig = xmlUtil.TagSeek(xmlContent, "DigestValue");
+                        string idKeyField = xmlUtil.TagSeekAttribute(xmlContent, "infNFe", "Id");
                         string emissionMode = UtilityWeb.GetEmissionTypeFromDocKey(idKeyField);
 
                         //Check CancellEvent
@@ -195,8 +195,8 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                         {
                             // This runs after the cancellation merge, so a cancelled document
                             // takes its cStat and xMotivo from the combined protNFe.
-                            xmlContent = AddStatusAndDigestValueTagsToXML(xmlContent, objean.TagSeek(contentAuthorization, "cStat"),
-                            objean.TagSeek(contentAuthorization, "xMotivo"), dig, "infNFe");
+                            xmlContent = AddStatusAndDigestValueTagsToXML(xmlContent, xmlUtil.TagSeek(contentAuthorization, "cStat"),
+                            xmlUtil.TagSeek(contentAuthorization, "xMotivo"), dig, "infNFe");
                         }
                         
 
@@ -267,7 +267,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                         if (metadata.SpecialKind == SpecialMetadataKind.CTeOS)
                             _xslUrl = _cteOSTransformSourcePrefixP + GetDocumentVersion(xmlContent, "infCte") + ".xslt";
 
-                        string idKeyField = objean.TagSeekAttribute(xmlContent, "infCte", "Id");
+                        string idKeyField = xmlUtil.TagSeekAttribute(xmlContent, "infCte", "Id");
                         string emissionMode = UtilityWeb.GetEmissionTypeFromDocKey(idKeyField);
                         // For CTe kinds the status comes straight from the row, with an empty
                         // description and no digest value.
@@ -376,12 +376,12 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
 
                         xmlContent = uUtil.RemoveNamespaceFromXml(HelperXml.RemovePrefixesFromXml(xmlContent));
 
-                        objean.ExecuteXMLReader(xmlContent, "MDFe", "MDFe", true);
-                        xmlContent = objean.XMLResult;
+                        xmlUtil.ExecuteXMLReader(xmlContent, "MDFe", "MDFe", true);
+                        xmlContent = xmlUtil.XMLResult;
                         _xslUrl = _mdfeTransformSourcePrefixP + GetDocumentVersion(xmlContent, "infMDFe") + ".xslt";
                         xmlContent = FormatDate(xmlContent);
-                        string dig = objean.TagSeek(xmlContent, "DigestValue");
-                        string idKeyField = objean.TagSeekAttribute(xmlContent, "infMDFe", "Id");
+                        string dig = xmlUtil.TagSeek(xmlContent, "DigestValue");
+                        string idKeyField = xmlUtil.TagSeekAttribute(xmlContent, "infMDFe", "Id");
                         string emissionMode = UtilityWeb.GetEmissionTypeFromDocKey(idKeyField);
 
                         // For MDFe, events are queried even when the metadata has no event flag.
@@ -457,8 +457,8 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
 
                         // The status and reason are read after both merges, so they come from the
                         // combined protMDFe.
-                        xmlContent = AddStatusAndDigestValueTagsToXML(xmlContent, objean.TagSeek(contentAuthorization, "cStat")
-                        , objean.TagSeek(contentAuthorization, "xMotivo"), dig, "infMDFe");
+                        xmlContent = AddStatusAndDigestValueTagsToXML(xmlContent, xmlUtil.TagSeek(contentAuthorization, "cStat")
+                        , xmlUtil.TagSeek(contentAuthorization, "xMotivo"), dig, "infMDFe");
 
                         int tableIndex = 0;
                         for (tableIndex = 0; tableIndex < tbl.Rows.Count; tableIndex++)

@@ -325,8 +325,8 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             ColdUserEntityDTO currentUser = StoreContext.GetCurrentUser(this);
             IUserService userService = (IUserService)ConnectorServiceFactory.Instance.GetService(ServiceConst.User);
 
-            int c = userService.CountUserEmailAccounts(currentUser.Id, currentUser.GroupIdList);
-            return (c > 0);
+            int emailAccountCount = userService.CountUserEmailAccounts(currentUser.Id, currentUser.GroupIdList);
+            return (emailAccountCount > 0);
         }
 
         private void SetActionsConfig(UserConfigVO config)

@@ -64,11 +64,11 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                 int countInfPrazo = 1;
                 int countItensAverbados = 1;
                 int countAlvarisEntregues = 1;
-                string tdocs = liColdNFeEvent[i].XmlProcEvento;
+                string eventXml = liColdNFeEvent[i].XmlProcEvento;
                 // The event XML is stripped of namespace prefixes and namespaces before parsing,
                 // so every FindElement/FindElements call below can use bare local names such as
                 // "infEvento".
-                XDocument root = XDocument.Parse(uUtil.RemoveNamespaceFromXml(JalvaTec.Services.Util.HelperXml.RemovePrefixesFromXml(tdocs)));
+                XDocument root = XDocument.Parse(uUtil.RemoveNamespaceFromXml(JalvaTec.Services.Util.HelperXml.RemovePrefixesFromXml(eventXml)));
 
                 #region First Cycle
                 

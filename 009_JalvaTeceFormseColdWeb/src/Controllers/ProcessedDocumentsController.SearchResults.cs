@@ -690,11 +690,11 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             var content = new XmlManipulation();
             content.ExecuteXMLReader(xml, retCancTag, retCancTag, true);
 
-            var cont = content.XMLResult;
+            var retCancXml = content.XMLResult;
             var content2 = new XmlManipulation();
             // The infCanc block is taken from inside the extracted cancellation element, so an
             // infCanc found elsewhere in the XML is not used.
-            content2.ExecuteXMLReader(cont, "infCanc", "infCanc", true);
+            content2.ExecuteXMLReader(retCancXml, "infCanc", "infCanc", true);
 
             return content2.XMLResult;
         }
