@@ -234,7 +234,7 @@ namespace eMonitor.Controllers
                     return JsonValidationError("", "Ação indisponível para documentos MDF-e");
                 }
 
-                int cont = 0, cont2 = 0;
+                int successCount = 0, errorCount = 0;
                 #region Search events
 
                 var service = (ITorrelioJobService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TorrelioJob);
@@ -293,27 +293,27 @@ namespace eMonitor.Controllers
 
                         if (success)
                         {
-                            cont++;
+                            successCount++;
                             log.DebugFormat("Busca de eventos para o documento (LogDocId: {0}) gerada com sucesso.", doc.DocumentId);
                             Helper.LogAction(doc.DocumentId, ActionEnum.SearchEvents);
                         }
                         else
                         {
-                            cont2++;
+                            errorCount++;
                             log.DebugFormat("Não foi possivel gerar a busca de eventos para o documento (LogDocId: {0}).", doc.DocumentId);
                         }
                     }
                     catch (Exception ex)
                     {
-                        cont2++;
+                        errorCount++;
                         log.ErrorFormat("Erro ao gerar a busca de eventos para o documento (LogDocId: {0}). Detalhes: {1}", doc.DocumentId, ex);
                     }
                 }
 
                 #endregion
 
-                // As in Reject, cont is the number of successes and cont2 the number of failures.
-                result = SetResultOperation(ref result, cont2 > 0, "Information", String.Format(Language.EntryDocumentsSearchEventsActionMsg_002, cont, cont2), String.Format(Language.EntryDocumentsSearchEventsActionMsg_001, cont));
+                // As in Reject, one counter holds the successes and the other the failures.
+                result = SetResultOperation(ref result, errorCount > 0, "Information", String.Format(Language.EntryDocumentsSearchEventsActionMsg_002, successCount, errorCount), String.Format(Language.EntryDocumentsSearchEventsActionMsg_001, successCount));
             }
             catch (Exception ex)
             {
