@@ -135,7 +135,7 @@ namespace eMonitor.Controllers
 						process = processService.GetProcessList(document.DocumentId, enums.ToArray()).First();
 				}
 
-			string text = string.Empty;
+			string fileContent = string.Empty;
 			bool simpleFileName = false;
 			switch(document.FormatKey)
 			{
@@ -144,14 +144,14 @@ namespace eMonitor.Controllers
 					// because the listed process is read with its log document and its
 					// OriginalDocument is not used here.
 					NewProcessVO originalProcess = processService.GetProcessWithoutLogDocument(process.RegistryProcessID);
-					text = originalProcess.OriginalDocument;
+					fileContent = originalProcess.OriginalDocument;
 					simpleFileName = true;
 					break;
 				case "doc":
-					text = process.Document;
+					fileContent = process.Document;
 					break;
 				case "proc":
-					text = GetProcXml(document, process);
+					fileContent = GetProcXml(document, process);
 					break;
 				case "pdf":
 					ILogDocumentService service = (ILogDocumentService)((AbstractServiceFactory)JalvaTec.Services.Business.ConnectorServiceFactory.Instance).GetService(ServiceConst.LogDocument);
@@ -170,20 +170,20 @@ namespace eMonitor.Controllers
 					GetPdfDocument(pdfModel);
 					// The PDF branch returns directly. It skips the XML/TXT naming and the
 					// Download action log that the other formats get.
-					return GetPDF(0, GetDownloadFileName(process, text, false));
+					return GetPDF(0, GetDownloadFileName(process, fileContent, false));
 			}
 
 			byte[] bytes = null;
 
-			// Empty text leaves bytes null, so the download has no content.
-			if(!string.IsNullOrEmpty(text) )
-				bytes = Encoding.UTF8.GetBytes(text);
+			// Empty content leaves bytes null, so the download has no content.
+			if(!string.IsNullOrEmpty(fileContent) )
+				bytes = Encoding.UTF8.GetBytes(fileContent);
 
 			FileContentResult result = new FileContentResult(bytes, "application/download");
-			string filename = GetDownloadFileName(process, text, simpleFileName);
+			string filename = GetDownloadFileName(process, fileContent, simpleFileName);
 			// The extension follows the content: well-formed XML gets ".xml" and anything else
 			// ".txt".
-			string type = JalvaTec.Services.Util.HelperXml.CheckWellFormedness(text) ? "xml" : "txt";
+			string type = JalvaTec.Services.Util.HelperXml.CheckWellFormedness(fileContent) ? "xml" : "txt";
 
 			result.FileDownloadName = $"{filename}.{type}";
 
