@@ -24,7 +24,7 @@ using Messages = JalvaTec.eFormsMessages.Messages;
 namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 {
     /// <summary>
-    /// The authorisation steps ProcessAuth (.5) and the return handling (.2, .4) call, which no other piece holds.
+    /// The authorisation steps ProcessAuth and the return handling (SendSteps, SyncReturn) call, which no other piece holds.
     /// </summary>
     public abstract partial class AbstractBatchProcessor
     {
@@ -75,12 +75,12 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             if (autProcessors.Count > 0)
             {
                 IFormsBatchQueueManager batchQueueManager = (IFormsBatchQueueManager)ConnectorServiceThreadManager.Instance.CreateThread("FormsBatchQueueManager", "GLF", System.Threading.ThreadPriority.Normal, false, null);
-                foreach (var c in autProcessors.Keys)
+                foreach (var processorData in autProcessors.Keys)
                 {
-                    c.ProcessID = autProcessors[c].Id;
-                    c.ProcessDataID = autProcessors[c].ProcessDataId;
-                    IProcessor processor = (IProcessor)SpringFactory.SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(autProcessors[c].Kind, _processor.TorrelioJob), new object[] { c });
-                    if (c is FormsProcessorDTO)
+                    processorData.ProcessID = autProcessors[processorData].Id;
+                    processorData.ProcessDataID = autProcessors[processorData].ProcessDataId;
+                    IProcessor processor = (IProcessor)SpringFactory.SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(autProcessors[processorData].Kind, _processor.TorrelioJob), new object[] { processorData });
+                    if (processorData is FormsProcessorDTO)
                         batchQueueManager.EnqueueProcessor(processor);
                     else
                         _processor.QueueManager.ColdQueue.Enqueue(processor);

@@ -265,7 +265,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             if (user == null)
             {
                 // Cria o usuário
-                UserVO _user_ = new UserVO
+                UserVO newUser = new UserVO
                 {
                     ChangePassword = true,
                     IsAdmin = false,
@@ -275,20 +275,20 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     TabMonitor = (short)JalvaTec.eForms.Services.Business.User.TabMonitor.ProcessedDocuments.GetHashCode(),                    
                 };
                 
-                _user_.UserConfigXml.Fields.AllowDownloadCold = true;
-                _user_.UserConfigXml.Fields.AllowRequests = true;
-                _user_.UserConfigXml.Fields.AllowDisplayScreenForProcessedDocuments = false;
-                _user_.UserConfigXml.Fields.AllowDisplayScreenForInvalidDocuments = false;
-                _user_.UserConfigXml.Fields.AllowDisplayScreenForRelatedDocuments = false;
-                _user_.UserConfigXml.Fields.AllowDisplayScreenForControlledPrint = false;
-                _user_.UserConfigXml.Fields.AllowDisplayScreenForEntryDocuments = false;
-                _user_.UserConfigXml.Fields.AllowDisplayScreenForInvalidEntryDocuments = false;
-                _user_.UserConfigXml.Fields.AllowDisplayScreenForProcessManager = false;
-                _user_.UserConfigXml.Fields.AllowDisplayScreenForUnauthorizedEvents = false;
-                _user_.UserConfigXml.Fields.Processes.ReprocessLastRejectedEvent = false;
-                _user_.UserConfigXml.Fields.Processes.CreateAdjustProcess = false;
+                newUser.UserConfigXml.Fields.AllowDownloadCold = true;
+                newUser.UserConfigXml.Fields.AllowRequests = true;
+                newUser.UserConfigXml.Fields.AllowDisplayScreenForProcessedDocuments = false;
+                newUser.UserConfigXml.Fields.AllowDisplayScreenForInvalidDocuments = false;
+                newUser.UserConfigXml.Fields.AllowDisplayScreenForRelatedDocuments = false;
+                newUser.UserConfigXml.Fields.AllowDisplayScreenForControlledPrint = false;
+                newUser.UserConfigXml.Fields.AllowDisplayScreenForEntryDocuments = false;
+                newUser.UserConfigXml.Fields.AllowDisplayScreenForInvalidEntryDocuments = false;
+                newUser.UserConfigXml.Fields.AllowDisplayScreenForProcessManager = false;
+                newUser.UserConfigXml.Fields.AllowDisplayScreenForUnauthorizedEvents = false;
+                newUser.UserConfigXml.Fields.Processes.ReprocessLastRejectedEvent = false;
+                newUser.UserConfigXml.Fields.Processes.CreateAdjustProcess = false;
 
-                user = _servicesPool.UserService.SaveOrUpdate(_user_);
+                user = _servicesPool.UserService.SaveOrUpdate(newUser);
             }
 
             foreach (var connection in GetColdConnections((TorrelioCteJobVO)_processor.TorrelioJob))

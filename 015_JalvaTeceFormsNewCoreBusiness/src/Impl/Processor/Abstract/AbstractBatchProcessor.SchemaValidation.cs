@@ -87,12 +87,12 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     // The map key is the infCte Id attribute with the key prefix stripped. A
                     // document whose key is not in DicProcessors throws KeyNotFoundException, and
                     // the outer catch then rejects the whole batch.
-                    var uf = docXml.FindElement("infCte").Attributes("Id").FirstOrDefault().Value.RemoveDocumentKeyPrefix();
-                    IProcessor sendProcessor = _processor.DicProcessors[uf];
+                    var documentKey = docXml.FindElement("infCte").Attributes("Id").FirstOrDefault().Value.RemoveDocumentKeyPrefix();
+                    IProcessor sendProcessor = _processor.DicProcessors[documentKey];
 
                     XmlValidation xmlvalidation = null;
-                    var value = new ValidatorHelper();
-                    value.ValidateSendCTeXML(xsd, docXml.ToString(), ref xmlvalidation, _cteConnection.CabVersionReceipt);
+                    var validator = new ValidatorHelper();
+                    validator.ValidateSendCTeXML(xsd, docXml.ToString(), ref xmlvalidation, _cteConnection.CabVersionReceipt);
 
                     if (xmlvalidation.Result.IsValid)
                     {
@@ -101,13 +101,13 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                         // pass before the document is resent.
                         if (ValidateModal(docXml.ToString()))
                         {
-                            log.DebugFormat("Lote ID {0} documento {1} com schema válido", _processor.LotID, uf);
+                            log.DebugFormat("Lote ID {0} documento {1} com schema válido", _processor.LotID, documentKey);
                             okProcessors.Add(sendProcessor);
                         }
                         else
                         {
-                            log.DebugFormat("Lote ID {0} documento {1} schema inválido", _processor.LotID, uf);
-                            log.DebugFormat("Documento: {0} - REJEITADO - Motivo {1}", uf, strErrorReturn);
+                            log.DebugFormat("Lote ID {0} documento {1} schema inválido", _processor.LotID, documentKey);
+                            log.DebugFormat("Documento: {0} - REJEITADO - Motivo {1}", documentKey, strErrorReturn);
                             nodesToRemove.Add(xml);
 
                             transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, MessageKindEnum.Geral, StatusMessages.Erro, Messages.EntryDocumentoComSchemaInvalido.GetHashCode()));
@@ -116,7 +116,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                             _processorHelper.CreateERPIntegrationProcessForSchemaFail(sendProcessor, log, transactionManager);
                             // Statistics are only stored when the helper returns an item. A null
                             // result means no statistics row is written for this document.
-                            StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItem(docXml.ToString(), uf, StatisticsStatusEnum.Rejected, StatisticsDocumentTypeEnum.Saida, _processor.TorrelioJob, _cteConnection.AmbientType, 0);
+                            StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItem(docXml.ToString(), documentKey, StatisticsStatusEnum.Rejected, StatisticsDocumentTypeEnum.Saida, _processor.TorrelioJob, _cteConnection.AmbientType, 0);
                             if (statisticItem != null) transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));                           
                             // The auto-reprocess check is called both before and after the status
                             // update in this branch, whereas the other rejection branch calls it
@@ -134,8 +134,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     }
                     else
                     {
-                        log.DebugFormat("Lote ID {0} documento {1} schema inválido", _processor.LotID, uf);
-                        log.DebugFormat("Documento: {0} - REJEITADO - Motivo {1}", uf, strErrorReturn);
+                        log.DebugFormat("Lote ID {0} documento {1} schema inválido", _processor.LotID, documentKey);
+                        log.DebugFormat("Documento: {0} - REJEITADO - Motivo {1}", documentKey, strErrorReturn);
                         nodesToRemove.Add(xml);
 
                         transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, MessageKindEnum.Geral, StatusMessages.Erro, Messages.EntryDocumentoComSchemaInvalido.GetHashCode()));
@@ -144,7 +144,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                         _processorHelper.CreateERPIntegrationProcessForSchemaFail(sendProcessor, log, transactionManager);
                         LogDocumentVO logDocument = new LogDocumentVO() { Id = sendProcessor.ProcessorData.LogDocID, DocumentStatus = 2 };
                         TransactionContextManager.Instance.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, logDocument.GetPropertyInfo<int>(() => logDocument.DocumentStatus)));
-                        StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItem(docXml.ToString(), uf, StatisticsStatusEnum.Rejected, StatisticsDocumentTypeEnum.Saida, _processor.TorrelioJob, _cteConnection.AmbientType, 0);
+                        StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItem(docXml.ToString(), documentKey, StatisticsStatusEnum.Rejected, StatisticsDocumentTypeEnum.Saida, _processor.TorrelioJob, _cteConnection.AmbientType, 0);
                         if (statisticItem != null) transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
                         _processorHelper.VerifyProcessForAutoReprocessHQL(sendProcessor.ProcessorData.ProcessID, cStat, sendProcessor.ProcessorData.LogDocID, log);
                         InsertRejectedCTePowerBI(sendProcessor, cStat, "Rejeição: Falha no schema XML");

@@ -104,7 +104,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 // than on the processor fetched by key.
                 _processor.IdentifyList.ForEach(key =>
                 {
-                    IProcessor processorTmp = (IProcessor)_processor.DicProcessors[key];
+                    IProcessor processorTmp = _processor.DicProcessors[key];
                     _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(this._processor.ProcessID, this._processor.LogDocID, MessageKindEnum.CTe, StatusMessages.Erro, cstat, xMotivo));
                 });
 
@@ -176,7 +176,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             {
                 _processor.IdentifyList.ForEach(key =>
                 {
-                    IProcessor processorTmp = (IProcessor)_processor.DicProcessors[key];
+                    IProcessor processorTmp = _processor.DicProcessors[key];
                     // As in the connection-error path, each key writes the same message against
                     // the same ProcessID and LogDocID.
                     _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(this._processor.ProcessID, this._processor.LogDocID, MessageKindEnum.CTe, StatusMessages.Erro, globalSefazMessageCode, globalSefazMessage));
@@ -278,7 +278,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             {
                 // When the in-memory batch XML is empty, it is reloaded from storage as it stood
                 // at SendingXML.
-                eLotXml = _xmlHelperCTe.GetBatchXml((long)batch.Id, BatchStatusEnum.InProcessing, _processor.TorrelioJob);
+                eLotXml = _xmlHelperCTe.GetBatchXml(batch.Id, BatchStatusEnum.InProcessing, _processor.TorrelioJob);
             }
 
             XDocument retConsult = XDocument.Parse(strRec);
@@ -337,7 +337,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     {
                         string digVal = XDocument.Parse(autXml).FindElement("digVal").ValueOrDefault();
 
-                        ProcessVO processTmp = null;
+                        ProcessVO authorizedProcess = null;
                         List<ProcessVO> processList = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcessList(_processor.LogDocID, ProcessorEnum.CTeSend));
                         // Authorization is matched by comparing the digest returned by the
                         // consultation with the DigestValue of each stored send, so only the send
@@ -355,20 +355,20 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                                 cstat = 100;
                                 xmlProtocol = _xmlHelperCTe.GetRetReceptionPatternCTe(autXml);
                                 msgDescription = null;
-                                processTmp = sendProcess;
+                                authorizedProcess = sendProcess;
                                 xmlAuthorized = sendProcess.ProcessData.DocumentLegacy;
                                 // _processor is repointed to the matched send so that later
                                 // logging and reprocessing act on that process.
-                                _processor.ProcessID = processTmp.Id;
-                                _processor.ProcessDataID = processTmp.ProcessDataId;
-                                _processor.RegistryProcessID = processTmp.RegistryProcessId;
+                                _processor.ProcessID = authorizedProcess.Id;
+                                _processor.ProcessDataID = authorizedProcess.ProcessDataId;
+                                _processor.RegistryProcessID = authorizedProcess.RegistryProcessId;
                                 _processor.eXml = sendProcess.ProcessData.DocumentLegacy;
                                 // The batch CTe replaces the stored XML only when its infCte Id
                                 // equals the key, with or without the "CTe" prefix; for key 123,
                                 // "CTe123" and "123" both match. A missing Id attribute throws
                                 // here and lands in the catch block.
-                                string InfCteId = cte.FindChild("infCte").Attributes("Id").FirstOrDefault().Value;
-                                if (InfCteId.Equals(infCteId) || InfCteId.Equals(documentKey))
+                                string batchInfCteId = cte.FindChild("infCte").Attributes("Id").FirstOrDefault().Value;
+                                if (batchInfCteId.Equals(infCteId) || batchInfCteId.Equals(documentKey))
                                 {
                                     xmlAuthorized = cte.ToString();
                                     xmlConfirmed = _xmlHelperCTe.RemoveNamespaceFromXml(cte.ToString());
@@ -384,7 +384,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                                 xmlProtocol = strRec;
                             }
                         }
-                        if (processTmp == null)
+                        if (authorizedProcess == null)
                         {
                             log.DebugFormat("Rejeição: {0}", MessageFactory.Geral.GetMessage((int)Messages.Message230));
                         }
@@ -448,15 +448,15 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 // keys go to the batch queue thread and all others to the cold queue.
                 if (autorizados > 0)
                 {
-                    foreach (var c in autProdictor.Keys)
+                    foreach (var processorData in autProdictor.Keys)
                     {
-                        c.ProcessID = autProdictor[c].Id;
-                        c.ProcessDataID = autProdictor[c].ProcessDataId;
+                        processorData.ProcessID = autProdictor[processorData].Id;
+                        processorData.ProcessDataID = autProdictor[processorData].ProcessDataId;
 
                         IProcessor processor = (IProcessor)SpringFactory.SpringContextManager.Instance.GetObject
-                            (SpringObjectsConstants.GetProcessorNameByType(autProdictor[c].Kind, _processor.TorrelioJob), new object[] { c });
+                            (SpringObjectsConstants.GetProcessorNameByType(autProdictor[processorData].Kind, _processor.TorrelioJob), new object[] { processorData });
 
-                        if (c is FormsProcessorDTO)
+                        if (processorData is FormsProcessorDTO)
                         {
                             batchQueueManager.EnqueueProcessor(processor);
                         }
