@@ -59,10 +59,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 // The registry process gets its own copy of the process data, created before the
                 // process itself so that the process is saved with that data attached.
-                _filterProcessorRegistryProcess.ProcessData = (ProcessDataVO)_pool.ProcessDataService.Create(process.ProcessData);
+                _filterProcessorRegistryProcess.ProcessData = _pool.ProcessDataService.Create(process.ProcessData);
                 // The result of Create replaces the field, so the status and message below are
                 // tied to the saved registry process rather than the unsaved one.
-                _filterProcessorRegistryProcess = (ProcessVO)_pool.ProcessService.Create(_filterProcessorRegistryProcess);
+                _filterProcessorRegistryProcess = _pool.ProcessService.Create(_filterProcessorRegistryProcess);
                 // The status is logged against the registry process, not the incoming one, so the
                 // history shows the filter as the step that stopped the change.
                 _pool.LogDocumentStatusService.InsertLogStatus(_filterProcessorRegistryProcess, process.LogDocument, null, LogDocumentStatusEnum.ChangeScenarioContinues);

@@ -239,7 +239,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             }
         }
 
-        // FESP-218 - Adicionando tratamento para PED-PRINT
+        // Tratamento do PED-PRINT
         private void PedPrintProcessor() {
             bool isXml = _filterProcessor.InputFileName.ToLower().Contains(".xml");
 
@@ -415,7 +415,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             return newEnv.ToString();
         }
 
-        // FESP-218 - Adicionando tratamento para PED-PRINT
+        // Tratamento do PED-PRINT
         private void CreateDirectErrorDetailsIntegrationPedPrint(String message)
         {
             TorrelioCteJobVO torrelioJobCte;
@@ -436,7 +436,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _log.DebugFormat(appDefaultMessageError);
         }
 
-        // FESP-218 - Adicionando tratamento para o ped-print
+        // Tratamento do ped-print
         private void CreateDirectPedPrintIntegration(string env)
         {
             RegistryKey rootRegister = Registry.LocalMachine.OpenSubKey(DomainManager.Instance().VirtualPath + "\\Connector", false);

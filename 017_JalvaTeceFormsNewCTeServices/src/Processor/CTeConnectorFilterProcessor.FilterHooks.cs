@@ -190,8 +190,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 // The specific type must be known before the event type code is looked up, because
                 // that lookup is keyed by the specific type.
                 eventProcessType = _eventsHelperCTe.GetSpecificEventProcessType(process.ProcessData.DocumentLegacy);
-                process.Event.TpEvento = ((IEventsHelperCTe)_eventsHelperCTe).GetEventTypeByProcessType(eventProcessType);
-                process.Event.NSeq = ((IEventsHelperCTe)_eventsHelperCTe).GetEventSequentialNumber(process.ProcessData.DocumentLegacy);
+                process.Event.TpEvento = _eventsHelperCTe.GetEventTypeByProcessType(eventProcessType);
+                process.Event.NSeq = _eventsHelperCTe.GetEventSequentialNumber(process.ProcessData.DocumentLegacy);
             }
 
             #endregion
