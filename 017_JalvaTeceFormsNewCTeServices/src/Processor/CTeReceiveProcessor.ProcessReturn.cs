@@ -216,10 +216,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 {
                     ProcessorDTO processorDTO = (ProcessorDTO)recProcessor.ProcessorData;
                     /*efetua tratamento específico para quando a nota foi rejeitada no EPEC*/
-                    int qtd = _servicesPool.LogDocumentStatusService.GetRejectedStatusCount(processorDTO.LogDocID, 697);
+                    int rejectedCount = _servicesPool.LogDocumentStatusService.GetRejectedStatusCount(processorDTO.LogDocID, 697);
 
                     //somente altera a data de emissão se o EPEC ainda não foi rejeitado.
-                    if (qtd == 0)
+                    if (rejectedCount == 0)
                     {
 
                         TorrelioCteJobVO _job = processorDTO.TorrelioJob as TorrelioCteJobVO;
@@ -228,10 +228,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         /* 1) INICIO a consulta dos documentos */
                             string xmlConsulta = string.Empty;
 
-                            object subObj = WSCTeManager.GetWsConsultaSynchronous(_cteConnection, _job.CertficateName);
+                            object wsConsult = WSCTeManager.GetWsConsultaSynchronous(_cteConnection, _job.CertficateName);
                             // This consult uses the key of processorDTO, the local from the
                             // current processor.
-                            xmlConsulta = WSCTeManager.ReturnConsultAndGenerateCTe(subObj, processorDTO.DocumentKey.RemoveDocumentKeyPrefix(), _cteConnection);
+                            xmlConsulta = WSCTeManager.ReturnConsultAndGenerateCTe(wsConsult, processorDTO.DocumentKey.RemoveDocumentKeyPrefix(), _cteConnection);
 
                             _log.DebugFormat("Retorno da consulta para alteração de data de emissão para o documento: {0}, XML: {1}", processorDTO.DocumentKey, xmlConsulta);
 

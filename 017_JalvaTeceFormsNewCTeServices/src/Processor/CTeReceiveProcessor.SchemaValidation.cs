@@ -189,9 +189,9 @@ var keyValue = xmlDoc.FindElement("infCte").Attributes("Id").FirstOrDefault().Va
 
                 // Removal happens after enumeration has finished. The rebuilt batch XML then holds
                 // only the documents that passed both checks.
-                foreach (var n in cteNodeToRemove)
+                foreach (var node in cteNodeToRemove)
                 {
-                    n.ParentNode.RemoveChild(n);
+                    node.ParentNode.RemoveChild(node);
                 }
 
                 eLoteXml = docLoteToRemove.OuterXml;
