@@ -7,7 +7,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons;
 
 /// <summary>
 /// Chains of the NF-e 4.00 records the registration list names without a definition elsewhere:
-/// the CBS single-phase groups (as their IBS counterparts in NFe400ChainSingleton.9.cs), the item
+/// the CBS single-phase groups (as their IBS counterparts in NFe400ChainSingleton.IbsCbsGroups.cs), the item
 /// observations, the referenced DF-e and the totals. Each field gets the check its type takes in
 /// the neighbouring records (values 15.2, quantities 15.4, rates 3.2-4).
 /// </summary>
