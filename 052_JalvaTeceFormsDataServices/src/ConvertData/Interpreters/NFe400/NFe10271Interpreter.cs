@@ -15,9 +15,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 			string tag = "<BloquearImpressao>";
 			// CountLine counts every 10271 line, so a second copy fails before any neighbour is
 			// looked at.
-			bool flag = ctx.CountLine(code) > 1;
 			TransformError result;
-			if (flag)
+			if (ctx.CountLine(code) > 1)
 			{
 				result = new TransformError(ctx.ActualLine + 1, code, tag, "", string.Format(InterpreterHelper.msgRepetLineNfe, code));
 			}
@@ -27,8 +26,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 				string prevCause = "10000";
 				// The lookup is IndexOf on the joined list. Any Previous code found inside the
 				// string is accepted.
-				bool flag2 = previousLines.IndexOf(ctx.Previous) < 0;
-				if (flag2)
+				if (previousLines.IndexOf(ctx.Previous) < 0)
 				{
 					result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLinePrevious + prevCause);
 				}
@@ -37,8 +35,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 					// The next line is optional. An empty Next matches at index 0, so 10271 may be
 					// the last line.
 					string nextLines = "2000;10280;10290;10295;10300;20000;21000;27000;30000";
-					bool flag3 = nextLines.IndexOf(ctx.Next) < 0;
-					if (flag3)
+					if (nextLines.IndexOf(ctx.Next) < 0)
 					{
 						result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLineOptionalNext);
 					}

@@ -14,9 +14,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 		{
 			string code = "10280";
 			string tag = "<ePrintServerAddress>";
-			bool flag = ctx.CountLine(code) > 1;
 			TransformError result;
-			if (flag)
+			if (ctx.CountLine(code) > 1)
 			{
 				result = new TransformError(ctx.ActualLine + 1, code, tag, "", string.Format(InterpreterHelper.msgRepetLineNfe, code));
 			}
@@ -27,8 +26,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 				string previousLines = "10000;10100;10110;10150;10160;10200;10210;10240;10250;10260;10270;10271";
 				string prevCause = "10000";
 				// The message always names 10000 as the cause, whichever wrong line came before.
-				bool flag2 = previousLines.IndexOf(ctx.Previous) < 0;
-				if (flag2)
+				if (previousLines.IndexOf(ctx.Previous) < 0)
 				{
 					result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLinePrevious + prevCause);
 				}
@@ -37,8 +35,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 					// 10280 is missing here, so a second 10280 cannot follow directly. An empty
 					// Next passes because IndexOf returns 0.
 					string nextLines = "2000;10290;10295;10300;20000;21000;27000;30000";
-					bool flag3 = nextLines.IndexOf(ctx.Next) < 0;
-					if (flag3)
+					if (nextLines.IndexOf(ctx.Next) < 0)
 					{
 						result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLineOptionalNext);
 					}

@@ -12,9 +12,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 		{
 			string code = "10290";
 			string tag = "<BaseForm>";
-			bool flag = ctx.CountLine(code) > 1;
 			TransformError result;
-			if (flag)
+			if (ctx.CountLine(code) > 1)
 			{
 				result = new TransformError(ctx.ActualLine + 1, code, tag, "", string.Format(InterpreterHelper.msgRepetLineNfe, code));
 			}
@@ -23,8 +22,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 				// Accepts any earlier header line up to 10280. A line after 10290 fails here.
 				string previousLines = "10000;10100;10110;10150;10160;10200;10210;10240;10250;10260;10270;10271;10280";
 				string prevCause = "10000";
-				bool flag2 = previousLines.IndexOf(ctx.Previous) < 0;
-				if (flag2)
+				if (previousLines.IndexOf(ctx.Previous) < 0)
 				{
 					result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLinePrevious + prevCause);
 				}
@@ -33,8 +31,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 					// 10295 is not listed, so 10290 may only be followed by 10300 or a later
 					// block. An empty Next passes.
 					string nextLines = "2000;10300;20000;21000;27000;30000";
-					bool flag3 = nextLines.IndexOf(ctx.Next) < 0;
-					if (flag3)
+					if (nextLines.IndexOf(ctx.Next) < 0)
 					{
 						result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLineOptionalNext);
 					}

@@ -15,9 +15,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 			// 10295 is in its own previous list, so consecutive 10295 lines are accepted.
 			string previousLines = "10000;10100;10110;10150;10160;10200;10210;10240;10250;10260;10270;10271;10280;10290;10295";
 			string prevCause = "10000";
-			bool flag = previousLines.IndexOf(ctx.Previous) < 0;
 			TransformError result;
-			if (flag)
+			if (previousLines.IndexOf(ctx.Previous) < 0)
 			{
 				result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLinePrevious + prevCause);
 			}
@@ -26,8 +25,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 				// A run of 10295 lines may go on, or it may end at 10300 or a later block. An
 				// empty Next passes.
 				string nextLines = "2000;10295;10300;20000;21000;27000;30000";
-				bool flag2 = nextLines.IndexOf(ctx.Next) < 0;
-				if (flag2)
+				if (nextLines.IndexOf(ctx.Next) < 0)
 				{
 					result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLineOptionalNext);
 				}

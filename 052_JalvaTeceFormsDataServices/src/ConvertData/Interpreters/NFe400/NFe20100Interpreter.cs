@@ -13,9 +13,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 		{
 			string code = "20100";
 			string tag = "<formulario>";
-			bool flag = ctx.CountLine(code) > 1;
 			TransformError result;
-			if (flag)
+			if (ctx.CountLine(code) > 1)
 			{
 				result = new TransformError(ctx.ActualLine + 1, code, tag, "", string.Format(InterpreterHelper.msgRepetLineNfe, code));
 			}
@@ -26,8 +25,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 				// index 0.
 				previousLines = "20000";
 				string prevCause = "20000";
-				bool flag2 = previousLines.IndexOf(ctx.Previous) < 0;
-				if (flag2)
+				if (previousLines.IndexOf(ctx.Previous) < 0)
 				{
 					result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLinePrevious + prevCause);
 				}
@@ -37,8 +35,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 					nextLines = "20150";
 					// 20150 is required next. An empty Next is rejected so that the sequence
 					// cannot end at 20100.
-					bool flag3 = nextLines.IndexOf(ctx.Next) < 0 || string.IsNullOrEmpty(ctx.Next);
-					if (flag3)
+					if (nextLines.IndexOf(ctx.Next) < 0 || string.IsNullOrEmpty(ctx.Next))
 					{
 						result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLineNext + nextLines);
 					}

@@ -16,9 +16,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 			// A new 20150 may follow 20160 or 20170, so the 20150 to 20170 group can repeat.
 			string previousLines = "20100;20150;20160;20170";
 			string prevCause = "20100";
-			bool flag = previousLines.IndexOf(ctx.Previous) < 0;
 			TransformError result;
-			if (flag)
+			if (previousLines.IndexOf(ctx.Previous) < 0)
 			{
 				result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLinePrevious + prevCause);
 			}
@@ -26,8 +25,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 			{
 				// The next line is optional. An empty Next passes, so the file may end here.
 				string nextLines = "2000;20150;20160;20170;20200;21000;27000;30000";
-				bool flag2 = nextLines.IndexOf(ctx.Next) < 0;
-				if (flag2)
+				if (nextLines.IndexOf(ctx.Next) < 0)
 				{
 					result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLineOptionalNext);
 				}

@@ -15,9 +15,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 			// Only 20150 is accepted before it, so two 20160 lines cannot stand in a row.
 			string previousLines = "20150";
 			string prevCause = "20150";
-			bool flag = previousLines.IndexOf(ctx.Previous) < 0;
 			TransformError result;
-			if (flag)
+			if (previousLines.IndexOf(ctx.Previous) < 0)
 			{
 				result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLinePrevious + prevCause);
 			}
@@ -25,8 +24,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 			{
 				// After 20160, 20160 is not listed, but 20150 and 20170 are. An empty Next passes.
 				string nextLines = "2000;20150;20170;20200;21000;27000;30000";
-				bool flag2 = nextLines.IndexOf(ctx.Next) < 0;
-				if (flag2)
+				if (nextLines.IndexOf(ctx.Next) < 0)
 				{
 					result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLineOptionalNext);
 				}

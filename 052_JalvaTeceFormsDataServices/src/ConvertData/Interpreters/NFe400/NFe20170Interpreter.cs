@@ -15,9 +15,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 			string previousLines = "20150;20160";
 			// The cause names both allowed codes, so the message lists "20150;20160".
 			string prevCause = "20150;20160";
-			bool flag = previousLines.IndexOf(ctx.Previous) < 0;
 			TransformError result;
-			if (flag)
+			if (previousLines.IndexOf(ctx.Previous) < 0)
 			{
 				result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLinePrevious + prevCause);
 			}
@@ -26,8 +25,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 				// 20170 is not listed, so it cannot repeat directly. An empty Next lets the file
 				// end here.
 				string nextLines = "2000;20150;20160;20200;21000;27000;30000";
-				bool flag2 = nextLines.IndexOf(ctx.Next) < 0;
-				if (flag2)
+				if (nextLines.IndexOf(ctx.Next) < 0)
 				{
 					result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLineOptionalNext);
 				}

@@ -16,9 +16,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 			string previousLines = "20150;20160;20170;20200";
 			// The cause shows 20150 even when 20160 or 20170 was the expected line.
 			string prevCause = "20150";
-			bool flag = previousLines.IndexOf(ctx.Previous) < 0;
 			TransformError result;
-			if (flag)
+			if (previousLines.IndexOf(ctx.Previous) < 0)
 			{
 				result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLinePrevious + prevCause);
 			}
@@ -26,8 +25,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 			{
 				// 20150 is absent, so no barcode line may come after 20200. An empty Next passes.
 				string nextLines = "2000;20200;20300;21000;27000;30000";
-				bool flag2 = nextLines.IndexOf(ctx.Next) < 0;
-				if (flag2)
+				if (nextLines.IndexOf(ctx.Next) < 0)
 				{
 					result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLineOptionalNext);
 				}

@@ -17,9 +17,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 			// This is the 20200 list plus 20300, which allows a run of 20300 lines.
 			string previousLines = "20150;20160;20170;20200;20300";
 			string prevCause = "20150";
-			bool flag = previousLines.IndexOf(ctx.Previous) < 0;
 			TransformError result;
-			if (flag)
+			if (previousLines.IndexOf(ctx.Previous) < 0)
 			{
 				result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLinePrevious + prevCause);
 			}
@@ -27,8 +26,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 			{
 				// Only another 20300 or a later block may follow. An empty Next passes.
 				string nextLines = "2000;20300;21000;27000;30000";
-				bool flag2 = nextLines.IndexOf(ctx.Next) < 0;
-				if (flag2)
+				if (nextLines.IndexOf(ctx.Next) < 0)
 				{
 					result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLineOptionalNext);
 				}

@@ -18,9 +18,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 			// and 20170 are listed too.
 			string previousLines = "5000;5100;5200;5300;5400;5500;5510;6000;6100;6500;6510,6550;7000;7100;7200;8000;9000;10100;10110;10150;10160;10200;10210;10240;10250;10260;10270;10271;10280;10290;10295;10300;20150;20160;20170;20200;20300;21150;21200";
 			string prevCause = "5000";
-			bool flag = previousLines.IndexOf(ctx.Previous) < 0;
 			TransformError result;
-			if (flag)
+			if (previousLines.IndexOf(ctx.Previous) < 0)
 			{
 				result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLinePrevious + prevCause);
 			}
@@ -30,8 +29,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 				nextLines = "21100";
 				// 21100 must follow. An empty Next is rejected, because IndexOf("") would
 				// otherwise return 0 and pass.
-				bool flag2 = nextLines.IndexOf(ctx.Next) < 0 || string.IsNullOrEmpty(ctx.Next);
-				if (flag2)
+				if (nextLines.IndexOf(ctx.Next) < 0 || string.IsNullOrEmpty(ctx.Next))
 				{
 					result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLineNext + nextLines);
 				}

@@ -18,9 +18,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 			// block carry its own 21100.
 			previousLines = "21000";
 			string prevCause = "21000";
-			bool flag = previousLines.IndexOf(ctx.Previous) < 0;
 			TransformError result;
-			if (flag)
+			if (previousLines.IndexOf(ctx.Previous) < 0)
 			{
 				result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLinePrevious + prevCause);
 			}
@@ -29,8 +28,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 				string nextLines;
 				nextLines = "21150;21200";
 				// 21150 or 21200 must follow. An empty Next fails, so a block cannot end at 21100.
-				bool flag2 = nextLines.IndexOf(ctx.Next) < 0 || string.IsNullOrEmpty(ctx.Next);
-				if (flag2)
+				if (nextLines.IndexOf(ctx.Next) < 0 || string.IsNullOrEmpty(ctx.Next))
 				{
 					result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLineNext + nextLines);
 				}

@@ -15,9 +15,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 			// 21200 may follow 21100, any 21150 line, or another 21200.
 			string previousLines = "21100;21150;21200";
 			string prevCause = "21100";
-			bool flag = previousLines.IndexOf(ctx.Previous) < 0;
 			TransformError result;
-			if (flag)
+			if (previousLines.IndexOf(ctx.Previous) < 0)
 			{
 				result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLinePrevious + prevCause);
 			}
@@ -25,8 +24,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 			{
 				// 21150 is absent, so no barcode line may follow 21200. An empty Next passes.
 				string nextLines = "2000;21000;21200;27000;30000";
-				bool flag2 = nextLines.IndexOf(ctx.Next) < 0;
-				if (flag2)
+				if (nextLines.IndexOf(ctx.Next) < 0)
 				{
 					result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLineOptionalNext);
 				}

@@ -16,9 +16,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 			string tag = "<dados>";
 			// The repeat check comes first, so a second 27100 is reported as a repeat and not as
 			// misplaced.
-			bool flag = ctx.CountLine(code) > 1;
 			TransformError result;
-			if (flag)
+			if (ctx.CountLine(code) > 1)
 			{
 				result = new TransformError(ctx.ActualLine + 1, code, tag, "", string.Format(InterpreterHelper.msgRepetLineNfe, code));
 			}
@@ -28,8 +27,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 				// 0.
 				string previousLines = "27000";
 				string prevCause = "27000";
-				bool flag2 = previousLines.IndexOf(ctx.Previous) < 0;
-				if (flag2)
+				if (previousLines.IndexOf(ctx.Previous) < 0)
 				{
 					result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLinePrevious + prevCause);
 				}

@@ -14,9 +14,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 		{
 			string code = "27240";
 			string tag = "<juros>";
-			bool flag = ctx.CountLine(code) > 1;
 			TransformError result;
-			if (flag)
+			if (ctx.CountLine(code) > 1)
 			{
 				result = new TransformError(ctx.ActualLine + 1, code, tag, "", string.Format(InterpreterHelper.msgRepetLineNfe, code));
 			}
@@ -25,8 +24,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 				string nextLines;
 				// An empty Next is rejected, so 27240 can never be the last line.
 				nextLines = "27250;27260";
-				bool flag2 = nextLines.IndexOf(ctx.Next) < 0 || string.IsNullOrEmpty(ctx.Next);
-				if (flag2)
+				if (nextLines.IndexOf(ctx.Next) < 0 || string.IsNullOrEmpty(ctx.Next))
 				{
 					result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLineNext + nextLines);
 				}

@@ -13,9 +13,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 		{
 			string code = "27250";
 			string tag = "<abatimento>";
-			bool flag = ctx.CountLine(code) > 1;
 			TransformError result;
-			if (flag)
+			if (ctx.CountLine(code) > 1)
 			{
 				result = new TransformError(ctx.ActualLine + 1, code, tag, "", string.Format(InterpreterHelper.msgRepetLineNfe, code));
 			}
@@ -24,8 +23,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 				string nextLines = "27260";
 				// 27260 is required next. An empty Next fails because IsNullOrEmpty is tested
 				// alongside IndexOf.
-				bool flag2 = nextLines.IndexOf(ctx.Next) < 0 || string.IsNullOrEmpty(ctx.Next);
-				if (flag2)
+				if (nextLines.IndexOf(ctx.Next) < 0 || string.IsNullOrEmpty(ctx.Next))
 				{
 					result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLineNext + nextLines);
 				}

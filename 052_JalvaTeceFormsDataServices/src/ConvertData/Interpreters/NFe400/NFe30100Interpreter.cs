@@ -15,9 +15,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 			string tag = "<item>";
 			string previousLines = "30000;30100";
 			string prevCause = "30000";
-			bool flag = previousLines.IndexOf(ctx.Previous) < 0;
 			TransformError result;
-			if (flag)
+			if (previousLines.IndexOf(ctx.Previous) < 0)
 			{
 				result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLinePrevious + prevCause);
 			}
@@ -26,8 +25,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 				// The next line must be 2000 or 30100. Because IndexOf("") returns 0, an empty
 				// Next still passes, so the last line of the file can be a 30100.
 				string nextLines = "2000;30100";
-				bool flag2 = nextLines.IndexOf(ctx.Next) < 0;
-				if (flag2)
+				if (nextLines.IndexOf(ctx.Next) < 0)
 				{
 					// Unlike the other optional checks, this one uses msgFailedLineNext and
 					// appends the allowed list to the message.
