@@ -20,20 +20,20 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send
 
         public void Execute(StringBuilder sb)
         {
-            string[] text4 = this.Data.Split(new char[] { Separator });
+            string[] fields = this.Data.Split(new char[] { Separator });
             try
             {
                 // Index 3 holds qtdRat; indexes 1 and 2 are not read here. An empty value is
                 // passed to the optional tag writer.
-                AddOptionalTag("qtdRat", text4[qtdRat], sb);
+                AddOptionalTag("qtdRat", fields[qtdRat], sb);
             }
             catch (IndexOutOfRangeException e)
             {
-                Engine.CreateError(new TransformError(base.NumberLine, text4[id], "<infUnidTransp>", "", "Falta Campos", e.Message));
+                Engine.CreateError(new TransformError(base.NumberLine, fields[id], "<infUnidTransp>", "", "Falta Campos", e.Message));
             }
-            catch (Exception e1)
+            catch (Exception e)
             {
-                Engine.CreateError(new TransformError(base.NumberLine, text4[id], "<infUnidTransp>", "", "Problema não identificado", e1.Message));
+                Engine.CreateError(new TransformError(base.NumberLine, fields[id], "<infUnidTransp>", "", "Problema não identificado", e.Message));
             }
             finally
             {

@@ -23,21 +23,21 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send
             // Appended before the split and the try, so the opening tag is in the output even when
             // the fields fail.
             sb.Append("<infUnidTransp>");
-            string[] text4 = this.Data.Split(new char[] { Separator });
+            string[] fields = this.Data.Split(new char[] { Separator });
             try
             {
                 // Field 0 is the record identifier and is passed so that validation errors can
                 // name the record.
-                AddTag("tpUnidTransp", text4[tpUnidTransp], sb, text4[id], "<infUnidTransp>");
-                AddTag("idUnidTransp", text4[idUnidTransp], sb, text4[id], "<infUnidTransp>");
+                AddTag("tpUnidTransp", fields[tpUnidTransp], sb, fields[id], "<infUnidTransp>");
+                AddTag("idUnidTransp", fields[idUnidTransp], sb, fields[id], "<infUnidTransp>");
             }
             catch (IndexOutOfRangeException e)
             {
-                Engine.CreateError(new TransformError(base.NumberLine, text4[id], "<infUnidTransp>", "", "Falta Campos", e.Message));
+                Engine.CreateError(new TransformError(base.NumberLine, fields[id], "<infUnidTransp>", "", "Falta Campos", e.Message));
             }
-            catch (Exception e1)
+            catch (Exception e)
             {
-                Engine.CreateError(new TransformError(base.NumberLine, text4[id], "<infUnidTransp>", "", "Problema não identificado", e1.Message));
+                Engine.CreateError(new TransformError(base.NumberLine, fields[id], "<infUnidTransp>", "", "Problema não identificado", e.Message));
             }
         }
 

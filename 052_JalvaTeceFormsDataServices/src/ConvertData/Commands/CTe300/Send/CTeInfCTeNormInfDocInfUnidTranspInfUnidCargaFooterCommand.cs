@@ -19,19 +19,19 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send
 
         public void Execute(StringBuilder sb)
         {
-            string[] text5 = this.Data.Split(new char[] { Separator });
+            string[] fields = this.Data.Split(new char[] { Separator });
             try
             {
                 // Index 3 holds qtdRat, the same layout as the transport unit footer.
-                AddOptionalTag("qtdRat", text5[qtdRat], sb);
+                AddOptionalTag("qtdRat", fields[qtdRat], sb);
             }
             catch (IndexOutOfRangeException e)
             {
-                Engine.CreateError(new TransformError(base.NumberLine, text5[id], "<infUnidCarga>", "", "Falta Campos", e.Message));
+                Engine.CreateError(new TransformError(base.NumberLine, fields[id], "<infUnidCarga>", "", "Falta Campos", e.Message));
             }
-            catch (Exception e1)
+            catch (Exception e)
             {
-                Engine.CreateError(new TransformError(base.NumberLine, text5[id], "<infUnidCarga>", "", "Problema não identificado", e1.Message));
+                Engine.CreateError(new TransformError(base.NumberLine, fields[id], "<infUnidCarga>", "", "Problema não identificado", e.Message));
             }
             finally
             {

@@ -22,19 +22,19 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send
             // Written before parsing, so a malformed record still leaves an open tag for the
             // footer to close.
             sb.Append("<infUnidCarga>");
-            string[] text5 = this.Data.Split(new char[] { Separator });
+            string[] fields = this.Data.Split(new char[] { Separator });
             try
             {
-                AddTag("tpUnidCarga", text5[tpUnidCarga], sb, text5[id], "<infUnidCarga>");
-                AddTag("idUnidCarga", text5[idUnidCarga], sb, text5[id], "<infUnidCarga>");
+                AddTag("tpUnidCarga", fields[tpUnidCarga], sb, fields[id], "<infUnidCarga>");
+                AddTag("idUnidCarga", fields[idUnidCarga], sb, fields[id], "<infUnidCarga>");
             }
             catch (IndexOutOfRangeException e)
             {
-                Engine.CreateError(new TransformError(base.NumberLine, text5[id], "<infUnidCarga>", "", "Falta Campos", e.Message));
+                Engine.CreateError(new TransformError(base.NumberLine, fields[id], "<infUnidCarga>", "", "Falta Campos", e.Message));
             }
-            catch (Exception e1)
+            catch (Exception e)
             {
-                Engine.CreateError(new TransformError(base.NumberLine, text5[id], "<infUnidCarga>", "", "Problema não identificado", e1.Message));
+                Engine.CreateError(new TransformError(base.NumberLine, fields[id], "<infUnidCarga>", "", "Problema não identificado", e.Message));
             }
         }
 

@@ -22,18 +22,18 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send
             // Opening and closing happen in this one method, so a missing seal number still yields
             // a balanced group.
             sb.Append("<lacUnidCarga>");
-            string[] text5 = this.Data.Split(new char[] { Separator });
+            string[] fields = this.Data.Split(new char[] { Separator });
             try
             {
-                AddTag("nLacre", text5[nLacre], sb, text5[id], "<lacUnidCarga>");
+                AddTag("nLacre", fields[nLacre], sb, fields[id], "<lacUnidCarga>");
             }
             catch (IndexOutOfRangeException e)
             {
-                Engine.CreateError(new TransformError(base.NumberLine, text5[id], "<lacUnidCarga>", "", "Falta Campos", e.Message));
+                Engine.CreateError(new TransformError(base.NumberLine, fields[id], "<lacUnidCarga>", "", "Falta Campos", e.Message));
             }
-            catch (Exception e1)
+            catch (Exception e)
             {
-                Engine.CreateError(new TransformError(base.NumberLine, text5[id], "<lacUnidCarga>", "", "Problema não identificado", e1.Message));
+                Engine.CreateError(new TransformError(base.NumberLine, fields[id], "<lacUnidCarga>", "", "Problema não identificado", e.Message));
             }
             finally
             {

@@ -20,18 +20,18 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send
         public void Execute(StringBuilder sb)
         {
             sb.Append("<lacUnidTransp>");
-            string[] text5 = this.Data.Split(new char[] { Separator });
+            string[] fields = this.Data.Split(new char[] { Separator });
             try
             {
-                AddTag("nLacre", text5[nLacre], sb, text5[id], "<lacUnidTransp>");
+                AddTag("nLacre", fields[nLacre], sb, fields[id], "<lacUnidTransp>");
             }
             catch (IndexOutOfRangeException e)
             {
-                Engine.CreateError(new TransformError(base.NumberLine, text5[id], "<lacUnidTransp>", "", "Falta Campos", e.Message));
+                Engine.CreateError(new TransformError(base.NumberLine, fields[id], "<lacUnidTransp>", "", "Falta Campos", e.Message));
             }
-            catch (Exception e1)
+            catch (Exception e)
             {
-                Engine.CreateError(new TransformError(base.NumberLine, text5[id], "<lacUnidTransp>", "", "Problema não identificado", e1.Message));
+                Engine.CreateError(new TransformError(base.NumberLine, fields[id], "<lacUnidTransp>", "", "Problema não identificado", e.Message));
             }
             finally
             {

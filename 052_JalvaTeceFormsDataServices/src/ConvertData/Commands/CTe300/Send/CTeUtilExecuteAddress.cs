@@ -38,31 +38,31 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send
         public void Execute(StringBuilder sb)
         {
             sb.Append(grupo);
-            string[] text4 = this.Data.Split(new char[] { Separator });
+            string[] fields = this.Data.Split(new char[] { Separator });
             try
             {
-                AddTag("xLgr", text4[xLgr], sb, text4[id], grupo);
-                AddTag("nro", text4[nro], sb, text4[id], grupo);
-                AddOptionalTag("xCpl", text4[xCpl], sb);
-                AddTag("xBairro", text4[xBairro], sb, text4[id], grupo);
-                AddTag("cMun", text4[cMun], sb, text4[id], grupo);
-                AddTag("xMun", text4[xMun], sb, text4[id], grupo);
-                AddOptionalTag("CEP", text4[CEP], sb);
-                AddTag("UF", text4[UF], sb, text4[id], grupo);
+                AddTag("xLgr", fields[xLgr], sb, fields[id], grupo);
+                AddTag("nro", fields[nro], sb, fields[id], grupo);
+                AddOptionalTag("xCpl", fields[xCpl], sb);
+                AddTag("xBairro", fields[xBairro], sb, fields[id], grupo);
+                AddTag("cMun", fields[cMun], sb, fields[id], grupo);
+                AddTag("xMun", fields[xMun], sb, fields[id], grupo);
+                AddOptionalTag("CEP", fields[CEP], sb);
+                AddTag("UF", fields[UF], sb, fields[id], grupo);
                 // The last three fields pass the whole array and an index rather than indexing
                 // here, so a record that ends after UF does not hit the IndexOutOfRangeException
                 // handler at this point.
-                AddOptionalTag("cPais", text4, cPais, sb);
-                AddOptionalTag("xPais", text4, xPais, sb);
-                AddOptionalTag("fone", text4, fone, sb);
+                AddOptionalTag("cPais", fields, cPais, sb);
+                AddOptionalTag("xPais", fields, xPais, sb);
+                AddOptionalTag("fone", fields, fone, sb);
             }
             catch (IndexOutOfRangeException e)
             {
-                Engine.CreateError(new TransformError(base.NumberLine, text4[id], grupo, "", "Falta Campos", e.Message));
+                Engine.CreateError(new TransformError(base.NumberLine, fields[id], grupo, "", "Falta Campos", e.Message));
             }
-            catch (Exception e1)
+            catch (Exception e)
             {
-                Engine.CreateError(new TransformError(base.NumberLine, text4[id], grupo, "", "Problema não identificado", e1.Message));
+                Engine.CreateError(new TransformError(base.NumberLine, fields[id], grupo, "", "Problema não identificado", e.Message));
             }
             finally
             {

@@ -28,21 +28,21 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send
                 sb.Append("<Comp>");
                 // Only the first line of Data is read; any later lines in the same record are
                 // ignored.
-                string[] text4 = sr.ReadLine().Split(new char[] { Separator });
+                string[] fields = sr.ReadLine().Split(new char[] { Separator });
                 try
                 {
                     // Errors here are tagged with the fixed ConhecimentoVPrestComp identifier
                     // rather than a field from the record.
-                    AddTag("xNome", text4[xNome], sb, AbstractTransformToXmlCTe300.ConhecimentoVPrestComp, "<Comp>");
-                    AddTag("vComp", text4[vComp], sb, AbstractTransformToXmlCTe300.ConhecimentoVPrestComp, "<Comp>");
+                    AddTag("xNome", fields[xNome], sb, AbstractTransformToXmlCTe300.ConhecimentoVPrestComp, "<Comp>");
+                    AddTag("vComp", fields[vComp], sb, AbstractTransformToXmlCTe300.ConhecimentoVPrestComp, "<Comp>");
                 }
                 catch (IndexOutOfRangeException e)
                 {
                     Engine.CreateError(new TransformError(NumberLine, AbstractTransformToXmlCTe300.ConhecimentoVPrestComp, "<Comp>", "", "Falta Campos", e.Message));
                 }
-                catch (Exception e1)
+                catch (Exception e)
                 {
-                    Engine.CreateError(new TransformError(NumberLine, AbstractTransformToXmlCTe300.ConhecimentoVPrestComp, "<Comp>", "", "Problema não identificado", e1.Message));
+                    Engine.CreateError(new TransformError(NumberLine, AbstractTransformToXmlCTe300.ConhecimentoVPrestComp, "<Comp>", "", "Problema não identificado", e.Message));
                 }
                 finally
                 {

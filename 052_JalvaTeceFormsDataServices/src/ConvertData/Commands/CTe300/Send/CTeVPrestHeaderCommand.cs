@@ -28,19 +28,19 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send
                 sb.Append("<vPrest>");
                 // Only the first line of Data is parsed; vTPrest is at index 1 and vRec at index
                 // 2.
-                string[] text4 = sr.ReadLine().Split(new char[] { Separator });
+                string[] fields = sr.ReadLine().Split(new char[] { Separator });
                 try
                 {
-                    AddTag("vTPrest", text4[vTPrest], sb, AbstractTransformToXmlCTe300.ConhecimentoVPrest, "<vPrest>");
-                    AddTag("vRec", text4[vRec], sb, AbstractTransformToXmlCTe300.ConhecimentoVPrest, "<vPrest>");
+                    AddTag("vTPrest", fields[vTPrest], sb, AbstractTransformToXmlCTe300.ConhecimentoVPrest, "<vPrest>");
+                    AddTag("vRec", fields[vRec], sb, AbstractTransformToXmlCTe300.ConhecimentoVPrest, "<vPrest>");
                 }
                 catch (IndexOutOfRangeException e)
                 {
                     Engine.CreateError(new TransformError(NumberLine, AbstractTransformToXmlCTe300.ConhecimentoVPrest, "<vPrest>", "", "Falta Campos", e.Message));
                 }
-                catch (Exception e1)
+                catch (Exception e)
                 {
-                    Engine.CreateError(new TransformError(NumberLine, AbstractTransformToXmlCTe300.ConhecimentoVPrest, "<vPrest>", "", "Problema não identificado", e1.Message));
+                    Engine.CreateError(new TransformError(NumberLine, AbstractTransformToXmlCTe300.ConhecimentoVPrest, "<vPrest>", "", "Problema não identificado", e.Message));
                 }
             }
         }
