@@ -5,11 +5,11 @@ using JalvaTec.Services.DAO.MySql;
 namespace JalvaTec.Services.Provider
 {
     /// <summary>
-    /// MySQL factories of the DAO keys whose shared DAO classes wait to compile; this file joins the build with them.
+    /// MySQL factories of the DAO keys whose DAO classes are built on the shared DAO classes.
     /// </summary>
     public partial class ConnectorMySqlProvider
     {
-        partial void RegisterWaitingDAOS()
+        partial void RegisterSharedDAOS()
         {
             RegisterDAO(new MySqlCreateDBInputDAO());
             RegisterDAO(new MySqlCreateColdDAO());

@@ -22,9 +22,9 @@ namespace JalvaTec.Services.Provider
         }
 
         /// <summary>
-        /// The DAOs whose shared classes do not compile yet (ConnectorMySqlProvider.2.cs, left out by the csproj).
+        /// The DAOs built on the shared DAO classes (ConnectorMySqlProvider.SharedDAOs.cs).
         /// </summary>
-        partial void RegisterWaitingDAOS();
+        partial void RegisterSharedDAOS();
 
         /// <summary>
         /// The connection MySqlProvider makes, with the session in ANSI_QUOTES mode once it opens:
@@ -50,7 +50,7 @@ namespace JalvaTec.Services.Provider
         /// </summary>
         private void RegisterAllDAOS()
         {
-            RegisterWaitingDAOS();
+            RegisterSharedDAOS();
             RegisterDAO(new MySqlCreateConfigDAO());
             RegisterDAO(new MySqlCreateClearableFieldDAO());
             RegisterDAO(new MySqlCreateConnectorInstanceDAO());
