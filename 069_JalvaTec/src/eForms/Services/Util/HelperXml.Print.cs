@@ -320,7 +320,7 @@ namespace JalvaTec.eForms.Services.Util
 {
     /// <summary>
     /// XMLDataUtil's fills from the jobs' print settings; they stand here, with the other print
-    /// helpers of the engine, until the job VOs join the build.
+    /// helpers of the engine.
     /// </summary>
     public static partial class XMLDataUtil
     {
