@@ -646,23 +646,23 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             // also enables this button.
             var job = _jobs[_processToValidate.JobID];
 
-            var ndJobExperiment = _jobService.FindTorrelioJobByCode(job.Id);
+            var storedJob = _jobService.FindTorrelioJobByCode(job.Id);
 
             _paramVO.JobType = job.Kind == TorrelioJobType.NFe ? JobType.JobTypeNFe : JobType.JobTypeCTe;
             // Special and accented characters are removed when either the parameter or the job
             // setting asks for it.
-            _paramVO.StringTxt = _paramVO.RemoveSpecialCharEnabled || ndJobExperiment.RemoveSpecialAndAccentedCharacters ? _processToValidate.OriginalDocument.RemoveSpecialCaracters() : _processToValidate.OriginalDocument;
+            _paramVO.StringTxt = _paramVO.RemoveSpecialCharEnabled || storedJob.RemoveSpecialAndAccentedCharacters ? _processToValidate.OriginalDocument.RemoveSpecialCaracters() : _processToValidate.OriginalDocument;
             _paramVO.AutomaticMod = job.Kind == TorrelioJobType.NFe ? "55" : "57";
 
             if (job.Kind == TorrelioJobType.NFe)
             {
-                _paramVO.AutomaticTpAmb = ((NfeConnectionVO)ndJobExperiment.TORRELIOLinkComponent.OutputConnection).ambientType.ToString();
-                _paramVO.AutomaticVersion = ((NfeConnectionVO)ndJobExperiment.TORRELIOLinkComponent.OutputConnection).CabReceipt;
+                _paramVO.AutomaticTpAmb = ((NfeConnectionVO)storedJob.TORRELIOLinkComponent.OutputConnection).ambientType.ToString();
+                _paramVO.AutomaticVersion = ((NfeConnectionVO)storedJob.TORRELIOLinkComponent.OutputConnection).CabReceipt;
             }
             else
             {
-                _paramVO.AutomaticTpAmb = ((CteConnectionVO)ndJobExperiment.TORRELIOLinkComponent.OutputConnection).ambientType.ToString();
-                _paramVO.AutomaticVersion = ((CteConnectionVO)ndJobExperiment.TORRELIOLinkComponent.OutputConnection).CabSynchronous;
+                _paramVO.AutomaticTpAmb = ((CteConnectionVO)storedJob.TORRELIOLinkComponent.OutputConnection).ambientType.ToString();
+                _paramVO.AutomaticVersion = ((CteConnectionVO)storedJob.TORRELIOLinkComponent.OutputConnection).CabSynchronous;
             }
 
             AbstractTransformToXmlEngine transform;
@@ -676,7 +676,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             }
             else
             {
-                var version = ((CteConnectionVO)ndJobExperiment.TORRELIOLinkComponent.OutputConnection).CabReceipt;
+                var version = ((CteConnectionVO)storedJob.TORRELIOLinkComponent.OutputConnection).CabReceipt;
                 if (version == "3.00")
                 {
                     transform = new TransformToXmlEngineCTe300();

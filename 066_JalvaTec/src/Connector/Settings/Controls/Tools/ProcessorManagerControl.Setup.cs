@@ -102,84 +102,84 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             JalvaTec.Connector.Settings.Util.Utility.SetGlobalGridProperties(gridEvents);
             // Existing and new instances are merged. If the same Id appears in both, the new
             // instance is written last and wins in every map filled below.
-            System.Collections.Generic.List<JalvaTec.eForms.VO.ConnectorInstance.ConnectorInstanceVO> list = connectorInstanceService.FindAllConnectorInstances();
-            list.AddRange(connectorInstanceService.FindAllNewConnectorInstances());
-            System.Collections.Generic.IDictionary<long, string> dictionary = new System.Collections.Generic.Dictionary<long, string>();
-            System.Collections.Generic.IDictionary<long, string> dictionary2;
-            foreach (JalvaTec.eForms.VO.ConnectorInstance.ConnectorInstanceVO item in list)
+            System.Collections.Generic.List<JalvaTec.eForms.VO.ConnectorInstance.ConnectorInstanceVO> allConnectorInstances = connectorInstanceService.FindAllConnectorInstances();
+            allConnectorInstances.AddRange(connectorInstanceService.FindAllNewConnectorInstances());
+            System.Collections.Generic.IDictionary<long, string> connectorInstanceNames = new System.Collections.Generic.Dictionary<long, string>();
+            System.Collections.Generic.IDictionary<long, string> entryInstanceNames;
+            foreach (JalvaTec.eForms.VO.ConnectorInstance.ConnectorInstanceVO connectorInstance in allConnectorInstances)
             {
-                dictionary[item.Id] = item.Name;
-                if (item.Registered)
+                connectorInstanceNames[connectorInstance.Id] = connectorInstance.Name;
+                if (connectorInstance.Registered)
                 {
                     // Each registered service starts as Stopped so it is counted before the
                     // polling thread reads its real status. Unregistered instances still go into
                     // the name map, but they are never polled.
-                    _connectorServicesStatus[item.ServiceName] = System.ServiceProcess.ServiceControllerStatus.Stopped;
-                    _connectorInstances[item.Id] = item;
+                    _connectorServicesStatus[connectorInstance.ServiceName] = System.ServiceProcess.ServiceControllerStatus.Stopped;
+                    _connectorInstances[connectorInstance.Id] = connectorInstance;
                 }
             }
 
-            System.Collections.Generic.List<JalvaTec.eForms.VO.ThreadJob.ThreadTORRELIOJobVO> list3 = threadTORRELIOJobService.GetThreadTORRELIOJob();
-            list3.AddRange(threadTORRELIOJobService.GetNewThreadTORRELIOJob());
-            foreach (JalvaTec.eForms.VO.ThreadJob.ThreadTORRELIOJobVO item3 in list3)
+            System.Collections.Generic.List<JalvaTec.eForms.VO.ThreadJob.ThreadTORRELIOJobVO> threadJobs = threadTORRELIOJobService.GetThreadTORRELIOJob();
+            threadJobs.AddRange(threadTORRELIOJobService.GetNewThreadTORRELIOJob());
+            foreach (JalvaTec.eForms.VO.ThreadJob.ThreadTORRELIOJobVO threadJob in threadJobs)
             {
-                _outExecutorNames[item3.id] = item3.name;
+                _outExecutorNames[threadJob.id] = threadJob.name;
                 // Only executors with a positive instance id get entries in the instance maps.
                 // Lookups there must allow for a missing key.
-                if (item3.ConnectorInstanceId > 0)
+                if (threadJob.ConnectorInstanceId > 0)
                 {
                     // The name lookup needs the executor's instance id in the full instance list,
                     // registered or not. An id missing from that list throws here and the
                     // constructor fails.
-                    _outInstancesNamesByExecutor[item3.id] = dictionary[item3.ConnectorInstanceId];
-                    _outInstanceIdsByExecutor[item3.id] = item3.ConnectorInstanceId;
+                    _outInstancesNamesByExecutor[threadJob.id] = connectorInstanceNames[threadJob.ConnectorInstanceId];
+                    _outInstanceIdsByExecutor[threadJob.id] = threadJob.ConnectorInstanceId;
                 }
             }
 
             // Events executors share the output name and instance maps with the thread jobs. On a
             // repeated id the later write wins, so an existing executor here overwrites a new one
             // and any thread job with the same id.
-            System.Collections.Generic.List<JalvaTec.eForms.VO.EventsExecutor.EventsExecutorVO> list5 = eventsExecutorService.FindAllNewEventsExecutorsList();
-            list5.AddRange(eventsExecutorService.FindAllEventsExecutorsList());
-            foreach (JalvaTec.eForms.VO.EventsExecutor.EventsExecutorVO item5 in list5)
+            System.Collections.Generic.List<JalvaTec.eForms.VO.EventsExecutor.EventsExecutorVO> eventsExecutors = eventsExecutorService.FindAllNewEventsExecutorsList();
+            eventsExecutors.AddRange(eventsExecutorService.FindAllEventsExecutorsList());
+            foreach (JalvaTec.eForms.VO.EventsExecutor.EventsExecutorVO eventsExecutor in eventsExecutors)
             {
-                _outExecutorNames[item5.id] = item5.name;
-                if (item5.ConnectorInstanceId > 0)
+                _outExecutorNames[eventsExecutor.id] = eventsExecutor.name;
+                if (eventsExecutor.ConnectorInstanceId > 0)
                 {
-                    _outInstancesNamesByExecutor[item5.id] = dictionary[item5.ConnectorInstanceId];
-                    _outInstanceIdsByExecutor[item5.id] = item5.ConnectorInstanceId;
+                    _outInstancesNamesByExecutor[eventsExecutor.id] = connectorInstanceNames[eventsExecutor.ConnectorInstanceId];
+                    _outInstanceIdsByExecutor[eventsExecutor.id] = eventsExecutor.ConnectorInstanceId;
                 }
             }
 
-            System.Collections.Generic.List<JalvaTec.eForms.VO.EntryInstance.EntryInstanceVO> list6 = entryInstanceService.FindAllEntryInstances();
-            dictionary2 = new System.Collections.Generic.Dictionary<long, string>();
-            foreach (JalvaTec.eForms.VO.EntryInstance.EntryInstanceVO item6 in list6)
+            System.Collections.Generic.List<JalvaTec.eForms.VO.EntryInstance.EntryInstanceVO> allEntryInstances = entryInstanceService.FindAllEntryInstances();
+            entryInstanceNames = new System.Collections.Generic.Dictionary<long, string>();
+            foreach (JalvaTec.eForms.VO.EntryInstance.EntryInstanceVO entryInstance in allEntryInstances)
             {
-                dictionary2[item6.Id] = item6.Name;
-                if (item6.Registered)
+                entryInstanceNames[entryInstance.Id] = entryInstance.Name;
+                if (entryInstance.Registered)
                 {
-                    _entryServicesStatus[item6.ServiceName] = System.ServiceProcess.ServiceControllerStatus.Stopped;
-                    _entryInstances[item6.Id] = item6;
+                    _entryServicesStatus[entryInstance.ServiceName] = System.ServiceProcess.ServiceControllerStatus.Stopped;
+                    _entryInstances[entryInstance.Id] = entryInstance;
                 }
             }
 
-            foreach (JalvaTec.eForms.VO.EntryExecutor.EntryExecutorVO item8 in entryExecutorService.GetEntryExecutors())
+            foreach (JalvaTec.eForms.VO.EntryExecutor.EntryExecutorVO entryExecutor in entryExecutorService.GetEntryExecutors())
             {
-                _entryExecutorNames[item8.id] = item8.name;
-                if (item8.EntryInstanceId > 0)
+                _entryExecutorNames[entryExecutor.id] = entryExecutor.name;
+                if (entryExecutor.EntryInstanceId > 0)
                 {
                     // Entry executors follow the same rule as output ones. Their instance id must
                     // exist in the entry instance list, or the lookup throws.
-                    _entryInstancesNamesByExecutor[item8.id] = dictionary2[item8.EntryInstanceId];
-                    _entryInstanceIdsByExecutor[item8.id] = item8.EntryInstanceId;
+                    _entryInstancesNamesByExecutor[entryExecutor.id] = entryInstanceNames[entryExecutor.EntryInstanceId];
+                    _entryInstanceIdsByExecutor[entryExecutor.id] = entryExecutor.EntryInstanceId;
                 }
             }
 
             // Only Document jobs are loaded, keyed by Id, and a repeated Id keeps the last one
             // returned.
-            foreach (JalvaTec.eForms.Services.Business.Tool.SimpleJobVO item9 in _service.GetAllSimpleJobs(JalvaTec.eForms.Services.Business.Statistics.StatisticsDocumentType.Saida))
+            foreach (JalvaTec.eForms.Services.Business.Tool.SimpleJobVO job in _service.GetAllSimpleJobs(JalvaTec.eForms.Services.Business.Statistics.StatisticsDocumentType.Saida))
             {
-                _jobs[item9.Id] = item9;
+                _jobs[job.Id] = job;
             }
 
             // Input mode can only be chosen when at least one registered entry instance exists.
@@ -271,23 +271,23 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                         // The keys are copied into a list first because assigning a status through
                         // the indexer while enumerating Keys directly would invalidate the
                         // enumerator and throw.
-                        foreach (string item in new System.Collections.Generic.List<string>(_connectorServicesStatus.Keys))
+                        foreach (string serviceName in new System.Collections.Generic.List<string>(_connectorServicesStatus.Keys))
                         {
-                            System.ServiceProcess.ServiceController serviceController = new System.ServiceProcess.ServiceController(item);
-                            _connectorServicesStatus[item] = serviceController.Status;
+                            System.ServiceProcess.ServiceController serviceController = new System.ServiceProcess.ServiceController(serviceName);
+                            _connectorServicesStatus[serviceName] = serviceController.Status;
                         }
 
                         // The B2B service is polled by its fixed service name, and only while
                         // output documents are selected. It is never polled in input mode.
-                        System.ServiceProcess.ServiceController serviceController2 = new System.ServiceProcess.ServiceController("JalvaTeceFormsB2BService");
-                        _b2bServiceStatus = serviceController2.Status;
+                        System.ServiceProcess.ServiceController b2bServiceController = new System.ServiceProcess.ServiceController("JalvaTeceFormsB2BService");
+                        _b2bServiceStatus = b2bServiceController.Status;
                     }
                     else
                     {
-                        foreach (string item2 in new System.Collections.Generic.List<string>(_entryServicesStatus.Keys))
+                        foreach (string serviceName in new System.Collections.Generic.List<string>(_entryServicesStatus.Keys))
                         {
-                            System.ServiceProcess.ServiceController serviceController3 = new System.ServiceProcess.ServiceController(item2);
-                            _entryServicesStatus[item2] = serviceController3.Status;
+                            System.ServiceProcess.ServiceController serviceController = new System.ServiceProcess.ServiceController(serviceName);
+                            _entryServicesStatus[serviceName] = serviceController.Status;
                         }
                     }
 
@@ -310,27 +310,27 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
         private void ShowServiceStatus()
         {
-            string text = string.Empty;
+            string messageFormat = string.Empty;
             System.Collections.Generic.ICollection<System.ServiceProcess.ServiceControllerStatus> collection = null;
             if (rbOutputDocuments.Checked)
             {
-                text = "Status do Connector Service: {0} Iniciado(s) - {1} Parado(s)";
+                messageFormat = "Status do Connector Service: {0} Iniciado(s) - {1} Parado(s)";
                 collection = _connectorServicesStatus.Values;
             }
             else
             {
-                text = "Status do Entry Documents Service: {0} Iniciado(s) - {1} Parado(s)";
+                messageFormat = "Status do Entry Documents Service: {0} Iniciado(s) - {1} Parado(s)";
                 collection = _entryServicesStatus.Values;
             }
 
             // Only Running and Stopped are counted, so pending or paused services appear in
             // neither total. With three services, one running, one stopped and one starting, the
             // message reads "1 Iniciado(s) - 1 Parado(s)".
-            int num = collection.Count((System.ServiceProcess.ServiceControllerStatus x) => x.Equals(System.ServiceProcess.ServiceControllerStatus.Running));
-            int num2 = collection.Count((System.ServiceProcess.ServiceControllerStatus x) => x.Equals(System.ServiceProcess.ServiceControllerStatus.Stopped));
+            int runningCount = collection.Count((System.ServiceProcess.ServiceControllerStatus x) => x.Equals(System.ServiceProcess.ServiceControllerStatus.Running));
+            int stoppedCount = collection.Count((System.ServiceProcess.ServiceControllerStatus x) => x.Equals(System.ServiceProcess.ServiceControllerStatus.Stopped));
             // The message is positive when at least one service is running. It is a warning when
             // none is, including when there are no registered services at all.
-            JalvaTec.Connector.Settings.Main.ConnectorMain.Instance.ShowMessage(string.Format(text, num, num2), num > 0 ? JalvaTec.Connector.Settings.Main.MessageEnum.Information : JalvaTec.Connector.Settings.Main.MessageEnum.Warning);
+            JalvaTec.Connector.Settings.Main.ConnectorMain.Instance.ShowMessage(string.Format(messageFormat, runningCount, stoppedCount), runningCount > 0 ? JalvaTec.Connector.Settings.Main.MessageEnum.Information : JalvaTec.Connector.Settings.Main.MessageEnum.Warning);
         }
 
         /// <summary>
@@ -362,10 +362,10 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
         private void CreateTotalFields()
         {
-            Infragistics.Win.UltraWinGrid.UltraGrid[] array = new Infragistics.Win.UltraWinGrid.UltraGrid[4] { gridPendingProcess, gridDeferredProcess, gridPendingProcessEntry, gridDeferredProcessEntry };
+            Infragistics.Win.UltraWinGrid.UltraGrid[] totalGrids = new Infragistics.Win.UltraWinGrid.UltraGrid[4] { gridPendingProcess, gridDeferredProcess, gridPendingProcessEntry, gridDeferredProcessEntry };
             // Summaries are built once from the columns present at construction. The column hiding
             // done later does not remove them.
-            foreach (Infragistics.Win.UltraWinGrid.UltraGrid ultraGrid in array)
+            foreach (Infragistics.Win.UltraWinGrid.UltraGrid ultraGrid in totalGrids)
             {
                 using (Infragistics.Win.UltraWinGrid.ColumnEnumerator enumerator = ultraGrid.DisplayLayout.Bands[0].Columns.GetEnumerator())
                 {
@@ -403,7 +403,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
         private void HideEmptyColumns(DataSet source, Infragistics.Win.UltraWinGrid.UltraGrid grid, System.Collections.Generic.IDictionary<int, JalvaTec.eForms.Services.Business.Tool.JobPendingOrDeferredProcess> jobsPendingOrDeferredDictionary)
         {
-            System.Collections.Generic.List<int> list = new System.Collections.Generic.List<int>();
+            System.Collections.Generic.List<int> filledColumnIndexes = new System.Collections.Generic.List<int>();
             // A column is kept when at least one row has a value whose text is not "0". With rows
             // (5, 0, 0) and (6, 0, 2), columns 0 and 2 stay visible and column 1 is hidden.
             IEnumerator enumerator = source.Tables[0].Rows.GetEnumerator();
@@ -414,9 +414,9 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                     DataRow dataRow = (DataRow)enumerator.Current;
                     for (int i = 0; i < dataRow.ItemArray.Length; i++)
                     {
-                        if (!list.Contains(i) && dataRow[i].ToString() != "0")
+                        if (!filledColumnIndexes.Contains(i) && dataRow[i].ToString() != "0")
                         {
-                            list.Add(i);
+                            filledColumnIndexes.Add(i);
                         }
                     }
                 }
@@ -429,21 +429,21 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                 }
             }
 
-            System.Collections.Generic.List<string> list2 = new System.Collections.Generic.List<string>();
-            using (Infragistics.Win.UltraWinGrid.ColumnEnumerator enumerator3 = grid.DisplayLayout.Bands[0].Columns.GetEnumerator())
+            System.Collections.Generic.List<string> coloredColumnKeys = new System.Collections.Generic.List<string>();
+            using (Infragistics.Win.UltraWinGrid.ColumnEnumerator columnEnumerator = grid.DisplayLayout.Bands[0].Columns.GetEnumerator())
             {
-                while (enumerator3.MoveNext())
+                while (columnEnumerator.MoveNext())
                 {
-                    Infragistics.Win.UltraWinGrid.UltraGridColumn current3 = enumerator3.Current;
+                    Infragistics.Win.UltraWinGrid.UltraGridColumn column = columnEnumerator.Current;
                     // The hidden flag pairs the DataTable column position with the grid column
                     // Index. This holds only while the band columns are in the same order as the
                     // source columns.
-                    current3.Hidden = !list.Contains(current3.Index);
+                    column.Hidden = !filledColumnIndexes.Contains(column.Index);
                     // Only visible count columns are collected for age colouring. Job, name,
                     // instance, executor and DPEC columns are never coloured.
-                    if (!current3.Hidden && current3.Key != "JOBID" && current3.Key != "JOBNAME" && current3.Key != "Instância" && current3.Key != "Executor" && current3.Key != "Integração DPEC")
+                    if (!column.Hidden && column.Key != "JOBID" && column.Key != "JOBNAME" && column.Key != "Instância" && column.Key != "Executor" && column.Key != "Integração DPEC")
                     {
-                        list2.Add(current3.Key);
+                        coloredColumnKeys.Add(column.Key);
                     }
                 }
             }
@@ -452,20 +452,20 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             // hiding only.
             if (grid == gridPendingProcess || grid == gridPendingProcessEntry)
             {
-                Infragistics.Win.UltraWinGrid.RowEnumerator enumerator4 = grid.Rows.GetEnumerator();
+                Infragistics.Win.UltraWinGrid.RowEnumerator rowEnumerator = grid.Rows.GetEnumerator();
                 try
                 {
-                    while (enumerator4.MoveNext())
+                    while (rowEnumerator.MoveNext())
                     {
-                        Infragistics.Win.UltraWinGrid.UltraGridRow row = enumerator4.Current;
-                        ExpandGridRows(row, list2, jobsPendingOrDeferredDictionary);
+                        Infragistics.Win.UltraWinGrid.UltraGridRow row = rowEnumerator.Current;
+                        ExpandGridRows(row, coloredColumnKeys, jobsPendingOrDeferredDictionary);
                     }
                 }
                 finally
                 {
-                    if (enumerator4 is IDisposable disposable3)
+                    if (rowEnumerator is IDisposable disposable)
                     {
-                        disposable3.Dispose();
+                        disposable.Dispose();
                     }
                 }
             }
@@ -479,9 +479,9 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             // only those are coloured.
             if (row is UltraGridGroupByRow groupByRow)
             {
-                foreach (UltraGridRow row2 in groupByRow.Rows)
+                foreach (UltraGridRow childRow in groupByRow.Rows)
                 {
-                    ExpandGridRows(row2, columnsKeys, jobsPendingOrDeferredDictionary);
+                    ExpandGridRows(childRow, columnsKeys, jobsPendingOrDeferredDictionary);
                 }
                 return;
             }
@@ -505,8 +505,8 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                     // The limit is in minutes and comes from the output or entry field, depending
                     // on the selected mode. With a limit of 30 and an oldest process 45 minutes
                     // old, the cell is coloured.
-                    int num = ((!rbOutputDocuments.Checked) ? ((int)txtTimeLimitAlertEntry.Value) : ((int)txtTimeLimitAlert.Value));
-                    if (timeSpan.TotalMinutes > (double)num)
+                    int limitMinutes = ((!rbOutputDocuments.Checked) ? ((int)txtTimeLimitAlertEntry.Value) : ((int)txtTimeLimitAlert.Value));
+                    if (timeSpan.TotalMinutes > (double)limitMinutes)
                     {
                         // Cells whose column IsMinDate reports true are red, and other overdue
                         // cells are light yellow. Cells within the limit keep their current
