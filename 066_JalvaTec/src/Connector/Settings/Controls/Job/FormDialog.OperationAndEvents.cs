@@ -551,7 +551,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 toolStrip1.Focus();
 
                 int i = -1;
-                bool flag = false;
+                bool foundActiveCell = false;
 
                 // The first selected row wins. Otherwise the first row with an active cell is
                 // used.
@@ -568,12 +568,12 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                         if (cell.Activated)
                         {
                             i = row.Index;
-                            flag = true;
+                            foundActiveCell = true;
                             break;
                         }
                     }
 
-                    if (flag)
+                    if (foundActiveCell)
                         break;
                 }
 
