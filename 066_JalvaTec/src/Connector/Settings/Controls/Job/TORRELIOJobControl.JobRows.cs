@@ -218,13 +218,13 @@ namespace JalvaTec.Connector.Settings.Controls.Job
             var rows = Utility.RowsSelecteds(nfeJobGrid);
 
             List<TorrelioJobVO> jobs = new List<TorrelioJobVO>();
-            foreach (object obj in rows) {
+            foreach (object selectedRow in rows) {
                 // Group-by header rows can appear in the selection but have no id cell, so they
                 // are skipped.
-                if (obj is UltraGridGroupByRow) {
+                if (selectedRow is UltraGridGroupByRow) {
                     continue;
                 }
-                int id = Convert.ToInt32(((UltraGridRow)obj).Cells["id"].Value);
+                int id = Convert.ToInt32(((UltraGridRow)selectedRow).Cells["id"].Value);
                 jobs.Add(service.FindTorrelioJobByCode(id));
             }
             return jobs;
@@ -233,11 +233,11 @@ namespace JalvaTec.Connector.Settings.Controls.Job
             var rows = Utility.RowsSelecteds(cteJobGrid);
 
             List<TorrelioJobVO> jobs = new List<TorrelioJobVO>();
-            foreach (object obj in rows) {
-                if (obj is UltraGridGroupByRow) {
+            foreach (object selectedRow in rows) {
+                if (selectedRow is UltraGridGroupByRow) {
                     continue;
                 }
-                int id = Convert.ToInt32(((UltraGridRow)obj).Cells["id"].Value);
+                int id = Convert.ToInt32(((UltraGridRow)selectedRow).Cells["id"].Value);
                 jobs.Add(service.FindTorrelioJobByCode(id));
             }
             return jobs;
@@ -246,11 +246,11 @@ namespace JalvaTec.Connector.Settings.Controls.Job
             var rows = Utility.RowsSelecteds(mdfeJobGrid);
 
             List<TorrelioJobVO> jobs = new List<TorrelioJobVO>();
-            foreach (object obj in rows) {
-                if (obj is UltraGridGroupByRow) {
+            foreach (object selectedRow in rows) {
+                if (selectedRow is UltraGridGroupByRow) {
                     continue;
                 }
-                int id = Convert.ToInt32(((UltraGridRow)obj).Cells["id"].Value);
+                int id = Convert.ToInt32(((UltraGridRow)selectedRow).Cells["id"].Value);
                 jobs.Add(service.FindTorrelioJobByCode(id));
             }
             return jobs;
@@ -258,11 +258,11 @@ namespace JalvaTec.Connector.Settings.Controls.Job
         private List<TorrelioJobVO> SelectFormsJobs() {
             var rows = Utility.RowsSelecteds(formsJobGrid);
             List<TorrelioJobVO> jobs = new List<TorrelioJobVO>();
-            foreach (object obj in rows) {
-                if (obj is UltraGridGroupByRow) {
+            foreach (object selectedRow in rows) {
+                if (selectedRow is UltraGridGroupByRow) {
                     continue;
                 }
-                int id = Convert.ToInt32(((UltraGridRow)obj).Cells["id"].Value);
+                int id = Convert.ToInt32(((UltraGridRow)selectedRow).Cells["id"].Value);
                 jobs.Add(service.FindTorrelioJobByCode(id));
             }
             return jobs;
@@ -270,11 +270,11 @@ namespace JalvaTec.Connector.Settings.Controls.Job
         private List<TorrelioJobVO> SelectDPSJobs() {
             var rows = Utility.RowsSelecteds(dpsJobGrid);
             List<TorrelioJobVO> jobs = new List<TorrelioJobVO>();
-            foreach (object obj in rows) {
-                if (obj is UltraGridGroupByRow) {
+            foreach (object selectedRow in rows) {
+                if (selectedRow is UltraGridGroupByRow) {
                     continue;
                 }
-                int id = Convert.ToInt32(((UltraGridRow)obj).Cells["id"].Value);
+                int id = Convert.ToInt32(((UltraGridRow)selectedRow).Cells["id"].Value);
                 jobs.Add(service.FindTorrelioJobByCode(id));
             }
             return jobs;
@@ -282,11 +282,11 @@ namespace JalvaTec.Connector.Settings.Controls.Job
         private List<TorrelioJobVO> SelectFilterJobs() {
             var rows = Utility.RowsSelecteds(filterJobGrid);
             List<TorrelioJobVO> jobs = new List<TorrelioJobVO>();
-            foreach (object obj in rows) {
-                if (obj is UltraGridGroupByRow) {
+            foreach (object selectedRow in rows) {
+                if (selectedRow is UltraGridGroupByRow) {
                     continue;
                 }
-                int id = Convert.ToInt32(((UltraGridRow)obj).Cells["id"].Value);
+                int id = Convert.ToInt32(((UltraGridRow)selectedRow).Cells["id"].Value);
                 jobs.Add(service.FindTorrelioJobByCode(id));
             }
             return jobs;
@@ -294,11 +294,11 @@ namespace JalvaTec.Connector.Settings.Controls.Job
         private List<TorrelioJobVO> SelectFPSJobs() {
             var rows = Utility.RowsSelecteds(fpsJobGrid);
             List<TorrelioJobVO> jobs = new List<TorrelioJobVO>();
-            foreach (object obj in rows) {
-                if (obj is UltraGridGroupByRow) {
+            foreach (object selectedRow in rows) {
+                if (selectedRow is UltraGridGroupByRow) {
                     continue;
                 }
-                int id = Convert.ToInt32(((UltraGridRow)obj).Cells["id"].Value);
+                int id = Convert.ToInt32(((UltraGridRow)selectedRow).Cells["id"].Value);
                 jobs.Add(service.FindTorrelioJobByCode(id));
             }
             return jobs;
@@ -310,11 +310,11 @@ namespace JalvaTec.Connector.Settings.Controls.Job
             var rows = Utility.RowsSelecteds(entryNfeGrid);
 
             List<TorrelioJobVO> jobs = new List<TorrelioJobVO>();
-            foreach (object obj in rows) {
-                if (obj is UltraGridGroupByRow) {
+            foreach (object selectedRow in rows) {
+                if (selectedRow is UltraGridGroupByRow) {
                     continue;
                 }
-                int id = Convert.ToInt32(((UltraGridRow)obj).Cells["id"].Value);
+                int id = Convert.ToInt32(((UltraGridRow)selectedRow).Cells["id"].Value);
                 jobs.Add(service.FindTorrelioEntryJobByCode(id));
             }
             return jobs;
@@ -323,11 +323,11 @@ namespace JalvaTec.Connector.Settings.Controls.Job
             var rows = Utility.RowsSelecteds(entryCteGrid);
 
             List<TorrelioJobVO> jobs = new List<TorrelioJobVO>();
-            foreach (object obj in rows) {
-                if (obj is UltraGridGroupByRow) {
+            foreach (object selectedRow in rows) {
+                if (selectedRow is UltraGridGroupByRow) {
                     continue;
                 }
-                int id = Convert.ToInt32(((UltraGridRow)obj).Cells["id"].Value);
+                int id = Convert.ToInt32(((UltraGridRow)selectedRow).Cells["id"].Value);
                 jobs.Add(service.FindTorrelioEntryJobByCode(id));
             }
             return jobs;
@@ -336,11 +336,11 @@ namespace JalvaTec.Connector.Settings.Controls.Job
             var rows = Utility.RowsSelecteds(entryCteOSGrid);
 
             List<TorrelioJobVO> jobs = new List<TorrelioJobVO>();
-            foreach (object obj in rows) {
-                if (obj is UltraGridGroupByRow) {
+            foreach (object selectedRow in rows) {
+                if (selectedRow is UltraGridGroupByRow) {
                     continue;
                 }
-                int id = Convert.ToInt32(((UltraGridRow)obj).Cells["id"].Value);
+                int id = Convert.ToInt32(((UltraGridRow)selectedRow).Cells["id"].Value);
                 jobs.Add(service.FindTorrelioEntryJobByCode(id));
             }
             return jobs;
@@ -352,11 +352,11 @@ namespace JalvaTec.Connector.Settings.Controls.Job
             var rows = Utility.RowsSelecteds(entryMdfeGrid);
 
             List<TorrelioJobVO> jobs = new List<TorrelioJobVO>();
-            foreach (object obj in rows) {
-                if (obj is UltraGridGroupByRow) {
+            foreach (object selectedRow in rows) {
+                if (selectedRow is UltraGridGroupByRow) {
                     continue;
                 }
-                int id = Convert.ToInt32(((UltraGridRow)obj).Cells["id"].Value);
+                int id = Convert.ToInt32(((UltraGridRow)selectedRow).Cells["id"].Value);
                 jobs.Add(service.FindTorrelioEntryMDFeJobByCode(id));
             }
             return jobs;
