@@ -39,10 +39,10 @@ namespace JalvaTec.Connector.Settings.Controls.Job {
         private void removeButton_Click(object sender, System.EventArgs e) {
             if (Utility.ShowMessageBox("Deseja remover este item da lista de conexões de saída selecionadas para este Job?",
                 MessageEnum.Question) == DialogResult.Yes) {
-                var ledger = this.treeOutputConn.SelectedNodes[0].DataKey as TORRELIOLinkComponentVO;
+                var link = this.treeOutputConn.SelectedNodes[0].DataKey as TORRELIOLinkComponentVO;
                 if (this.treeOutputConn.SelectedNodes[0].Parent != null) {
-                    var node = this.treeOutputConn.SelectedNodes[0].Parent.DataKey as TORRELIOLinkGroupVO;
-                    node.TORRELIOLinkComponent.Remove(ledger);
+                    var parentGroup = this.treeOutputConn.SelectedNodes[0].Parent.DataKey as TORRELIOLinkGroupVO;
+                    parentGroup.TORRELIOLinkComponent.Remove(link);
                 }
                 this.treeOutputConn.SelectedNodes[0].Remove();
                 DoOperation();
