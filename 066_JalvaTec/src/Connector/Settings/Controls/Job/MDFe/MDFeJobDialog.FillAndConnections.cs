@@ -681,12 +681,12 @@ namespace JalvaTec.Connector.Settings.Controls.Job.MDFe
         {
             if (JalvaTec.Connector.Settings.Util.Utility.ShowMessageBox("Deseja remover este item da lista de conexões de saída selecionadas para este Job?", MessageEnum.Question) == DialogResult.Yes)
             {
-                TORRELIOLinkComponentVO val = this.treeOutputConn.SelectedNodes[0].DataKey as TORRELIOLinkComponentVO;
+                TORRELIOLinkComponentVO link = this.treeOutputConn.SelectedNodes[0].DataKey as TORRELIOLinkComponentVO;
                 // A child is removed from the parent group's list as well as from the tree.
                 // Removing a root node leaves the job's link until the next FillJobVO.
                 if (this.treeOutputConn.SelectedNodes[0].Parent != null)
                 {
-                    (this.treeOutputConn.SelectedNodes[0].Parent.DataKey as TORRELIOLinkGroupVO).TORRELIOLinkComponent.Remove(val);
+                    (this.treeOutputConn.SelectedNodes[0].Parent.DataKey as TORRELIOLinkGroupVO).TORRELIOLinkComponent.Remove(link);
                 }
 
                 this.treeOutputConn.SelectedNodes[0].Remove();
