@@ -410,7 +410,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job.MDFe
                 this.txtInfAdicPrintBreakermdfe.Text = (this._job as TorrelioMDFeJobVO).InfAdicPrintBreaker.ToString();
                 this.txtInfAdicPrintBreakerLandscapeMdfe.Text = (this._job as TorrelioMDFeJobVO).InfAdicPrintBreakerLandscape.ToString();
 
-                //Check que define se irá incluir nomenclatura no nome do arquivo de integração TXT em caso de erro de schema [#149659] 
+                //Check que define se irá incluir nomenclatura no nome do arquivo de integração TXT em caso de erro de schema
                 this.chkGenerateErrorIntegrationOnSchemaFail.Checked = (this._job as TORRELIOEletronicJobVO).GenerateErrorIntegrationOnSchemaFail;
 
                 //Check para tratar novos chegando de forma diferenciada que a perda ja fora informada
@@ -436,7 +436,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job.MDFe
 
                 this.chkValidateUFBeforeSend.Checked = (this._job as TORRELIOEletronicJobVO).ValidateUFBeforeSend;
 
-                //Remove caracteres especiais e acentuados [#153245]
+                //Remove caracteres especiais e acentuados
                 this.chkRemoveSpecialAndAccentedCharacters.Checked = _job.RemoveSpecialAndAccentedCharacters;
 
                 this.chkIntegrateProc.Checked = ((TORRELIOEletronicJobVO)this._job).IntegrateProc;
