@@ -29,11 +29,11 @@ namespace JalvaTec.Connector.Settings.Controls.General
                 // none matches it equals the list count.
                 int i = 0;
                 string Message = string.Empty;
-                foreach (string mistake in _lstErrorMessages)
+                foreach (string errorMessage in _lstErrorMessages)
                 {
-                    if (mistake == EmailErrorsGrid.Selected.Rows[0].Cells["ErrorMessage"].Text)
+                    if (errorMessage == EmailErrorsGrid.Selected.Rows[0].Cells["ErrorMessage"].Text)
                     {
-                        Message = mistake;
+                        Message = errorMessage;
                         break;
                     }
                     i++;

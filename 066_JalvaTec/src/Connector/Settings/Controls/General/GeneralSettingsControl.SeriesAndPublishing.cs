@@ -331,7 +331,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                             // machine's services; its failures are swallowed without a message.
                             if (serviceName == "JalvaTeceFormsConnectorService" && ERPprintServiceExists)
                             {
-                                int count2 = 0;
+                                int printServiceAttempts = 0;
                                 while (true)
                                 {
                                     ServiceController scERPprintService = new ServiceController("JalvaTeceFormsERPPrintService");
@@ -343,11 +343,11 @@ namespace JalvaTec.Connector.Settings.Controls.General
                                         }
                                         // If the print service is still not Running and no
                                         // exception occurred, this loop neither sleeps nor
-                                        // increments count2, so it re-polls immediately until the
+                                        // increments printServiceAttempts, so it re-polls immediately until the
                                         // status changes.
                                         if (scERPprintService.Status != ServiceControllerStatus.Running)
                                         {
-                                            if (count2 == 10)
+                                            if (printServiceAttempts == 10)
                                             {
                                                 break;
                                             }
@@ -359,14 +359,14 @@ namespace JalvaTec.Connector.Settings.Controls.General
                                     }
                                     catch
                                     {
-                                        if (count2 == 10)
+                                        if (printServiceAttempts == 10)
                                         {
                                             break;
                                         }
                                         else
                                         {
                                             System.Threading.Thread.Sleep(1000);
-                                            count2++;
+                                            printServiceAttempts++;
                                         }
                                     }
                                 }
