@@ -556,10 +556,10 @@ namespace JalvaTec.Connector.Settings.Controls.Document
             // A lot ID disables the date, job and content filters. The lot ID field is editable
             // while it has a value or while the content filter is empty, so lot ID and content
             // exclude each other.
-            bool flag = txtLotID.Value != null && !(txtLotID.Value is DBNull);
-            cmbDateStartLot.Enabled = !flag;
-            cmbJob.Enabled = !flag;
-            txtLotContent.Enabled = !flag;
+            bool hasLotId = txtLotID.Value != null && !(txtLotID.Value is DBNull);
+            cmbDateStartLot.Enabled = !hasLotId;
+            cmbJob.Enabled = !hasLotId;
+            txtLotContent.Enabled = !hasLotId;
             txtLotID.Enabled = !txtLotContent.Enabled || String.IsNullOrEmpty(txtLotContent.Text);
         }
 
