@@ -31,8 +31,8 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
         {
             _job.jobName = (string)txtName.Value;
             _job.lotSize = (int)txtLotSize.Value;
-            TORRELIOEletronicJobVO JobVO = (TORRELIOEletronicJobVO)(object)_job;
-            TorrelioCteJobVO jobcte = (TorrelioCteJobVO)(object)_job;
+            TORRELIOEletronicJobVO electronicJob = (TORRELIOEletronicJobVO)_job;
+            TorrelioCteJobVO jobcte = (TorrelioCteJobVO)_job;
             // A cleared print-count editor holds DBNull, stored as -1; any other value is cast
             // straight to int.
             jobcte.TotalPrint = txtNPrint.Value == DBNull.Value ? -1 : (int)txtNPrint.Value;
@@ -143,34 +143,34 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
             _job.ExportFileFormat = cmbNomenclature.Value == null? null : _exportFileFormatService.GetById(Convert.ToInt64(cmbNomenclature.Value));
             // The certificate CNPJ is left-padded with zeros to 14 characters, e.g. "123456789"
             // becomes "00000123456789". With no certificate CertName becomes null.
-            JobVO.CertName = _certificate?.Cnpj.PadLeft(14, '0');
+            electronicJob.CertName = _certificate?.Cnpj.PadLeft(14, '0');
          
             jobcte.AddvICMSSTOnEPEC = chkAddvICMSSTOnEPEC.Checked;
-            JobVO.FileSize = (int)txtFileSize.Value;
-            JobVO.FileIntegration = txtDll.Text;
-            JobVO.ETimeOut = (int)txtETimeOut.Value;
-            JobVO.Grouped = chkGrouped.Checked;
-            JobVO.ValidateDocumentsBeforeSend = chkValidateDocuments.Checked;
-            JobVO.SendPDFWithXML = chkSendPDFWithXML.Checked;
-            JobVO.SendOtherDocumentsWithPDF = chkSendOtherDocumentsWithDacte.Checked;
-            JobVO.GenerateErrorIntegration = chkGenerateErrorIntegration.Checked;
-            JobVO.ReturnReceiptTimeout = !string.IsNullOrEmpty(txtReceiveTimeout.Text.Trim()) ? (int)txtReceiveTimeout.Value : 0;
-            JobVO.AutomateNullifyNormal = chkAutomateNullify.Checked;
-            JobVO.AutomateCanInu = chkAutomateCanInu.Checked;
-            JobVO.AutomateContingencyDocumentsGenerationSend = chkAutomateContingDocGenSend.Checked;
-            JobVO.AutomateContingencyDocumentsGenerationReturn = chkAutomateContingDocGenReturn.Checked;
-            JobVO.ReuseSerieAndNDocNormal = chkReuseSerieNDoc.Checked;
-            JobVO.SendTimeout = !string.IsNullOrEmpty(txtSendTimeout.Text.Trim()) ? (int)txtSendTimeout.Value : 0;
-            JobVO.SequentialPrint = chkSequentialPrint.Checked;
-            JobVO.IgnoreAccessKeyChanges = chkIgnoreAccessKeyChanges.Checked;
-            JobVO.GenerateErrorIntegrationOnSchemaFail = chkGenerateErrorIntegrationOnSchemaFail.Checked;
-            JobVO.SimplifiedHeader = chkSimplifiedHeader.Checked;
-            JobVO.SendB2BOneToOne = chkSendB2BOneToOne.Checked;
-            JobVO.SendPdfB2bShortName = chkSendPdfB2bShortName.Checked;
-            JobVO.HandleResentDocumentAsReprint = chkHandleResentDocumentAsReprint.Checked;
-            JobVO.HandleResentDocumentAsStatusFinalIntegration = chkHandleResentDocumentAsIntegration.Checked;
-            JobVO.ValidateSchemasDocumentsBeforeSend = chkValidateSchemasBeforeSend.Checked;
-            JobVO.ValidateUFBeforeSend = chkValidateUFBeforeSend.Checked;
+            electronicJob.FileSize = (int)txtFileSize.Value;
+            electronicJob.FileIntegration = txtDll.Text;
+            electronicJob.ETimeOut = (int)txtETimeOut.Value;
+            electronicJob.Grouped = chkGrouped.Checked;
+            electronicJob.ValidateDocumentsBeforeSend = chkValidateDocuments.Checked;
+            electronicJob.SendPDFWithXML = chkSendPDFWithXML.Checked;
+            electronicJob.SendOtherDocumentsWithPDF = chkSendOtherDocumentsWithDacte.Checked;
+            electronicJob.GenerateErrorIntegration = chkGenerateErrorIntegration.Checked;
+            electronicJob.ReturnReceiptTimeout = !string.IsNullOrEmpty(txtReceiveTimeout.Text.Trim()) ? (int)txtReceiveTimeout.Value : 0;
+            electronicJob.AutomateNullifyNormal = chkAutomateNullify.Checked;
+            electronicJob.AutomateCanInu = chkAutomateCanInu.Checked;
+            electronicJob.AutomateContingencyDocumentsGenerationSend = chkAutomateContingDocGenSend.Checked;
+            electronicJob.AutomateContingencyDocumentsGenerationReturn = chkAutomateContingDocGenReturn.Checked;
+            electronicJob.ReuseSerieAndNDocNormal = chkReuseSerieNDoc.Checked;
+            electronicJob.SendTimeout = !string.IsNullOrEmpty(txtSendTimeout.Text.Trim()) ? (int)txtSendTimeout.Value : 0;
+            electronicJob.SequentialPrint = chkSequentialPrint.Checked;
+            electronicJob.IgnoreAccessKeyChanges = chkIgnoreAccessKeyChanges.Checked;
+            electronicJob.GenerateErrorIntegrationOnSchemaFail = chkGenerateErrorIntegrationOnSchemaFail.Checked;
+            electronicJob.SimplifiedHeader = chkSimplifiedHeader.Checked;
+            electronicJob.SendB2BOneToOne = chkSendB2BOneToOne.Checked;
+            electronicJob.SendPdfB2bShortName = chkSendPdfB2bShortName.Checked;
+            electronicJob.HandleResentDocumentAsReprint = chkHandleResentDocumentAsReprint.Checked;
+            electronicJob.HandleResentDocumentAsStatusFinalIntegration = chkHandleResentDocumentAsIntegration.Checked;
+            electronicJob.ValidateSchemasDocumentsBeforeSend = chkValidateSchemasBeforeSend.Checked;
+            electronicJob.ValidateUFBeforeSend = chkValidateUFBeforeSend.Checked;
             jobcte.CreateUserForRem = chkCreateUserForRem.Checked;
             jobcte.CreateUserForExped = chkCreateUserForExped.Checked;
             jobcte.CreateUserForReceb = chkCreateUserForReceb.Checked;
@@ -368,7 +368,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                 && linkComponent.OutputConnection != null
                 && linkComponent.OutputConnection.ConnectionType == OutputConnectionType.CTe)
             {
-                if (linkComponent.OutputConnection is CteConnectionVO cteConnectionVO && cteConnectionVO.uf == 31)
+                if (linkComponent.OutputConnection is CteConnectionVO cteConnectionVO && cteConnectionVO.uf == (int)JalvaTec.eForms.VO.Connection.OutputConnection.NFeStatesEnum.MG)
                 {
                     return true;
                 }
@@ -440,7 +440,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                     // uf 31 enables it, any other uf disables and unchecks it.
                     if (link.OutputConnection.ConnectionType == OutputConnectionType.CTe)
                     {
-                        if (((CteConnectionVO)link.OutputConnection).uf == 31)
+                        if (((CteConnectionVO)link.OutputConnection).uf == (int)JalvaTec.eForms.VO.Connection.OutputConnection.NFeStatesEnum.MG)
                         {
                             chkUseFSDA.Enabled = true;
                         }
@@ -559,7 +559,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                 // not LinkDialog.Link.
                 if (oldValue.OutputConnection.ConnectionType == OutputConnectionType.CTe)
                 {
-                    if (((CteConnectionVO)oldValue.OutputConnection).uf == 31)
+                    if (((CteConnectionVO)oldValue.OutputConnection).uf == (int)JalvaTec.eForms.VO.Connection.OutputConnection.NFeStatesEnum.MG)
                     {
                         chkUseFSDA.Enabled = true;
                     }

@@ -56,7 +56,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
             if (f != null && f.TaskSucessfulyCompleted)
             {
                 _service.UpdateFormulariesDocs(_job);
-                ((TORRELIOEletronicJobVO)(object)_job).RemotePrintPackageGenerated = true;
+                ((TORRELIOEletronicJobVO)_job).RemotePrintPackageGenerated = true;
                 _confirmFormClosing = true;
             }
         }
