@@ -102,63 +102,63 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                 // portrait-and-landscape layout.
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                 {
-                    int _formulary = _torrelioCteJob.FormularyCTe.Id;
-                    int _contingencyFormulary = _torrelioCteJob.ContingencyFormularyCTe.Id;
+                    int formularyId = _torrelioCteJob.FormularyCTe.Id;
+                    int contingencyFormularyId = _torrelioCteJob.ContingencyFormularyCTe.Id;
                     // The landscape forms are optional, so their ids are nullable. A null id fails
                     // the "> 0" test below, and that lookup is skipped.
-                    int? _formularyLandscape = _torrelioCteJob.FormularyCTeLandscape?.Id;
-                    int? _contingencyFormularyLandscape = _torrelioCteJob.ContingencyFormularyCTeLandscape?.Id;
+                    int? formularyLandscapeId = _torrelioCteJob.FormularyCTeLandscape?.Id;
+                    int? contingencyFormularyLandscapeId = _torrelioCteJob.ContingencyFormularyCTeLandscape?.Id;
                     // Any FormularyType that is neither portrait nor landscape falls through to
                     // the mixed layout.
                     if (_torrelioCteJob.FormularyType == (int)JalvaTec.eForms.VO.FormularyType.PORTRAIT)
                     {
                         rbPortrait.Checked = true;
-                        if (_formulary > 0)
+                        if (formularyId > 0)
                         {
-                            _formularyCTe = _serviceFormulary.FindCTeFormularyByCode(_formulary);
+                            _formularyCTe = _serviceFormulary.FindCTeFormularyByCode(formularyId);
                             txtFormularyCTe.Text = _formularyCTe?.Config.SettingsName;
                         }
-                        if (_contingencyFormulary > 0)
+                        if (contingencyFormularyId > 0)
                         {
-                            _contingencyFormularyCTe = _serviceFormulary.FindCTeFormularyByCode(_contingencyFormulary);
+                            _contingencyFormularyCTe = _serviceFormulary.FindCTeFormularyByCode(contingencyFormularyId);
                             txtContingencyFormularyCTe.Text = _contingencyFormularyCTe?.Config.SettingsName;
                         }
                     }
                     else if (_torrelioCteJob.FormularyType == (int)JalvaTec.eForms.VO.FormularyType.LANDSCAPE)
                     {
                         rbLandscape.Checked = true;
-                        if (_formulary > 0)
+                        if (formularyId > 0)
                         {
-                            _formularyCTe = _serviceFormulary.FindCTeFormularyByCode(_formulary);
+                            _formularyCTe = _serviceFormulary.FindCTeFormularyByCode(formularyId);
                             txtFormularyCTe.Text = _formularyCTe?.Config.SettingsName;
                         }
-                        if (_contingencyFormulary > 0)
+                        if (contingencyFormularyId > 0)
                         {
-                            _contingencyFormularyCTe = _serviceFormulary.FindCTeFormularyByCode(_contingencyFormulary);
+                            _contingencyFormularyCTe = _serviceFormulary.FindCTeFormularyByCode(contingencyFormularyId);
                             txtContingencyFormularyCTe.Text = _contingencyFormularyCTe?.Config.SettingsName;
                         }
                     }
                     else
                     {
                         rbPortraitLandscape.Checked = true;
-                        if (_formulary > 0)
+                        if (formularyId > 0)
                         {
-                            _formularyCTe = _serviceFormulary.FindCTeFormularyByCode(_formulary);
+                            _formularyCTe = _serviceFormulary.FindCTeFormularyByCode(formularyId);
                             txtFormularyCTe.Text = _formularyCTe?.Config.SettingsName;
                         }
-                        if (_contingencyFormulary > 0)
+                        if (contingencyFormularyId > 0)
                         {
-                            _contingencyFormularyCTe = _serviceFormulary.FindCTeFormularyByCode(_contingencyFormulary);
+                            _contingencyFormularyCTe = _serviceFormulary.FindCTeFormularyByCode(contingencyFormularyId);
                             txtContingencyFormularyCTe.Text = _contingencyFormularyCTe?.Config.SettingsName;
                         }
-                        if (_formularyLandscape > 0)
+                        if (formularyLandscapeId > 0)
                         {
-                            _formularyCTeLandscape = _serviceFormulary.FindCTeFormularyByCode((int)_formularyLandscape);
+                            _formularyCTeLandscape = _serviceFormulary.FindCTeFormularyByCode((int)formularyLandscapeId);
                             txtFormularyCTeLandscape.Text = _formularyCTeLandscape?.Config.SettingsName;
                         }
-                        if (_contingencyFormularyLandscape > 0)
+                        if (contingencyFormularyLandscapeId > 0)
                         {
-                            _contingencyFormularyCTeLandscape = _serviceFormulary.FindCTeFormularyByCode((int)_contingencyFormularyLandscape);
+                            _contingencyFormularyCTeLandscape = _serviceFormulary.FindCTeFormularyByCode((int)contingencyFormularyLandscapeId);
                             txtContingencyFormularyCTeLandscape.Text = _contingencyFormularyCTeLandscape?.Config.SettingsName;
                         }
                     }
@@ -166,16 +166,16 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                 else
                 {
                     // Outside a central environment only the portrait pair of forms is loaded.
-                    int _formulary = _torrelioCteJob.FormularyCTe.Id;
-                    if (_formulary > 0)
+                    int formularyId = _torrelioCteJob.FormularyCTe.Id;
+                    if (formularyId > 0)
                     {
-                        _formularyCTe = _serviceFormulary.FindCTeFormularyByCode(_formulary);
+                        _formularyCTe = _serviceFormulary.FindCTeFormularyByCode(formularyId);
                         txtFormularyCTe.Text = _formularyCTe?.Config.SettingsName;
                     }
-                    int _contingencyFormulary = _torrelioCteJob.ContingencyFormularyCTe.Id;
-                    if (_contingencyFormulary > 0)
+                    int contingencyFormularyId = _torrelioCteJob.ContingencyFormularyCTe.Id;
+                    if (contingencyFormularyId > 0)
                     {
-                        _contingencyFormularyCTe = _serviceFormulary.FindCTeFormularyByCode(_contingencyFormulary);
+                        _contingencyFormularyCTe = _serviceFormulary.FindCTeFormularyByCode(contingencyFormularyId);
                         txtContingencyFormularyCTe.Text = _contingencyFormularyCTe?.Config.SettingsName;
                     }
                 }
