@@ -21,7 +21,7 @@ namespace JalvaTec.Connector.Settings.Controls.MDFeFormulary
             // Only the first column holds the field name.
             if (e.Cell.Column.Index == 0)
             {
-                var newTagName = (string)e.Cell.Text;
+                var newTagName = e.Cell.Text;
                 foreach (DataRow item in dtAutomaticFields.Rows)
                 {
                     // The comparison is exact and case-sensitive, so names differing only in case
@@ -29,7 +29,7 @@ namespace JalvaTec.Connector.Settings.Controls.MDFeFormulary
                     if (newTagName.Equals(Convert.ToString(item["name"].ToString())))
                     {
                         ConnectorMain.Instance.ShowMessage("Já existe um campo com este nome.", MessageEnum.Error);
-                        ((CancelEventArgs)e).Cancel = true;
+                        e.Cancel = true;
                         // Returning here matters: otherwise the next non-matching row would clear
                         // the error message the user was just shown.
                         return;
