@@ -381,7 +381,7 @@ namespace JalvaTec.Connector.Settings.Controls.CTeFormulary
         /// Checks childAux.Text and uses nameForm as the message box caption. It changes
         /// childAux.Text and labelAux.Visible only when the text is rejected.
         /// </summary>
-        private void ValidateInputNumberxxxx(object sender, Control childAux, Control labelAux, string nameForm)
+        private void ValidateInputNumber(object sender, Control childAux, Control labelAux, string nameForm)
         {
             // Accepts zero to two digits only. "7" and "42" pass this test, while "100" or "a1"
             // give no match.
@@ -423,7 +423,7 @@ namespace JalvaTec.Connector.Settings.Controls.CTeFormulary
                     // read on entry, whatever the validator did to the text. A null Value converts
                     // to 0 and is written back as "0".
                     NumberdocOrigNewVehiclesFractioned = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigNewVehiclesFractioned, ultraLabel124, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigNewVehiclesFractioned, ultraLabel124, "Formulário Geral");
                     txtDocOrigNewVehiclesFractioned.Text = NumberdocOrigNewVehiclesFractioned.ToString();
                 }
                 else if (enviador.Name == "txtDocOrigNewVehiclesFractionedDuplex")
@@ -432,7 +432,7 @@ namespace JalvaTec.Connector.Settings.Controls.CTeFormulary
                     // whichever of the two changed last decides
                     // NumberdocOrigNewVehiclesFractioned.
                     NumberdocOrigNewVehiclesFractioned = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigNewVehiclesFractionedDuplex, ultraLabel118, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigNewVehiclesFractionedDuplex, ultraLabel118, "Formulário Geral");
                     txtDocOrigNewVehiclesFractionedDuplex.Text = NumberdocOrigNewVehiclesFractioned.ToString();
                 }
 
@@ -440,26 +440,26 @@ namespace JalvaTec.Connector.Settings.Controls.CTeFormulary
                 else if (enviador.Name == "txtDocOrigNewVehiclesFractioned2")
                 {
                     NumberdocOrigNewVehiclesFractioned2 = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigNewVehiclesFractioned2, ultraLabel123, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigNewVehiclesFractioned2, ultraLabel123, "Formulário Geral");
                     txtDocOrigNewVehiclesFractioned2.Text = NumberdocOrigNewVehiclesFractioned2.ToString();
                 }
                 else if (enviador.Name == "txtDocOrigNewVehiclesFractionedDuplex2")
                 {
                     NumberdocOrigNewVehiclesFractioned2 = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigNewVehiclesFractionedDuplex2, ultraLabel119, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigNewVehiclesFractionedDuplex2, ultraLabel119, "Formulário Geral");
                     txtDocOrigNewVehiclesFractionedDuplex2.Text = NumberdocOrigNewVehiclesFractioned2.ToString();
                 }
 
                 else if (enviador.Name == "txtDocOrigNewVehiclesClosed")
                 {
                     NumberdocOrigNewVehiclesClosed = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigNewVehiclesClosed, ultraLabel120, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigNewVehiclesClosed, ultraLabel120, "Formulário Geral");
                     txtDocOrigNewVehiclesClosed.Text = NumberdocOrigNewVehiclesClosed.ToString();
                 }
                 else if (enviador.Name == "txtDocOrigNewVehiclesClosedDuplex")
                 {
                     NumberdocOrigNewVehiclesClosed = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigNewVehiclesClosedDuplex, ultraLabel116, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigNewVehiclesClosedDuplex, ultraLabel116, "Formulário Geral");
                     txtDocOrigNewVehiclesClosedDuplex.Text = NumberdocOrigNewVehiclesClosed.ToString();
                 }
 
@@ -467,65 +467,65 @@ namespace JalvaTec.Connector.Settings.Controls.CTeFormulary
                 else if (enviador.Name == "txtDocOrigNewVehiclesClosed2")
                 {
                     NumberdocOrigNewVehiclesClosed2 = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigNewVehiclesClosed2, ultraLabel114, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigNewVehiclesClosed2, ultraLabel114, "Formulário Geral");
                     txtDocOrigNewVehiclesClosed2.Text = NumberdocOrigNewVehiclesClosed2.ToString();
                 }
                 else if (enviador.Name == "txtDocOrigNewVehiclesClosedDuplex2")
                 {
                     NumberdocOrigNewVehiclesClosed2 = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigNewVehiclesClosedDuplex2, ultraLabel117, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigNewVehiclesClosedDuplex2, ultraLabel117, "Formulário Geral");
                     txtDocOrigNewVehiclesClosedDuplex2.Text = NumberdocOrigNewVehiclesClosed2.ToString();
                 }
 
                 else if (enviador.Name == "txtDocOrigNewVehiclesDangerousClosed")
                 {
                     NumberdocOrigNewVehiclesDangerousClosed = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigNewVehiclesDangerousClosed, ultraLabel122, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigNewVehiclesDangerousClosed, ultraLabel122, "Formulário Geral");
                     txtDocOrigNewVehiclesDangerousClosed.Text = NumberdocOrigNewVehiclesDangerousClosed.ToString();
                 }
                 else if (enviador.Name == "txtDocOrigNewVehiclesDangerousClosedDuplex")
                 {
                     NumberdocOrigNewVehiclesDangerousClosed = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigNewVehiclesDangerousClosedDuplex, ultraLabel110, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigNewVehiclesDangerousClosedDuplex, ultraLabel110, "Formulário Geral");
                     txtDocOrigNewVehiclesDangerousClosedDuplex.Text = NumberdocOrigNewVehiclesDangerousClosed.ToString();
                 }
 
                 else if (enviador.Name == "txtDocOrigNewVehiclesDangerousClosed2")
                 {
                     NumberdocOrigNewVehiclesDangerousClosed2 = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigNewVehiclesDangerousClosed2, ultraLabel121, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigNewVehiclesDangerousClosed2, ultraLabel121, "Formulário Geral");
                     txtDocOrigNewVehiclesDangerousClosed2.Text = NumberdocOrigNewVehiclesDangerousClosed2.ToString();
                 }
                 else if (enviador.Name == "txtDocOrigNewVehiclesDangerousClosedDuplex2")
                 {
                     NumberdocOrigNewVehiclesDangerousClosed2 = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigNewVehiclesDangerousClosedDuplex2, ultraLabel111, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigNewVehiclesDangerousClosedDuplex2, ultraLabel111, "Formulário Geral");
                     txtDocOrigNewVehiclesDangerousClosedDuplex2.Text = NumberdocOrigNewVehiclesDangerousClosed2.ToString();
                 }
 
                 else if (enviador.Name == "txtDocOrigNewVehiclesDangerousFractioned")
                 {
                     NumberdocOrigNewVehiclesDangerousFractioned = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigNewVehiclesDangerousFractioned, ultraLabel126, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigNewVehiclesDangerousFractioned, ultraLabel126, "Formulário Geral");
                     txtDocOrigNewVehiclesDangerousFractioned.Text = NumberdocOrigNewVehiclesDangerousFractioned.ToString();
                 }
                 else if (enviador.Name == "txtDocOrigNewVehiclesDangerousFractionedDuplex")
                 {
                     NumberdocOrigNewVehiclesDangerousFractioned = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigNewVehiclesDangerousFractionedDuplex, ultraLabel112, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigNewVehiclesDangerousFractionedDuplex, ultraLabel112, "Formulário Geral");
                     txtDocOrigNewVehiclesDangerousFractionedDuplex.Text = NumberdocOrigNewVehiclesDangerousFractioned.ToString();
                 }
 
                 else if (enviador.Name == "txtDocOrigNewVehiclesDangerousFractioned2")
                 {
                     NumberdocOrigNewVehiclesDangerousFractioned2 = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigNewVehiclesDangerousFractioned2, ultraLabel125, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigNewVehiclesDangerousFractioned2, ultraLabel125, "Formulário Geral");
                     txtDocOrigNewVehiclesDangerousFractioned2.Text = NumberdocOrigNewVehiclesDangerousFractioned2.ToString();
                 }
                 else if (enviador.Name == "txtDocOrigNewVehiclesDangerousFractionedDuplex2")
                 {
                     NumberdocOrigNewVehiclesDangerousFractioned2 = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigNewVehiclesDangerousFractionedDuplex2, ultraLabel113, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigNewVehiclesDangerousFractionedDuplex2, ultraLabel113, "Formulário Geral");
                     txtDocOrigNewVehiclesDangerousFractionedDuplex2.Text = NumberdocOrigNewVehiclesDangerousFractioned2.ToString();
                 }
             }
@@ -546,65 +546,65 @@ namespace JalvaTec.Connector.Settings.Controls.CTeFormulary
                     // As in the new vehicles handler, the field is read before validation and
                     // written back to Text afterwards. The Duplex branch below shares this field.
                     NumberdocOrigClosedBurden = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigClosedBurden, ultraLabel109, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigClosedBurden, ultraLabel109, "Formulário Geral");
                     txtDocOrigClosedBurden.Text = NumberdocOrigClosedBurden.ToString();
                 }
                 else if (enviador.Name == "txtDocOrigClosedBurdenDuplex")
                 {
                     NumberdocOrigClosedBurden = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigClosedBurdenDuplex, ultraLabel146, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigClosedBurdenDuplex, ultraLabel146, "Formulário Geral");
                     txtDocOrigClosedBurdenDuplex.Text = NumberdocOrigClosedBurden.ToString();
                 }
 
                 else if (enviador.Name == "txtDocOrigClosedBurden2")
                 {
                     NumberdocOrigClosedBurden2 = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigClosedBurden2, ultraLabel105, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigClosedBurden2, ultraLabel105, "Formulário Geral");
                     txtDocOrigClosedBurden2.Text = NumberdocOrigClosedBurden2.ToString();
                 }
                 else if (enviador.Name == "txtDocOrigClosedBurdenDuplex2")
                 {
                     NumberdocOrigClosedBurden2 = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigClosedBurdenDuplex2, ultraLabel100, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigClosedBurdenDuplex2, ultraLabel100, "Formulário Geral");
                     txtDocOrigClosedBurdenDuplex2.Text = NumberdocOrigClosedBurden2.ToString();
                 }
 
                 else if (enviador.Name == "txtDocOrigDangerousBurden")
                 {
                     NumberdocOrigDangerousBurden = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigDangerousBurden, ultraLabel107, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigDangerousBurden, ultraLabel107, "Formulário Geral");
                     txtDocOrigDangerousBurden.Text = NumberdocOrigDangerousBurden.ToString();
                 }
                 else if (enviador.Name == "txtDocOrigDangerousBurdenDuplex")
                 {
                     NumberdocOrigDangerousBurden = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigDangerousBurdenDuplex, ultraLabel135, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigDangerousBurdenDuplex, ultraLabel135, "Formulário Geral");
                     txtDocOrigDangerousBurdenDuplex.Text = NumberdocOrigDangerousBurden.ToString();
                 }
 
                 else if (enviador.Name == "txtDocOrigDangerousBurden2")
                 {
                     NumberdocOrigDangerousBurden2 = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigDangerousBurden2, ultraLabel143, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigDangerousBurden2, ultraLabel143, "Formulário Geral");
                     txtDocOrigDangerousBurden2.Text = NumberdocOrigDangerousBurden2.ToString();
                 }
                 else if (enviador.Name == "txtDocOrigDangerousBurdenDuplex2")
                 {
                     NumberdocOrigDangerousBurden2 = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigDangerousBurdenDuplex2, ultraLabel138, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigDangerousBurdenDuplex2, ultraLabel138, "Formulário Geral");
                     txtDocOrigDangerousBurdenDuplex2.Text = NumberdocOrigDangerousBurden2.ToString();
                 }
 
                 else if (enviador.Name == "txtDocOrigDangerousBurdenFractioned")
                 {
                     NumberdocOrigDangerousBurdenFractioned = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigDangerousBurdenFractioned, ultraLabel101, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigDangerousBurdenFractioned, ultraLabel101, "Formulário Geral");
                     txtDocOrigDangerousBurdenFractioned.Text = NumberdocOrigDangerousBurdenFractioned.ToString();
                 }
                 else if (enviador.Name == "txtDocOrigDangerousBurdenFractionedDuplex")
                 {
                     NumberdocOrigDangerousBurdenFractioned = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigDangerousBurdenFractionedDuplex, ultraLabel136, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigDangerousBurdenFractionedDuplex, ultraLabel136, "Formulário Geral");
                     txtDocOrigDangerousBurdenFractionedDuplex.Text = NumberdocOrigDangerousBurdenFractioned.ToString();
                 }
 
@@ -612,26 +612,26 @@ namespace JalvaTec.Connector.Settings.Controls.CTeFormulary
                 else if (enviador.Name == "txtDocOrigDangerousBurdenFractioned2")
                 {
                     NumberdocOrigDangerousBurdenFractioned2 = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigDangerousBurdenFractioned2, ultraLabel137, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigDangerousBurdenFractioned2, ultraLabel137, "Formulário Geral");
                     txtDocOrigDangerousBurdenFractioned2.Text = NumberdocOrigDangerousBurdenFractioned2.ToString();
                 }
                 else if (enviador.Name == "txtDocOrigDangerousBurdenFractionedDuplex2")
                 {
                     NumberdocOrigDangerousBurdenFractioned2 = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigDangerousBurdenFractionedDuplex2, ultraLabel102, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigDangerousBurdenFractionedDuplex2, ultraLabel102, "Formulário Geral");
                     txtDocOrigDangerousBurdenFractionedDuplex2.Text = NumberdocOrigDangerousBurdenFractioned2.ToString();
                 }
 
                 else if (enviador.Name == "txtDocOrigFractionedBurden")
                 {
                     NumberdocOrigFractionedBurden = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigFractionedBurden, ultraLabel103, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigFractionedBurden, ultraLabel103, "Formulário Geral");
                     txtDocOrigFractionedBurden.Text = NumberdocOrigFractionedBurden.ToString();
                 }
                 else if (enviador.Name == "txtDocOrigFractionedBurdenDuplex")
                 {
                     NumberdocOrigFractionedBurden = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigFractionedBurdenDuplex, ultraLabel142, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigFractionedBurdenDuplex, ultraLabel142, "Formulário Geral");
                     txtDocOrigFractionedBurdenDuplex.Text = NumberdocOrigFractionedBurden.ToString();
                 }
 
@@ -639,13 +639,13 @@ namespace JalvaTec.Connector.Settings.Controls.CTeFormulary
                 else if (enviador.Name == "txtDocOrigFractionedBurden2")
                 {
                     NumberdocOrigFractionedBurden2 = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigFractionedBurden2, ultraLabel104, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigFractionedBurden2, ultraLabel104, "Formulário Geral");
                     txtDocOrigFractionedBurden2.Text = NumberdocOrigFractionedBurden2.ToString();
                 }
                 else if (enviador.Name == "txtDocOrigFractionedBurdenDuplex2")
                 {
                     NumberdocOrigFractionedBurden2 = Convert.ToInt32(enviador.Value);
-                    ValidateInputNumberxxxx(sender, txtDocOrigFractionedBurdenDuplex2, ultraLabel144, "Formulário Geral");
+                    ValidateInputNumber(sender, txtDocOrigFractionedBurdenDuplex2, ultraLabel144, "Formulário Geral");
                     txtDocOrigFractionedBurdenDuplex2.Text = NumberdocOrigFractionedBurden2.ToString();
                 }
             }
