@@ -4,7 +4,7 @@ namespace JalvaTec.Connector.Settings.Controls.CTeFormulary
 {
     public partial class CTeFormularyDialog
     {
-        // The second-copy, duplex and new-vehicle boxes the handlers in CTeFormularyDialog.6.cs
+        // The second-copy, duplex and new-vehicle boxes the handlers in CTeFormularyDialog.CountValidation.cs
         // read and write; no designer part lays them out, so they are made here and stay off the
         // form.
         private Infragistics.Win.Misc.UltraButton btnCFECT2 = new Infragistics.Win.Misc.UltraButton();

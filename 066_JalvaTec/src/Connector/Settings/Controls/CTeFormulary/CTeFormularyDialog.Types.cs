@@ -1,4 +1,4 @@
-// Types the CTe formulary dialog declares fields of (CTeFormularyDialog.6.cs/.2.cs) and that stand nowhere in the
+// Types the CTe formulary dialog declares fields of (CTeFormularyDialog.CountValidation.cs/.Constructor.cs) and that stand nowhere in the
 // product. The dialog only stores them: _cteFormulary feeds atualizaAbaAutomaticFields, patternList and the two
 // services are set and never read. No formulary pattern type is defined anywhere, so the list starts empty.
 using System.Collections.Generic;

@@ -1,7 +1,8 @@
 // The field declarations of CTeJobDialog.cs, word for word. CTeJobDialog.cs is left out of the build (see the csproj):
 // besides these fields it holds the dialog's older load/save path (an older constructor nothing calls, and
 // OnClosing/AcceptButton_Click), written against a job VO and job services that stand nowhere; the dialog's
-// load, save and closing run through CTeJobDialog.2-8.cs.
+// load, save and closing run through CTeJobDialog.Constructor.cs, .JobProperty.cs, .DoOperation.cs,
+// .FillAndConnections.cs, .ButtonEvents.cs, .PrintAndPublish.cs and .EventAndAdeTabs.cs.
 namespace JalvaTec.Connector.Settings.Controls.JobCte20
 {
     using Infragistics.Win.Misc;
