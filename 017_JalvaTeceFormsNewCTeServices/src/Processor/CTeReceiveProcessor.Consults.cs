@@ -137,7 +137,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(rejectedData.ProcessID, rejectedData.LogDocID, cstat, LogDocumentStatusEnum.Rejected));
                 transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(rejectedData.ProcessID, rejectedData.LogDocID, MessageKindEnum.CTe, StatusMessages.Erro, cstat, msgDescription, MessageType.Geral));
                 _integrationHelper.CreateIntegrationProcessHQL(rejectedData, ProcessorEnum.WsNfeReceipt, processDataId: rejectedData.ProcessDataID, logDocumentId: rejectedData.LogDocID, registryProcessId: rejectedData.RegistryProcessID, transactionMethodsManager: transactionManager);
-                //[1.12.32.004] Remove o ProcessID da lista, erro apresentado nos retornos tardiros[#75898]
+                //[1.12.32.004] Remove o ProcessID da lista, erro apresentado nos retornos tardiros
                 _batch.ProcessIdList = string.Join(",", (_batch.ProcessIdList ?? string.Empty).Split(',').Where(processId => processId.Trim() != rejectedData.ProcessID.ToString()));
             });
 

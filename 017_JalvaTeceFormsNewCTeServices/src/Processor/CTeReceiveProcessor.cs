@@ -144,7 +144,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         // after another 5 minutes.
                         _cteProcessor.StartDateReQueue = DateTime.Now;
 
-                        // AL-3349 - Caso exista uma regra de tempo limite para receber o retorno, adicionar mais 1 min.
+                        // Caso exista uma regra de tempo limite para receber o retorno, adicionar mais 1 min.
                         var timeoutValue = ((JalvaTec.eForms.New.Core.Business.Model.VO.TorrelioEletronicJobVO)_cteProcessor.TorrelioJob).ReturnReceiptTimeout > 0 ? (((JalvaTec.eForms.New.Core.Business.Model.VO.TorrelioEletronicJobVO)_cteProcessor.TorrelioJob).ReturnReceiptTimeout + 1) : 20;
                         // With a job timeout of 10 the limit is 11 minutes after the first
                         // execution; with no timeout set it is 20.

@@ -1885,7 +1885,7 @@ namespace JalvaTec.Services.Business.NFeSend
                         {
                             XDocument pixExtraDoc = XDocument.Parse(pixProcessor.ProcessorData.ExtraDoc);
 
-                            //#TORRELIO-10583 - Incluso verificação para corrigir duplicidade de pix.
+                            // Incluso verificação para corrigir duplicidade de pix.
                             if (!pixExtraDoc.Root.Element("pix").Element("dados").ContainsChild("copiacola"))
                             {
                                 // qrcode and copiacola are always added as a pair, so copiacola

@@ -632,7 +632,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                   CreateFormsProcess(sendProcessor, typeEmissionKeyPos35, documentStatus, nfeJob, transactionMethods);
                 }
 
-                // #18403 - B2B para documentos em contingências para Automação-Retorno
+                // B2B para documentos em contingências para Automação-Retorno
                 if (nfeJob.ProcessB2BInContingency)
                 {
                   // B2B for contingency documents runs whether or not printing was enabled above.
@@ -646,7 +646,6 @@ namespace JalvaTec.Services.Business.Processor.Impl
               if (transactionMethods.Count > 0)
                 processor.ProcessService.InvokeDAOMethods(transactionMethods);
 
-              // #18975
               if (eventos.Contains(LogDocumentStatusEnum.Rejected, LogDocumentStatusEnum.Rejected999, LogDocumentStatusEnum.SchemaFail))
               {
                 // A document that was rejected or failed schema before gets its emission date
@@ -708,7 +707,6 @@ namespace JalvaTec.Services.Business.Processor.Impl
     }
 
     /// <summary>
-    /// #45033
     /// <para>Trata a logica de automação referente a contingência EPEC</para>
     /// </summary>
     /// <param name="cnpj"></param>
@@ -751,7 +749,6 @@ namespace JalvaTec.Services.Business.Processor.Impl
     }
 
     /// <summary>
-    /// #45033
     /// <para>Trata a logica de automação referente a contingência SVC</para>
     /// </summary>
     /// <param name="cnpj"></param>
@@ -1087,7 +1084,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                                             List<LogDocumentStatusEnum> documentStatus, TorrelioNfeJobVO job,
                                             List<DAOMethodInvocationItem> sameTransactionMethods)
     {
-      // #45624 - Para impressão de EPEC na ausência de autorização.
+      // Para impressão de EPEC na ausência de autorização.
       if (!FSDAPrintBlockerManager.Instance.CanPrint(job.id))
       {
         MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.FSDAPrintBlocked, Messages.DocumentFSDAPrintBlocked, StatusMessages.Sucesso, sameTransactionMethods);
@@ -1182,7 +1179,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
     private static void CreateFormsProcessToDocumentsAlreadyPrinted(
            IProcessor processor, TorrelioNfeJobVO job, List<DAOMethodInvocationItem> sameTransactionMethods, bool isContingency)
     {
-      // #45624 - Para impressão de EPEC na ausência de autorização.
+      // Para impressão de EPEC na ausência de autorização.
       if (!FSDAPrintBlockerManager.Instance.CanPrint(job.id))
       {
         MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.FSDAPrintBlocked, Messages.DocumentFSDAPrintBlocked, StatusMessages.Sucesso, sameTransactionMethods);

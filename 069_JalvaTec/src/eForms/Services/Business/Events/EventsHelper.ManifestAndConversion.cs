@@ -177,7 +177,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                         // throwing ArgumentException on a repeated key.
                         if (identifyList.Contains(identify))
                         {
-                            // EFOR-609 Não processa eventos duplicados, já foram enviados.
+                            // Não processa eventos duplicados, já foram enviados.
                             continue;
                         }
 

@@ -91,7 +91,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                 // A reply entry whose ID is not in the lot is logged and skipped, and does not
                 // count as returned.
-                if (_processor.DicProcessors.ContainsKey(eventID))  // eforms-977: Nao precisa comparar por periodo, pois o evento sempre possui detinfEvento = 1 e so tem um registrado por documento.
+                if (_processor.DicProcessors.ContainsKey(eventID))  // Nao precisa comparar por periodo, pois o evento sempre possui detinfEvento = 1 e so tem um registrado por documento.
                 {
                     processorInIdentifyList = _processor.DicProcessors[eventID];
                     eventProcessor = (EventProcessorVO)processorInIdentifyList.ProcessorData;
@@ -153,7 +153,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 {
                     _log.DebugFormat("Evento de Cancelamento do Insucesso na Entrega NFe: {0} - Lote: {1} - REJEITADO", eventID, _processor.LotID);
 
-                    #region [EF-262] - eManager
+                    #region eManager
                     // In the central environment only RejectedEvent is recorded. Otherwise
                     // Rejected and SpecificCStatForIntegration are recorded and an integration
                     // process is created.
@@ -181,7 +181,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
             _log.DebugFormat("Terminou de varrer os {0} eventos de Cancelamento do Insucesso na Entrega NFe do lote: {1}", _processor.IdentifyList.Count, _processor.LotID);
 
-            #region eforms-2783: Tratativa para eventos com status 999 do retorno do Lote
+            #region Tratativa para eventos com status 999 do retorno do Lote
             // Every lot member not matched in the reply is handled as rejected with cStat 999. Its
             // registration time is read from the whole lot reply, since it has no entry of its
             // own.
@@ -192,7 +192,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     _log.DebugFormat("Evento de Cancelamento do Insucesso na Entrega NFe {0} não estava presente no retorno do lote", key);
                     JalvaTec.Services.Business.Processor.Core.IProcessor processorInIdentifyList = _processor.DicProcessors[key];
 
-                    #region [EF-262] - eManager - eforms-2783: Status 999 estava sendo adicionado na SPECIFIC_STATUS.. ao inves de ser 'Rejected'
+                    #region eManager - Status 999 estava sendo adicionado na SPECIFIC_STATUS.. ao inves de ser 'Rejected'
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.AddLogMessage(processorInIdentifyList, Messages.eFormsRetornoLoteCancInsucessoVazio, StatusMessages.Erro, sameTransactionMethods, MessageType.Provider);
