@@ -16,37 +16,36 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTeOS400
 			string group_code_current_line = "<enviCTe>";
 			// Assumes the node for 00000 is a parent node; any other node type throws an invalid
 			// cast.
-			InterpreterParentNodeLine lines = (InterpreterParentNodeLine)(object)ctx.NodeCheck;
-			List<InterpreterNodeLine> list1 = new List<InterpreterNodeLine>();
-			List<InterpreterNodeLine> list2 = new List<InterpreterNodeLine>();
-			List<InterpreterNodeLine> list3 = new List<InterpreterNodeLine>();
+			InterpreterParentNodeLine lines = (InterpreterParentNodeLine)ctx.NodeCheck;
+			List<InterpreterNodeLine> lines00001 = new List<InterpreterNodeLine>();
+			List<InterpreterNodeLine> lines10000 = new List<InterpreterNodeLine>();
+			List<InterpreterNodeLine> otherLines = new List<InterpreterNodeLine>();
 			foreach (InterpreterNodeLine child in lines.Children)
 			{
 				// Children are split by number: 1 is the 00001 line, 10000 the document line,
 				// every other code goes to the third list.
-				int num = child.LineNumber;
-				switch (num)
+				switch (child.LineNumber)
 				{
 				case 1:
-					list1.Add(child);
+					lines00001.Add(child);
 					break;
 				case 10000:
-					list2.Add(child);
+					lines10000.Add(child);
 					break;
 				default:
-					list3.Add(child);
+					otherLines.Add(child);
 					break;
 				}
 			}
 			List<string> nodeNames = new List<string>();
-			List<List<InterpreterNodeLine>> list4 = new List<List<InterpreterNodeLine>>();
+			List<List<InterpreterNodeLine>> choiceGroups = new List<List<InterpreterNodeLine>>();
 			// At most one <idLote> line is accepted under the header.
-			InterpreterHelper.VerifyInvalidRepetition(ctx, list1, "<idLote>");
+			InterpreterHelper.VerifyInvalidRepetition(ctx, lines00001, "<idLote>");
 			// Only the leftover children go into the choice check, with an empty node name.
-			list4.Add(list3);
+			choiceGroups.Add(otherLines);
 			nodeNames.Add("");
 			string lineVerify = "00001;10000";
-			InterpreterHelper.VerifyIvalidChoiceAnother(ctx, lines, list4, nodeNames, lineVerify);
+			InterpreterHelper.VerifyIvalidChoiceAnother(ctx, lines, choiceGroups, nodeNames, lineVerify);
 			string line_next = "00001";
 			string labelPosition = line_next;
 			// The order of the tests matters: IndexOf on a null Next throws before the empty test

@@ -14,31 +14,31 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTeOS400
 		{
 			string name_current_line = "11000";
 			string group_code_current_line = "<infCte>";
-			InterpreterParentNodeLine lines = (InterpreterParentNodeLine)(object)ctx.NodeCheck;
-			List<InterpreterNodeLine> list1 = new List<InterpreterNodeLine>();
-			List<InterpreterNodeLine> list2 = new List<InterpreterNodeLine>();
+			InterpreterParentNodeLine lines = (InterpreterParentNodeLine)ctx.NodeCheck;
+			List<InterpreterNodeLine> lines15000 = new List<InterpreterNodeLine>();
+			List<InterpreterNodeLine> lines23000 = new List<InterpreterNodeLine>();
 			foreach (InterpreterNodeLine child in lines.Children)
 			{
 				// Only 15000 children are collected; the second list stays empty, so
 				// <infCTeAnuEnt> never has entries here.
 				if (child.LineNumber == 15000)
 				{
-					list1.Add(child);
+					lines15000.Add(child);
 				}
 			}
 			List<string> nodeNames = new List<string>();
-			List<List<InterpreterNodeLine>> list3 = new List<List<InterpreterNodeLine>>();
+			List<List<InterpreterNodeLine>> choiceGroups = new List<List<InterpreterNodeLine>>();
 			// The repetition check runs on each group before the choice check reads both lists.
-			InterpreterHelper.VerifyInvalidRepetition(ctx, list1, "<infCTeNorm>");
-			InterpreterHelper.VerifyInvalidRepetition(ctx, list2, "<infCTeAnuEnt>");
-			list3.Add(list1);
-			list3.Add(list2);
+			InterpreterHelper.VerifyInvalidRepetition(ctx, lines15000, "<infCTeNorm>");
+			InterpreterHelper.VerifyInvalidRepetition(ctx, lines23000, "<infCTeAnuEnt>");
+			choiceGroups.Add(lines15000);
+			choiceGroups.Add(lines23000);
 			nodeNames.Add("<infCTeNorm>");
 			nodeNames.Add("<infCTeAnuEnt>");
 			// The list order matches nodeNames: 15000 goes with <infCTeNorm> and 23000 with
 			// <infCTeAnuEnt>.
 			string lineVerify = "15000;23000";
-			InterpreterHelper.VerifyIvalidChoice(ctx, lines, list3, nodeNames, lineVerify);
+			InterpreterHelper.VerifyIvalidChoice(ctx, lines, choiceGroups, nodeNames, lineVerify);
 			string line_prev = "10000";
 			string labelPosition = line_prev;
 			if (line_prev.IndexOf(ctx.Previous) < 0)

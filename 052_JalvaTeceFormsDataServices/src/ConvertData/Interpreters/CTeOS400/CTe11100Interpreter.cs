@@ -15,7 +15,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTeOS400
 			string group_code_current_line = "<ide>";
 			// The cast result is discarded, but it still throws when the node is not a parent
 			// node.
-			_ = (InterpreterParentNodeLine)(object)ctx.NodeCheck;
+			_ = (InterpreterParentNodeLine)ctx.NodeCheck;
 			string line_prev = "11000";
 			if (line_prev.IndexOf(ctx.Previous) < 0)
 			{
