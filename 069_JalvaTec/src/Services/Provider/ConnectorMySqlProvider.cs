@@ -22,9 +22,9 @@ namespace JalvaTec.Services.Provider
         }
 
         /// <summary>
-        /// The DAOs built on the shared DAO classes (ConnectorMySqlProvider.SharedDAOs.cs).
+        /// Registers the DAO key factories of ConnectorMySqlProvider.DAOFactories.cs; the rest stand in this file.
         /// </summary>
-        partial void RegisterSharedDAOS();
+        partial void RegisterDAOFactories();
 
         /// <summary>
         /// The connection MySqlProvider makes, with the session in ANSI_QUOTES mode once it opens:
@@ -50,7 +50,7 @@ namespace JalvaTec.Services.Provider
         /// </summary>
         private void RegisterAllDAOS()
         {
-            RegisterSharedDAOS();
+            RegisterDAOFactories();
             RegisterDAO(new MySqlCreateConfigDAO());
             RegisterDAO(new MySqlCreateClearableFieldDAO());
             RegisterDAO(new MySqlCreateConnectorInstanceDAO());

@@ -5,11 +5,11 @@ using JalvaTec.Services.DAO.MySql;
 namespace JalvaTec.Services.Provider
 {
     /// <summary>
-    /// MySQL factories of the DAO keys whose DAO classes are built on the shared DAO classes.
+    /// MySQL factories of most DAO keys, and their registration; the other keys' factories stand in ConnectorMySqlProvider.cs.
     /// </summary>
     public partial class ConnectorMySqlProvider
     {
-        partial void RegisterSharedDAOS()
+        partial void RegisterDAOFactories()
         {
             RegisterDAO(new MySqlCreateDBInputDAO());
             RegisterDAO(new MySqlCreateColdDAO());
