@@ -346,6 +346,30 @@ namespace JalvaTec.Tests
             site.SignIn();
         }
 
+        // W1: the user's own password change is posted from the user manager; a link followed from elsewhere (a GET)
+        // changes nothing, and a user whose password change is blocked is refused.
+        [Fact]
+        public void W1_PasswordChange_IsPostedOnly_AndNotWhenBlocked()
+        {
+            const string PasswordOf = "SELECT PASSWORD FROM TBUSER WHERE NAME = 'test-coldweb'";
+            object before = eColdWebSite.Scalar(ServicesFixture.ConnectionString, PasswordOf);
+            try
+            {
+                site.SignIn();
+                Assert.Contains("NotFound", Assert.ThrowsAny<Xunit.Sdk.XunitException>(() => site.Get("/Account/UpdatePasswordUser?userPassword=Outra%40Senha97x5")).Message);
+                Assert.Equal(before, eColdWebSite.Scalar(ServicesFixture.ConnectionString, PasswordOf));
+
+                eColdWebSite.Execute(ServicesFixture.ConnectionString, "UPDATE TBUSER SET CONFIGXML = REPLACE(CONFIGXML, '</fields>', '<BlockPwdChange>true</BlockPwdChange></fields>') WHERE NAME = 'test-coldweb'");
+                site.SignIn();
+                Assert.Contains("bloqueada", site.Post("/Account/UpdatePasswordUser", "userPassword=Outra%40Senha97x5"));
+            }
+            finally
+            {
+                eColdWebSite.Execute(ServicesFixture.ConnectionString, "UPDATE TBUSER SET PASSWORD = @password, CONFIGXML = REPLACE(CONFIGXML, '<BlockPwdChange>true</BlockPwdChange>', '') WHERE NAME = 'test-coldweb'", ("@password", before));
+                site.SignIn();
+            }
+        }
+
         // W2: the search by a metadata filter (the note's number) finds only that note of the connection's table.
         [Fact]
         public void W2_Search_ByAMetadataFilter_FindsOnlyTheMatchingDocument()
@@ -387,6 +411,11 @@ namespace JalvaTec.Tests
             string xml = Encoding.UTF8.GetString(site.Send("POST", "/ProcessedDocuments/DoDownload", "filename=" + WebUtility.UrlEncode(file)));
             Assert.Contains("<nfeProc", xml);
             Assert.Contains("<nProt>135200000000001</nProt>", xml);
+            // A server file outside the work folders is neither sent nor deleted.
+            string outside = Path.Combine(Path.GetTempPath(), "coldweb-outside-" + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(outside, "not for download");
+            Assert.Empty(site.Send("POST", "/ProcessedDocuments/DoDownload", "filename=" + WebUtility.UrlEncode(outside)));
+            Assert.True(File.Exists(outside));
 
             string grid = site.Search("ProcessedDocuments", "EMIT_CNPJ=12345678000195");
             string ids = string.Join("&", System.Text.RegularExpressions.Regex.Matches(grid, "\"OID\":(\\d+)").Cast<System.Text.RegularExpressions.Match>()
@@ -444,6 +473,13 @@ namespace JalvaTec.Tests
             Assert.Contains("\"RequestName\":\"w7-lote\"", list);
             Assert.Contains("\"Status\":\"Em processamento\",", list);
             Assert.Contains("\"Type\":\"Download\"", list);
+
+            // Another user's request is neither opened nor cancelled.
+            string id = Convert.ToString(eColdWebSite.Scalar(eColdWebSite.Cold, "SELECT requestId FROM tbRequest WHERE requestname = 'w7-lote' AND coldConnectionId = 9009"));
+            eColdWebSite.Execute(eColdWebSite.Cold, "UPDATE tbRequest SET username = 'other-user' WHERE requestId = " + id);
+            Assert.Contains("Forbidden", Assert.ThrowsAny<Xunit.Sdk.XunitException>(() => site.Get("/ProcessedDocuments/RequestsAvailable/" + id)).Message);
+            Assert.Contains("\"error\"", site.Post("/ProcessedDocuments/CancelRequest", "id=" + id));
+            Assert.Equal("0", Convert.ToString(eColdWebSite.Scalar(eColdWebSite.Cold, "SELECT requestStatus FROM tbRequest WHERE requestId = " + id)));
         }
 
         // W8: a report asked for the search goes to the request queue with its kind and the documents found.

@@ -323,6 +323,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             return PartialView("_UserManager");
         }
 
+        [Authorize, HttpPost]
         public JsonResult UpdatePasswordUser(string userPassword)
         {
             if (userPassword.IndexOf(" ", StringComparison.InvariantCultureIgnoreCase) > -1)
@@ -345,6 +346,8 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
 
                 var service = (IUserService)ConnectorServiceFactory.Instance.GetService(ServiceConst.User);
                 var colUser = Classes.StoreContext.GetCurrentUser(this);
+                if (!colUser.AllowChangePassword)
+                    return new JsonResult { JsonRequestBehavior = JsonRequestBehavior.AllowGet, Data = new { ValidationError = "A alteração de senha está bloqueada para este usuário." } };
 
                 service.UpdateUserPwd(new EndUserVO() { ID = colUser.Id, Password = userPassword });
 

@@ -7,6 +7,7 @@ using System.Xml.Linq;
 using JalvaTec.eForms.eColdWeb.Classes;
 using JalvaTec.eForms.VO;
 using JalvaTec.eForms.VO.Cold;
+using JalvaTec.Framework.Win32;
 using JalvaTec.Services.Business;
 using ICSharpCode.SharpZipLib.Zip;
 using JalvaTec.Services.Business.Cold;
@@ -598,7 +599,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
         [Authorize, HttpPost]
         public void DoDownload(string filename)
         {
-            if (!string.IsNullOrEmpty(filename))
+            if (!string.IsNullOrEmpty(filename) && IsDownloadableFile(filename))
             {
                 int index = filename.LastIndexOf('\\');
                 var nomeCompacto = filename.Substring(index + 1);
@@ -606,6 +607,22 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                 PDFXMLGenerator.SaveOpenDocument(filename, nomeCompacto, typeFile, this);
                 if (!IsValidFileType(typeFile)) Utils.DeleteFile(filename);
             }
+        }
+
+        // A direct download's file lies in one of the PDF work folders; a request's file is sent
+        // only to the user whose request made it.
+        private bool IsDownloadableFile(string filename)
+        {
+            string fullPath = Path.GetFullPath(filename.Replace('\\', Path.DirectorySeparatorChar));
+            foreach (string folderName in new[] { "PDFFormWorkFolder", "PDFWorkFolder" })
+            {
+                string folder = Path.GetFullPath(Registry.Read(RegistryRoot.LocalMachine, "Software\\JalvaTec\\eForms\\Cold", folderName, null).ToString().Replace('\\', Path.DirectorySeparatorChar));
+                if (fullPath.StartsWith(folder.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
+                    return true;
+            }
+            var requestService = GetRequestColdService();
+            return requestService.FindAllDownloadRequestByUser(StoreContext.GetCurrentUser(this)).Any(request =>
+                (requestService.LoadRequestInstanceStatus(request.RequestId) ?? new List<RequestInstance>()).Any(instance => string.Equals(instance.FileName, filename, StringComparison.OrdinalIgnoreCase)));
         }
 
         private Boolean IsValidFileType(String typeFile)

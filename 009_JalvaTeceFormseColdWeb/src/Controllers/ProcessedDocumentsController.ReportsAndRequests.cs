@@ -378,6 +378,8 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
         public ActionResult RequestsAvailable(int id)
         {
             var requestService = GetRequestColdService();     
+            if (!RequestBelongsToCurrentUser(requestService, id))
+                return new HttpStatusCodeResult(403);
             var documents = requestService.FindRequestById(id);
             var availableRequest = requestService.LoadRequestInstanceStatus(id);
             var returnListItem = new List<System.Web.Mvc.SelectListItem>();
@@ -427,7 +429,11 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             var fService = GetRequestColdService();
             var fReq = fService.FindRequestById(id);
             Dictionary<string, string> fDict = new Dictionary<string, string>();
-            if (fReq.RequestStatus == eForms.VO.Cold.RequestStatus.Processing)
+            if (!RequestBelongsToCurrentUser(fService, id))
+            {
+                fDict.Add("error", "Solicitação não encontrada.");
+            }
+            else if (fReq.RequestStatus == eForms.VO.Cold.RequestStatus.Processing)
             {
                 fService.UpdateRequestStatus(id, eForms.VO.Cold.RequestStatus.Canceled);
                 fDict.Add("success", String.Empty);
@@ -437,6 +443,12 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                 fDict.Add("error", "Apenas solicitações em processamento podem ser canceladas.");
             }
             return Json(fDict);
+        }
+
+        // Whether the request is one of the signed-in user's own, as the Requests screen lists them.
+        private bool RequestBelongsToCurrentUser(IColdService requestService, int requestId)
+        {
+            return requestService.FindAllDownloadRequestByUser(StoreContext.GetCurrentUser(this)).Any(request => request.RequestId == requestId);
         }
     }
 }
