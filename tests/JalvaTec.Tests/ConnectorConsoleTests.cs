@@ -219,15 +219,21 @@ namespace JalvaTec.Tests
         }
 
         // G2: a file input connection added on the input connections screen (toolbar Add, its dialog) is stored; a
-        // connection with no name stays in the dialog and is not stored.
+        // connection with no name stays in the dialog and is not stored. A database input's password is masked in its
+        // grid, whatever the letter case of its key.
         [Fact]
         public void G2_InputConnection_AddedThroughTheScreen_IsStored_NamelessIsRefused()
         {
             var name = "g2input" + Guid.NewGuid().ToString("N").Substring(0, 8);
             var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), name);
             var service = (IInputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.InputConnection);
+            service.InsertInputConnection(new DataBaseInputConnectionVO { name = name + "db", ConnectionString = "Server=127.0.0.1;password=g2secret", TableName = "g2", DataBaseProvider = DBProviders.MySql });
             using (var main = OpenScreen("inputconnection.dataentry"))
             {
+                IEnumerable<Control> All(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+                var databases = Field<DataTable>(All(main).OfType<InputConnectionControl>().Single(), "dtInputDatabaseConnection");
+                Assert.Equal("Server=127.0.0.1;password=********", databases.Rows.Cast<DataRow>().Single(r => Convert.ToString(r[1]) == name + "db")[3]);
+
                 WhenOpens<InputConnectionDialog>(dialog =>
                 {
                     Field<UltraTextEditor>(dialog, "txtPath").Text = path + "-nameless";

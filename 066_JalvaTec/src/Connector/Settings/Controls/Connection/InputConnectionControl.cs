@@ -191,8 +191,8 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
 			// Worked example: "Server=x;Password=abc;User=y" has "Password" at 9, so npwd is 18
 			// and the next ";" is at 21, giving "abc". The 9 is the length of "Password=". If
 			// "Password" is absent, IndexOf is -1 and npwd is 8, so eight characters are taken and
-			// masked wherever they also appear after "Password=".
-			int npwd = 9 + databaseConnection.IndexOf("Password");
+			// masked wherever they also appear after "Password=". The key is found in any letter case.
+			int npwd = 9 + databaseConnection.IndexOf("Password", StringComparison.OrdinalIgnoreCase);
 			// Math.Min keeps the start index within the string, because IndexOf throws when the
 			// start is past the end.
 			int pos = databaseConnection.IndexOf(";", Math.Min(npwd, databaseConnection.Length));
@@ -205,10 +205,11 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
 
 			for (int i = 0; i < password.Length; i++)
 				passMask += "*";
-			// Only the "Password=" text followed by the exact password is replaced, so the mask
+			// Only the key as written, followed by the exact password, is replaced, so the mask
 			// keeps the password length and the rest of the string is unchanged.
+			string key = npwd < 9 ? "Password=" : databaseConnection.Substring(npwd - 9, 9);
 			if (!string.IsNullOrEmpty(databaseConnection))
-				return databaseConnection.Replace("Password=" + password, "Password=" + passMask);
+				return databaseConnection.Replace(key + password, key + passMask);
 			return "";
 			
 		}
