@@ -150,6 +150,16 @@ namespace TORRELIO.Tests
             Assert.False(string.IsNullOrEmpty(porCnpj.Value<string>("certificadoCriptografado")));
         }
 
+        // The repositories run a predicate as SQL only when one operator joins all its conditions; one that mixes AND
+        // and OR is not extracted, so it is filtered in memory.
+        [Fact]
+        public void Predicado_QueMisturaANDeOR_NaoViraSql()
+        {
+            var extrator = new TORRELIO.Certificado.Infra.Data.Dapper.Expressions.PredicateExtractor();
+            Assert.Null(extrator.TentarExtrairPredicado<TORRELIO.Certificado.Domain.Features.CertificadoDigital.CertificadoVo, TORRELIO.Certificado.Infra.Data.Dapper.CertificadoDigital.CertificadoDataModel>(
+                x => x.Ativo && (x.CnpjBase == 1 || x.CnpjBase == 2)));
+        }
+
         [Fact]
         public async Task BuscarPorCnpjRaiz_RaizComLetraMinuscula_NaoTrazOCertificadoDeOutraEmpresa()
         {

@@ -64,10 +64,12 @@ public class PredicateExtractor
         {
             if (binaryExpr.NodeType == ExpressionType.AndAlso || binaryExpr.NodeType == ExpressionType.OrElse)
             {
-                // Only one operator is kept for the whole result; each nested AND/OR overwrites
-                // it, so the last one visited (the rightmost) wins. a && (b || c) therefore
-                // becomes a OR b OR c.
-                result.LogicalOperator = binaryExpr.NodeType == ExpressionType.AndAlso ? "AND" : "OR";
+                // Only one operator is kept for the whole result, so a tree that mixes AND and OR,
+                // such as a && (b || c), is not extracted and the caller filters in memory.
+                var logicalOperator = binaryExpr.NodeType == ExpressionType.AndAlso ? "AND" : "OR";
+                if (result.LogicalOperator != null && result.LogicalOperator != logicalOperator)
+                    throw new NotSupportedException("Predicado mistura AND e OR.");
+                result.LogicalOperator = logicalOperator;
                 ExtrairCondicoesRecursivamente(binaryExpr.Left, result, voType, dataModelType);
                 ExtrairCondicoesRecursivamente(binaryExpr.Right, result, voType, dataModelType);
                 return;
