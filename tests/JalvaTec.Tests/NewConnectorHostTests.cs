@@ -352,6 +352,27 @@ namespace JalvaTec.Tests
             Assert.True(WaitFor(() => Count("L.ACCESSKEY = @p0 AND S.KIND = @p1", keys[0], (int)Status.Printed) == 1), "print not stored" + _host.Errors);
         }
 
+        // N3, EPEC print across a restart: the pending EPEC print of an EPEC-authorised CT-e whose additional data says
+        // not to print it is recovered by its executor and finished by the EPEC print manager without printing it.
+        [Fact]
+        public void N3_PendingEPECPrintOfADocumentNotToBePrinted_IsFinishedUnprinted()
+        {
+            var key = Authorised();
+            const string From = " FROM TBPROCESS P JOIN TBLOGDOCUMENT L ON L.LOGDOCID = P.LOGDOCID WHERE L.ACCESSKEY = @p0 AND P.KIND = @p1";
+            // The process data (its extra data compressed, as the engine stores it) and the process, in one session.
+            Scalar("INSERT INTO TBPROCESSDATA (PROCESSDATAID, DOCUMENTLEGACY, RETXML, PROCESSFILENAME, EXTRADOC) SELECT NEXTVAL(TBPROCESSDATA_SEQ), D.DOCUMENTLEGACY, D.RETXML, "
+                + "D.PROCESSFILENAME, @p2 FROM TBPROCESSDATA D WHERE D.PROCESSDATAID = (SELECT P.PROCESSDATAID" + From + "); INSERT INTO TBPROCESS (PROCESSID, PROCESSDATAID, JOBID, "
+                + "LOGDOCID, PROCESSSTATUS, STARTDATE, KIND, CONNECTIONID) SELECT NEXTVAL(TBPROCESS_SEQ), LASTVAL(TBPROCESSDATA_SEQ), P.JOBID, P.LOGDOCID, @p3, NOW(), @p4, P.CONNECTIONID"
+                + From, key, (int)Kind.CTEPROCAUHORIZATION, JalvaTec.eForms.New.Core.Util.CompressionHelper.Compress("<extra><dadosAdic><NaoImprimirDocumento>1</NaoImprimirDocumento>"
+                + "</dadosAdic></extra>", Encoding.UTF8), (int)ProcessStatus.NotProcessed, (int)Kind.EPECPrint);
+            Scalar("INSERT INTO TBLOGDOCUMENTSTATUS (LOGDOCID, KIND, DATESTATUS, CSTAT) SELECT LOGDOCID, @p1, NOW(), 136 FROM TBLOGDOCUMENT WHERE ACCESSKEY = @p0", key, (int)Status.EPECAuthorized);
+
+            _host.Restart();
+            Assert.True(WaitFor(() => Convert.ToInt64(Scalar("SELECT COUNT(*)" + From + " AND P.PROCESSSTATUS = @p2", key, (int)Kind.EPECPrint, (int)ProcessStatus.Processed)) == 1, 180),
+                "EPEC print not finished" + _host.Errors);
+            Assert.Equal(0L, Count("L.ACCESSKEY = @p0 AND S.KIND = @p1", key, (int)Status.PrintedInEPEC));
+        }
+
         // The host answers the monitor's remote control (RemotingImpl) on the instance's port (the seed's New Connector
         // instance: 4199); a document the database doesn't hold is not aborted.
         [Fact]

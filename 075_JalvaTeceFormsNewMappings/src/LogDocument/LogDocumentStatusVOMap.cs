@@ -16,6 +16,9 @@ namespace JalvaTec.eForms.New.Mappings.LogDocument
             References(x => x.Document).Column("LOGDOCID").Cascade.None().Not.Nullable();
             // A status entry can be written without a process.
             References(x => x.Process).Column("PROCESSID").Cascade.None().Nullable();
+            // The ids the HQL lookups filter on, read from the references' columns (0 for a status without a process).
+            Map(x => x.LogDocId).Column("LOGDOCID").Not.Insert().Not.Update();
+            Map(x => x.ProcessId).Formula("COALESCE(PROCESSID, 0)");
             Map(x => x.Kind).Not.Nullable();
             Map(x => x.StatusDate).Column("DATESTATUS").Not.Nullable();
             // CSTAT is optional, so the property mapped to it must accept null.

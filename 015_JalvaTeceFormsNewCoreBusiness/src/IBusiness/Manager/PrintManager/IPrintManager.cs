@@ -8,11 +8,10 @@ using log4net;
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.PrintManager
 {
     /// <summary>
-    /// Print Manager, as AbstractPrintManager (015) implements it.
+    /// Print Manager, as AbstractPrintManager (015) implements it; a thread of ConnectorServiceThreadManager.
     /// </summary>
-    public interface IPrintManager
+    public interface IPrintManager : IThreadManager
     {
-        void Start();
         void AddPrintProcessor(IProcessorDTO processor);
         bool HasPrintProcessor(String documentKey);
     }

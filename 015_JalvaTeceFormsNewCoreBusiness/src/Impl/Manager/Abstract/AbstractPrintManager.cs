@@ -101,16 +101,13 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract
                             }
                             else
                             {
-                                // This branch only logs; the block-printing check below still
-                                // decides whether a print job is created.
                                 if (processor.AddDataXml.InvariantContains("<NaoImprimirDocumento"))
                                 {
                                     _log.DebugFormat("Não será criado o processo de impressão para o documento {0}, pois contêm a Tag 'NaoImprimirDocumento'", processor.DocumentKey);
                                 }
-
                                 // A blocking tag records the ERP block message and status instead
                                 // of printing; either way the key is marked finished.
-                                if (processor.AddDataXml.InvariantContains("<BloquearImpressao"))
+                                else if (processor.AddDataXml.InvariantContains("<BloquearImpressao"))
                                 {
                                     _log.DebugFormat("Não será criado o processo de impressão para o documento {0}, pois contêm a Tag 'BloquearImpressao'", processor.DocumentKey);
                                     InsertERPBloquedMessageAndStatus(processor);
@@ -167,6 +164,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract
                         }
                     }
                     _log.ErrorFormat("Erro na execução do gerenciador de impressões {1}. Detalhes: {0}", ExceptionHelper.FormatExceptionMsg(e), Name);
+                    // A failed pass waits as a finished one does, so a document that keeps failing is not retried at once.
+                    Thread.Sleep(30000);
                 }
             }
         }
