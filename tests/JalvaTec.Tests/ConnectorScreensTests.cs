@@ -630,11 +630,12 @@ namespace JalvaTec.Tests
 
         // G3: a Cold output connection added in the Cold group of the output connections screen, its database connection
         // made in the connection selection and its metadata one field of a form, configured as a string of size 20, is
-        // stored with the form chosen and the field's size, and listed on reopen.
+        // stored with the form chosen and the field's size, and listed on reopen, its password masked whatever the
+        // letter case of its key.
         [Fact]
         public void G3_ColdConnection_WithAFormFieldOfSize20_IsStoredAndListed()
         {
-            const string cold = "Server=127.0.0.1;Port=3306;Database=cold;Uid=backend;Pwd=backend;SslMode=Disabled";
+            const string cold = "Server=127.0.0.1;Port=3306;Database=cold;Uid=backend;password=backend;SslMode=Disabled";
             var name = Unique("g3cold");
             var forms = (JalvaTec.Services.Business.Form.IFormService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Form);
             var formId = forms.AddForm(new JalvaTec.eForms.VO.Formulary.FormVO { name = Unique("g3form"),
@@ -692,7 +693,7 @@ namespace JalvaTec.Tests
                 Add(main);
             }
 
-            Assert.Contains(Reopened("outputconnection.dataentry", "coldGrid", "expOutput", "cold"), row => row.Contains(name));
+            Assert.Contains(Reopened("outputconnection.dataentry", "coldGrid", "expOutput", "cold"), row => row.Contains(name) && row.Contains(cold.Replace("=backend;S", "=*******;S")));
             var service = (IOutputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.OutputConnection);
             var stored = service.GetColdConnectionList().Single(c => c.name == name);
             Assert.Equal(formId, stored.formid);

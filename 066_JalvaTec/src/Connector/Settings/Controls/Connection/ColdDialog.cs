@@ -883,7 +883,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
         private string MaskPassword(string databaseConnection)
         {
             // Obtém a localização da senha
-            int startPassword = 9 + databaseConnection.IndexOf("Password=");
+            int startPassword = 9 + databaseConnection.IndexOf("Password=", StringComparison.OrdinalIgnoreCase);
             // IndexOf returns -1 when "Password=" is absent, so startPassword becomes 8. Example:
             // for "Data Source=x;Password=abc", startPassword is 14+9=23 and endPassword is the
             // length, 26, giving "abc".
@@ -907,9 +907,10 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
             // Substitui a senha pelos asteriscos.
             if (!string.IsNullOrEmpty(databaseConnection))
             {
-                // Every occurrence of "Password=" followed by the password is replaced with the
-                // same number of asterisks.
-                return databaseConnection.Replace("Password=" + realPassword, "Password=" + hiddenPassowrd);
+                // Every occurrence of the key as written followed by the password is replaced with
+                // the same number of asterisks.
+                string key = startPassword < 9 ? "Password=" : databaseConnection.Substring(startPassword - 9, 9);
+                return databaseConnection.Replace(key + realPassword, key + hiddenPassowrd);
             }
 
             return string.Empty;

@@ -112,7 +112,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
             {
                 return "";
             }
-            var position = databaseConnection.IndexOf("Password");
+            var position = databaseConnection.IndexOf("Password", StringComparison.OrdinalIgnoreCase);
             if (position < 0)
             {
                 return databaseConnection;
@@ -136,10 +136,11 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                 mask += "*";
             }
 
-            // The replacement needs the exact text "Password=" followed by the value. A space
-            // before '=' or a different letter case leaves the string unmasked, and every copy of
-            // that pair in the string is masked.
-            return databaseConnection.Replace("Password=" + password, "Password=" + mask);
+            // The replacement needs the key as written followed by "=" and the value. A space
+            // before '=' leaves the string unmasked, and every copy of that pair in the string is
+            // masked.
+            var key = databaseConnection.Substring(position, 8) + "=";
+            return databaseConnection.Replace(key + password, key + mask);
         }
 
         /// <summary>

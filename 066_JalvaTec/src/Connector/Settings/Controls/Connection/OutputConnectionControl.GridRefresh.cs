@@ -578,7 +578,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
             // Finds where the password value starts: the index of "Password=" plus its 9
             // characters. Example: in "Server=x;Password=abc;" the key sits at 9, so the value
             // starts at 18.
-            var indexInit = 9 + databaseConnection.IndexOf("Password=");
+            var indexInit = 9 + databaseConnection.IndexOf("Password=", StringComparison.OrdinalIgnoreCase);
             // Math.Min keeps the search start within the string, so IndexOf does not throw when
             // the password value is the last thing in the string.
             var finalIndex = databaseConnection.IndexOf(";", Math.Min(indexInit, databaseConnection.Length));
@@ -599,8 +599,9 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
             // Replace swaps every occurrence of "Password=<value>", so the grid shows
             // "Server=x;Password=***;". Only the displayed copy changes; the row in
             // _coldConnections keeps the real text.
+            var key = indexInit < 9 ? "Password=" : databaseConnection.Substring(indexInit - 9, 9);
             if (!string.IsNullOrEmpty(databaseConnection))
-                return databaseConnection.Replace("Password=" + password, "Password=" + stringPassword);
+                return databaseConnection.Replace(key + password, key + stringPassword);
             else
                 return string.Empty;
         }

@@ -144,7 +144,7 @@ namespace JalvaTec.Connector.Settings.Controls.EEIntegration
         {
             // Offset 9 is the length of "Password=", so x points at the first password character.
             // y is the first ';' after the password, or the end of the string when none follows.
-            int p = databaseConnection.IndexOf("Password");
+            int p = databaseConnection.IndexOf("Password", StringComparison.OrdinalIgnoreCase);
             int x = Math.Min(9 + p, databaseConnection.Length);
             int y = databaseConnection.IndexOf(";", x);
             if (y < 0)
@@ -157,8 +157,9 @@ namespace JalvaTec.Connector.Settings.Controls.EEIntegration
             {
                 star += "*";
             }
+            string key = p < 0 ? "Password=" : databaseConnection.Substring(p, 8) + "=";
             if (!string.IsNullOrEmpty(databaseConnection))
-                return databaseConnection.Replace("Password=" + pass, "Password=" + star);
+                return databaseConnection.Replace(key + pass, key + star);
             return string.Empty;
         }
 
