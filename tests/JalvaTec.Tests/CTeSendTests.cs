@@ -188,6 +188,42 @@ namespace JalvaTec.Tests
             }, queues, "<enviCTe xmlns=\"http://www.portalfiscal.inf.br/cte\" versao=\"3.00\"><idLote>7404</idLote>" + xml + "</enviCTe>", 0);
         }
 
+        // The integration step, the job's ERP plugin missing: the integration fails, so the process ends in error and
+        // the document's message is the integration failure, not the message a success writes.
+        [Fact]
+        public void Integration_ErpPluginMissing_DocumentGetsTheFailureMessage()
+        {
+            string key;
+            var xml = SignedCTe(out key);
+            var context = Context();
+            var integration = new JalvaTec.eForms.New.Core.Business.Model.VO.Integration.DefaultIntegrationVO { Config = new JalvaTec.eForms.New.Core.Business.Model.VO.Integration.DefaultIntegrationXmlConfigVO {
+                Fields = new JalvaTec.eForms.New.Core.Business.Model.VO.Integration.DefaultIntegrationFieldsVO { FileType = "xml", IntegrateReturnSend = true, IntegrateReturnError = true } } };
+            var job = new TorrelioCteJobVO { JobName = "cte-send", CertficateName = "cert-cte-send", JobConfigXmlObject = new JobConfigXmlVO(), Integration = integration,
+                                             FileIntegration = "/nonexistent/erp-plugin.dll", TorrelioLinkComponent = new TorrelioLinkComponentVO { OutputConnection = Connection(7470) } };
+            var factory = (ISessionFactory)context.GetObject("NHibernateSessionFactory");
+            using (new SessionScope(factory, true))
+            {
+                var session = SessionFactoryUtils.GetSession(factory, false);
+                var jobId = job.Id = Seed(session, job, 7473, 7472, 7475, 7474, key, xml);
+                try
+                {
+                    session.CreateSQLQuery("INSERT INTO TBINTEGRATION (NAME, INTEGRATIONTYPE, XMLDATA) VALUES ('cte-send', 0, :xml)").SetParameter("xml", integration.XmlData).ExecuteUpdate();
+                    integration.Id = Convert.ToInt64(session.CreateSQLQuery("SELECT LAST_INSERT_ID()").UniqueResult());
+                    var dto = new JalvaTec.eForms.New.Core.Business.DTO.Processor.Integration.IntegrationProcessorDTO { TorrelioJob = job, ProcessID = 7472, LogDocID = 7473, ProcessDataID = 7475,
+                                                                                                                         DocumentKey = "CTe" + key, ProcessType = ProcessorEnum.REPROCESSCTE, eXml = xml };
+                    ((IProcessor)context.GetObject("CTeIntegrationProcessor", new object[] { dto })).Process();
+
+                    Assert.Equal((int)ProcessStatusEnum.Error, Convert.ToInt32(Scalar(session, "SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = :id", 7472)));
+                    Assert.Equal((int)JalvaTec.eFormsMessages.Messages.FAILURE_WHILE_INTEGRATING_PROCESS, Convert.ToInt32(Scalar(session, "SELECT MSGCODE FROM TBLOGDOCMESSAGE WHERE LOGDOCID = :id", 7473)));
+                }
+                finally
+                {
+                    session.CreateSQLQuery("DELETE FROM TBINTEGRATION WHERE ID = :id").SetParameter("id", integration.Id).ExecuteUpdate();
+                    Clean(session, jobId, 7473, 7472, 7475, 7474);
+                }
+            }
+        }
+
         /// <summary>
         /// Sends one CTe through the batch processor as Spring wires it, on a job, log document, send process (ids from
         /// id + 1 to id + 5) and batch seeded for it, and checks the outcome in the same session.

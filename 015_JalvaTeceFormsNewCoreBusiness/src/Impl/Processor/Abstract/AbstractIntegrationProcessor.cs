@@ -303,7 +303,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 
         /// <summary>
         /// Picks the error message for the current process type, using the same case groups as
-        /// GetSucessMessage. A type that is not listed falls to the default case.
+        /// GetSucessMessage. A type that is not listed falls to the default case, the generic
+        /// integration failure.
         /// </summary>
         protected Messages GetErrorMessage(ERPCallEnum erpIntegrationType)
         {
@@ -435,7 +436,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     return Messages.errorSendingDocumentConfirmation;
 
                 default:
-                    return Messages.EFOR0142;
+                    return Messages.FAILURE_WHILE_INTEGRATING_PROCESS;
             }
         }
 
