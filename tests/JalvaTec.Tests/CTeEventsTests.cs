@@ -237,6 +237,43 @@ namespace JalvaTec.Tests
             }
         }
 
+        // N2, the nullification's Cold send while the Cold web service is out of reach: it is queued again, and the
+        // archived CT-e gets the nullification's Cold message once, not again on each retry.
+        [Fact]
+        public void ColdSendNullify_ColdUnreachable_MessageNotRepeatedOnRetry()
+        {
+            var key = Key(7451);
+            var id = ((JalvaTec.eForms.New.ICTeServices.Interfaces.Util.IXmlHelperCTe)CTeBatchTests.Context().GetObject("XmlHelperCTe")).GetInutIDCTe("CTe" + key);
+            var jobId = Rows(7450, key, (int)ProcessorEnum.CTeColdSendEventNullify, "<inutCTe xmlns=\"http://www.portalfiscal.inf.br/cte\" versao=\"3.00\"><infInut Id=\"" + id + "\"><tpAmb>2</tpAmb>"
+                + "<xServ>INUTILIZAR</xServ><cUF>35</cUF><ano>" + DateTime.Now.ToString("yy") + "</ano><CNPJ>" + Cnpj + "</CNPJ><mod>57</mod><serie>1</serie><nCTIni>7451</nCTIni>"
+                + "<nCTFin>7451</nCTFin><xJust>Inutilizacao de teste do conector</xJust></infInut></inutCTe>");
+            try
+            {
+                Scalar("INSERT INTO TBPROCESS (PROCESSID, PROCESSSTATUS, STARTDATE, KIND, JOBID, LOGDOCID) VALUES (7453, 1, NOW(), " + (int)ProcessorEnum.ColdSendCte + ", " + jobId + ", 7450); "
+                    + "INSERT INTO TBLOGDOCUMENTSTATUS (LOGDOCID, PROCESSID, KIND, DATESTATUS) VALUES (7450, 7453, " + (int)LogDocumentStatusEnum.Colded + ", NOW()); "
+                    + "UPDATE TBPROCESSDATA SET RETXML = '" + JalvaTec.eForms.New.Core.Util.CompressionHelper.Compress("<retInutCTe xmlns=\"http://www.portalfiscal.inf.br/cte\" versao=\"3.00\">"
+                    + "<infInut><tpAmb>2</tpAmb><cStat>102</cStat><xMotivo>Inutilizacao homologada</xMotivo></infInut></retInutCTe>", System.Text.Encoding.UTF8) + "' WHERE PROCESSDATAID = 7451");
+                var job = Job(jobId, false);
+                job.Executor = new JalvaTec.eForms.New.Core.Business.Model.VO.Executor.JobExecutorVO();
+                var dto = new JalvaTec.eForms.New.Core.Business.DTO.Processor.Cold.ColdProcessorDTO { TorrelioJob = job, LogDocID = 7450, ProcessDataID = 7451, ProcessID = 7452,
+                    DocumentKey = "CTe" + key, QueueManager = new JalvaTec.eForms.New.Core.Business.Impl.Manager.Queue.QueueManager { ColdQueue = new JalvaTec.eForms.New.Core.Business.Impl.Manager.Queue.ColdQueueManager() },
+                    OutputConnection = new JalvaTec.eForms.New.Core.Business.Model.VO.Cold.ColdConnectionVO { Id = 7454, WebServiceAddress = "http://127.0.0.1:1/ColdWebService.asmx" } };
+                var context = CTeBatchTests.Context();
+                using (new SessionScope((ISessionFactory)context.GetObject("NHibernateSessionFactory"), true))
+                {
+                    var processor = (IProcessor)context.GetObject("CTeColdSendNullifyProcessor", new object[] { dto });
+                    processor.Process();
+                    dto.LastExecution = DateTime.Now.AddMinutes(-10);
+                    processor.Process();
+                }
+                Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBLOGDOCMESSAGE WHERE LOGDOCID = 7450 AND MSGCODE = " + (int)JalvaTec.eFormsMessages.Messages.InutilizacaoInseridaCold)));
+            }
+            finally
+            {
+                Clean(jobId);
+            }
+        }
+
         // N2, AD-e: with the job set to reject documents when the AD-e is out of reach, a CT-e put in the AD-e send
         // queue (as the send processor does), the AD-e send service not answering, is rejected by the AD-e, its process
         // ends in error and the AD-e is marked offline for the environment.

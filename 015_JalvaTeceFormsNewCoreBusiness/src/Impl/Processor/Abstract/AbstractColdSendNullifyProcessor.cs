@@ -94,8 +94,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             {
                 _log.DebugFormat("Processando envio de inutilização para o cold para o documento {0} - processo - {1}", processor.DocumentKey, processor.ProcessID);
 
-                // Success log messages are written only on the first run, so a reprocess does not
-                // duplicate them.
+                // Success log messages are written only on the first run, so a retry or a reprocess
+                // does not duplicate them.
                 if (!ProcessorData.Reprocess)
                 {
                     var processCTeInsert = _servicesPool.ProcessService.GetProcessList(processor.LogDocID, ProcessorEnum.ColdSendCte, ProcessorEnum.ColdSendNfse);
@@ -184,6 +184,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
         /// </summary>
         private void Enqueue()
         {
+            processor.Reprocess = true;
             processor.QueueManager.ColdQueue.Enqueue(this);
         }
 
