@@ -81,6 +81,29 @@ namespace JalvaTec.Tests
             }
         }
 
+        // A job with a final tag and a document that lacks it: the file is refused and its filter log names the
+        // missing final tag, not a conversion error.
+        [Fact]
+        public void MissingFinalTag_FilterLogNamesTheFinalTag()
+        {
+            var context = CTeBatchTests.Context();
+            var key = Key("000000015");
+            var cdv = DataServiceHelper.CheckVerifierDigit(key);
+            var factory = (ISessionFactory)context.GetObject("NHibernateSessionFactory");
+            using (new SessionScope(factory, true))
+            {
+                var session = SessionFactoryUtils.GetSession(factory, false);
+                var job = Job(session);
+                job.FileFinalTag = "#FIM#";
+                var (filter, _, _) = Filter(context, job, CTe(key, cdv));
+
+                Assert.Throws<FilterException>(() => filter.Process());
+
+                Assert.Equal(JalvaTec.Services.Util.MessageFactory.Geral.GetMessage(JalvaTec.eFormsMessages.Messages.ErroTagFinalizacaoArquivo.GetHashCode()),
+                    (string)session.CreateSQLQuery("SELECT FILTERMESSAGE FROM TBLOGFILTERDOCUMENT WHERE JOBID = :job").SetParameter("job", job.Id).UniqueResult());
+            }
+        }
+
         // A cancellation request (-ped-can.xml) on a connection of event version 3.00 becomes the cancellation event
         // with the two-digit sequence of that version in its Id, so the filter takes it and queues it.
         [Fact]

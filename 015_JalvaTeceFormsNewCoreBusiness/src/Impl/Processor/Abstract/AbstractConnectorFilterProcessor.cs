@@ -292,21 +292,24 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             }
             catch (Exception ex)
             {
-                // A ConnectorException is not logged again here; every other failure gets a
-                // translation message before it is wrapped.
-                if (!(ex is ConnectorException))
-                    InsertLog(_filterProcessor, JalvaTec.Services.Util.MessageFactory.Geral.GetMessage(Messages.ErroConversaoArquivo.GetHashCode()));
+                // A missing final tag keeps the code and kind CheckFinalTag set; every other
+                // failure that reaches this catch is reported as a translation error.
+                var finalTagMissing = _checkFileContentError == Messages.ErroTagFinalizacaoArquivo;
 
-                // The error kinds are applied in order: XML files first become INTEGRATION_ERROR,
-                // then event files ("ped-evt") are overridden to EVENT_CANCEL_ERROR, so an event
-                // file always ends with the event error kind.
-                if (_filterProcessor.InputFileName.ToLower().Contains(".xml"))
+                // A ConnectorException is not logged again here; every other failure gets its
+                // message (the translation one, or the missing final tag) before it is wrapped.
+                if (!(ex is ConnectorException))
+                    InsertLog(_filterProcessor, JalvaTec.Services.Util.MessageFactory.Geral.GetMessage((finalTagMissing ? Messages.ErroTagFinalizacaoArquivo : Messages.ErroConversaoArquivo).GetHashCode()));
+
+                // The error kinds are applied in order: XML files first become INTEGRATION_ERROR
+                // (unless the final tag is missing), then event files ("ped-evt") are overridden
+                // to EVENT_CANCEL_ERROR, so an event file always ends with the event error kind.
+                if (_filterProcessor.InputFileName.ToLower().Contains(".xml") && !finalTagMissing)
                     _errorIntegrationProcessType = ProcessorEnum.INTEGRATION_ERROR;
 
                 string msgException = string.Format("Erro conversão do documento: {0}", _filterProcessor.InputFileName);
-                // Every failure that reaches this catch is reported as a translation error,
-                // replacing the final-tag code set in CheckFinalTag.
-                _checkFileContentError = Messages.ErroConversaoArquivo;
+                if (!finalTagMissing)
+                    _checkFileContentError = Messages.ErroConversaoArquivo;
                 if (_filterProcessor.InputFileName.ToLower().Contains("ped-evt"))
                     _errorIntegrationProcessType = ProcessorEnum.EVENT_CANCEL_ERROR;
 
