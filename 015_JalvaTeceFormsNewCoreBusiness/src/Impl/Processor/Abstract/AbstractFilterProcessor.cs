@@ -119,13 +119,14 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
         }
 
         /// <summary>
-        /// Saves the event's log document, finalized first if asked, and records the Filtred status
-        /// against the registry process. The insert uses the stored instance returned by Create, so
-        /// the status refers to a persisted id.
+        /// Saves the event's log document when it has not been saved yet, finalized first if asked,
+        /// and records the ProcessedEvent status against the registry process. The insert uses the
+        /// stored instance returned by Create, so the status refers to a persisted id. A saved log
+        /// document gets the status only once.
         /// </summary>
         protected void VerifyEventProcessLogDocIdAndStatus(ProcessVO eventProcess, bool finalizeLogDocument)
         {
-            if (eventProcess.LogDocument != null)
+            if (eventProcess.LogDocument.Id < 1)
             {
                 if (finalizeLogDocument)
                     eventProcess.LogDocument.DocumentStatus = (short)LogDocumentPendingStatusEnum.Finalized;
