@@ -216,5 +216,31 @@ namespace JalvaTec.Tests
                 }
             }
         }
+
+        // A print request of the monitor is validated first (RemotingHelper.ValidProcess): a document authorized in
+        // contingency only is printed from its contingency process; one the engine doesn't know is left out.
+        [Fact]
+        public void PrintValidation_KeepsADocumentAuthorizedInContingency()
+        {
+            var context = CTeBatchTests.Context();
+            var factory = Factory(context);
+            using (new SessionScope(factory, true))
+            {
+                var session = SessionFactoryUtils.GetSession(factory, false);
+                long jobId = Seed(session, 7530, 7531, 7532, Path.GetTempPath(), ProcessorEnum.CTeSend, ProcessStatusEnum.Processed);
+                session.CreateSQLQuery("INSERT INTO TBLOGDOCUMENTSTATUS (LOGDOCID, PROCESSID, KIND, DATESTATUS) VALUES (7530, 7531, :kind, NOW())")
+                    .SetParameter("kind", (int)LogDocumentStatusEnum.ContingencyAuthorized).ExecuteUpdate();
+                try
+                {
+                    var documents = new System.Collections.Generic.List<long> { 7530, 7539 };
+                    new JalvaTec.eForms.New.Core.Business.Impl.Util.RemotingHelper().ValidProcess(documents, JalvaTec.eForms.Remoting.ProcessRemotingType.Print);
+                    Assert.Equal(new long[] { 7530 }, documents);
+                }
+                finally
+                {
+                    Clean(session, 7530, 7531, 7532, jobId);
+                }
+            }
+        }
     }
 }

@@ -100,10 +100,9 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Process
                 var query = CurrentSession
                     .Query<LogDocumentStatusVO>()
                     .Where(o => o.Document.Id == logDocID && o.Kind == status);
-                // First throws InvalidOperationException when the document has no status of this
-                // kind. The process of whichever matching row comes first is returned, with no
-                // ordering.
-                process = query.First().Process;
+                // Null when the document has no status of this kind. The process of whichever
+                // matching row comes first is returned, with no ordering.
+                process = query.FirstOrDefault()?.Process;
             }
             catch (Exception e)
             {

@@ -582,15 +582,15 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util {
                     long logDocID = logDocIDList[index];
 
                     var docProcess = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetProcess(logDocID, status));
-                    // ProcessData is loaded for the first lookup only. After the contingency
-                    // fallback, docProcess.ProcessData comes from the second GetProcess call as
-                    // returned.
-                    docProcess.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(docProcess.ProcessDataId));
 
-                    if (docProcess.Id == -1 && status == LogDocumentStatusEnum.Authorized)
+                    if (docProcess == null && status == LogDocumentStatusEnum.Authorized)
                         docProcess = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetProcess(logDocID, LogDocumentStatusEnum.ContingencyAuthorized));
 
-                    if (docProcess.Id == -1 || string.IsNullOrEmpty(docProcess.ProcessData.DocumentLegacy)) {
+                    // ProcessData is loaded for the process found, the contingency one included.
+                    if (docProcess != null)
+                        docProcess.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(docProcess.ProcessDataId));
+
+                    if (docProcess == null || string.IsNullOrEmpty(docProcess.ProcessData.DocumentLegacy)) {
                         // The index is decremented after RemoveAt so the element that shifted into
                         // this slot is not skipped.
                         logDocIDList.RemoveAt(index);
