@@ -2,6 +2,8 @@ using System;
 using JalvaTec.eForms.New.Core.Business.Model.Enum;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Process;
 using JalvaTec.eForms.New.Core.Enum;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.DAO.Job;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.Job;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.Process;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
@@ -64,6 +66,40 @@ namespace JalvaTec.Tests
                 Assert.Equal(1, Convert.ToInt32(stored[1][0]));
                 Assert.NotNull(stored[1][1]);
                 session.CreateSQLQuery("DELETE FROM TBPROCESS WHERE PROCESSID IN (7001, 7002)").ExecuteUpdate();
+            }
+        }
+
+        // A CTe job is looked up by the input connection it reads from (of two CTe jobs, the one on the given connection),
+        // or by its id.
+        [Fact]
+        public void JobServiceFindsTheCTeJobOfTheGivenInputConnection()
+        {
+            CTeBatchTests.Context(); // applies the column additions the job mapping reads
+            var factory = (ISessionFactory)Context().GetObject("NHibernateSessionFactory");
+            var service = (IJobService)Context().GetObject("JobService");
+            var stored = new TorrelioCteJobVO { JobConfigXmlObject = new JobConfigXmlVO(), AutomaticFieldsConfigXmlObject = new AutomaticFieldsConfigXmlVO(), CteFormularyConfigXmlObject = new CTeFormularyConfigXmlVO() };
+            using (new SessionScope(factory, true))
+            {
+                var session = SessionFactoryUtils.GetSession(factory, false);
+                foreach (var input in new[] { 7201, 7202 })
+                {
+                    session.CreateSQLQuery("INSERT INTO TBCONNECTION (ID, NAME) VALUES (:id, 'cte-input')").SetParameter("id", input).ExecuteUpdate();
+                    session.CreateSQLQuery("INSERT INTO TBINPUTCONNECTION (ID) VALUES (:id)").SetParameter("id", input).ExecuteUpdate();
+                    session.CreateSQLQuery("INSERT INTO TBNDDJOB (ID, JOBNAME, KIND, INPUTCONNECTIONID, CONFIGXML, AUTOMATICFIELDS, POWERBICONFIG, CTEFORMULARYXML) VALUES (:id, 'cte-input', 4, :input, :config, :automatic, :powerbi, :formulary)")
+                        .SetParameter("id", input + 10).SetParameter("input", input).SetParameter("config", stored.ConfigXml).SetParameter("automatic", stored.AutomaticFieldsConfigXml)
+                        .SetParameter("powerbi", stored.PowerBIConfig).SetParameter("formulary", stored.CteFormularyConfigXml).ExecuteUpdate();
+                }
+
+                try
+                {
+                    Assert.Equal(7212, service.FindTorrelioJobByInputConnectionId(7202).Id);
+                    Assert.Equal(7212, ((IJobDAO)Context().GetObject("JobDAO")).FindSimpleJobById(7212).Id);
+                }
+                finally
+                {
+                    session.CreateSQLQuery("DELETE FROM TBNDDJOB WHERE ID IN (7211, 7212)").ExecuteUpdate();
+                    session.CreateSQLQuery("DELETE FROM TBCONNECTION WHERE ID IN (7201, 7202)").ExecuteUpdate();
+                }
             }
         }
 

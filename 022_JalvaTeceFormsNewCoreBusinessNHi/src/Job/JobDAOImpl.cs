@@ -112,9 +112,8 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Job
 
         public TorrelioJobVO FindTorrelioJobByInputConnectionId(long inputConnectionId)
         {
-            // The inputConnectionId argument is not used in the filter; the first transport job
-            // found is returned, or null if none.
-            var query = CurrentSession.Query<TorrelioJobVO>().Where(job => job.Kind == TorrelioJobTypeEnum.CTe);
+            // The first transport job of that input connection is returned, or null if none.
+            var query = CurrentSession.Query<TorrelioJobVO>().Where(job => job.Kind == TorrelioJobTypeEnum.CTe && job.InputConnection.Id == inputConnectionId);
 
             return query.FirstOrDefault();
         }
@@ -167,16 +166,17 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Job
 
         public SimpleJobVO FindSimpleJobById(int id)
         {
-            // The id argument is not used in this projection.
+            // A job with no integration or executor leaves that id at 0.
             var query = from job in CurrentSession.Query<TorrelioEletronicJobVO>()
+                        where job.Id == id
                         select new
                         {
-                            jobid = job.Id,
+                            Id = job.Id,
                             JobName = job.JobName,
                             FileIntegration = job.FileIntegration,
-                            integrationId = job.Integration.Id,
+                            integrationId = (long?)job.Integration.Id,
                             Kind = job.Kind,
-                            executorId = job.Executor.Id
+                            executorId = (long?)job.Executor.Id
                         };
 
             return query.As<SimpleJobVO>();
