@@ -169,6 +169,50 @@ namespace JalvaTec.Tests
             Assert.Equal((int)JalvaTec.Services.Business.DatabaseIntegration.OutputKind.Send, row.Item3);
         }
 
+        // An audit return queued in the integration's AuditorNFe folder while the ERP database was down is inserted as an
+        // audit return once the database answers again (the next return's connection check replays the folders).
+        [Fact]
+        public void QueuedAuditorNFeReturn_IsInsertedAsAnAuditReturnOnceTheDatabaseAnswers()
+        {
+            var settings = new DatabaseIntegrationVO
+            {
+                Id = 2503,
+                DataBaseProvider = JalvaTec.Core.DAL.DBProviders.MySql,
+                ConnectionString = ServicesFixture.ConnectionString,
+                TableName = "TBERPRETURN",
+                TypeFile = "xml",
+                FilePath = Path.Combine(Path.GetTempPath(), "e8-database-auditor-" + Guid.NewGuid().ToString("N")),
+                EncodingType = Encoding.UTF8
+            };
+            Directory.CreateDirectory(settings.FilePath + "\\AuditorNFe");
+            File.WriteAllText(Path.Combine(settings.FilePath + "\\AuditorNFe", Key + ".xml"),
+                "<retAuditorNFe><status>1</status><retorno chNFe=\"" + Key + "\"><mensagem>Chave de acesso inexistente</mensagem></retorno></retAuditorNFe>", Encoding.UTF8);
+            using (var connection = new MySqlConnection(ServicesFixture.ConnectionString))
+            {
+                connection.Open();
+                new MySqlCommand("DELETE FROM TBERPRETURN", connection).ExecuteNonQuery();
+            }
+            JalvaTec.Services.Util.RegisterProviders.RegisterAllProviders();
+            object plugin = LoadPlugin(typeof(JalvaTec.NFe.DatabaseIntegration.DatabaseIntegrationImpl), settings);
+
+            plugin.GetType().GetMethod("CallReturnSend", new[] { typeof(string), typeof(long) }).Invoke(plugin, new object[] { AuthorisedNFe, 2503L });
+
+            var kinds = WaitFor(() =>
+            {
+                using (var connection = new MySqlConnection(ServicesFixture.ConnectionString))
+                {
+                    connection.Open();
+                    using (var reader = new MySqlCommand("SELECT KIND FROM TBERPRETURN ORDER BY KIND", connection).ExecuteReader())
+                    {
+                        var read = new List<int>();
+                        while (reader.Read()) read.Add(Convert.ToInt32(reader[0]));
+                        return read.Count == 2 ? read : null;
+                    }
+                }
+            });
+            Assert.Equal(new[] { (int)JalvaTec.Services.Business.DatabaseIntegration.OutputKind.Send, (int)JalvaTec.Services.Business.DatabaseIntegration.OutputKind.AuditorNFe }, kinds);
+        }
+
         [Fact]
         public void SchemaErrorsReturn_WithTheTextSetting_IsInsertedAsOneLinePerErrorByTheDatabaseIntegration()
         {

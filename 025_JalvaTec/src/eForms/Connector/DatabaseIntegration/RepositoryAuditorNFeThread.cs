@@ -5,8 +5,7 @@ using JalvaTec.Services.Business.Integration;
 namespace JalvaTec.eForms.Connector.DatabaseIntegration
 {
     /// <summary>
-    /// Replays queued files through ExecuteReturnSend, not through the audit handler for this
-    /// queue.
+    /// Replays queued files through the ExecuteReturnAuditorNFe handler for this queue.
     /// </summary>
     public class RepositoryAuditorNFeThread : AbstractRepositoryProcess
     {
@@ -21,7 +20,7 @@ namespace JalvaTec.eForms.Connector.DatabaseIntegration
 
         public override IExecute GetExecuteProcess()
         {
-            return new ExecuteReturnSend(databaseService, databaseObj, config);
+            return new ExecuteReturnAuditorNFe(databaseService, databaseObj, config);
         }
     }
 }
