@@ -277,6 +277,13 @@ namespace JalvaTec.Tests
             Assert.Contains("Prorrogação de ICMS gerada com sucesso.", sent);
             var queued = Queued("111500");
             Assert.True(queued.Contains("<nSeqEvento>4</nSeqEvento>") && queued.Contains("<tpEvento>111500</tpEvento>"), queued);
+
+            // Sent with the event date the user entered, the request carries that date.
+            System.IO.File.Delete(System.IO.Directory.GetFiles("/tmp/emonitor-input", "*" + AuthorizedKey + "-111500-ped-evt.xml").Single());
+            sent = site.Post("/ProcessedDocuments/GenerateRequestOfExtension", $"jobId={eMonitorSite.JobId}&documentId=933300&documentKey={AuthorizedKey}" +
+                "&requestType=0&nProt=135200000003300&dateEvent=2026-01-05T10:00:00-03:00&itens=1%3B2");
+            Assert.Contains("Prorrogação de ICMS gerada com sucesso.", sent);
+            Assert.Contains("<dhEvento>2026-01-05T", Queued("111500"));
         }
 
         // M12: the number failures screen shows its actions; a missing number (no key, as the Connector's analysis stores

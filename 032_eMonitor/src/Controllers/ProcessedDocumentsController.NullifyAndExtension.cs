@@ -553,8 +553,10 @@ namespace eMonitor.Controllers
 
                 TorrelioJobVO jobVo = torrelioJobService.FindTorrelioJobByCode(jobId);
 
-                // new DateTime() passes DateTime.MinValue as the date argument.
-                string protocoloProrrogacao = JalvaTec.eForms.Services.Business.Events.EventsHelper.ConvertRequestToEvt(documentKey, nProt, jobVo, itensNew, tpOutputConnection, idEvent, new DateTime());
+                // Convert.ToDateTime runs here, so a malformed dateEvent raises FormatException
+                // and gets the date message below. An empty dateEvent passes DateTime.MinValue,
+                // for which the event takes the current time.
+                string protocoloProrrogacao = JalvaTec.eForms.Services.Business.Events.EventsHelper.ConvertRequestToEvt(documentKey, nProt, jobVo, itensNew, tpOutputConnection, idEvent, string.IsNullOrEmpty(dateEvent) ? new DateTime() : Convert.ToDateTime(dateEvent));
 
                 // The job must be an NFe job for this cast chain. Any other job type throws
                 // InvalidCastException, which the general catch reports.
