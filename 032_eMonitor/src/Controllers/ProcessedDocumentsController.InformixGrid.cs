@@ -60,11 +60,12 @@ namespace eMonitor.Controllers
                 filter.DestName = form.DestName;
 
                 // With a key list, the date range comes from the keys and overwrites both the
-                // filter and the form. The later span check and the saved previous filter then use
+                // filter and the form (a list with no key of 44 characters keeps the form's
+                // dates). The later span check and the saved previous filter then use
                 // those derived dates.
                 if (!string.IsNullOrWhiteSpace(filter.KeyList))
                 {
-                    var dateRange = CalculateDateRange(filter.KeyList);
+                    var dateRange = CalculateDateRange(filter.KeyList, filter.BeginDate, filter.EndDate);
 
                     DateTime beginDate = dateRange.Item1;
                     DateTime endDate = dateRange.Item2;

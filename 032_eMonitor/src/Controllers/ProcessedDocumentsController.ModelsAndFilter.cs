@@ -219,9 +219,10 @@ namespace eMonitor.Controllers
         /// Derives a period from a list of document keys, one key per line. Characters 2–3 are read
         /// as a two-digit year counted from 2000, and characters 4–5 as the month. For example, a
         /// key with "2403" at those positions gives March 2024, so minDate is 2024-03-01 00:00:00
-        /// and maxDate is 2024-03-31 23:59:59. Lines shorter than 44 characters are skipped.
+        /// and maxDate is 2024-03-31 23:59:59. Lines shorter than 44 characters are skipped; when
+        /// no line is left, the given period (startDate to endDate) is kept.
         /// </summary>
-        private (DateTime minDate, DateTime maxDate) CalculateDateRange(string keyList)
+        private (DateTime minDate, DateTime maxDate) CalculateDateRange(string keyList, DateTime startDate, DateTime endDate)
         {
             // The extremes start at int.MaxValue and int.MinValue so that the first key read
             // always replaces both.
@@ -260,6 +261,10 @@ namespace eMonitor.Controllers
                     }
                 }
             }
+
+            // No key of 44 characters was read, so the keys give no period.
+            if (minYear == int.MaxValue)
+                return (startDate, endDate);
 
             // Going back one day from the first of the next month handles months of 28 to 31 days.
             // Adding 23:59:59 makes the upper bound cover the whole last day.
