@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
 using System.Security.Cryptography.X509Certificates;
 using Microsoft.Extensions.DependencyInjection;
 using System.Security.Cryptography.Xml;
@@ -6,6 +9,8 @@ using TORRELIO.CertificadoDigital.AcessoApi;
 using TORRELIO.CertificadoDigital.Cliente;
 using TORRELIO.CertificadoDigital.Cliente.VO;
 using TORRELIO.CertificadoDigital.Negocio;
+using TORRELIO.CertificadoDigital.Negocio.RNA;
+using TORRELIO.CertificadoDigital.Negocio.Repositorios;
 using TORRELIO.CertificadoDigital.Negocio.X509;
 using TORRELIO.CertificadoDigital.Store;
 using TORRELIO.MicroServico.Base;
@@ -27,6 +32,37 @@ namespace TORRELIO.Tests
             Assert.Equal("11444777000161", x509.CapturarCNPJDeCerticado(aberto));
             Assert.Equal("11444777", x509.CapturarCNPJRaizDeCerticado(aberto));
             Assert.Equal("11444777000161", new X509().CapturarCNPJDeCerticado(aberto));
+        }
+
+        [Fact]
+        public void A10_negocio_so_apaga_a_cadeia_gravada_quando_le_o_pfx_da_atualizacao()
+        {
+            using var certificado = CertificadoSdkTeste.Criar("11444777000161");
+            var repositorio = DispatchProxy.Create<ICertificadoRepositorio, RepositorioGravado>();
+            var app = new ServiceCollection().AdicionarServicosBaseLog().AdicionarNegocioCertificadoDigital()
+                .AddSingleton(repositorio).BuildServiceProvider().GetRequiredService<ISalvarCadeiasCertificadorasApp>();
+            var requisicao = new SalvarCadeiasCertificadorasRequisicao
+            {
+                Cnpj = 11444777000161, Nome = "cert", DadosDoPfx = CertificadoSdkTeste.Pfx(certificado, "senha"), Senha = "errada", Atualizacao = true
+            };
+
+            Assert.ThrowsAny<Exception>(() => app.Processar(requisicao));
+            Assert.DoesNotContain("ApagarCadeiasDesatualizadas", ((RepositorioGravado)(object)repositorio).Chamadas);
+
+            requisicao.Senha = "senha";
+            app.Processar(requisicao);
+            Assert.Contains("ApagarCadeiasDesatualizadas", ((RepositorioGravado)(object)repositorio).Chamadas);
+        }
+
+        public class RepositorioGravado : DispatchProxy
+        {
+            public List<string> Chamadas { get; } = new List<string>();
+
+            protected override object Invoke(MethodInfo metodo, object[] argumentos)
+            {
+                Chamadas.Add(metodo.Name);
+                return metodo.ReturnType.IsValueType && metodo.ReturnType != typeof(void) ? Activator.CreateInstance(metodo.ReturnType) : null;
+            }
         }
 
         [Fact]

@@ -37,14 +37,14 @@ namespace TORRELIO.CertificadoDigital.Negocio.RNA
             {
                 _log.InfoFormat("Salvando CadeiasCertificadoras.");
 
-                // On an update the old chain rows for this CNPJ and name are deleted first, so
-                // they are not kept alongside the new ones.
+                var cadeias = PegarCadeias(requisicao.DadosDoPfx, requisicao.Senha);
+
+                // On an update the old chain rows for this CNPJ and name are deleted once the new
+                // PFX has been read, so they are not kept alongside the new ones.
                 if (requisicao.Atualizacao)
                 {
                     _repositorio.ApagarCadeiasDesatualizadas(requisicao.Cnpj, requisicao.Nome);
                 }
-
-                var cadeias = PegarCadeias(requisicao.DadosDoPfx, requisicao.Senha);
 
                 // An empty list saves nothing and still returns Sucesso.
                 foreach (var cadeia in cadeias)
