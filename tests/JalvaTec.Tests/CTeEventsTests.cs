@@ -237,6 +237,65 @@ namespace JalvaTec.Tests
             }
         }
 
+        // N2, abort: an ERP abort request item names the CT-e by its key only (its DTO has no log document id); the
+        // abort message and status go to the log document of the key, and the process is finished.
+        [Fact]
+        public void Abort_ByKey_StatusOnTheDocumentOfTheKey()
+        {
+            var key = Key(7451);
+            var xml = "<chave>" + key + "</chave>";
+            var jobId = Rows(7450, key, (int)ProcessorEnum.CTeAbort, xml);
+            try
+            {
+                RunProcessor("CTeAbortProcessor", new CTeProcessorDTO { TorrelioJob = Job(jobId, true), ProcessDataID = 7451, ProcessID = 7452, eXml = xml });
+                Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = 7450 AND KIND = " + (int)LogDocumentStatusEnum.AbortRequested)));
+                Assert.Equal((long)ProcessStatusEnum.Processed, Convert.ToInt64(Scalar("SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = 7452")));
+            }
+            finally
+            {
+                Clean(jobId);
+            }
+        }
+
+        // N2, cancel-or-nullify: with the job validating schemas, a request whose reasons are shorter than 15 characters
+        // is rejected by the schema check on the document's log document, and the process is finished.
+        [Fact]
+        public void CancelOrInut_ShortReason_SchemaRejected()
+        {
+            var key = Key(7471);
+            var xml = "<cteCancInut><chCTe>" + key + "</chCTe><xMotivoCanc>Curto</xMotivoCanc><xMotivoInut>Curto</xMotivoInut></cteCancInut>";
+            var jobId = Rows(7470, key, (int)ProcessorEnum.CTeInutilizacao, xml);
+            try
+            {
+                var job = Job(jobId, false);
+                job.JobConfigXmlObject.Fields.ValidateSchemasDocumentsBeforeSend = true;
+                RunProcessor("CTeCancelOrInutProcessor", new CTeProcessorDTO { TorrelioJob = job, LogDocID = 7470, ProcessDataID = 7471, ProcessID = 7472, DocumentKey = "CTe" + key,
+                                                                               eXml = xml, OutputConnection = job.TorrelioLinkComponent.OutputConnection });
+                Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = 7470 AND CSTAT = 215 AND KIND = " + (int)LogDocumentStatusEnum.Rejected)));
+                Assert.Equal((long)ProcessStatusEnum.Processed, Convert.ToInt64(Scalar("SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = 7472")));
+            }
+            finally
+            {
+                Clean(jobId);
+            }
+        }
+
+        // N2, B2B: a cancellation request and the SEFAZ answer to it make one procCancCTe holding both.
+        [Fact]
+        public void CancellationB2B_JoinsTheRequestAndTheAnswer()
+        {
+            var key = Key(7461);
+            var xmlHelper = (JalvaTec.eForms.New.ICTeServices.Interfaces.Util.IXmlHelperCTe)CTeBatchTests.Context().GetObject("XmlHelperCTe");
+            var canc = xmlHelper.CreateXmlCancelCTe(new CteConnectionVO { CabVersionCanceling = "3.00", AmbientType = 2 }, "CTe" + key, "135260000009999", "Cancelamento de teste do conector");
+            var ret = xmlHelper.GetCompleteXmlCancCTe("<retEventoCTe xmlns=\"http://www.portalfiscal.inf.br/cte\" versao=\"3.00\"><infEvento><tpAmb>2</tpAmb><verAplic>SP-CTe</verAplic><cOrgao>35</cOrgao><cStat>135</cStat>"
+                + "<xMotivo>Evento registrado e vinculado a CT-e</xMotivo><chCTe>" + key + "</chCTe><dhRegEvento>2026-01-02T10:00:00-03:00</dhRegEvento><nProt>135260000010000</nProt></infEvento></retEventoCTe>", "CTe" + key, "3.00", true);
+            var proc = System.Xml.Linq.XElement.Parse(xmlHelper.GetXmlCancB2B(canc, ret, "3.00"));
+            System.Xml.Linq.XNamespace cte = "http://www.portalfiscal.inf.br/cte";
+            Assert.Equal("procCancCTe", proc.Name.LocalName);
+            Assert.Equal(key, (string)proc.Element(cte + "cancCTe").Element(cte + "infCanc").Element(cte + "chCTe"));
+            Assert.Equal("135260000010000", (string)proc.Element(cte + "retCancCTe").Element(cte + "infCanc").Element(cte + "nProt"));
+        }
+
         // N2, the nullification's Cold send while the Cold web service is out of reach: it is queued again, and the
         // archived CT-e gets the nullification's Cold message once, not again on each retry.
         [Fact]

@@ -77,9 +77,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     {
                         _log.DebugFormat("Inserindo mensagem e status de solicitação de Abort pelo ERP para Documento {0} - LOGDOCID {1}", processor.DocumentKey, logDocumentVO.Id);
 
-                        // This loads by the DTO's LogDocID, not by the Id of the record found by
-                        // key; the message and status are written against that loaded record.
-                        var logDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.LoadById(processor.LogDocID));
+                        // The message and status are written against the record found by key, the
+                        // one the abort request is queued for below.
+                        var logDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.LoadById(logDocumentVO.Id));
 
                         _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Sucesso, Messages.AbortSolicitado.GetHashCode(), null, MessageType.Geral)); // Abort solicitado pelo ERP
                         _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.AbortRequested));
