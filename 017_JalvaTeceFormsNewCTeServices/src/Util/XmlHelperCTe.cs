@@ -173,11 +173,11 @@ namespace JalvaTec.eForms.New.CTeServices.Util
         public string GetXmlCancB2B(string cancXml, string retCancXml, string version)
         {
             StringBuilder procNFe = new StringBuilder();
-            XDocument autXmlDocument = new XDocument(cancXml);
+            XDocument autXmlDocument = XDocument.Parse(cancXml);
             procNFe.Append(@"<?xml version=""1.0"" encoding=""UTF-8""?>");
             procNFe.Append("<procCancCTe versao=\"" + version + "\" xmlns=\"http://www.portalfiscal.inf.br/cte\" xmlns:ds=\"http://www.w3.org/2000/09/xmldsig#\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xsi:schemaLocation=\"http://www.portalfiscal.inf.br/cte procCancCTe_v" + version + ".xsd\">");
             procNFe.Append(autXmlDocument.FindElement("cancCTe"));
-            autXmlDocument.Element("infCanc").Remove();
+            autXmlDocument = XDocument.Parse(retCancXml);
             procNFe.Append(autXmlDocument.FindElement("retCancCTe"));
             procNFe.Append("</procCancCTe>");
             return procNFe.ToString();
