@@ -107,12 +107,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 var xMotivo = this._cancelOrInutXml.FindElement("xMotivoInut").ValueOrDefault();
                 if ((xJust.Length < 15 || xJust.Length > 255) || (xMotivo.Length < 15 || xMotivo.Length > 255))
                 {
-                    this._log.DebugFormat("Documento {0} com schema inválido", this._processVO.LogDocument.DocumentKey);
+                    this._log.DebugFormat("Documento {0} com schema inválido", this._cteProcessor.DocumentKey);
 
                     this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage
                     (
                         this._processVO,
-                        this._processVO.LogDocument,
+                        this._logDocumentVO,
                         MessageKindEnum.Geral,
                         StatusMessages.Erro,
                         (int)JalvaTec.eFormsMessages.Messages.EntryDocumentoComSchemaInvalido
@@ -121,7 +121,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage
                     (
                         this._processVO,
-                        this._processVO.LogDocument,
+                        this._logDocumentVO,
                         MessageKindEnum.CTe,
                         StatusMessages.Erro,
                         215
@@ -140,7 +140,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus
                         (
                             this._processVO,
-                            this._processVO.LogDocument,
+                            this._logDocumentVO,
                             215,
                             LogDocumentStatusEnum.UNPROCESSED_UNCONFIRMED
                         ));
@@ -150,7 +150,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus
                         (
                             this._processVO,
-                            this._processVO.LogDocument,
+                            this._logDocumentVO,
                             215,
                             LogDocumentStatusEnum.Rejected
                         ));
