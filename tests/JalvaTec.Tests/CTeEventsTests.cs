@@ -187,6 +187,27 @@ namespace JalvaTec.Tests
             }
         }
 
+        // N2, an event of the common event processor: an insuccess event for a CT-e SEFAZ does not know (217) leaves
+        // its process in error.
+        [Fact]
+        public void Insuccess_UnknownDocument_ProcessInError()
+        {
+            var key = Key(7451);
+            var xml = Event(key, "110190", "<evIECTe><descEvento>Insucesso na Entrega do CT-e</descEvento><nProt>135260000009999</nProt>"
+                + "<dhTentativaEntrega>" + DateTime.Now.ToString("yyyy-MM-ddTHH:mm:sszzz") + "</dhTentativaEntrega><tpMotivo>1</tpMotivo></evIECTe>");
+            var jobId = Rows(7450, key, (int)ProcessorEnum.CTeInsucessEvent, xml);
+            try
+            {
+                RunProcessor("CTeInsucessEventProcessor", EventDto(Job(jobId, true), 7450, key, EventEnum.CTeInsuccess, xml));
+                Assert.Equal(217L, Convert.ToInt64(Scalar("SELECT CSTAT FROM TBEVENT WHERE LOGDOCID = 7450")));
+                Assert.Equal((long)ProcessStatusEnum.Error, Convert.ToInt64(Scalar("SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = 7452")));
+            }
+            finally
+            {
+                Clean(jobId);
+            }
+        }
+
         // N2, an event: the letter of correction of an authorised CT-e is registered (135) with its protocol, and the
         // document gets the processed event status.
         [Fact]
