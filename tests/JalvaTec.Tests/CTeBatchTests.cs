@@ -8,6 +8,7 @@ using JalvaTec.eForms.New.Core.Business.Model.VO.Connection.TORRELIOLinkComponen
 using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
 using JalvaTec.eForms.New.Core.Enum;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor;
+using JalvaTec.eForms.New.CTeServices.Manager.Batch;
 using JalvaTec.eForms.New.SpringContext.Application;
 using JalvaTec.eForms.ServicesManager;
 using JalvaTec.Services.Util;
@@ -115,6 +116,59 @@ namespace JalvaTec.Tests
             Assert.False(sent);
             Assert.True(UnstableConnectionManager.Instance.IsConnectionUnstable(connection.Id, job.CertficateName, "1", true));
             UnstableConnectionManager.Instance.TryToRemoveUnstableConnection(connection.Id, job.CertficateName, "1", true);
+        }
+
+        // N1, EPEC contingency: a pending EPEC CT-e whose EPEC was denied, on a job that keeps the EPEC's dhEmi, gets
+        // that dhEmi, is signed again and moves to the contingency queue.
+        [Fact]
+        public void DeniedEpec_DhEmiRewrittenAndMovedToContingency()
+        {
+            var context = Context();
+            const string cert = "CTE LOTE EPEC:11222333000181";
+            TestCertificate.InstallInMy(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "cte-batch-" + Guid.NewGuid().ToString("N")), cert);
+            var connection = new CteConnectionVO { ConfigXmlObject = new CteConnectionConfigXmlVO(), Id = 7360, Uf = 35, ConnectionCte400 = true, CabVersionEPECReceipt = "4.00" };
+            var job = new TorrelioCteJobVO { Id = 7361, JobName = "cte-batch-epec", CertficateName = cert, JobConfigXmlObject = new JobConfigXmlVO(),
+                                             TorrelioLinkComponent = new TorrelioLinkComponentVO { OutputConnection = connection } };
+            job.JobConfigXmlObject.Fields.UpdateHourOnDhEmiForEpec = true;
+            var dto = new EletronicSendProcessorDTO { TorrelioJob = job, ProcessID = 7362, LogDocID = 7363, ProcessDataID = 7364, ConnectionID = (int)connection.Id,
+                                                      DocumentKey = "CTe35191211222333000181570010000000124000000010",
+                                                      eXml = @"<CTe xmlns=""http://www.portalfiscal.inf.br/cte""><infCte Id=""CTe35191211222333000181570010000000124000000010"" versao=""4.00""><ide><cUF>35</cUF><nCT>12</nCT><dhEmi>2019-12-01T10:00:00-03:00</dhEmi><tpEmis>4</tpEmis></ide><emit><CNPJ>11222333000181</CNPJ></emit></infCte></CTe>" };
+            var manager = (CTeBatchQueueManager)context.GetObject("CTeBatchQueueManager", new object[] { dto });
+            manager._pendingEPECProcessorsList.Add((IProcessor)context.GetObject("CTeBatchProcessor", new object[] { dto, connection }));
+            var factory = (ISessionFactory)context.GetObject("NHibernateSessionFactory");
+            using (new SessionScope(factory, true))
+            {
+                var session = SessionFactoryUtils.GetSession(factory, false);
+                var stored = new TorrelioCteJobVO { AutomaticFieldsConfigXmlObject = new AutomaticFieldsConfigXmlVO(), CteFormularyConfigXmlObject = new CTeFormularyConfigXmlVO() };
+                session.CreateSQLQuery("INSERT INTO TBNDDJOB (JOBNAME, KIND, CONFIGXML, AUTOMATICFIELDS, POWERBICONFIG, CTEFORMULARYXML) VALUES ('cte-batch-epec', :kind, :config, :automatic, :powerbi, :formulary)")
+                    .SetParameter("kind", (int)TorrelioJobTypeEnum.CTe).SetParameter("config", job.ConfigXml).SetParameter("automatic", stored.AutomaticFieldsConfigXml)
+                    .SetParameter("powerbi", stored.PowerBIConfig).SetParameter("formulary", stored.CteFormularyConfigXml).ExecuteUpdate();
+                var jobId = Convert.ToInt64(session.CreateSQLQuery("SELECT LAST_INSERT_ID()").UniqueResult());
+                session.CreateSQLQuery("INSERT INTO TBLOGDOCUMENT (LOGDOCID, JOBID, DOCUMENTNUMBER, DOCUMENTDATE, EMISSIONDATE, ALLOWDELETE, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3, HIDDEN, SERIE, CNPJEMIT, DOCUMENTNUMBERCUT, DOCUMENTSTATUS, LASTINTERACTION) "
+                    + "VALUES (7363, :job, 12, NOW(), NOW(), 0, 0, 0, 0, 0, 1, 0, 0, 0, NOW())").SetParameter("job", jobId).ExecuteUpdate();
+                session.CreateSQLQuery("INSERT INTO TBPROCESSDATA (PROCESSDATAID, DOCUMENTLEGACY) VALUES (7364, :doc), (7365, :epec)").SetParameter("doc", dto.eXml)
+                    .SetParameter("epec", dto.eXml.Replace("2019-12-01T10:00:00-03:00", "2019-12-01T11:30:00-03:00")).ExecuteUpdate();
+                session.CreateSQLQuery("INSERT INTO TBPROCESS (PROCESSID, PROCESSDATAID, PROCESSSTATUS, STARTDATE, KIND, JOBID, LOGDOCID) VALUES (7366, 7365, 1, NOW(), :kind, :job, 7363)")
+                    .SetParameter("kind", (int)ProcessorEnum.PROCESS_EPEC_ADD_LOTS_PROCESSOR).SetParameter("job", jobId).ExecuteUpdate();
+                session.CreateSQLQuery("INSERT INTO TBLOGDOCUMENTSTATUS (LOGDOCID, PROCESSID, KIND, DATESTATUS) VALUES (7363, 7366, :kind, NOW())")
+                    .SetParameter("kind", (int)LogDocumentStatusEnum.Forbidden).ExecuteUpdate();
+                try
+                {
+                    manager.VerifyAbortToContingencyTypes(job);
+                }
+                finally
+                {
+                    session.CreateSQLQuery("DELETE FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = 7363").ExecuteUpdate();
+                    session.CreateSQLQuery("DELETE FROM TBPROCESS WHERE PROCESSID = 7366").ExecuteUpdate();
+                    session.CreateSQLQuery("DELETE FROM TBPROCESSDATA WHERE PROCESSDATAID IN (7364, 7365)").ExecuteUpdate();
+                    session.CreateSQLQuery("DELETE FROM TBLOGDOCUMENT WHERE LOGDOCID = 7363").ExecuteUpdate();
+                    session.CreateSQLQuery("DELETE FROM TBNDDJOB WHERE ID = :job").SetParameter("job", jobId).ExecuteUpdate();
+                }
+            }
+
+            Assert.Contains("<dhEmi>2019-12-01T11:30:00-03:00</dhEmi>", dto.eXml);
+            Assert.Contains("<Signature", dto.eXml);
+            Assert.Single(manager.ContingencyProcessorsList);
         }
     }
 }

@@ -560,8 +560,6 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                                 proc.ProcessorData.eXml =
                                     proc.ProcessorData.eXml.Replace(dhEmiToRemove, $"<dhEmi>{dhEmiValue}</dhEmi>");
 
-                                // _technicalManagerHelperCTe is only ever assigned null in the
-                                // shown code.
                                 proc.ProcessorData.eXml = _technicalManagerHelperCTe.AddTechnicalManagerTags(
                                     proc.ProcessorData.eXml, TorrelioJobTypeEnum.CTe, (int)connectionCTe.Uf, Log);
 
