@@ -538,16 +538,23 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 			}
 			catch (Exception ex)
 			{
+				// A missing final tag keeps the code set above; every other failure that reaches
+				// this catch is reported as a failed process.
+				var finalTagMissing = _checkFileContentError == eFormsMessages.Messages.TAGFinalizacaoNaoEncontrada;
+
 				// ConnectorException is not written to the process log here.
 				if (!(ex is ConnectorException))
-					InsertLog(filterProcessor, MessageFactory.Geral.GetMessage((int)eFormsMessages.Messages.ProcessFailed));
+					InsertLog(filterProcessor, MessageFactory.Geral.GetMessage((int)(finalTagMissing ? eFormsMessages.Messages.TAGFinalizacaoNaoEncontrada : eFormsMessages.Messages.ProcessFailed)));
 
 				var msgError = string.Format("Erro conversão do documento: {0}", filterProcessor.InputFileName);
 
 				//INTEGRAÇÃO DE VALIDAÇÃO:
-				_checkFileContentError = eFormsMessages.Messages.ProcessFailed;
+				if (!finalTagMissing)
+					_checkFileContentError = eFormsMessages.Messages.ProcessFailed;
 
 				// Order matters: ".xml" sets Rule10 first, and a "ped-evt" name then overrides it.
+				// A missing final tag in an ".xml" file takes Rule10 too: the ERP branch for ".xml"
+				// files queues its Rule10 integration only for the kinds it lists.
 				if (filterProcessor.InputFileName.ToLower().Contains(".xml"))
 					_errorIntegrationProcessType = ProcessorEnum.IntegrationSendRule10;
 
