@@ -385,11 +385,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
                 _processorDTO.QueueManager.ColdQueue.Enqueue(coldProcessor);
             }
 
-            // Only an authorised event marks the process Processado; a rejection keeps the Erro set
-            // above, which the queued updates read when they run.
+            // Only an authorised event marks the process Processado; a rejection keeps the Erro its
+            // branch queued above.
             if (cStat == 135)
+            {
                 _processVO.ProcessStatus = ProcessStatusEnum.Processed;
-            _transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(_processVO, _processVO.GetPropertyInfo(() => _processVO.ProcessStatus)));
+                _transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(_processVO, _processVO.GetPropertyInfo(() => _processVO.ProcessStatus)));
+            }
             _processVO.LogDocument.DocumentStatus = (int)LogDocumentPendingStatusEnum.Finalized;
             _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(_processVO.LogDocument, _processVO.LogDocument.GetPropertyInfo(() => _processVO.LogDocument.DocumentStatus)));
 
