@@ -777,5 +777,16 @@ namespace JalvaTec.Tests
             Assert.Equal("RIO DE JANEIRO", det.Element(cte + "xMunFim").Value);
             Assert.Equal("100.00", xml.Descendants(cte + "total").Single().Element(cte + "vTRec").Value);
         }
+
+        // Issue 76, group B: the verification's record order (interpreters) and field rules (chains).
+        [Fact]
+        public void NFe400_verification_reports_a_bad_document_field_tag_under_its_own_record()
+        {
+            var engine = Engine(NFe400Txt + "\n21000\n21100;RECIBO\n21200;1nome;CLIENTE");
+
+            engine.VerifyText(TransformEngineEnum.Send);
+
+            Assert.Contains(engine.ListError, e => e.IdGroup == "21200" && e.Tag == "tag");
+        }
     }
 }

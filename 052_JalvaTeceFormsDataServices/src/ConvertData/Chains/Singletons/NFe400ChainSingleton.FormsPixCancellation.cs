@@ -56,14 +56,13 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
         }
 
         /// <summary>
-        /// Document fields use two record codes: "valor" is checked under 21200 and "tag" under
-        /// 20200. Each rule reports against its own code, so both codes must match the records the
-        /// command reads.
+        /// Record 21200 holds a document field: "tag" (1..60 characters) names the element and
+        /// "valor" (1..5000 characters) is its value. Both rules report against record 21200.
         /// </summary>
         private static void RegisterNFeDocumentoDadosCommand()
         {
             IVerifyChain dados = new RecordNumberChain(new TagChain(new TagValueChain(null, "21200", "<documento>", "valor", false, ChainsConstants.Length1, ChainsConstants.Length5000, true),
-                                                                    "20200", "<documento>", "tag", false, ChainsConstants.Length1, ChainsConstants.Length60));
+                                                                    "21200", "<documento>", "tag", false, ChainsConstants.Length1, ChainsConstants.Length60));
 
             ChainSingleton.Instance.Register(typeof(NFeDocumentoCamposCommand), dados);
         }
