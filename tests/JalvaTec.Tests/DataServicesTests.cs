@@ -788,5 +788,17 @@ namespace JalvaTec.Tests
 
             Assert.Contains(engine.ListError, e => e.IdGroup == "21200" && e.Tag == "tag");
         }
+
+        // 10295 may follow 10290.
+        [Theory]
+        [InlineData("6510;01;100.00", "6510;01;100.00\n10000\n10290;danfe.frm\n10295;35240112345678000195550010000000011000000019;aGFzaA==;1")]
+        public void NFe400_verification_accepts_records_the_neighbour_records_allow(string from, string to)
+        {
+            var engine = Engine(NFe400Txt.Replace(from, to));
+
+            engine.VerifyText(TransformEngineEnum.Send);
+
+            Assert.Empty(engine.ListError);
+        }
     }
 }

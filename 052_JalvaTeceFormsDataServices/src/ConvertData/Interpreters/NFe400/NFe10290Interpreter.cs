@@ -28,9 +28,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
 				}
 				else
 				{
-					// 10295 is not listed, so 10290 may only be followed by 10300 or a later
-					// block. An empty Next passes.
-					string nextLines = "2000;10300;20000;21000;27000;30000";
+					// 10290 may be followed by 10295, 10300 or a later block. An empty Next
+					// passes.
+					string nextLines = "2000;10295;10300;20000;21000;27000;30000";
 					if (nextLines.IndexOf(ctx.Next) < 0)
 					{
 						result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLineOptionalNext);
