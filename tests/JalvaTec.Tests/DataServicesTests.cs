@@ -789,9 +789,10 @@ namespace JalvaTec.Tests
             Assert.Contains(engine.ListError, e => e.IdGroup == "21200" && e.Tag == "tag");
         }
 
-        // 10295 may follow 10290.
+        // 10295 may follow 10290; 3210 may follow a product detail (3020) as the other PIS records may.
         [Theory]
         [InlineData("6510;01;100.00", "6510;01;100.00\n10000\n10290;danfe.frm\n10295;35240112345678000195550010000000011000000019;aGFzaA==;1")]
+        [InlineData("3100;0;00;3;100.00;18.00;18.00;;\n3200;01;100.00;1.65;1.65", "3020;ISENTO;10.00;\n3210;03;100.0000;0.0165;1.65")]
         public void NFe400_verification_accepts_records_the_neighbour_records_allow(string from, string to)
         {
             var engine = Engine(NFe400Txt.Replace(from, to));
