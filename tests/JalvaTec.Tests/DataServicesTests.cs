@@ -801,5 +801,17 @@ namespace JalvaTec.Tests
 
             Assert.Empty(engine.ListError);
         }
+
+        // An air-modal document (17000..17200) ending in its fare may be followed by the next document (10000).
+        [Fact]
+        public void CTe400_verification_accepts_a_document_ending_in_the_air_fare_before_the_next_document()
+        {
+            var air = CTe400Txt.Replace(";SP;01;0;", ";SP;02;0;").Replace("16000;12345678", "17000;;;2024-01-20\n17100;\n17200;G;;100.00");
+            var engine = CTeEngine("4.00", air + "\n" + CTe400Txt.Substring(CTe400Txt.IndexOf("10000\n")));
+
+            engine.VerifyText(TransformEngineEnum.Send);
+
+            Assert.Empty(engine.ListError);
+        }
     }
 }

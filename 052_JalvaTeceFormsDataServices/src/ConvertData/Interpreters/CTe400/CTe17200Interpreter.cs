@@ -36,8 +36,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTe400
 
             #region Next
             //Verifica se o elemento que deveria ser processado depois do atual foi processado
-            code = _17300 + ";" + _22000 + ";" + _22050 + ";" + _22100 + ";" + _22200 + ";" + _22300 + ";" + _25500 + ";" + _26000 + ";" + _50000 + ";" + _61000;
-            // 17300 may start <peri> groups. Otherwise the document moves on to the next section.
+            code = _10000 + ";" + _17300 + ";" + _22000 + ";" + _22050 + ";" + _22100 + ";" + _22200 + ";" + _22300 + ";" + _25500 + ";" + _26000 + ";" + _50000 + ";" + _61000;
+            // 17300 may start <peri> groups. Otherwise the document moves on to the next section,
+            // or the next document (10000) starts.
             // An empty Next passes, since IndexOf("") is 0.
             if (code.IndexOf(ctx.Next) < 0)
             {
