@@ -789,10 +789,11 @@ namespace JalvaTec.Tests
             Assert.Contains(engine.ListError, e => e.IdGroup == "21200" && e.Tag == "tag");
         }
 
-        // 10295 may follow 10290; 3210 may follow a product detail (3020) as the other PIS records may.
+        // 10295 may follow 10290; 3200 and 3210 may follow a product detail (3020) as the other PIS records may.
         [Theory]
         [InlineData("6510;01;100.00", "6510;01;100.00\n10000\n10290;danfe.frm\n10295;35240112345678000195550010000000011000000019;aGFzaA==;1")]
         [InlineData("3100;0;00;3;100.00;18.00;18.00;;\n3200;01;100.00;1.65;1.65", "3020;ISENTO;10.00;\n3210;03;100.0000;0.0165;1.65")]
+        [InlineData("3100;0;00;3;100.00;18.00;18.00;;\n3200", "3020;ISENTO;10.00;\n3200")]
         public void NFe400_verification_accepts_records_the_neighbour_records_allow(string from, string to)
         {
             var engine = Engine(NFe400Txt.Replace(from, to));
@@ -803,11 +804,14 @@ namespace JalvaTec.Tests
         }
 
         // An air-modal document (17000..17200) ending in its fare may be followed by the next document (10000).
-        [Fact]
-        public void CTe400_verification_accepts_a_document_ending_in_the_air_fare_before_the_next_document()
+        [Theory]
+        [InlineData("3.00")]
+        [InlineData("4.00")]
+        public void CTe_verification_accepts_a_document_ending_in_the_air_fare_before_the_next_document(string version)
         {
-            var air = CTe400Txt.Replace(";SP;01;0;", ";SP;02;0;").Replace("16000;12345678", "17000;;;2024-01-20\n17100;\n17200;G;;100.00");
-            var engine = CTeEngine("4.00", air + "\n" + CTe400Txt.Substring(CTe400Txt.IndexOf("10000\n")));
+            var txt = CTe400Txt.Replace("4.00", version);
+            var air = txt.Replace(";SP;01;0;", ";SP;02;0;").Replace("16000;12345678", "17000;;;2024-01-20\n17100;\n17200;G;;100.00");
+            var engine = CTeEngine(version, air + "\n" + txt.Substring(txt.IndexOf("10000\n")));
 
             engine.VerifyText(TransformEngineEnum.Send);
 

@@ -34,9 +34,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTe300
                 return new TransformError(ctx.ActualLine + 1, lineNumber, nodeName, "", InterpreterHelper.msgFailedLinePrevious + liNumParent);
             }
 
-            // The next record is optional. It may be the 17300 <peri> group or one of the records
-            // after the mode block; an empty Next passes.
-            string listOfPossiblesNext = "17300;22000;22050;22100;22200;22300;25500;26000;50000;61000";
+            // The next record is optional. It may be the 17300 <peri> group, one of the records
+            // after the mode block or the next document (10000); an empty Next passes.
+            string listOfPossiblesNext = "10000;17300;22000;22050;22100;22200;22300;25500;26000;50000;61000";
             if (listOfPossiblesNext.IndexOf(ctx.Next) < 0)
             {
                 return new TransformError(ctx.ActualLine + 1, lineNumber, nodeName, "", InterpreterHelper.msgFailedLineOptionalNext);
