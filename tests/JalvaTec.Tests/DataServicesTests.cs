@@ -817,5 +817,21 @@ namespace JalvaTec.Tests
 
             Assert.Empty(engine.ListError);
         }
+
+        // Issue 76, group A: request headers without their version field, and the NF-e event text layout.
+        [Theory]
+        [InlineData(typeof(TransformToXmlEngineNFe400), TransformEngineEnum.DFe)]
+        [InlineData(typeof(TransformToXmlEngineNFe400), TransformEngineEnum.Canc)]
+        [InlineData(typeof(TransformToXmlEngineCTeSimp400), TransformEngineEnum.DFe)]
+        [InlineData(typeof(TransformToXmlEngineCTe400), TransformEngineEnum.DFe)]
+        [InlineData(typeof(TransformToXmlEngineCTe300), TransformEngineEnum.DFe)]
+        public void A_request_header_without_its_version_field_is_reported_as_missing_fields(System.Type engineType, TransformEngineEnum kind)
+        {
+            var engine = Setup((AbstractTransformToXmlEngine)System.Activator.CreateInstance(engineType), "0000");
+
+            engine.TransformTextToXml(kind);
+
+            Assert.Contains(engine.ListError, e => e.IdGroup == "0000" && e.Description == "Faltou campos necessários");
+        }
     }
 }

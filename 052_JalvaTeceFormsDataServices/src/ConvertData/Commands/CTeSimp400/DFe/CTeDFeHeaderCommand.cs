@@ -21,6 +21,13 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeSimp400.DFe
         public void Execute(StringBuilder sb)
         {
             var param = Data.Split(Separator);
+            // A line without field 1 is recorded as missing fields before the read below.
+            if (param.Length <= _Version)
+            {
+                Engine.CreateError(new TransformError(NumberLine, NotaDFeHeader, "<distDFeInt>", "",
+                    "Faltou campos necessários", ""));
+                return;
+            }
 
             var version = param[_Version];
 

@@ -22,6 +22,19 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.NFe400.Canc
         public void Execute(StringBuilder sb)
         {
             var fields = this.Data.Split(AbstractTransformToXml.Separator);
+            // A line without field 1 is recorded as missing fields before the read below.
+            if (fields.Length <= _Version)
+            {
+                this.Engine.CreateError(new TransformError(
+                                    this.NumberLine,
+                                    AbstractTransformToXmlNFe400.NotaCancDescr,
+                                    "<cancNFe>",
+                                    string.Empty,
+                                    "Faltou campos necessários",
+                                    string.Empty));
+                return;
+            }
+
             // The version is read from field 1. When the field is empty and automatic fields are
             // enabled, the configured automatic version is used instead.
             var version = fields[_Version];
