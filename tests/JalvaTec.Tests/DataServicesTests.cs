@@ -833,5 +833,25 @@ namespace JalvaTec.Tests
 
             Assert.Contains(engine.ListError, e => e.IdGroup == "0000" && e.Description == "Faltou campos necessários");
         }
+
+        // The authority's reply to an extension request (411500..411503) has a record of its own, not the 4000 of a
+        // cancelled delivery receipt.
+        [Fact]
+        public void NFe_authority_reply_event_is_written_with_its_own_record_code()
+        {
+            const string key = "35240112345678000195550010000000011000000019";
+            var xml = "<procEventoNFe xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><evento versao=\"1.00\">"
+                + "<infEvento xsi:type=\"NFeInfEvento\" Id=\"ID411500" + key + "01\"><cOrgao>35</cOrgao><tpAmb>2</tpAmb>"
+                + "<CNPJ>12345678000195</CNPJ><chNFe>" + key + "</chNFe><dhEvento>2024-01-15T10:00:00-03:00</dhEvento>"
+                + "<tpEvento>411500</tpEvento><nSeqEvento>1</nSeqEvento><verEvento>1.00</verEvento>"
+                + "<detEvento xsi:type=\"DetEventoNFeEnvFisco\" versao=\"1.00\"><descEvento>Prorrogacao</descEvento>"
+                + "<idPedido>ID111500" + key + "01</idPedido><respPedido><statPrazo>1</statPrazo><itemPedido numItem=\"1\">"
+                + "<statPedido>1</statPedido><justStatus>1</justStatus></itemPedido></respPedido></detEvento></infEvento></evento></procEventoNFe>";
+
+            var txt = new AbstractTransformXmlToTxtCreator().Create(AbstractTransformXmlToTxtEnum.ConvertEventNFe).ConvertXmlToTxt(xml);
+
+            Assert.Contains(Lines(txt), l => l.StartsWith("4700;1.00;Prorrogacao;ID111500"));
+            Assert.DoesNotContain(Lines(txt), l => l.StartsWith("4000;"));
+        }
     }
 }

@@ -73,7 +73,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.Eve
             _lineMapping["infEvento.detEvento.NFeCancelOfDeliveryReceipt"] = "4000";
             _lineMapping["infEvento.detEvento.NFeDeliveryReceipt"] = "3900";
             _lineMapping["infEvento.detEvento.NFeCancelOfDeliveryReceipt"] = "4000";
-            _lineMapping["infEvento.detEvento.NFeEnvFisco"] = "4000";
+            _lineMapping["infEvento.detEvento.NFeEnvFisco"] = "4700";
             _lineMapping["infEvento.detEvento.NFeFinancialConciliation"] = "4100";
             _lineMapping["detEvento.conciliationDetailing"] = "4110";
             _lineMapping["conciliationDetailing.detailingEstablishment"] = "4111";
