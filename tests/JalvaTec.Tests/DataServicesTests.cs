@@ -853,5 +853,19 @@ namespace JalvaTec.Tests
             Assert.Contains(Lines(txt), l => l.StartsWith("4700;1.00;Prorrogacao;ID111500"));
             Assert.DoesNotContain(Lines(txt), l => l.StartsWith("4000;"));
         }
+
+        // Issue 76, group C: element order of the CT-e 4.00 service value and cargo groups and of the NF-e IBS/CBS refund groups.
+        [Fact]
+        public void CTe400_service_value_writes_the_net_total_after_the_amount_receivable()
+        {
+            var engine = Setup(new TransformToXmlEngineCTe400(), CTe400Txt.Replace("13000;100.00;100.00", "13000;100.00;90.00;95.00"));
+
+            var xml = XDocument.Parse(engine.TransformTextToXml(TransformEngineEnum.Send));
+
+            Assert.Empty(engine.ListError);
+            XNamespace cte = "http://www.portalfiscal.inf.br/cte";
+            Assert.Equal(new[] { "vTPrest", "vRec", "vTPrestLiq", "Comp" },
+                xml.Descendants(cte + "vPrest").Single().Elements().Select(e => e.Name.LocalName));
+        }
     }
 }

@@ -30,17 +30,16 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Send
                 string[] ctes = cte.ReadLine().Split(Separator);
                 try
                 {
-                    // Output order is vTPrest, vTPrestLiq, vRec, unlike the field order in the
-                    // line (1, 3, 2).
+                    // Output order is vTPrest, vRec, vTPrestLiq, the field order in the line.
                     AddTag("vTPrest", ctes[vTPrest], sb,
+                        AbstractTransformToXmlCTe400.ConhecimentoVPrest, "<vPrest>");
+
+                    AddTag("vRec", ctes[vRec], sb,
                         AbstractTransformToXmlCTe400.ConhecimentoVPrest, "<vPrest>");
 
                     // vTPrestLiq uses the index overload, so a line ending before field 3 still
                     // writes the required totals.
                     AddOptionalTag("vTPrestLiq", ctes, vTPrestLiq, sb);
-
-                    AddTag("vRec", ctes[vRec], sb,
-                        AbstractTransformToXmlCTe400.ConhecimentoVPrest, "<vPrest>");
                 }
                 catch (IndexOutOfRangeException ex)
                 {
