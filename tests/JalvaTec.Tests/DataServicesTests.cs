@@ -867,5 +867,17 @@ namespace JalvaTec.Tests
             Assert.Equal(new[] { "vTPrest", "vRec", "vTPrestLiq", "Comp" },
                 xml.Descendants(cte + "vPrest").Single().Elements().Select(e => e.Name.LocalName));
         }
+
+        // The insured cargo value (15100 field 4) comes back in its own column, after the cargo value, product and other features.
+        [Fact]
+        public void CTe400_cargo_with_an_insured_value_is_converted_back_to_the_txt_layout()
+        {
+            var source = CTe400Txt.Replace("15100;5000.00;PRODUTOS DIVERSOS;;", "15100;5000.00;PRODUTOS DIVERSOS;PALETES;4500.00");
+            var xml = Setup(new TransformToXmlEngineCTe400(), source).TransformTextToXml(TransformEngineEnum.Send);
+
+            var txt = new AbstractTransformXmlToTxtCreator().Create(AbstractTransformXmlToTxtEnum.ConvertCTe400).ConvertXmlToTxt(xml.RemoveNamespaceFromXml());
+
+            AssertSameRecords(source, txt, "15100", "15110");
+        }
     }
 }

@@ -32,18 +32,19 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.CTe400
     /// </summary>
     public class CTeInfCarga400VO : XmlDataBaseClass
     {
-        /// <summary>
-        /// Setting this to an empty string would make an empty element appear.
-        /// </summary>
-        public string vCargaAverb = null;
         public string vCarga = string.Empty;
         public string proPred = string.Empty;
         public string xOutCat = string.Empty;
         /// <summary>
-        /// Quantity entries are repeated infQ elements placed after the string fields.
+        /// Quantity entries are repeated infQ elements placed after xOutCat.
         /// </summary>
         [XmlElement(ElementName = "infQ", Type = typeof(CTeInfQ400VO))]
         public ArrayList infQ = new ArrayList();
+        /// <summary>
+        /// Written last, after the infQ entries. Setting this to an empty string would make an
+        /// empty element appear.
+        /// </summary>
+        public string vCargaAverb = null;
     }
 
     /// <summary>
