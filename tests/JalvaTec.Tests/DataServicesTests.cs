@@ -879,5 +879,22 @@ namespace JalvaTec.Tests
 
             AssertSameRecords(source, txt, "15100", "15110");
         }
+
+        // Each gDevTrib (state, municipal and CBS) writes the refunded value before its optional rate, the order of the line.
+        [Fact]
+        public void NFe400_IBS_CBS_refund_groups_write_the_value_before_the_rate()
+        {
+            string item = NFe400Txt.Substring(NFe400Txt.IndexOf("3000;"), NFe400Txt.IndexOf("4000;") - NFe400Txt.IndexOf("3000;"));
+            var engine = Engine(NFe400Txt.Replace(item, item + "3466;000;000001\n3467;100.00\n3468;0.10;0.10\n3470;0.10;100.00\n" +
+                "3474;0.05;0.05\n3476;0.05;100.00\n3478;0.15\n3480;0.90;0.90\n3482;0.90;100.00\n"));
+
+            var xml = XDocument.Parse(engine.TransformTextToXml(TransformEngineEnum.Send));
+
+            Assert.Empty(engine.ListError);
+            XNamespace nfe = "http://www.portalfiscal.inf.br/nfe";
+            var groups = xml.Descendants(nfe + "gDevTrib").ToList();
+            Assert.Equal(3, groups.Count);
+            Assert.All(groups, g => Assert.Equal(new[] { "vDevTrib", "pDevTrib" }, g.Elements().Select(e => e.Name.LocalName)));
+        }
     }
 }

@@ -31,11 +31,10 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.NFe400.Send
 
                 try
                 {
-                    // pDevTrib is passed before vDevTrib, so it comes first in the output even
-                    // though it sits later on the line. Swapping these two calls would change the
-                    // element order.
-                    AddOptionalTag("pDevTrib", arrFields, pDevTrib, sb);
+                    // vDevTrib comes first in the output and the optional pDevTrib after it, the
+                    // order they sit in on the line.
                     AddTag("vDevTrib", arrFields[vDevTrib], sb, NotaDetImpostogIBSCBSgIBSUFgDevTrib, "<gDevTrib>");
+                    AddOptionalTag("pDevTrib", arrFields, pDevTrib, sb);
                 }
                 catch (IndexOutOfRangeException ex)
                 {

@@ -48,13 +48,10 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.NFe400.Send
 
                 try
                 {
-                    // The optional pDevTrib is written before the required vDevTrib, so the output
-                    // order is the reverse of the field order on the line.
-                    AddOptionalTag("pDevTrib", fields, pDevTrib, sb);
-                    // A line with fewer than two fields may still write pDevTrib, if
-                    // AddOptionalTag allows the missing index, before failing here on the required
-                    // vDevTrib.
+                    // The required vDevTrib is written before the optional pDevTrib, the field
+                    // order on the line. A line with fewer than two fields fails here.
                     AddTag("vDevTrib", fields[vDevTrib], sb, NotaDetImpostogIBSCBSgCBSgDevTrib, "<gDevTrib>");
+                    AddOptionalTag("pDevTrib", fields, pDevTrib, sb);
                 }
                 catch (IndexOutOfRangeException ex)
                 {

@@ -49,12 +49,10 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.NFe400.Send
 
                 try
                 {
-                    // The optional pDevTrib is written before the required vDevTrib, which
-                    // reverses the field order on the line.
-                    AddOptionalTag("pDevTrib", fields, pDevTrib, sb);
-                    // A line with fewer than two fields fails here, after pDevTrib may already
-                    // have been written.
+                    // The required vDevTrib is written before the optional pDevTrib, the field
+                    // order on the line. A line with fewer than two fields fails here.
                     AddTag("vDevTrib", fields[vDevTrib], sb, NotaDetImpostogIBSCBSgIBSMungDevTrib, "<gDevTrib>");
+                    AddOptionalTag("pDevTrib", fields, pDevTrib, sb);
                 }
                 catch (IndexOutOfRangeException ex)
                 {
