@@ -10,8 +10,8 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.CTe103
     }
 
     /// <summary>
-    /// Grouping of prior-document data for the 1.03 layout. idDocAnt has no mapping, so it is
-    /// written as a wrapper with anyType items.
+    /// Grouping of prior-document data for the 1.03 layout. Each idDocAnt entry is written as a
+    /// sibling idDocAnt element, as in CTeEmiDocAnt103VO.
     /// </summary>
     public class CTeOriginalDocument103VO : XmlDataBaseClass
     {
@@ -25,6 +25,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.CTe103
         public string UF = string.Empty;
         public string xNome = string.Empty;
 
+        [XmlElement(ElementName = "idDocAnt", Type = typeof(CTeIdDocAnt103VO))]
         public System.Collections.ArrayList idDocAnt = new System.Collections.ArrayList();
     }
 

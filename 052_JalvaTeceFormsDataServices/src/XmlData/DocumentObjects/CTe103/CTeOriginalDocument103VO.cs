@@ -23,9 +23,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.CTe103
         public string xNome = String.Empty;
         
         /// <summary>
-        /// This list has no XmlElement attribute, so it is written as a single idDocAnt wrapper
-        /// element.
+        /// Each entry is written as a sibling idDocAnt element after the identity fields, as in
+        /// CTeEmiDocAnt103VO.
         /// </summary>
+        [XmlElement(ElementName = "idDocAnt", Type = typeof(CTeIdDocAnt103VO))]
         public ArrayList idDocAnt = new ArrayList();
     }
 
