@@ -6,16 +6,16 @@ using log4net;
 namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.CTeSimp400
 {
     /// <summary>
-    /// When enderEmit is not null it is written before CNPJ.
+    /// When enderEmit is not null it is written after xFant, before CRT.
     /// </summary>
     public class CTeEmit400VO : XmlDataBaseClass
     {
-        public CTeEnderEmit400VO enderEmit;
         public string CNPJ = String.Empty;
         public string IE = String.Empty;
         public string IEST = String.Empty;
         public string xNome = String.Empty;
         public string xFant = String.Empty;
+        public CTeEnderEmit400VO enderEmit;
         public string CRT = String.Empty;
         public string ISUFEmit = String.Empty;
     }
