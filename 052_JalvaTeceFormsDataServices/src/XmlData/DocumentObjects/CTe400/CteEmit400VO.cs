@@ -10,11 +10,6 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.CTe400
     public class CTeEmit400VO : XmlDataBaseClass
     {
         /// <summary>
-        /// Null by default, so XmlSerializer omits enderEmit entirely until an address object is
-        /// assigned.
-        /// </summary>
-        public CTeEnderEmit400VO enderEmit = null;
-        /// <summary>
         /// String fields default to empty rather than null, so each one is written as an empty
         /// element when unset.
         /// </summary>
@@ -26,6 +21,11 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.CTe400
         public string IEST = string.Empty;
         public string xNome = string.Empty;
         public string xFant = string.Empty;
+        /// <summary>
+        /// Null by default, so XmlSerializer omits enderEmit entirely until an address object is
+        /// assigned. It follows xFant, before CRT.
+        /// </summary>
+        public CTeEnderEmit400VO enderEmit = null;
         public string CRT = string.Empty;
         /// <summary>
         /// Written after CRT because of declaration order; keep this position if the element

@@ -34,11 +34,6 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.CTeSimp400
     
 	public class CTeInfCarga400VO : XmlDataBaseClass
     {
-		/// <summary>
-		/// Unlike its siblings this field starts as null, so the serializer leaves it out of the
-		/// output until a value is set.
-		/// </summary>
-		public string vCargaAverb;
         public string vCarga = String.Empty;
         public string proPred = String.Empty;
         public string xOutCat = String.Empty;
@@ -48,6 +43,11 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.CTeSimp400
         /// </summary>
         [XmlElement(ElementName = "infQ", Type = typeof(CTeInfQ400VO))]
         public ArrayList infQ = new ArrayList();
+		/// <summary>
+		/// Written last, after the infQ entries. Unlike its siblings this field starts as null, so
+		/// the serializer leaves it out of the output until a value is set.
+		/// </summary>
+		public string vCargaAverb;
         
         public CTeInfCarga400VO()
 		{
