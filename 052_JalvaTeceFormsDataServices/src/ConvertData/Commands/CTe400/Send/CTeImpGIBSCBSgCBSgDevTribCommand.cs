@@ -14,8 +14,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Send;
 public class CTeImpGIBSCBSgCBSgDevTribCommand : AbstractTransformToXmlCTe400, ITransformToXmlCommand
 {
     /// <summary>
-    /// The value is in field 1 but is written after the percentage from field 2, so file order and
-    /// XML order differ.
+    /// The value is in field 1 and is written before the percentage from field 2, the file order.
     /// </summary>
     private static readonly int vDevTrib = 1;
 
@@ -33,10 +32,9 @@ public class CTeImpGIBSCBSgCBSgDevTribCommand : AbstractTransformToXmlCTe400, IT
         sb.Append("<gDevTrib>");
         try
         {
-            // The optional percentage is emitted first so that it comes before vDevTrib; swapping
-            // these two calls changes the element order.
-            AddOptionalTag("pDevTrib", field, pDevTrib, sb);
+            // The required vDevTrib comes first and the optional percentage after it.
             AddTag("vDevTrib", field[vDevTrib], sb, ConhecimentoImpGIBSCBSgCBSgDevTrib, "<gDevTrib>");
+            AddOptionalTag("pDevTrib", field, pDevTrib, sb);
         }
         catch (IndexOutOfRangeException ex)
         {

@@ -14,8 +14,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Send;
 public class CTeImpGIBSCBSgIBSMungDevTribCommand : AbstractTransformToXmlCTe400, ITransformToXmlCommand
 {
     /// <summary>
-    /// The value sits in field 1 and the percentage in field 2, but the XML puts the percentage
-    /// first.
+    /// The value sits in field 1 and the percentage in field 2, the order the XML keeps.
     /// </summary>
     private static readonly int vDevTrib = 1;
 
@@ -33,10 +32,9 @@ public class CTeImpGIBSCBSgIBSMungDevTribCommand : AbstractTransformToXmlCTe400,
         sb.Append("<gDevTrib>");
         try
         {
-            // The percentage comes before vDevTrib so the element order holds; it is left out when
-            // the field is absent.
-            AddOptionalTag("pDevTrib", field, pDevTrib, sb);
+            // The percentage comes after vDevTrib; it is left out when the field is absent.
             AddTag("vDevTrib", field[vDevTrib], sb, ConhecimentoImpGIBSCBSgIBSMungDevTrib, "<gDevTrib>");
+            AddOptionalTag("pDevTrib", field, pDevTrib, sb);
         }
         catch (IndexOutOfRangeException ex)
         {

@@ -14,8 +14,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Send;
 public class CTeImpGIBSCBSgIBSUFgDevTribCommand : AbstractTransformToXmlCTe400, ITransformToXmlCommand
 {
     /// <summary>
-    /// The value is taken from field 1 and the percentage from field 2, but the XML order is
-    /// percentage first.
+    /// The value is taken from field 1 and the percentage from field 2, the XML order too.
     /// </summary>
     private static readonly int vDevTrib = 1;
 
@@ -33,10 +32,9 @@ public class CTeImpGIBSCBSgIBSUFgDevTribCommand : AbstractTransformToXmlCTe400, 
         sb.Append("<gDevTrib>");
         try
         {
-            // Keep this call before vDevTrib so the element order holds. It writes nothing when
-            // field 2 is absent.
-            AddOptionalTag("pDevTrib", field, pDevTrib, sb);
             AddTag("vDevTrib", field[vDevTrib], sb, ConhecimentoImpGIBSCBSgIBSUFgDevTrib, "<gDevTrib>");
+            // Written after vDevTrib. It writes nothing when field 2 is absent.
+            AddOptionalTag("pDevTrib", field, pDevTrib, sb);
         }
         catch (IndexOutOfRangeException ex)
         {

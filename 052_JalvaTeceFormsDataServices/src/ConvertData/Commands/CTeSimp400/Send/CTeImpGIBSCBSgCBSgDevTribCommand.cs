@@ -7,14 +7,13 @@ using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
 namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeSimp400.Send
 {
     /// <summary>
-    /// Writes the gDevTrib group within gCBS; pDevTrib is optional and written first, so it comes
-    /// before vDevTrib in the output.
+    /// Writes the gDevTrib group within gCBS; pDevTrib is optional and written after vDevTrib.
     /// </summary>
     public class CTeImpGIBSCBSgCBSgDevTribCommand : TransformEngines.TxtToXml.CTeSimp.AbstractTransformToXmlCTeSimp400, ITransformToXmlCommand
     {
         /// <summary>
-        /// The optional percentage sits after the required value in the line, at index 2, though it
-        /// comes first in the XML.
+        /// The optional percentage sits after the required value in the line, at index 2, as in the
+        /// XML.
         /// </summary>
         private static readonly int vDevTrib = 1, pDevTrib = 2;
         public CTeImpGIBSCBSgCBSgDevTribCommand(string data) : base(data)
@@ -28,14 +27,14 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeSimp400.Send
                 sb.Append("<gDevTrib>");
                 try
                 {
+                    AddTag("vDevTrib", splitted[vDevTrib], sb, ConhecimentoImpGIBSCBSgCBSgDevTrib, headerReference: "<gDevTrib>");
+
                     // Goes through AddOptionalTag with the whole split array, so a short line can
                     // omit field 2 without reaching the missing-field catch here.
                     AddOptionalTag(optionalPropertyName: "pDevTrib",
                                    splitted,
                                    optionalPropertyIndex: pDevTrib,
                                    sb);
-
-                    AddTag("vDevTrib", splitted[vDevTrib], sb, ConhecimentoImpGIBSCBSgCBSgDevTrib, headerReference: "<gDevTrib>");
                 }
                 catch (IndexOutOfRangeException ex)
                 {

@@ -13,8 +13,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeSimp400.Send
     public class CTeImpGIBSCBSgIBSMungDevTribCommand : TransformEngines.TxtToXml.CTeSimp.AbstractTransformToXmlCTeSimp400, ITransformToXmlCommand
     {
         /// <summary>
-        /// The optional pDevTrib at index 2 follows the required vDevTrib in the line, but it is
-        /// written first in the XML.
+        /// The optional pDevTrib at index 2 follows the required vDevTrib in the line, and in the
+        /// XML.
         /// </summary>
         private static readonly int vDevTrib = 1, pDevTrib = 2;
         public CTeImpGIBSCBSgIBSMungDevTribCommand(string data) : base(data)
@@ -28,14 +28,14 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeSimp400.Send
                 sb.Append("<gDevTrib>");
                 try
                 {
+                    AddTag("vDevTrib", splitted[vDevTrib], sb, ConhecimentoImpGIBSCBSgIBSMungDevTrib, headerReference: "<gDevTrib>");
+
                     // AddOptionalTag receives the full array, so a missing field 2 is handled
                     // there instead of in the catch below.
                     AddOptionalTag(optionalPropertyName: "pDevTrib",
                                    splitted,
                                    optionalPropertyIndex: pDevTrib,
                                    sb);
-
-                    AddTag("vDevTrib", splitted[vDevTrib], sb, ConhecimentoImpGIBSCBSgIBSMungDevTrib, headerReference: "<gDevTrib>");
                 }
                 catch (IndexOutOfRangeException ex)
                 {

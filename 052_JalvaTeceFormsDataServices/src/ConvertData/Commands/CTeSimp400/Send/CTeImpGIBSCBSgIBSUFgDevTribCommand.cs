@@ -17,8 +17,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeSimp400.Send
     {
         private static readonly int vDevTrib = 1;
         /// <summary>
-        /// The optional field sits after the required one in the line, yet is written first, so tag
-        /// order does not follow index order.
+        /// The optional field sits after the required one in the line and is written after it.
         /// </summary>
         private static readonly int pDevTrib = 2;
 
@@ -37,10 +36,10 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeSimp400.Send
 
                 try
                 {
+                    AddTag("vDevTrib", values[vDevTrib], sb, ConhecimentoImpGIBSCBSgIBSUFgDevTrib, "<gDevTrib>");
                     // Takes the whole array and the index so the helper can handle a line that
                     // ends before this field.
                     AddOptionalTag("pDevTrib", values, pDevTrib, sb);
-                    AddTag("vDevTrib", values[vDevTrib], sb, ConhecimentoImpGIBSCBSgIBSUFgDevTrib, "<gDevTrib>");
 
                 }
                 catch (IndexOutOfRangeException i)
