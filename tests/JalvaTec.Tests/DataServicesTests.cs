@@ -895,6 +895,18 @@ namespace JalvaTec.Tests
             var groups = xml.Descendants(nfe + "gDevTrib").ToList();
             Assert.Equal(3, groups.Count);
             Assert.All(groups, g => Assert.Equal(new[] { "vDevTrib", "pDevTrib" }, g.Elements().Select(e => e.Name.LocalName)));
+
+        // Issue 76, group D: payee ids of the MDF-e payment event and record order of the NF-e 2.00 XML -> TXT conversion.
+        [Fact]
+        public void MDFe300_payment_event_keeps_a_foreign_payee_id_that_has_letters()
+        {
+            const string key = "35240112345678000195580010000000011000000010";
+            var engine = Setup(new TransformToXmlEngineMDFe300(), "00000;3.00;1\n10000;1\n20000;3.00\n21000;ID110116" + key + "01;35;2;12345678000195;" + key
+                + ";2024-01-15T11:00:00-03:00;110116;1\n34000;3.00;Pagamento Operacao MDF-e;135240000000001;00001;00001\n34100;PAGADOR EXTERIOR;AB1234567;100.00;0\n34110;01;100.00\n34130;001;1234");
+
+            var xml = XDocument.Parse(engine.TransformTextToXml(TransformEngineEnum.Event));
+
+            Assert.Equal("AB1234567", xml.Descendants().Single(x => x.Name.LocalName == "idEstrangeiro").Value);
         }
     }
 }

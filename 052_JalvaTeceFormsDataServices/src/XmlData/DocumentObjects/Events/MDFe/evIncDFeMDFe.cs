@@ -252,8 +252,8 @@ public class InfPagMDFe
     {
         get
         {
-            // IsCpf strips every non-digit from CpfCnpjId, so reading this property also rewrites
-            // the stored value.
+            // A valid CPF is stored back without its punctuation, so reading this property may
+            // rewrite the stored value; any other value is left as it is.
             if (string.IsNullOrEmpty(CpfCnpjId) || !IsCpf())
                 return null;
 
@@ -284,15 +284,16 @@ public class InfPagMDFe
         {
             var ind = new int[14];
             var resu = new int[2];
-            // Punctuation such as "123.456.789-09" is removed before the length test, and the
-            // stripped form is kept.
-            CpfCnpjId = Regex.Replace(CpfCnpjId, "[^0-9]", string.Empty);
-            if (CpfCnpjId.Length == 11)
+            // Punctuation such as "123.456.789-09" is removed before the length test. The
+            // stripped form is kept only when the check digits pass, so a foreign ID keeps its
+            // letters.
+            var digits = Regex.Replace(CpfCnpjId, "[^0-9]", string.Empty);
+            if (digits.Length == 11)
             {
                 int iSoma;
 
                 for (var i = 0; i <= 10; i++)
-                    ind[i] = System.Convert.ToInt32(CpfCnpjId.Substring(i, 1));
+                    ind[i] = System.Convert.ToInt32(digits.Substring(i, 1));
 
                 for (var i = 0; i <= 1; i++)
                 {
@@ -309,7 +310,11 @@ public class InfPagMDFe
 
                 // The non-short-circuit & is used, but both sides are plain comparisons, so the
                 // result is the same as with &&.
-                return resu[0] == ind[9] & resu[1] == ind[10];
+                var valid = resu[0] == ind[9] & resu[1] == ind[10];
+                if (valid)
+                    CpfCnpjId = digits;
+
+                return valid;
             }
 
             return false;
@@ -332,14 +337,15 @@ public class InfPagMDFe
             var ind = new int[14];
             var resu = new int[2];
             const string peso = "6543298765432";
-            // Like IsCpf, this strips non-digits from CpfCnpjId and stores the stripped form.
-            CpfCnpjId = Regex.Replace(CpfCnpjId, "[^0-9]", string.Empty);
-            if (CpfCnpjId.Length == 14)
+            // Like IsCpf, this strips non-digits and stores the stripped form only for a valid
+            // CNPJ.
+            var digits = Regex.Replace(CpfCnpjId, "[^0-9]", string.Empty);
+            if (digits.Length == 14)
             {
                 int iSoma, j;
 
                 for (var i = 0; i <= 13; i++)
-                    ind[i] = System.Convert.ToInt32(CpfCnpjId.Substring(i, 1));
+                    ind[i] = System.Convert.ToInt32(digits.Substring(i, 1));
 
                 for (var i = 0; i <= 1; i++)
                 {
@@ -354,7 +360,11 @@ public class InfPagMDFe
                         resu[i] = 0;
                 }
 
-                return resu[0] == ind[12] & resu[1] == ind[13];
+                var valid = resu[0] == ind[12] & resu[1] == ind[13];
+                if (valid)
+                    CpfCnpjId = digits;
+
+                return valid;
             }
 
             return false;
@@ -396,8 +406,8 @@ public class InfPagMDFe
     {
         get
         {
-            // Calling cpf and cnpj here runs their digit stripping first, so the length check
-            // below sees the digits-only value.
+            // Calling cpf and cnpj here runs their checks first; a value that is neither keeps
+            // its letters and punctuation for the length check below.
             if (string.IsNullOrEmpty(CpfCnpjId) || !string.IsNullOrEmpty(cpf) || !string.IsNullOrEmpty(cnpj))
                 return null;
 
