@@ -908,5 +908,20 @@ namespace JalvaTec.Tests
 
             Assert.Equal("AB1234567", xml.Descendants().Single(x => x.Name.LocalName == "idEstrangeiro").Value);
         }
+
+        // An imported vehicle or fuel: its import declaration (3001) comes right after the product (3000), before the
+        // vehicle (3010) or fuel (3040) record, in the layout's order.
+        [Theory]
+        [InlineData("<veicProd><chassi>9BWZZZ377VT004251</chassi></veicProd>", "3010")]
+        [InlineData("<comb><cProdANP>320102001</cProdANP></comb>", "3040")]
+        public void NFe200_xml_to_txt_writes_the_vehicle_or_fuel_record_after_the_import_record(string group, string record)
+        {
+            var xml = "<nfeProc><NFe><infNFe versao=\"2.00\" Id=\"NFe35240112345678000195550010000000011000000019\"><det nItem=\"1\"><prod>"
+                + "<cProd>P001</cProd><xProd>PRODUTO</xProd><DI><nDI>1234567890</nDI></DI>" + group + "</prod></det></infNFe></NFe></nfeProc>";
+
+            var txt = new AbstractTransformXmlToTxtCreator().Create(AbstractTransformXmlToTxtEnum.ConvertNFe200).ConvertXmlToTxt(xml);
+
+            Assert.Equal(new[] { "3000", "3001", record }, Lines(txt).Select(l => l.Split(';')[0]).Where(r => r.StartsWith("30")).ToArray());
+        }
     }
 }

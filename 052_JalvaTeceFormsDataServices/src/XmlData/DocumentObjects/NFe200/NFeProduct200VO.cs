@@ -5,12 +5,11 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.NFe200
     using System.Xml.Serialization;
    
     /// <summary>
-    /// Product line; veicProd and comb come first here, so they are written before cProd.
+    /// Product line; veicProd, med, arma and comb follow the product and order fields, in the
+    /// layout's order.
     /// </summary>
     public class NFeProduct200VO : XmlDataBaseClass
     {
-        public NFeVeicProd200VO veicProd;
-        public NFeComb200VO comb;
         public string cProd = String.Empty;
         public string cEAN = String.Empty;
         public string xProd = String.Empty;
@@ -39,10 +38,12 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.NFe200
         public string xPed = String.Empty;
         public string nItemPed = String.Empty;
         public string nFCI = String.Empty;
+        public NFeVeicProd200VO veicProd;
         [XmlElement(ElementName="med", Type=typeof(NFeMed200VO))]
         public ArrayList med = new ArrayList();
         [XmlElement(ElementName="arma", Type=typeof(NFeArma200VO))]
         public ArrayList arma = new ArrayList();
+        public NFeComb200VO comb;
         /// <summary>
         /// dynamicField has no XmlElement type mapping, unlike the other lists, so it is serialized
         /// with the default ArrayList handling.
