@@ -85,11 +85,11 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.MDFe100
     public class MDFeEmit100VO : XmlDataBaseClass
     {
 
-        public MDFeEnderEmit100VO enderEmit;
         public string CNPJ = string.Empty;
         public string IE = string.Empty;
         public string xNome = string.Empty;
         public string xFant = string.Empty;
+        public MDFeEnderEmit100VO enderEmit;
     }
     public class MDFeEnderEmit100VO : XmlDataBaseClass
     {
