@@ -9,10 +9,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.NFe400
     /// </summary>
     public class NFeTransp400VO : XmlDataBaseClass
     {
+        public string modFrete = string.Empty;
         public NFeTransporta400VO transporta;
         public NFeRetTransp400VO retTransp;
         public NFeVeicTransp400VO veicTransp;
-        public string modFrete = string.Empty;
         /// <summary>
         /// Entries must be NFeReboque400VO objects.
         /// </summary>
