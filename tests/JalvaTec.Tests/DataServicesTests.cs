@@ -895,8 +895,9 @@ namespace JalvaTec.Tests
             var groups = xml.Descendants(nfe + "gDevTrib").ToList();
             Assert.Equal(3, groups.Count);
             Assert.All(groups, g => Assert.Equal(new[] { "vDevTrib", "pDevTrib" }, g.Elements().Select(e => e.Name.LocalName)));
+        }
 
-        // Issue 76, group D: payee ids of the MDF-e payment event and record order of the NF-e 2.00 XML -> TXT conversion.
+        // Issue 76, group D: payee ids of the MDF-e payment event and record order of the NF-e XML -> TXT conversion.
         [Fact]
         public void MDFe300_payment_event_keeps_a_foreign_payee_id_that_has_letters()
         {
@@ -912,14 +913,16 @@ namespace JalvaTec.Tests
         // An imported vehicle or fuel: its import declaration (3001) comes right after the product (3000), before the
         // vehicle (3010) or fuel (3040) record, in the layout's order.
         [Theory]
-        [InlineData("<veicProd><chassi>9BWZZZ377VT004251</chassi></veicProd>", "3010")]
-        [InlineData("<comb><cProdANP>320102001</cProdANP></comb>", "3040")]
-        public void NFe200_xml_to_txt_writes_the_vehicle_or_fuel_record_after_the_import_record(string group, string record)
+        [InlineData("2.00", AbstractTransformXmlToTxtEnum.ConvertNFe200, "<veicProd><chassi>9BWZZZ377VT004251</chassi></veicProd>", "3010")]
+        [InlineData("2.00", AbstractTransformXmlToTxtEnum.ConvertNFe200, "<comb><cProdANP>320102001</cProdANP></comb>", "3040")]
+        [InlineData("3.10", AbstractTransformXmlToTxtEnum.ConvertNFe310, "<comb><cProdANP>320102001</cProdANP></comb>", "3040")]
+        [InlineData("4.00", AbstractTransformXmlToTxtEnum.ConvertNFe400, "<veicProd><chassi>9BWZZZ377VT004251</chassi></veicProd>", "3010")]
+        public void NFe_xml_to_txt_writes_the_vehicle_or_fuel_record_after_the_import_record(string version, AbstractTransformXmlToTxtEnum kind, string group, string record)
         {
-            var xml = "<nfeProc><NFe><infNFe versao=\"2.00\" Id=\"NFe35240112345678000195550010000000011000000019\"><det nItem=\"1\"><prod>"
+            var xml = "<nfeProc><NFe><infNFe versao=\"" + version + "\" Id=\"NFe35240112345678000195550010000000011000000019\"><det nItem=\"1\"><prod>"
                 + "<cProd>P001</cProd><xProd>PRODUTO</xProd><DI><nDI>1234567890</nDI></DI>" + group + "</prod></det></infNFe></NFe></nfeProc>";
 
-            var txt = new AbstractTransformXmlToTxtCreator().Create(AbstractTransformXmlToTxtEnum.ConvertNFe200).ConvertXmlToTxt(xml);
+            var txt = new AbstractTransformXmlToTxtCreator().Create(kind).ConvertXmlToTxt(xml);
 
             Assert.Equal(new[] { "3000", "3001", record }, Lines(txt).Select(l => l.Split(';')[0]).Where(r => r.StartsWith("30")).ToArray());
         }

@@ -602,6 +602,9 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.NFe310
 	public class NFeTransp310VO : XmlDataBaseClass
 	{
 		/// <remarks/>
+		public string modFrete = string.Empty; 
+		
+		/// <remarks/>
 		public NFeTransporta310VO transporta;
 		
 		/// <remarks/>
@@ -610,9 +613,6 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.NFe310
 		/// <remarks/>
 		public NFeVeicTransp310VO veicTransp;
 
-		/// <remarks/>
-		public string modFrete = string.Empty; 
-		
 		/// <remarks/>
 		[XmlElement(ElementName = "reboque", Type = typeof(NFeReboque310VO))]
 		public ArrayList reboque = new ArrayList();
@@ -1139,12 +1139,6 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.NFe310
 	public class NFeProduct310VO : XmlDataBaseClass
 	{
 		/// <remarks/>
-		public NFeVeicProd310VO veicProd;
-		
-		/// <remarks/>
-		public NFeComb310VO comb;
-
-		/// <remarks/>
 		public string cProd = string.Empty;
 		
 		/// <remarks/>
@@ -1226,12 +1220,18 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.NFe310
 		public string nFCI = string.Empty;
         
 		/// <remarks/>
+		public NFeVeicProd310VO veicProd;
+		
+		/// <remarks/>
 		[XmlElement(ElementName = "med", Type = typeof(NFeMed310VO))]
 		public ArrayList med = new ArrayList();
 
 		/// <remarks/>
 		[XmlElement(ElementName = "arma", Type = typeof(NFeArma310VO))]
 		public ArrayList arma = new ArrayList();
+		
+		/// <remarks/>
+		public NFeComb310VO comb;
 		
 		/// <remarks/>
 		public string nRECOPI = string.Empty;

@@ -11,21 +11,6 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.NFe400
     public class NFeProduct400VO : XmlDataBaseClass
     {
         /// <summary>
-        /// Grupo de Veiculos novos
-        /// </summary>
-        public NFeVeicProd400VO veicProd;
-        
-        /// <summary>
-        /// Grupo do Medicamento
-        /// </summary>
-        public NFeMed400VO med;
-        
-        /// <summary>
-        /// Combustivel
-        /// </summary>
-        public NFeComb400VO comb;
-
-        /// <summary>
         ///  Codigo do produto, podendo conter apenas letras, números, e os seguintes caracteres: “.”,”-“, e “/”. 
         ///  A composição deste campo, não poderá ter os seguintes valores: 'ISSQN', 'ICMSTot', 'NCM' ou 'EXTIPI'.
         /// </summary>
@@ -238,10 +223,25 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.NFe400
         public ArrayList rastro = new ArrayList();
 
         /// <summary>
+        /// Grupo de Veiculos novos
+        /// </summary>
+        public NFeVeicProd400VO veicProd;
+        
+        /// <summary>
+        /// Grupo do Medicamento
+        /// </summary>
+        public NFeMed400VO med;
+        
+        /// <summary>
         /// Grupo de detalhamento de Armas de fogo
         /// </summary>
         [XmlElement(ElementName = "arma", Type = typeof(NFeArma400VO))]
         public ArrayList arma = new ArrayList();
+
+        /// <summary>
+        /// Combustivel
+        /// </summary>
+        public NFeComb400VO comb;
 
         /// <summary>
         /// Numero do RECOPI
