@@ -96,12 +96,11 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.MDFe300
         public string UFPer = string.Empty;
     }
     /// <summary>
-    /// enderEmit is declared first, so it is written before CNPJ and the other issuer fields; the
+    /// enderEmit is declared last, so it is written after CNPJ and the other issuer fields; the
     /// declared order is the order in the XML.
     /// </summary>
     public class MDFeEmit300VO : XmlDataBaseClass
     {
-        public MDFeEnderEmit300VO enderEmit;
         /// <summary>
         /// CNPJ and CPF both default to empty, so both are emitted unless one is set to null.
         /// </summary>
@@ -110,6 +109,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.MDFe300
         public string IE = string.Empty;
         public string xNome = string.Empty;
         public string xFant = string.Empty;
+        public MDFeEnderEmit300VO enderEmit;
     }
     public class MDFeEnderEmit300VO : XmlDataBaseClass
     {
