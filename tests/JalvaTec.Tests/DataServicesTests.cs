@@ -854,7 +854,7 @@ namespace JalvaTec.Tests
             Assert.DoesNotContain(Lines(txt), l => l.StartsWith("4000;"));
         }
 
-        // Issue 76, group C: element order of the CT-e 4.00 service value and cargo groups and of the NF-e IBS/CBS refund groups.
+        // Issue 76, group C: element order of the CT-e 4.00 service value and cargo groups and of the NF-e and CT-e IBS/CBS refund groups.
         [Fact]
         public void CTe400_service_value_writes_the_net_total_after_the_amount_receivable()
         {
@@ -868,16 +868,24 @@ namespace JalvaTec.Tests
                 xml.Descendants(cte + "vPrest").Single().Elements().Select(e => e.Name.LocalName));
         }
 
-        // The insured cargo value (15100 field 4) comes back in its own column, after the cargo value, product and other features.
-        [Fact]
-        public void CTe400_cargo_with_an_insured_value_is_converted_back_to_the_txt_layout()
+        // The insured cargo value (CT-e 15100, simplified CT-e 14000, field 4) comes back in its own column, after the cargo
+        // value, product and other features.
+        [Theory]
+        [InlineData("CTe400")]
+        [InlineData("CTeSimp400")]
+        public void CTe_cargo_with_an_insured_value_is_converted_back_to_the_txt_layout(string kind)
         {
-            var source = CTe400Txt.Replace("15100;5000.00;PRODUTOS DIVERSOS;;", "15100;5000.00;PRODUTOS DIVERSOS;PALETES;4500.00");
-            var xml = Setup(new TransformToXmlEngineCTe400(), source).TransformTextToXml(TransformEngineEnum.Send);
+            var simp = kind == "CTeSimp400";
+            string cargo = simp ? "14000" : "15100", quantity = simp ? "14010" : "15110";
+            var source = (simp ? CTeSimp400Txt : CTe400Txt).Replace(cargo + ";5000.00;PRODUTOS DIVERSOS;;", cargo + ";5000.00;PRODUTOS DIVERSOS;PALETES;4500.00");
+            var xml = Setup(simp ? new TransformToXmlEngineCTeSimp400() : (AbstractTransformToXmlEngine)new TransformToXmlEngineCTe400(), source)
+                .TransformTextToXml(TransformEngineEnum.Send);
 
-            var txt = new AbstractTransformXmlToTxtCreator().Create(AbstractTransformXmlToTxtEnum.ConvertCTe400).ConvertXmlToTxt(xml.RemoveNamespaceFromXml());
+            var txt = new AbstractTransformXmlToTxtCreator()
+                .Create(simp ? AbstractTransformXmlToTxtEnum.ConvertCTeSimp400 : AbstractTransformXmlToTxtEnum.ConvertCTe400)
+                .ConvertXmlToTxt(xml.RemoveNamespaceFromXml());
 
-            AssertSameRecords(source, txt, "15100", "15110");
+            AssertSameRecords(source, txt, cargo, quantity);
         }
 
         // Each gDevTrib (state, municipal and CBS) writes the refunded value before its optional rate, the order of the line.
@@ -925,6 +933,32 @@ namespace JalvaTec.Tests
             var txt = new AbstractTransformXmlToTxtCreator().Create(kind).ConvertXmlToTxt(xml);
 
             Assert.Equal(new[] { "3000", "3001", record }, Lines(txt).Select(l => l.Split(';')[0]).Where(r => r.StartsWith("30")).ToArray());
+        }
+
+        // The same for the CT-e 4.00 (14466, 14474, 14484) and simplified CT-e 4.00 (21926, 21936, 21946) refund groups.
+        [Theory]
+        [InlineData("CTe400", "14100;00;100.00;12.00;12.00", "14450;14460;14462;14466;14470;14474;14478;14480;14484")]
+        [InlineData("CTeSimp400", "21100;00;100.00;12.00;12.00", "21900;21910;21920;21926;21930;21936;21939;21940;21946")]
+        public void CTe_IBS_CBS_refund_groups_write_the_value_before_the_rate(string kind, string icms, string records)
+        {
+            var r = records.Split(';');
+            var ibsCbs = $"{r[0]};000;000001\n{r[1]};100.00\n{r[2]};0.10;0.10\n{r[3]};0.10;100.00\n{r[4]};0.05;0.05\n{r[5]};0.05;100.00\n" +
+                         $"{r[6]};0.15\n{r[7]};0.90;0.90\n{r[8]};0.90;100.00";
+            var txt = (kind == "CTe400" ? CTe400Txt : CTeSimp400Txt).Replace(icms, icms + "\n" + ibsCbs);
+            AbstractTransformToXmlEngine CTe() =>
+                Setup(kind == "CTe400" ? new TransformToXmlEngineCTe400() : (AbstractTransformToXmlEngine)new TransformToXmlEngineCTeSimp400(), txt);
+
+            var verify = CTe();
+            verify.VerifyText(TransformEngineEnum.Send);
+            var engine = CTe();
+            var xml = XDocument.Parse(engine.TransformTextToXml(TransformEngineEnum.Send));
+
+            Assert.Empty(verify.ListError);
+            Assert.Empty(engine.ListError);
+            XNamespace cte = "http://www.portalfiscal.inf.br/cte";
+            var groups = xml.Descendants(cte + "gDevTrib").ToList();
+            Assert.Equal(3, groups.Count);
+            Assert.All(groups, g => Assert.Equal(new[] { "vDevTrib", "pDevTrib" }, g.Elements().Select(e => e.Name.LocalName)));
         }
     }
 }
