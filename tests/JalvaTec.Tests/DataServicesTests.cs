@@ -778,7 +778,7 @@ namespace JalvaTec.Tests
             Assert.Equal("100.00", xml.Descendants(cte + "total").Single().Element(cte + "vTRec").Value);
         }
 
-        // Issue 76, group B: the verification's record order (interpreters) and field rules (chains).
+        // The verification's record order (interpreters) and field rules (chains).
         [Fact]
         public void NFe400_verification_reports_a_bad_document_field_tag_under_its_own_record()
         {
@@ -818,7 +818,7 @@ namespace JalvaTec.Tests
             Assert.Empty(engine.ListError);
         }
 
-        // Issue 76, group A: request headers without their version field, and the NF-e event text layout.
+        // Request headers without their version field, and the NF-e event text layout.
         [Theory]
         [InlineData(typeof(TransformToXmlEngineNFe400), TransformEngineEnum.DFe)]
         [InlineData(typeof(TransformToXmlEngineNFe400), TransformEngineEnum.Canc)]
@@ -854,7 +854,7 @@ namespace JalvaTec.Tests
             Assert.DoesNotContain(Lines(txt), l => l.StartsWith("4000;"));
         }
 
-        // Issue 76, group C: element order of the CT-e 4.00 service value and cargo groups and of the NF-e and CT-e IBS/CBS refund groups.
+        // Element order of the CT-e 4.00 service value and cargo groups and of the NF-e and CT-e IBS/CBS refund groups.
         [Fact]
         public void CTe400_service_value_writes_the_net_total_after_the_amount_receivable()
         {
@@ -905,7 +905,7 @@ namespace JalvaTec.Tests
             Assert.All(groups, g => Assert.Equal(new[] { "vDevTrib", "pDevTrib" }, g.Elements().Select(e => e.Name.LocalName)));
         }
 
-        // Issue 76, group D: payee ids of the MDF-e payment event and record order of the NF-e XML -> TXT conversion.
+        // Payee ids of the MDF-e payment event and record order of the NF-e XML -> TXT conversion.
         [Fact]
         public void MDFe300_payment_event_keeps_a_foreign_payee_id_that_has_letters()
         {
