@@ -196,5 +196,46 @@ namespace JalvaTec.Tests
             Assert.Equal(2, deferred.GetTotal("Envio"));
             Assert.Equal(0, deferred.GetTotal("AutCold"));
         }
+
+        // The entry tab's event search row counts the job's event searches of every document kind; deferring it, then
+        // putting it back to pending or aborting it, moves the NF-e event searches it counted, not only the CT-e ones.
+        [Theory]
+        [InlineData("btnCancelDeferEntry_Click", 0)]
+        [InlineData("btnAbortEntry_Click", 3)]
+        public void EntryEventSearch_IsDeferredAndMovedBackAsCounted(string action, int status)
+        {
+            var jobId = Convert.ToInt32(Scalar("INSERT INTO TBNDDJOB (JOBNAME, KIND) VALUES ('g18search" + Guid.NewGuid().ToString("N").Substring(0, 8) + "', 10); SELECT LAST_INSERT_ID();"));
+            var first = 920000000000L + jobId * 10L;
+            // two NF-e event searches (kind 109), pending
+            for (var i = 0; i < 2; i++)
+                Scalar(string.Format("INSERT INTO TBPROCESS (PROCESSID, JOBID, PROCESSSTATUS, STARTDATE, KIND) VALUES ({0}, {1}, 0, NOW(3), 109)", first + i, jobId));
+            Func<string> statuses = () => string.Join(",", Enumerable.Range(0, 2).Select(i => Convert.ToString(Scalar("SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = " + (first + i)))));
+
+            using (var main = OpenScreen(TabDataManager.ProcessorManagerControl))
+            {
+                var control = ConsoleScreen.Field<Panel>(main, "panControl").Controls[0];
+                // the job's row selected in the given grid, as a click leaves it
+                Action<string, string> select = (grid, click) =>
+                {
+                    var rows = ConsoleScreen.Field<Infragistics.Win.UltraWinGrid.UltraGrid>(control, grid).Rows;
+                    rows.First(r => Convert.ToInt32(r.Cells["JOBID"].Value) == jobId).Selected = true;
+                    ConsoleScreen.Call(control, click, null, EventArgs.Empty);
+                };
+
+                ConsoleScreen.Call(control, "btnRefreshPendingGridEntry_Click", null, EventArgs.Empty);
+                select("gridPendingProcessEntry", "gridPendingProcessEntry_Click");
+                Assert.Equal(2m, Convert.ToDecimal(ConsoleScreen.Field<UltraNumericEditor>(control, "txtCountEventSearch").Value));
+                ConsoleScreen.Field<UltraCheckEditor>(control, "chkEventSearch").Checked = true;
+                ConsoleScreen.Answering(() => ConsoleScreen.Call(control, "btnDeferEntry_Click", null, EventArgs.Empty));
+                Assert.Equal("4,4", statuses());
+
+                ConsoleScreen.Call(control, "btnRefreshDeferredProcessEntry_Click", null, EventArgs.Empty);
+                select("gridDeferredProcessEntry", "gridDeferredProcessEntry_Click");
+                ConsoleScreen.Field<UltraCheckEditor>(control, "chkEventSearchDef").Checked = true;
+                ConsoleScreen.Answering(() => ConsoleScreen.Call(control, action, null, EventArgs.Empty));
+            }
+
+            Assert.Equal(status + "," + status, statuses());
+        }
     }
 }

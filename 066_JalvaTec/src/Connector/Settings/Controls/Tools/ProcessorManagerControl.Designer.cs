@@ -252,7 +252,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools {
                 _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, lstProcessor, (int)txtCountIntegrateReject.Value);
             }
             if (chkColdSendEventEntry.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.EntryColdSendEvent, (int)txtCountColdSendEventEntry.Value);
-            if (chkEventSearch.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.EntrySearchEventsCTe, (int)txtCountEventSearch.Value);
+            if (chkEventSearch.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, new List<ProcessorEnum> { ProcessorEnum.EntrySearchEventsNFe, ProcessorEnum.EntrySearchEventsCTe, ProcessorEnum.EntrySearchEventsCTeOS }, (int)txtCountEventSearch.Value);
             if (chkEventIntegrationEntry.Checked) {
                 var lstProcessor = new List<ProcessorEnum>();
                 lstProcessor.Add(ProcessorEnum.EntryIntegrationEventAsProcCanc);

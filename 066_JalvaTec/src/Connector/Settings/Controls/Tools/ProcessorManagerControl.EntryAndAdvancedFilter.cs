@@ -194,7 +194,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 			}
 			if (chkEventSearchDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.EntrySearchEventsCTe, (int)txtCountEventSearchDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, new List<ProcessorEnum> { ProcessorEnum.EntrySearchEventsNFe, ProcessorEnum.EntrySearchEventsCTe, ProcessorEnum.EntrySearchEventsCTeOS }, (int)txtCountEventSearchDef.Value);
 			}
 			if (chkColdSendEventEntryDef.Checked)
 			{
@@ -276,7 +276,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 			}
 			if (chkEventSearchDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.EntrySearchEventsCTe, (int)txtCountEventSearchDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, new List<ProcessorEnum> { ProcessorEnum.EntrySearchEventsNFe, ProcessorEnum.EntrySearchEventsCTe, ProcessorEnum.EntrySearchEventsCTeOS }, (int)txtCountEventSearchDef.Value);
 			}
 			if (chkColdSendEventEntryDef.Checked)
 			{
