@@ -199,17 +199,21 @@ namespace JalvaTec.Tests
 
         // The entry tab's event search row counts the job's event searches of every document kind; deferring it, then
         // putting it back to pending or aborting it, moves the NF-e event searches it counted, not only the CT-e ones.
+        // The CT-e row counts CT-e and CT-e OS processes together and moves at most the count chosen of both, lowest ids first.
         [Theory]
         [InlineData("btnCancelDeferEntry_Click", 0)]
         [InlineData("btnAbortEntry_Click", 3)]
-        public void EntryEventSearch_IsDeferredAndMovedBackAsCounted(string action, int status)
+        public void EntryRows_AreDeferredAndMovedBackAsCounted(string action, int status)
         {
             var jobId = Convert.ToInt32(Scalar("INSERT INTO TBNDDJOB (JOBNAME, KIND) VALUES ('g18search" + Guid.NewGuid().ToString("N").Substring(0, 8) + "', 10); SELECT LAST_INSERT_ID();"));
             var first = 920000000000L + jobId * 10L;
             // two NF-e event searches (kind 109), pending
             for (var i = 0; i < 2; i++)
                 Scalar(string.Format("INSERT INTO TBPROCESS (PROCESSID, JOBID, PROCESSSTATUS, STARTDATE, KIND) VALUES ({0}, {1}, 0, NOW(3), 109)", first + i, jobId));
-            Func<string> statuses = () => string.Join(",", Enumerable.Range(0, 2).Select(i => Convert.ToString(Scalar("SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = " + (first + i)))));
+            // two ProcCTe (43), then two ProcCTeOS (144), pending
+            for (var i = 2; i < 6; i++)
+                Scalar(string.Format("INSERT INTO TBPROCESS (PROCESSID, JOBID, PROCESSSTATUS, STARTDATE, KIND) VALUES ({0}, {1}, 0, NOW(3), {2})", first + i, jobId, i < 4 ? 43 : 144));
+            Func<string> statuses = () => string.Join(",", Enumerable.Range(0, 6).Select(i => Convert.ToString(Scalar("SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = " + (first + i)))));
 
             using (var main = OpenScreen(TabDataManager.ProcessorManagerControl))
             {
@@ -226,16 +230,21 @@ namespace JalvaTec.Tests
                 select("gridPendingProcessEntry", "gridPendingProcessEntry_Click");
                 Assert.Equal(2m, Convert.ToDecimal(ConsoleScreen.Field<UltraNumericEditor>(control, "txtCountEventSearch").Value));
                 ConsoleScreen.Field<UltraCheckEditor>(control, "chkEventSearch").Checked = true;
+                Assert.Equal(4m, Convert.ToDecimal(ConsoleScreen.Field<UltraNumericEditor>(control, "txtCountProcCTe").Value));
+                ConsoleScreen.Field<UltraCheckEditor>(control, "chkProcCTe").Checked = true;
+                ConsoleScreen.Field<UltraNumericEditor>(control, "txtCountProcCTe").Value = 3;
                 ConsoleScreen.Answering(() => ConsoleScreen.Call(control, "btnDeferEntry_Click", null, EventArgs.Empty));
-                Assert.Equal("4,4", statuses());
+                Assert.Equal("4,4,4,4,4,0", statuses());
 
                 ConsoleScreen.Call(control, "btnRefreshDeferredProcessEntry_Click", null, EventArgs.Empty);
                 select("gridDeferredProcessEntry", "gridDeferredProcessEntry_Click");
                 ConsoleScreen.Field<UltraCheckEditor>(control, "chkEventSearchDef").Checked = true;
+                ConsoleScreen.Field<UltraCheckEditor>(control, "chkProcCTeDef").Checked = true;
+                ConsoleScreen.Field<UltraNumericEditor>(control, "txtCountProcCTeDef").Value = 1;
                 ConsoleScreen.Answering(() => ConsoleScreen.Call(control, action, null, EventArgs.Empty));
             }
 
-            Assert.Equal(status + "," + status, statuses());
+            Assert.Equal(string.Format("{0},{0},{0},4,4,0", status), statuses());
         }
     }
 }

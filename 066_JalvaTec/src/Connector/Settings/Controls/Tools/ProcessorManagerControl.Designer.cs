@@ -227,8 +227,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools {
             if (chkProcNFe.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.EntryProcNFe, (int)txtCountProcNFe.Value);
             if (chkProcCancNFe.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.EntryProcCancNFe, (int)txtCountProcCancNFe.Value);
             if (chkProcCTe.Checked) {
-                _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.EntryProcCTe, (int)txtCountProcCTe.Value);
-                _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.EntryProcCTeOS, (int)txtCountProcCTe.Value);
+                _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, new List<ProcessorEnum> { ProcessorEnum.EntryProcCTe, ProcessorEnum.EntryProcCTeOS }, (int)txtCountProcCTe.Value);
             }
             if (chkProcCancCTe.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.EntryProcCancCTe, (int)txtCountProcCancCTe.Value);
             if (chkColdAuthEntry.Checked) {

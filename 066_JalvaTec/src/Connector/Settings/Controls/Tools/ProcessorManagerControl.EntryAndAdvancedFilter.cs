@@ -135,10 +135,9 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 			}
 			if (chkProcCTeDef.Checked)
 			{
-				// The CTe checkbox shows the sum of both executor types, but each of these two
-				// calls receives the full count on its own.
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.EntryProcCTe, (int)txtCountProcCTeDef.Value);
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.EntryProcCTeOS, (int)txtCountProcCTeDef.Value);
+				// The CTe checkbox shows the sum of both executor types, so one call moves at most
+				// that count of the two together.
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, new List<ProcessorEnum> { ProcessorEnum.EntryProcCTe, ProcessorEnum.EntryProcCTeOS }, (int)txtCountProcCTeDef.Value);
 			}
 			if (chkProcCancCTeDef.Checked)
 			{
@@ -222,8 +221,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 			}
 			if (chkProcCTeDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.EntryProcCTe, (int)txtCountProcCTeDef.Value);
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.EntryProcCTeOS, (int)txtCountProcCTeDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, new List<ProcessorEnum> { ProcessorEnum.EntryProcCTe, ProcessorEnum.EntryProcCTeOS }, (int)txtCountProcCTeDef.Value);
 			}
 			if (chkProcCancCTeDef.Checked)
 			{
