@@ -204,6 +204,22 @@ namespace JalvaTec.Tests
             }
         }
 
+        // G12: the e-mail account permission dialog offers the users and groups, not the profiles.
+        [Fact]
+        public void G12_EmailAccountPermission_OffersTheUsers_NotTheProfiles()
+        {
+            var users = (JalvaTec.Services.Business.User.IUserService)ConnectorServiceFactory.Instance.GetService(ServiceConst.User);
+            var name = "g12mail" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            users.InsertUser(new JalvaTec.Services.Business.User.EndUserVO { Name = name + "user", Email = name + "@example.com", Password = "s3cret", PasswdConf = "s3cret" });
+            users.InsertUser(new JalvaTec.Services.Business.User.UserProfileVO { Name = name + "profile" });
+            using (var dialog = new JalvaTec.Connector.Settings.Controls.User.UserEmailAccountPermissionDialog())
+            {
+                var offered = ConsoleScreen.Field<Infragistics.Win.UltraWinListView.UltraListView>(dialog, "lstUserToSelect").Items.Cast<Infragistics.Win.UltraWinListView.UltraListViewItem>()
+                    .Select(i => Convert.ToString(i.Value)).Where(n => n.StartsWith(name)).ToList();
+                Assert.Equal(new[] { name + "user" }, offered);
+            }
+        }
+
         // G21: with the update settings naming a catalog on this machine, the version panel of the status bar lists the
         // signed patch newer than the installed one; Update downloads it, checks its hash, unpacks it and starts its
         // installer, and the console closes for it.

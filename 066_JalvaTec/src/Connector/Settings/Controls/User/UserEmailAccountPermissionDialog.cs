@@ -103,9 +103,8 @@ namespace JalvaTec.Connector.Settings.Controls.User
             foreach (DataRow row in _userService.FindAll().Tables[0].Rows)
             {
                 UserComponentKindEnum userKind = (UserComponentKindEnum)Convert.ToInt32(row["KIND"]);
-                // Rows of the EndUser kind are never offered, so only the remaining kinds reach
-                // the lists.
-                if (userKind != UserComponentKindEnum.User)
+                // Profiles are never offered, so only users and groups reach the lists.
+                if (userKind != UserComponentKindEnum.Profile)
                 {
                     UltraListViewItem itemList = new UltraListViewItem();
                     itemList.Value = row["NAME"];
