@@ -220,6 +220,49 @@ namespace JalvaTec.Tests
             }
         }
 
+        // G8: a Cold file generator instance of the report option (with or without the small requests box) is stored as
+        // the report kind, and opened and saved again it keeps it.
+        [Theory]
+        [InlineData(false, JalvaTec.eForms.VO.ColdInstance.ColdFileGeneratorFileType.Report)]
+        [InlineData(true, JalvaTec.eForms.VO.ColdInstance.ColdFileGeneratorFileType.ReportByAccessKeySmall)]
+        public void G8_ColdFileGenerator_ReportInstance_IsStoredAndReopenedAsAReport(bool small, JalvaTec.eForms.VO.ColdInstance.ColdFileGeneratorFileType kind)
+        {
+            var service = (JalvaTec.eForms.Services.Business.ColdInstance.IColdFileGeneratorInstanceService)ConnectorServiceFactory.Instance.GetService(ServiceConst.ColdFileGeneratorInstance);
+            var instance = new JalvaTec.eForms.VO.ColdInstance.ColdFileGeneratorInstanceVO();
+            using (new MainForm())
+            {
+                try
+                {
+                    // the general Cold settings, the report option offered where the generator's database is SQL Server
+                    GeneralSettings.Instance.ColdConfig.ServerId = "g8cold";
+                    GeneralSettings.Instance.ColdConfig.FileGeneratorDabaseConnection.Provider = DBProviders.SQLServer;
+                    using (var dialog = new JalvaTec.eForms.Connector.Settings.Controls.Cold.ColdFileGeneratorInstanceDialog())
+                    {
+                        dialog.Instance = instance;
+                        ConsoleScreen.Field<UltraTextEditor>(dialog, "txtName").Text = "g8report" + Guid.NewGuid().ToString("N").Substring(0, 8);
+                        ConsoleScreen.Field<UltraCheckEditor>(dialog, "chkSmallRequests").Checked = small;
+                        ConsoleScreen.Field<UltraOptionSet>(dialog, "rbFileType").Value = "Relatorio";
+                        ConsoleScreen.Call(dialog, "btnSave_Click", dialog, EventArgs.Empty);
+                    }
+                    Assert.Equal(kind, service.FindColdFileGeneratorInstanceById(instance.Id).Kind);
+
+                    using (var dialog = new JalvaTec.eForms.Connector.Settings.Controls.Cold.ColdFileGeneratorInstanceDialog())
+                    {
+                        dialog.Instance = service.FindColdFileGeneratorInstanceById(instance.Id);
+                        Assert.Equal("Relatorio", ConsoleScreen.Field<UltraOptionSet>(dialog, "rbFileType").Value);
+                        ConsoleScreen.Call(dialog, "btnSave_Click", dialog, EventArgs.Empty);
+                    }
+                    Assert.Equal(kind, service.FindColdFileGeneratorInstanceById(instance.Id).Kind);
+                }
+                finally
+                {
+                    GeneralSettings.Instance.Load();
+                    if (instance.Id > 0)
+                        service.RemoveColdFileGeneratorInstance(instance.Id);
+                }
+            }
+        }
+
         // G21: with the update settings naming a catalog on this machine, the version panel of the status bar lists the
         // signed patch newer than the installed one; Update downloads it, checks its hash, unpacks it and starts its
         // installer, and the console closes for it.

@@ -69,11 +69,16 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Cold
                     rbFileType.CheckedIndex = 3;
                     chkSmallRequests.Checked = true;
                 }
+                else if (_instance.Kind.IsEqualsAny(ColdFileGeneratorFileType.Report))
+                {
+                    rbFileType.CheckedIndex = 3;
+                }
                 else
                 {
                     // Fallback that relies on the enum's hash code matching the option index. The
                     // Small kinds are handled above because they have no option of their own and
-                    // must map back to a base type plus the checkbox.
+                    // must map back to a base type plus the checkbox; the report kind is handled
+                    // above because its value is not its option's index.
                     rbFileType.CheckedIndex = _instance.Kind.GetHashCode();
                 }
 
@@ -189,13 +194,14 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Cold
         {
             _instance.Name = txtName.Text;
             // The option index is cast straight to the enum, so the ValueList order (XML, PDF,
-            // Outros, Relatorio) must match the enum values. Removing "Relatorio" is harmless only
+            // Outros) must match the enum values; Relatorio, index 3, casts to XMLSmallRequests
+            // and is turned into the report kind below. Removing "Relatorio" is harmless only
             // because it is the last item.
             _instance.Kind = (ColdFileGeneratorFileType)rbFileType.CheckedIndex;
             _instance.ThreadCount = (int)txtNThreads.Value;
 
-            // Folds the checkbox into the kind. Only XML and PDF become Small variants, and the
-            // flag is ignored for other types.
+            // Folds the checkbox into the kind. Only XML, PDF and the report become Small
+            // variants, and the flag is ignored for Outros.
             if (chkSmallRequests.Checked && _instance.Kind == ColdFileGeneratorFileType.XML)
             {
                 _instance.Kind = ColdFileGeneratorFileType.XMLSmallRequests;
@@ -206,7 +212,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Cold
             }
             else if (_instance.Kind == ColdFileGeneratorFileType.XMLSmallRequests)
             { 
-                _instance.Kind = ColdFileGeneratorFileType.ReportByAccessKeySmall;
+                _instance.Kind = chkSmallRequests.Checked ? ColdFileGeneratorFileType.ReportByAccessKeySmall : ColdFileGeneratorFileType.Report;
             }
 
             _instance.ServerName = JalvaTec.Services.Util.GeneralSettings.Instance.ColdConfig.GetLatestServerId();
