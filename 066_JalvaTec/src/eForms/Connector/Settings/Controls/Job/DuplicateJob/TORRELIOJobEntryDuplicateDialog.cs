@@ -98,13 +98,13 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
         {
             // The row height is set here at runtime, not in the designer.
             dtViewJobs.TableElement.RowHeight = 25;
-            ((GridViewComboBoxColumn)dtViewJobs.Columns["Certificate"]).DataSource = dtCertificate;
-            ((GridViewComboBoxColumn)dtViewJobs.Columns["Certificate"]).ValueMember = "id";
-            ((GridViewComboBoxColumn)dtViewJobs.Columns["Certificate"]).DisplayMember = "name";
+            ((GridViewComboBoxColumn)dtViewJobs.Columns["certificate"]).DataSource = dtCertificate;
+            ((GridViewComboBoxColumn)dtViewJobs.Columns["certificate"]).ValueMember = "id";
+            ((GridViewComboBoxColumn)dtViewJobs.Columns["certificate"]).DisplayMember = "name";
 
-            ((GridViewComboBoxColumn)dtViewJobs.Columns["Executor"]).DataSource = dtExecutors;
-            ((GridViewComboBoxColumn)dtViewJobs.Columns["Executor"]).ValueMember = "id";
-            ((GridViewComboBoxColumn)dtViewJobs.Columns["Executor"]).DisplayMember = "name";
+            ((GridViewComboBoxColumn)dtViewJobs.Columns["executor"]).DataSource = dtExecutors;
+            ((GridViewComboBoxColumn)dtViewJobs.Columns["executor"]).ValueMember = "id";
+            ((GridViewComboBoxColumn)dtViewJobs.Columns["executor"]).DisplayMember = "name";
         }
 
         private void GetCertificates()
