@@ -26,7 +26,8 @@ namespace JalvaTec.Tests
     /// <summary>
     /// Connector Settings (066) screens G15 (certificates), G17 (adding an ERP integration) and G21 (self-update)
     /// through the console's own code: the main window's explorer item or status bar, the dialog it opens, then what
-    /// the certificate API, MariaDB or the update package show.
+    /// the certificate API, MariaDB or the update package show; and dialogs of G6 (duplicating an entry job), G8 (Cold
+    /// file generator instances) and G12 (e-mail account permissions) as the console opens them.
     /// </summary>
     [Collection("eForms")]
     public class ConnectorSettingsMoreTests : IClassFixture<MapperDisplay>
@@ -260,6 +261,36 @@ namespace JalvaTec.Tests
                     if (instance.Id > 0)
                         service.RemoveColdFileGeneratorInstance(instance.Id);
                 }
+            }
+        }
+
+        // G6: in the duplicate dialog of an entry job reading a database input, a row keeping the base job's entry key,
+        // or given another row's, is marked and keeps Save off; given a key of its own it is cleared.
+        [Fact]
+        public void G6_EntryJobDuplicate_RowWithATakenEntryKey_IsMarked()
+        {
+            const string Taken = "Já existe um job com esta chave (JobKey).";
+            var tag = "g6dup" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var job = new JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryNFeJobVO
+            {
+                jobName = tag, JobKey = tag + "event", JobKeyEntry = tag + "entry",
+                InputConnection = new JalvaTec.Services.Business.InputConnection.DataBaseInputConnectionVO { kind = 1 }
+            };
+            using (new MainForm())
+            using (var dialog = new JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob.TORRELIOJobEntryDuplicateDialog(job))
+            {
+                var grid = ConsoleScreen.Field<Telerik.WinControls.UI.RadGridView>(dialog, "dtViewJobs");
+                ConsoleScreen.Call(dialog, "btnAddJob_Click", null, EventArgs.Empty);
+                Assert.Contains(Taken, grid.Rows[0].Cells[0].ErrorText);
+
+                ConsoleScreen.Call(dialog, "btnAddJob_Click", null, EventArgs.Empty);
+                grid.Rows[0].Cells[2].Value = tag + "k1";
+                Assert.DoesNotContain(Taken, grid.Rows[0].Cells[0].ErrorText);
+                grid.Rows[1].Cells[2].Value = tag + "k1";
+                Assert.Contains(Taken, grid.Rows[1].Cells[0].ErrorText);
+                Assert.False(ConsoleScreen.Field<Button>(dialog, "btnSave").Enabled);
+                grid.Rows[1].Cells[2].Value = tag + "k2";
+                Assert.DoesNotContain(Taken, grid.Rows[1].Cells[0].ErrorText);
             }
         }
 

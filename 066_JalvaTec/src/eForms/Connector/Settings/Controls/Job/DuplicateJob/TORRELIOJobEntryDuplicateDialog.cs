@@ -228,7 +228,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
             }
         }
 
-        private void ValidateJobKey(int rowIndex, string jobKey, bool consultDB)
+        private void ValidateJobKey(int rowIndex, string jobKey, bool consultDB, bool isEvent)
         {
             ValidationDuplicateJobVO validation = GetValidationError(rowIndex);
             validation.JobKeyError = string.Empty;
@@ -240,14 +240,14 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
                 return;
             }
 
-            if (_jobBase.JobKey.ToLower().Trim() == jobKey.ToLower().Trim())
+            if ((isEvent ? _jobBase.JobKey : _jobBase.JobKeyEntry).ToLower().Trim() == jobKey.ToLower().Trim())
             {
                 validation.JobKeyError = "Já existe um job com esta chave (JobKey).";
                 SetRowError(validation);
                 return;
             }
 
-            if (ExistKeyOnGrid(rowIndex, jobKey, false))
+            if (ExistKeyOnGrid(rowIndex, jobKey, isEvent))
             {
                 validation.JobKeyError = "Já existe um job com esta chave (JobKey).";
                 SetRowError(validation);
@@ -481,7 +481,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
                 if (item.Index == rowIndex)
                     continue;
 
-                var savedKey = item.Cells[4].Value?.ToString().ToLower().Trim();
+                // The entry key is in column 2 and the event key in column 4.
+                var savedKey = item.Cells[isEvent ? 4 : 2].Value?.ToString().ToLower().Trim();
 
                 if (savedKey == key?.ToLower().Trim())
                     return true;
@@ -760,7 +761,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
                 dtViewJobs.Rows.Add(this.gridImages.Images[1],
                     _jobBase.jobName,
                     _jobBase.JobKeyEntry, "", eventInput, integration, certificateId, cnpjList, executorId);
-                ValidateJobKey(dtViewJobs.Rows.Count - 1, _jobBase.JobKeyEntry, false);
+                ValidateJobKey(dtViewJobs.Rows.Count - 1, _jobBase.JobKeyEntry, false, false);
             }
             else
             {
@@ -777,7 +778,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
                 if (_eventInputFile)
                     ValidateEventInputPath(dtViewJobs.Rows.Count - 1, eventInput, false);
                 else
-                    ValidateJobKey(dtViewJobs.Rows.Count - 1, eventInput, false);
+                    ValidateJobKey(dtViewJobs.Rows.Count - 1, eventInput, false, true);
             }
             
             ValidateJobName(dtViewJobs.Rows.Count - 1, _jobBase.jobName, false);
@@ -934,7 +935,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
                         }
                         else if (_inputType == InputType.Base)
                         {
-                            ValidateJobKey(e.RowIndex, inputFile, true);
+                            ValidateJobKey(e.RowIndex, inputFile, true, false);
                         }
                         else if (_inputType == InputType.ExclusiveMail)
                         {
@@ -961,7 +962,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
                         }
                         else
                         {
-                            ValidateJobKey(e.RowIndex, eventInput, true);
+                            ValidateJobKey(e.RowIndex, eventInput, true, true);
                         }
                         break;
                     case 6://CertificateId
@@ -1543,6 +1544,10 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
                     {
                         ValidateInputPath(item.Index, item.Cells[2].Value?.ToString(), false);
                     }
+                    else if (_inputType == InputType.Base)
+                    {
+                        ValidateJobKey(item.Index, item.Cells[2].Value?.ToString(), false, false);
+                    }
                     else if (_inputType == InputType.ExclusiveMail)
                     {
                         ValidateExclusiveEmail(item.Index, item.Cells[2].Value?.ToString(), item.Cells[3].Value?.ToString(), false);
@@ -1555,7 +1560,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
                         }
                         else
                         {
-                            ValidateJobKey(item.Index, item.Cells[4].Value?.ToString(), false);
+                            ValidateJobKey(item.Index, item.Cells[4].Value?.ToString(), false, true);
                         }
                     }
                     ValidateCNPJList(item.Index, item.Cells[7].Value?.ToString());
