@@ -977,5 +977,54 @@ namespace JalvaTec.Tests
                 Assert.Equal("Selecione ao menos um conexão com o Cold para efetuar a exportação.", Call(screen, "ValidateFill"));
             }
         }
+
+        /// <summary>A new CT-e 2.0 job, stored, reading a file input and sending to a CT-e connection and to the output given.</summary>
+        private static JalvaTec.Services.Business.TorrelioJob.TorrelioCteJobVO NewCTeJob(string name, JalvaTec.eForms.VO.Connection.OutputConnection.OutputConnectionVO output)
+        {
+            var input = new JalvaTec.Services.Business.InputConnection.FileInputConnectionVO { name = name, inputFilePath = "/tmp/" + name, kind = 0 };
+            ((JalvaTec.Services.Business.InputConnection.IInputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.InputConnection)).InsertInputConnection(input);
+            const string sefaz = "http://127.0.0.1:8089/";
+            var cte = new CteConnectionVO { name = name, uf = 35, ambientType = 2, OfflineMsg = "", TagsToRemove = new System.Collections.Generic.List<string>(),
+                cteReceipt = sefaz, CabReceipt = "4.00", cteRegress = sefaz, CabRegress = "4.00", cteConsultation = sefaz, CabConsultation = "4.00", cteStatus = sefaz, CabStatus = "4.00",
+                cteNullify = sefaz, CabNullify = "4.00", cteReceiptEvents = sefaz, CabReceiptEvents = "4.00" };
+            ((IOutputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.OutputConnection)).InsertCteConnection(cte);
+            var job = new JalvaTec.Services.Business.TorrelioJob.TorrelioCteJobVO { VersionDll = "2.0", jobName = name, kind = (int)JalvaTec.eForms.VO.Job.TorrelioJobType.CTe,
+                InputConnection = input, JobKey = name.Substring(5) };
+            var links = new JalvaTec.Services.Business.TORRELIOLinkComponent.TORRELIOLinkGroupVO { OutputConnection = cte };
+            links.TORRELIOLinkComponent.Add(new JalvaTec.eForms.VO.Connection.OutputConnection.TORRELIOLinkComponentVO { OutputConnection = output });
+            job.TORRELIOLinkComponent = links;
+            GeneralSettings.Instance.Load();
+            ((JalvaTec.Services.Business.TorrelioJob.ITorrelioJobService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TorrelioJob)).InsertTorrelioJob(job, false);
+            return job;
+        }
+
+        /// <summary>A new file output connection, stored.</summary>
+        private static FileOutputConnectionVO NewFileOutput(string name)
+        {
+            var output = new FileOutputConnectionVO { name = name, OutputFilePath = "/tmp/" + name + "out" };
+            ((IOutputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.OutputConnection)).InsertFileOutputConnection(output);
+            return output;
+        }
+
+        // G6: a CT-e job of the CT-e jobs screen (its item's data manager and control) that no executor runs is removed by
+        // the screen's Remove.
+        [Fact]
+        public void NewCTeJob_RunByNoExecutor_IsRemovedThroughTheScreen()
+        {
+            var name = Unique("rmcte");
+            NewCTeJob(name, NewFileOutput(name));
+
+            UserControl screen;
+            var manager = ConsoleScreen.Open(JalvaTec.Connector.Settings.Controls.TabDataManager.NewTORRELIOJobControl, out screen);
+            using (screen)
+            {
+                Listed(screen, "cteJobGrid");
+                SelectRow(screen, "cteJobGrid", name);
+                // the question whether to remove it is answered yes
+                ConsoleScreen.Answering(manager.RemoveData);
+            }
+
+            Assert.Equal(0L, Convert.ToInt64(eMonitorSite.Scalar("SELECT COUNT(*) FROM TBNDDJOB WHERE JOBNAME = '" + name + "'")));
+        }
     }
 }

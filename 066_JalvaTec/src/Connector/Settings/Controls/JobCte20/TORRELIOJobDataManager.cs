@@ -68,12 +68,12 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                         return;
                     }
                     // Entry job kinds take the instance id from their entry executor. Every other
-                    // kind reads ThreadTORRELIOJob.ConnectorInstanceId, which this branch has just
-                    // checked to be null.
-                    long instanceId = ((JalvaTec.eForms.VO.Job.TorrelioJobType) job.kind).IsIn(new JalvaTec.eForms.VO.Job.TorrelioJobType[] { JalvaTec.eForms.VO.Job.TorrelioJobType.EntryNFe, JalvaTec.eForms.VO.Job.TorrelioJobType.EntryCTe, JalvaTec.eForms.VO.Job.TorrelioJobType.EntryCTeOS,
+                    // kind reads ThreadTORRELIOJob, which this branch has just checked to be null,
+                    // so no instance id is passed for it.
+                    long? instanceId = ((JalvaTec.eForms.VO.Job.TorrelioJobType) job.kind).IsIn(new JalvaTec.eForms.VO.Job.TorrelioJobType[] { JalvaTec.eForms.VO.Job.TorrelioJobType.EntryNFe, JalvaTec.eForms.VO.Job.TorrelioJobType.EntryCTe, JalvaTec.eForms.VO.Job.TorrelioJobType.EntryCTeOS,
                                                JalvaTec.eForms.VO.Job.TorrelioJobType.EntryMDFe, JalvaTec.eForms.VO.Job.TorrelioJobType.ReceiveEmail }) ?
-                        ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)job).EntryExecutor.EntryInstanceId : job.ThreadTORRELIOJob.ConnectorInstanceId;
-                    this.service.RemoveJob(job.id, new long?(instanceId), (JalvaTec.eForms.VO.Job.TorrelioJobType) job.kind);
+                        ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)job).EntryExecutor.EntryInstanceId : job.ThreadTORRELIOJob?.ConnectorInstanceId;
+                    this.service.RemoveJob(job.id, instanceId, (JalvaTec.eForms.VO.Job.TorrelioJobType) job.kind);
                     // The grid row is deleted only for a CTe selection; other selections rely on
                     // the service removal alone.
                     if (jobEnum == TorrelioJobEnum.Cte) {
