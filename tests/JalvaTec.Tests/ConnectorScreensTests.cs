@@ -978,6 +978,27 @@ namespace JalvaTec.Tests
             }
         }
 
+        // G10: a CT-e formulary without its road or air modal (a modal its dialog's save leaves absent) opens in the
+        // dialog with that modal's boxes empty, the load finished and the modal still absent.
+        [Theory]
+        [InlineData("RoadModal", "txtFractionedBurden")]
+        [InlineData("PlaneRoadModal", "txtDangerousPlaneFormulary")]
+        public void CTeFormulary_WithoutItsRoadOrAirModal_OpensWithThatModalEmpty(string modal, string box)
+        {
+            using (var dialog = new JalvaTec.Connector.Settings.Controls.CTeFormulary.CTeFormularyDialog())
+            {
+                var formulary = new JalvaTec.eForms.DataServices.XmlData.ValueObjects.Formularies.FormularyCTe();
+                var property = formulary.GetType().GetProperty(modal);
+                property.SetValue(formulary, null);
+
+                dialog.Formulary = formulary;
+
+                Assert.False(Field<bool>(dialog, "setting"));
+                Assert.Equal("", Field<Control>(dialog, box).Text);
+                Assert.Null(property.GetValue(dialog.Formulary));
+            }
+        }
+
         /// <summary>A new CT-e 2.0 job, stored, reading a file input and sending to a CT-e connection and to the output given.</summary>
         private static JalvaTec.Services.Business.TorrelioJob.TorrelioCteJobVO NewCTeJob(string name, JalvaTec.eForms.VO.Connection.OutputConnection.OutputConnectionVO output)
         {

@@ -78,229 +78,228 @@ namespace JalvaTec.Connector.Settings.Controls.CTeFormulary
                     ? this.formulary.RoadModal.DocOriginNumberItemsSecondPageDuplex.ToString()
                     : string.Empty;
 
-                // From here on, the road sub-objects are reached through RoadModal without
-                // checking RoadModal itself for null. Only each sub-object (FractionedBurden and
-                // the others) is checked. A null sub-object gives blank file names, 0 counts and
-                // blank duplex boxes.
-                this.txtFractionedBurden.Text = this.formulary.RoadModal.FractionedBurden != null
+                // From here on, each road sub-object (FractionedBurden and the others) is checked
+                // through RoadModal?., so a null RoadModal counts as a null sub-object. A null
+                // sub-object gives blank file names, 0 counts and blank duplex boxes.
+                this.txtFractionedBurden.Text = this.formulary.RoadModal?.FractionedBurden != null
                     ? this.formulary.RoadModal.FractionedBurden.FileNameFirstPage
                     : string.Empty;
 
-                this.txtFractionedBurden2.Text = this.formulary.RoadModal.FractionedBurden != null
+                this.txtFractionedBurden2.Text = this.formulary.RoadModal?.FractionedBurden != null
                     ? this.formulary.RoadModal.FractionedBurden.FileNameSecondPage
                     : string.Empty;
 
-                this.txtDocOrigFractionedBurden.Value = this.formulary.RoadModal.FractionedBurden != null
+                this.txtDocOrigFractionedBurden.Value = this.formulary.RoadModal?.FractionedBurden != null
                     ? this.formulary.RoadModal.FractionedBurden.DocOriginNumberItemsFirstPage
                     : 0;
 
-                this.txtDocOrigFractionedBurden2.Value = this.formulary.RoadModal.FractionedBurden != null
+                this.txtDocOrigFractionedBurden2.Value = this.formulary.RoadModal?.FractionedBurden != null
                     ? this.formulary.RoadModal.FractionedBurden.DocOriginNumberItemsSecondPage
                     : 0;
 
-                this.txtDocOrigFractionedBurdenDuplex.Text = this.formulary.RoadModal.FractionedBurden != null && this.formulary.RoadModal.FractionedBurden.DocOriginNumberItemsFirstPageDuplex > 0
+                this.txtDocOrigFractionedBurdenDuplex.Text = this.formulary.RoadModal?.FractionedBurden != null && this.formulary.RoadModal.FractionedBurden.DocOriginNumberItemsFirstPageDuplex > 0
                     ? this.formulary.RoadModal.FractionedBurden.DocOriginNumberItemsFirstPageDuplex.ToString()
                     : string.Empty;
 
-                this.txtDocOrigFractionedBurdenDuplex2.Text = this.formulary.RoadModal.FractionedBurden != null && this.formulary.RoadModal.FractionedBurden.DocOriginNumberItemsSecondPageDuplex > 0
+                this.txtDocOrigFractionedBurdenDuplex2.Text = this.formulary.RoadModal?.FractionedBurden != null && this.formulary.RoadModal.FractionedBurden.DocOriginNumberItemsSecondPageDuplex > 0
                     ? this.formulary.RoadModal.FractionedBurden.DocOriginNumberItemsSecondPageDuplex.ToString()
                     : string.Empty;
 
                 // This closed-burden block fills two template files, two document-origin counts
                 // and two duplex counts. It follows the same null and zero rules as the fractioned
                 // block above.
-                this.txtClosedBurden.Text = this.formulary.RoadModal.ClosedBurden != null
+                this.txtClosedBurden.Text = this.formulary.RoadModal?.ClosedBurden != null
                     ? this.formulary.RoadModal.ClosedBurden.FileNameFirstPage
                     : string.Empty;
 
-                this.txtClosedBurden2.Text = this.formulary.RoadModal.ClosedBurden != null
+                this.txtClosedBurden2.Text = this.formulary.RoadModal?.ClosedBurden != null
                     ? this.formulary.RoadModal.ClosedBurden.FileNameSecondPage
                     : string.Empty;
 
-                this.txtDocOrigClosedBurden.Value = this.formulary.RoadModal.ClosedBurden != null
+                this.txtDocOrigClosedBurden.Value = this.formulary.RoadModal?.ClosedBurden != null
                     ? this.formulary.RoadModal.ClosedBurden.DocOriginNumberItemsFirstPage
                     : 0;
 
-                this.txtDocOrigClosedBurden2.Value = this.formulary.RoadModal.ClosedBurden != null
+                this.txtDocOrigClosedBurden2.Value = this.formulary.RoadModal?.ClosedBurden != null
                     ? this.formulary.RoadModal.ClosedBurden.DocOriginNumberItemsSecondPage
                     : 0;
 
-                this.txtDocOrigClosedBurdenDuplex.Text = this.formulary.RoadModal.ClosedBurden != null && this.formulary.RoadModal.ClosedBurden.DocOriginNumberItemsFirstPageDuplex > 0
+                this.txtDocOrigClosedBurdenDuplex.Text = this.formulary.RoadModal?.ClosedBurden != null && this.formulary.RoadModal.ClosedBurden.DocOriginNumberItemsFirstPageDuplex > 0
                     ? this.formulary.RoadModal.ClosedBurden.DocOriginNumberItemsFirstPageDuplex.ToString()
                     : string.Empty;
 
-                this.txtDocOrigClosedBurdenDuplex2.Text = this.formulary.RoadModal.ClosedBurden != null && this.formulary.RoadModal.ClosedBurden.DocOriginNumberItemsSecondPageDuplex > 0
+                this.txtDocOrigClosedBurdenDuplex2.Text = this.formulary.RoadModal?.ClosedBurden != null && this.formulary.RoadModal.ClosedBurden.DocOriginNumberItemsSecondPageDuplex > 0
                     ? this.formulary.RoadModal.ClosedBurden.DocOriginNumberItemsSecondPageDuplex.ToString()
                     : string.Empty;
 
                 // Dangerous burden adds a dangerous-products count per page, plus its duplex
                 // variants, on top of the document-origin counts.
-                this.txtDangerousBurden.Text = this.formulary.RoadModal.DangerousBurden != null
+                this.txtDangerousBurden.Text = this.formulary.RoadModal?.DangerousBurden != null
                     ? this.formulary.RoadModal.DangerousBurden.FileNameFirstPage
                     : string.Empty;
 
-                this.txtDangerousBurden2.Text = this.formulary.RoadModal.DangerousBurden != null
+                this.txtDangerousBurden2.Text = this.formulary.RoadModal?.DangerousBurden != null
                     ? this.formulary.RoadModal.DangerousBurden.FileNameSecondPage
                     : string.Empty;
 
-                this.txtDocOrigDangerousBurden.Value = this.formulary.RoadModal.DangerousBurden != null
+                this.txtDocOrigDangerousBurden.Value = this.formulary.RoadModal?.DangerousBurden != null
                     ? this.formulary.RoadModal.DangerousBurden.DocOriginNumberItemsFirstPage
                     : 0;
 
-                this.txtDocOrigDangerousBurden2.Value = this.formulary.RoadModal.DangerousBurden != null
+                this.txtDocOrigDangerousBurden2.Value = this.formulary.RoadModal?.DangerousBurden != null
                     ? this.formulary.RoadModal.DangerousBurden.DocOriginNumberItemsSecondPage
                     : 0;
 
                 // Dangerous-products counts per page use numeric editors and show 0 when the
                 // burden is absent.
-                this.txtDangerousProducts.Value = this.formulary.RoadModal.DangerousBurden != null
+                this.txtDangerousProducts.Value = this.formulary.RoadModal?.DangerousBurden != null
                     ? this.formulary.RoadModal.DangerousBurden.DangerousProductsNumberItemsFirstPage
                     : 0;
 
-                this.txtDangerousProducts2.Value = this.formulary.RoadModal.DangerousBurden != null
+                this.txtDangerousProducts2.Value = this.formulary.RoadModal?.DangerousBurden != null
                     ? this.formulary.RoadModal.DangerousBurden.DangerousProductsNumberItemsSecondPage
                     : 0;
 
-                this.txtDocOrigDangerousBurdenDuplex.Text = this.formulary.RoadModal.DangerousBurden != null && this.formulary.RoadModal.DangerousBurden.DocOriginNumberItemsFirstPageDuplex > 0
+                this.txtDocOrigDangerousBurdenDuplex.Text = this.formulary.RoadModal?.DangerousBurden != null && this.formulary.RoadModal.DangerousBurden.DocOriginNumberItemsFirstPageDuplex > 0
                     ? this.formulary.RoadModal.DangerousBurden.DocOriginNumberItemsFirstPageDuplex.ToString()
                     : string.Empty;
 
-                this.txtDocOrigDangerousBurdenDuplex2.Text = this.formulary.RoadModal.DangerousBurden != null && this.formulary.RoadModal.DangerousBurden.DocOriginNumberItemsSecondPageDuplex > 0
+                this.txtDocOrigDangerousBurdenDuplex2.Text = this.formulary.RoadModal?.DangerousBurden != null && this.formulary.RoadModal.DangerousBurden.DocOriginNumberItemsSecondPageDuplex > 0
                     ? this.formulary.RoadModal.DangerousBurden.DocOriginNumberItemsSecondPageDuplex.ToString()
                     : string.Empty;
 
                 // As with the other duplex boxes, a dangerous-products duplex count of zero or
                 // below is shown as blank.
-                this.txtDangerousProductsDuplex.Text = this.formulary.RoadModal.DangerousBurden != null && this.formulary.RoadModal.DangerousBurden.DangerousProductsNumberItemsFirstPageDuplex > 0
+                this.txtDangerousProductsDuplex.Text = this.formulary.RoadModal?.DangerousBurden != null && this.formulary.RoadModal.DangerousBurden.DangerousProductsNumberItemsFirstPageDuplex > 0
                     ? this.formulary.RoadModal.DangerousBurden.DangerousProductsNumberItemsFirstPageDuplex.ToString()
                     : string.Empty;
 
-                this.txtDangerousProductsDuplex2.Text = this.formulary.RoadModal.DangerousBurden != null && this.formulary.RoadModal.DangerousBurden.DangerousProductsNumberItemsSecondPageDuplex > 0
+                this.txtDangerousProductsDuplex2.Text = this.formulary.RoadModal?.DangerousBurden != null && this.formulary.RoadModal.DangerousBurden.DangerousProductsNumberItemsSecondPageDuplex > 0
                     ? this.formulary.RoadModal.DangerousBurden.DangerousProductsNumberItemsSecondPageDuplex.ToString()
                     : string.Empty;
 
                 // Fractioned dangerous burden mirrors the dangerous burden block field for field,
                 // using its own controls.
-                this.txtFractionedDangerousBurden.Text = this.formulary.RoadModal.FractionedDangerousBurden != null
+                this.txtFractionedDangerousBurden.Text = this.formulary.RoadModal?.FractionedDangerousBurden != null
                     ? this.formulary.RoadModal.FractionedDangerousBurden.FileNameFirstPage
                     : string.Empty;
 
-                this.txtFractionedDangerousBurden2.Text = this.formulary.RoadModal.FractionedDangerousBurden != null
+                this.txtFractionedDangerousBurden2.Text = this.formulary.RoadModal?.FractionedDangerousBurden != null
                     ? this.formulary.RoadModal.FractionedDangerousBurden.FileNameSecondPage
                     : string.Empty;
 
-                this.txtDocOrigFractionedDangerousBurden.Value = this.formulary.RoadModal.FractionedDangerousBurden != null
+                this.txtDocOrigFractionedDangerousBurden.Value = this.formulary.RoadModal?.FractionedDangerousBurden != null
                     ? this.formulary.RoadModal.FractionedDangerousBurden.DocOriginNumberItemsFirstPage
                     : 0;
 
-                this.txtDocOrigFractionedDangerousBurden2.Value = this.formulary.RoadModal.FractionedDangerousBurden != null
+                this.txtDocOrigFractionedDangerousBurden2.Value = this.formulary.RoadModal?.FractionedDangerousBurden != null
                     ? this.formulary.RoadModal.FractionedDangerousBurden.DocOriginNumberItemsSecondPage
                     : 0;
 
-                this.txtFractionedDangerousProducts.Value = this.formulary.RoadModal.FractionedDangerousBurden != null
+                this.txtFractionedDangerousProducts.Value = this.formulary.RoadModal?.FractionedDangerousBurden != null
                     ? this.formulary.RoadModal.FractionedDangerousBurden.DangerousProductsNumberItemsFirstPage
                     : 0;
 
-                this.txtFractionedDangerousProducts2.Value = this.formulary.RoadModal.FractionedDangerousBurden != null
+                this.txtFractionedDangerousProducts2.Value = this.formulary.RoadModal?.FractionedDangerousBurden != null
                     ? this.formulary.RoadModal.FractionedDangerousBurden.DangerousProductsNumberItemsSecondPage
                     : 0;
 
-                this.txtDocOrigFractionedDangerousBurdenDuplex.Text = this.formulary.RoadModal.FractionedDangerousBurden != null && this.formulary.RoadModal.FractionedDangerousBurden.DocOriginNumberItemsFirstPageDuplex > 0
+                this.txtDocOrigFractionedDangerousBurdenDuplex.Text = this.formulary.RoadModal?.FractionedDangerousBurden != null && this.formulary.RoadModal.FractionedDangerousBurden.DocOriginNumberItemsFirstPageDuplex > 0
                     ? this.formulary.RoadModal.FractionedDangerousBurden.DocOriginNumberItemsFirstPageDuplex.ToString()
                     : string.Empty;
 
-                this.txtDocOrigFractionedDangerousBurdenDuplex2.Text = this.formulary.RoadModal.FractionedDangerousBurden != null && this.formulary.RoadModal.FractionedDangerousBurden.DocOriginNumberItemsSecondPageDuplex > 0
+                this.txtDocOrigFractionedDangerousBurdenDuplex2.Text = this.formulary.RoadModal?.FractionedDangerousBurden != null && this.formulary.RoadModal.FractionedDangerousBurden.DocOriginNumberItemsSecondPageDuplex > 0
                     ? this.formulary.RoadModal.FractionedDangerousBurden.DocOriginNumberItemsSecondPageDuplex.ToString()
                     : string.Empty;
 
-                this.txtFractionedDangerousProductsDuplex.Text = this.formulary.RoadModal.FractionedDangerousBurden != null && this.formulary.RoadModal.FractionedDangerousBurden.DangerousProductsNumberItemsFirstPageDuplex > 0
+                this.txtFractionedDangerousProductsDuplex.Text = this.formulary.RoadModal?.FractionedDangerousBurden != null && this.formulary.RoadModal.FractionedDangerousBurden.DangerousProductsNumberItemsFirstPageDuplex > 0
                     ? this.formulary.RoadModal.FractionedDangerousBurden.DangerousProductsNumberItemsFirstPageDuplex.ToString()
                     : string.Empty;
 
-                this.txtFractionedDangerousProductsDuplex2.Text = this.formulary.RoadModal.FractionedDangerousBurden != null && this.formulary.RoadModal.FractionedDangerousBurden.DangerousProductsNumberItemsSecondPageDuplex > 0
+                this.txtFractionedDangerousProductsDuplex2.Text = this.formulary.RoadModal?.FractionedDangerousBurden != null && this.formulary.RoadModal.FractionedDangerousBurden.DangerousProductsNumberItemsSecondPageDuplex > 0
                     ? this.formulary.RoadModal.FractionedDangerousBurden.DangerousProductsNumberItemsSecondPageDuplex.ToString()
                     : string.Empty;
 
                 // New-vehicle templates carry a new-vehicles count per page in addition to the
                 // document-origin counts.
-                this.txtNewVehiclesClosed.Text = this.formulary.RoadModal.NewVehiclesClosed != null
+                this.txtNewVehiclesClosed.Text = this.formulary.RoadModal?.NewVehiclesClosed != null
                     ? this.formulary.RoadModal.NewVehiclesClosed.FileNameFirstPage
                     : string.Empty;
 
-                this.txtNewVehiclesClosed2.Text = this.formulary.RoadModal.NewVehiclesClosed != null
+                this.txtNewVehiclesClosed2.Text = this.formulary.RoadModal?.NewVehiclesClosed != null
                     ? this.formulary.RoadModal.NewVehiclesClosed.FileNameSecondPage
                     : string.Empty;
 
-                this.txtDocOrigNewVehiclesClosed.Value = this.formulary.RoadModal.NewVehiclesClosed != null
+                this.txtDocOrigNewVehiclesClosed.Value = this.formulary.RoadModal?.NewVehiclesClosed != null
                     ? this.formulary.RoadModal.NewVehiclesClosed.DocOriginNumberItemsFirstPage
                     : 0;
 
-                this.txtDocOrigNewVehiclesClosed2.Value = this.formulary.RoadModal.NewVehiclesClosed != null
+                this.txtDocOrigNewVehiclesClosed2.Value = this.formulary.RoadModal?.NewVehiclesClosed != null
                     ? this.formulary.RoadModal.NewVehiclesClosed.DocOriginNumberItemsSecondPage
                     : 0;
 
-                this.txtNumberNewVehiclesClosed.Value = this.formulary.RoadModal.NewVehiclesClosed != null
+                this.txtNumberNewVehiclesClosed.Value = this.formulary.RoadModal?.NewVehiclesClosed != null
                     ? this.formulary.RoadModal.NewVehiclesClosed.NewVehiclesNumberItemsFirstPage
                     : 0;
 
-                this.txtNumberNewVehiclesClosed2.Value = this.formulary.RoadModal.NewVehiclesClosed != null
+                this.txtNumberNewVehiclesClosed2.Value = this.formulary.RoadModal?.NewVehiclesClosed != null
                     ? this.formulary.RoadModal.NewVehiclesClosed.NewVehiclesNumberItemsSecondPage
                     : 0;
 
-                this.txtDocOrigNewVehiclesClosedDuplex.Text = this.formulary.RoadModal.NewVehiclesClosed != null && this.formulary.RoadModal.NewVehiclesClosed.DocOriginNumberItemsFirstPageDuplex > 0
+                this.txtDocOrigNewVehiclesClosedDuplex.Text = this.formulary.RoadModal?.NewVehiclesClosed != null && this.formulary.RoadModal.NewVehiclesClosed.DocOriginNumberItemsFirstPageDuplex > 0
                     ? this.formulary.RoadModal.NewVehiclesClosed.DocOriginNumberItemsFirstPageDuplex.ToString()
                     : string.Empty;
 
-                this.txtDocOrigNewVehiclesClosedDuplex2.Text = this.formulary.RoadModal.NewVehiclesClosed != null && this.formulary.RoadModal.NewVehiclesClosed.DocOriginNumberItemsSecondPageDuplex > 0
+                this.txtDocOrigNewVehiclesClosedDuplex2.Text = this.formulary.RoadModal?.NewVehiclesClosed != null && this.formulary.RoadModal.NewVehiclesClosed.DocOriginNumberItemsSecondPageDuplex > 0
                     ? this.formulary.RoadModal.NewVehiclesClosed.DocOriginNumberItemsSecondPageDuplex.ToString()
                     : string.Empty;
 
-                this.txtNumberNewVehiclesClosedDuplex.Text = this.formulary.RoadModal.NewVehiclesClosed != null && this.formulary.RoadModal.NewVehiclesClosed.NewVehiclesNumberItemsFirstPageDuplex > 0
+                this.txtNumberNewVehiclesClosedDuplex.Text = this.formulary.RoadModal?.NewVehiclesClosed != null && this.formulary.RoadModal.NewVehiclesClosed.NewVehiclesNumberItemsFirstPageDuplex > 0
                     ? this.formulary.RoadModal.NewVehiclesClosed.NewVehiclesNumberItemsFirstPageDuplex.ToString()
                     : string.Empty;
 
-                this.txtNumberNewVehiclesClosedDuplex2.Text = this.formulary.RoadModal.NewVehiclesClosed != null && this.formulary.RoadModal.NewVehiclesClosed.NewVehiclesNumberItemsSecondPageDuplex > 0
+                this.txtNumberNewVehiclesClosedDuplex2.Text = this.formulary.RoadModal?.NewVehiclesClosed != null && this.formulary.RoadModal.NewVehiclesClosed.NewVehiclesNumberItemsSecondPageDuplex > 0
                     ? this.formulary.RoadModal.NewVehiclesClosed.NewVehiclesNumberItemsSecondPageDuplex.ToString()
                     : string.Empty;
 
                 // The fractioned new-vehicles block mirrors the closed new-vehicles block.
-                this.txtNewVehiclesFractioned.Text = this.formulary.RoadModal.NewVehiclesFractioned != null
+                this.txtNewVehiclesFractioned.Text = this.formulary.RoadModal?.NewVehiclesFractioned != null
                     ? this.formulary.RoadModal.NewVehiclesFractioned.FileNameFirstPage
                     : string.Empty;
 
-                this.txtNewVehiclesFractioned2.Text = this.formulary.RoadModal.NewVehiclesFractioned != null
+                this.txtNewVehiclesFractioned2.Text = this.formulary.RoadModal?.NewVehiclesFractioned != null
                     ? this.formulary.RoadModal.NewVehiclesFractioned.FileNameSecondPage
                     : string.Empty;
 
-                this.txtDocOrigNewVehiclesFractioned.Value = this.formulary.RoadModal.NewVehiclesFractioned != null
+                this.txtDocOrigNewVehiclesFractioned.Value = this.formulary.RoadModal?.NewVehiclesFractioned != null
                     ? this.formulary.RoadModal.NewVehiclesFractioned.DocOriginNumberItemsFirstPage
                     : 0;
 
-                this.txtDocOrigNewVehiclesFractioned2.Value = this.formulary.RoadModal.NewVehiclesFractioned != null
+                this.txtDocOrigNewVehiclesFractioned2.Value = this.formulary.RoadModal?.NewVehiclesFractioned != null
                     ? this.formulary.RoadModal.NewVehiclesFractioned.DocOriginNumberItemsSecondPage
                     : 0;
 
-                this.txtNumberNewVehiclesFractioned.Value = this.formulary.RoadModal.NewVehiclesFractioned != null
+                this.txtNumberNewVehiclesFractioned.Value = this.formulary.RoadModal?.NewVehiclesFractioned != null
                     ? this.formulary.RoadModal.NewVehiclesFractioned.NewVehiclesNumberItemsFirstPage
                     : 0;
 
-                this.txtNumberNewVehiclesFractioned2.Value = this.formulary.RoadModal.NewVehiclesFractioned != null
+                this.txtNumberNewVehiclesFractioned2.Value = this.formulary.RoadModal?.NewVehiclesFractioned != null
                     ? this.formulary.RoadModal.NewVehiclesFractioned.NewVehiclesNumberItemsSecondPage
                     : 0;
 
-                this.txtDocOrigNewVehiclesFractionedDuplex.Text = this.formulary.RoadModal.NewVehiclesFractioned != null && this.formulary.RoadModal.NewVehiclesFractioned.DocOriginNumberItemsFirstPageDuplex > 0
+                this.txtDocOrigNewVehiclesFractionedDuplex.Text = this.formulary.RoadModal?.NewVehiclesFractioned != null && this.formulary.RoadModal.NewVehiclesFractioned.DocOriginNumberItemsFirstPageDuplex > 0
                     ? this.formulary.RoadModal.NewVehiclesFractioned.DocOriginNumberItemsFirstPageDuplex.ToString()
                     : string.Empty;
 
-                this.txtDocOrigNewVehiclesFractionedDuplex2.Text = this.formulary.RoadModal.NewVehiclesFractioned != null && this.formulary.RoadModal.NewVehiclesFractioned.DocOriginNumberItemsSecondPageDuplex > 0
+                this.txtDocOrigNewVehiclesFractionedDuplex2.Text = this.formulary.RoadModal?.NewVehiclesFractioned != null && this.formulary.RoadModal.NewVehiclesFractioned.DocOriginNumberItemsSecondPageDuplex > 0
                     ? this.formulary.RoadModal.NewVehiclesFractioned.DocOriginNumberItemsSecondPageDuplex.ToString()
                     : string.Empty;
 
-                this.txtNumberNewVehiclesFractionedDuplex.Text = this.formulary.RoadModal.NewVehiclesFractioned != null && this.formulary.RoadModal.NewVehiclesFractioned.NewVehiclesNumberItemsFirstPageDuplex > 0
+                this.txtNumberNewVehiclesFractionedDuplex.Text = this.formulary.RoadModal?.NewVehiclesFractioned != null && this.formulary.RoadModal.NewVehiclesFractioned.NewVehiclesNumberItemsFirstPageDuplex > 0
                     ? this.formulary.RoadModal.NewVehiclesFractioned.NewVehiclesNumberItemsFirstPageDuplex.ToString()
                     : string.Empty;
 
-                this.txtNumberNewVehiclesFractionedDuplex2.Text = this.formulary.RoadModal.NewVehiclesFractioned != null && this.formulary.RoadModal.NewVehiclesFractioned.NewVehiclesNumberItemsSecondPageDuplex > 0
+                this.txtNumberNewVehiclesFractionedDuplex2.Text = this.formulary.RoadModal?.NewVehiclesFractioned != null && this.formulary.RoadModal.NewVehiclesFractioned.NewVehiclesNumberItemsSecondPageDuplex > 0
                     ? this.formulary.RoadModal.NewVehiclesFractioned.NewVehiclesNumberItemsSecondPageDuplex.ToString()
                     : string.Empty;
 
@@ -462,48 +461,48 @@ namespace JalvaTec.Connector.Settings.Controls.CTeFormulary
                     ? this.formulary.PlaneRoadModal.DocOriginNumberItemsSecondPageDuplex.ToString()
                     : string.Empty;
 
-                // The dangerous-goods part is reached through PlaneRoadModal without checking
-                // PlaneRoadModal itself.
-                this.txtDangerousPlaneFormulary.Text = this.formulary.PlaneRoadModal.DangerousBurden != null
+                // The dangerous-goods part is checked through PlaneRoadModal?., so a null
+                // PlaneRoadModal leaves it blank as well.
+                this.txtDangerousPlaneFormulary.Text = this.formulary.PlaneRoadModal?.DangerousBurden != null
                     ? this.formulary.PlaneRoadModal.DangerousBurden.FileNameFirstPage
                     : string.Empty;
 
-                this.txtDangerousPlaneFormulary2.Text = this.formulary.PlaneRoadModal.DangerousBurden != null
+                this.txtDangerousPlaneFormulary2.Text = this.formulary.PlaneRoadModal?.DangerousBurden != null
                     ? this.formulary.PlaneRoadModal.DangerousBurden.FileNameSecondPage
                     : string.Empty;
 
-                this.txtDocOrigDangerousPlane.Value = this.formulary.PlaneRoadModal.DangerousBurden != null
+                this.txtDocOrigDangerousPlane.Value = this.formulary.PlaneRoadModal?.DangerousBurden != null
                     ? this.formulary.PlaneRoadModal.DangerousBurden.DocOriginNumberItemsFirstPage
                     : 0;
 
-                this.txtDocOrigDangerousPlane2.Value = this.formulary.PlaneRoadModal.DangerousBurden != null
+                this.txtDocOrigDangerousPlane2.Value = this.formulary.PlaneRoadModal?.DangerousBurden != null
                     ? this.formulary.PlaneRoadModal.DangerousBurden.DocOriginNumberItemsSecondPage
                     : 0;
 
                 // These duplex document-origin counts use numeric editors and fall back to 0.
-                this.txtDocOrigDangerousPlaneDuplex.Value = this.formulary.PlaneRoadModal.DangerousBurden != null
+                this.txtDocOrigDangerousPlaneDuplex.Value = this.formulary.PlaneRoadModal?.DangerousBurden != null
                     ? this.formulary.PlaneRoadModal.DangerousBurden.DocOriginNumberItemsFirstPageDuplex
                     : 0;
 
-                this.txtDocOrigDangerousPlaneDuplex2.Value = this.formulary.PlaneRoadModal.DangerousBurden != null
+                this.txtDocOrigDangerousPlaneDuplex2.Value = this.formulary.PlaneRoadModal?.DangerousBurden != null
                     ? this.formulary.PlaneRoadModal.DangerousBurden.DocOriginNumberItemsSecondPageDuplex
                     : 0;
 
                 // Dangerous-products counts for air are text boxes that fall back to "0" rather
                 // than blank. This matches the new-vehicles counts of RoadModal300.
-                this.txtDangerousDocDangerousPlane.Text = this.formulary.PlaneRoadModal.DangerousBurden != null && this.formulary.PlaneRoadModal.DangerousBurden.DangerousProductsNumberItemsFirstPage > 0
+                this.txtDangerousDocDangerousPlane.Text = this.formulary.PlaneRoadModal?.DangerousBurden != null && this.formulary.PlaneRoadModal.DangerousBurden.DangerousProductsNumberItemsFirstPage > 0
                     ? this.formulary.PlaneRoadModal.DangerousBurden.DangerousProductsNumberItemsFirstPage.ToString()
                     : "0";
 
-                this.txtDangerousDocDangerousPlane2.Text = this.formulary.PlaneRoadModal.DangerousBurden != null && this.formulary.PlaneRoadModal.DangerousBurden.DangerousProductsNumberItemsSecondPage > 0
+                this.txtDangerousDocDangerousPlane2.Text = this.formulary.PlaneRoadModal?.DangerousBurden != null && this.formulary.PlaneRoadModal.DangerousBurden.DangerousProductsNumberItemsSecondPage > 0
                     ? this.formulary.PlaneRoadModal.DangerousBurden.DangerousProductsNumberItemsSecondPage.ToString()
                     : "0";
 
-                this.txtDangerousDocDangerousPlaneDuplex.Text = this.formulary.PlaneRoadModal.DangerousBurden != null && this.formulary.PlaneRoadModal.DangerousBurden.DangerousProductsNumberItemsFirstPageDuplex > 0
+                this.txtDangerousDocDangerousPlaneDuplex.Text = this.formulary.PlaneRoadModal?.DangerousBurden != null && this.formulary.PlaneRoadModal.DangerousBurden.DangerousProductsNumberItemsFirstPageDuplex > 0
                     ? this.formulary.PlaneRoadModal.DangerousBurden.DangerousProductsNumberItemsFirstPageDuplex.ToString()
                     : "0";
 
-                this.txtDangerousDocDangerousPlaneDuplex2.Text = this.formulary.PlaneRoadModal.DangerousBurden != null && this.formulary.PlaneRoadModal.DangerousBurden.DangerousProductsNumberItemsSecondPageDuplex > 0
+                this.txtDangerousDocDangerousPlaneDuplex2.Text = this.formulary.PlaneRoadModal?.DangerousBurden != null && this.formulary.PlaneRoadModal.DangerousBurden.DangerousProductsNumberItemsSecondPageDuplex > 0
                     ? this.formulary.PlaneRoadModal.DangerousBurden.DangerousProductsNumberItemsSecondPageDuplex.ToString()
                     : "0";
 
@@ -655,8 +654,7 @@ namespace JalvaTec.Connector.Settings.Controls.CTeFormulary
                 #endregion
 
                 // The flag is lowered only after every control has been assigned. If any
-                // assignment above throws, for example through a null RoadModal, this line is
-                // never reached.
+                // assignment above throws, this line is never reached.
                 setting = false;
 
                 // DoOperation runs once, after the whole fill, with the flag already lowered.
