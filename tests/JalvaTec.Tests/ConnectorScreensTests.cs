@@ -999,6 +999,31 @@ namespace JalvaTec.Tests
             }
         }
 
+        // G19: on the synchronizer, output documents chosen after the received events of input documents show their
+        // processing result (the output documents' own columns).
+        [Fact]
+        public void Synchronizer_OutputDocumentsChosenAfterInputEvents_ShowTheirProcessingResult()
+        {
+            using (var main = OpenScreen("synchronizer.dataentry"))
+            using (var window = new Form())
+            {
+                // the screen on a window shown, as the user sees it
+                var screen = Screen(main);
+                window.Controls.Add(screen);
+                window.Show();
+                Field<RadioButton>(screen, "rbInputDocuments").Checked = true;
+                Field<ComboBox>(screen, "cmbDocType").SelectedItem = "Eventos Recebidos";
+                Field<RadioButton>(screen, "rbOutputDocuments").Checked = true;
+
+                // an output document as its processing leaves it
+                Call(screen, "FillOutputDocumentsProcessGrid", new System.Collections.Generic.List<JalvaTec.eForms.Services.Business.Cold.ColdSyncOutputDocumentsVO> {
+                    new JalvaTec.eForms.Services.Business.Cold.ColdSyncOutputDocumentsVO { LogDocId = 7, DocumentKey = "35000000000000000000550010000000071000000070",
+                        JobType = JalvaTec.eForms.VO.Job.TorrelioJobType.NFe, SyncResult = JalvaTec.Services.Business.Cold.ColdSyncResult.AdjustProcessCreated } });
+
+                Assert.Equal("NFe35000000000000000000550010000000071000000070", Listed(screen, "gridDocuments").Single()[1]);
+            }
+        }
+
         /// <summary>A new CT-e 2.0 job, stored, reading a file input and sending to a CT-e connection and to the output given.</summary>
         private static JalvaTec.Services.Business.TorrelioJob.TorrelioCteJobVO NewCTeJob(string name, JalvaTec.eForms.VO.Connection.OutputConnection.OutputConnectionVO output)
         {

@@ -206,6 +206,7 @@ namespace JalvaTec.Connector.Settings.Controls.Document {
             this._filter.JobIdList = _selectedJobs;
             this._filter.JobType = this.cmbJobType.Text;
             this._filter.StatusToSearch.Clear();
+            this._filter.SyncType = ColdSyncType.AuthorizedAndCancelledDocuments;
             if (rbInputDocuments.Checked) {
                 this._filter.JobType = "Job Entry";
                 switch (this.cmbDocType.Text) {
