@@ -1072,5 +1072,30 @@ namespace JalvaTec.Tests
 
             Assert.Equal(0L, Convert.ToInt64(eMonitorSite.Scalar("SELECT COUNT(*) FROM TBNDDJOB WHERE JOBNAME = '" + name + "'")));
         }
+
+        // G19: on the synchronizer, a search of output documents for a job whose Cold keeps nullified documents, then a
+        // search for another job, looks for the nullified documents of that other job's search only.
+        [Fact]
+        public void Synchronizer_SearchForAnotherJob_LooksForNoNullifiedDocumentsOfTheJobBefore()
+        {
+            var name = Unique("synull");
+            var cold = new ColdConnectionVO { name = name, databaseConnection = "Server=127.0.0.1;Port=3306;Database=cold;Uid=backend;Pwd=backend;SslMode=Disabled",
+                providerKind = DBProviders.MySql, tablename = "tb_" + name, webServiceAddress = "", compiled = 1, formid = -1, StoreNullifyDocs = true,
+                metadataFile = JalvaTec.Services.Business.Cold.ColdMetadataConstants.DacteMetadata };
+            cold.id = ((IOutputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.OutputConnection)).InsertColdConnection(cold);
+            var jobs = new[] { NewCTeJob(name + "a", cold), NewCTeJob(name + "b", NewFileOutput(name + "b")) };
+            using (var main = OpenScreen("synchronizer.dataentry"))
+            {
+                var screen = Screen(main);
+                foreach (var job in jobs)
+                {
+                    // the job as the job selection dialog leaves it, then the search (its report answered)
+                    screen.GetType().GetField("_selectedJobs", Private).SetValue(screen, new System.Collections.Generic.List<int> { (int)job.id });
+                    Call(screen, "DoOperation");
+                    ConsoleScreen.Answering(() => Click(screen, "btnSearch_Click"));
+                }
+                Assert.Empty(Field<JalvaTec.eForms.Services.Business.Cold.ColdSyncFilter>(screen, "_filter").NulllifyJobIdList);
+            }
+        }
     }
 }

@@ -315,6 +315,7 @@ namespace JalvaTec.Connector.Settings.Controls.Document {
         }
 
         private void GetJobsStoreNullifyDocs() {
+            this._filter.NulllifyJobIdList.Clear();
             foreach (var jobId in this._filter.JobIdList) {
                 var job = GetJobFromCache(jobId);
                 if (job.TORRELIOLinkComponent is TORRELIOLinkGroupVO) {
