@@ -999,6 +999,32 @@ namespace JalvaTec.Tests
             }
         }
 
+        // G4: the Cold selection opens with Select off, so it cannot close with OK before a connection is chosen; once
+        // the user chooses a compiled Cold connection, Select gives that connection.
+        [Fact]
+        public void ColdSelection_OpensWithSelectOff_UntilAConnectionIsChosen()
+        {
+            var name = Unique("selcold");
+            ((IOutputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.OutputConnection)).InsertColdConnection(new ColdConnectionVO { name = name,
+                databaseConnection = "Server=127.0.0.1;Port=3306;Database=cold;Uid=backend;Pwd=backend;SslMode=Disabled", providerKind = DBProviders.MySql, tablename = "tb_" + name,
+                webServiceAddress = "", compiled = 1, formid = -1, metadataFile = JalvaTec.Services.Business.Cold.ColdMetadataConstants.DanfeMetadata });
+            using (var selection = new ColdSelectionDialog())
+            {
+                // the dialog as it opens, no row chosen (the grid stand-in, unlike the control suite's grid, selects its
+                // first row once shown)
+                Assert.False(Field<UltraButton>(selection, "btnSelect").Enabled);
+                Assert.Null(selection.Cold);
+                WhenOpens<ColdSelectionDialog>(dialog =>
+                {
+                    SelectRow(dialog, "coldGrid", name);
+                    Field<UltraButton>(dialog, "btnSelect").PerformClick();
+                });
+                Assert.Equal(DialogResult.OK, selection.ShowDialog());
+                Worked();
+                Assert.Equal(name, selection.Cold.name);
+            }
+        }
+
         // G19: on the synchronizer, output documents chosen after the received events of input documents show their
         // processing result (the output documents' own columns).
         [Fact]

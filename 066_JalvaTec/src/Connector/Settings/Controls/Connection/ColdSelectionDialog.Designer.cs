@@ -145,6 +145,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
             // btnSelect
             // 
             this.btnSelect.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.btnSelect.Enabled = false;
             this.btnSelect.Location = new System.Drawing.Point(520, 325);
             this.btnSelect.Name = "btnSelect";
             this.btnSelect.Size = new System.Drawing.Size(75, 23);
