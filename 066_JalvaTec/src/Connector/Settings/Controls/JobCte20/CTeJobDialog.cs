@@ -960,10 +960,13 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                     }
 
                     dtAuxAutomaticFields.AcceptChanges();
-                    // This replaces the field with a new table, but the grid stays bound to the
-                    // previous tbAutomaticFields set in FillTabControlAutomaticFields. The loaded
-                    // rows are not shown unless the binding is refreshed elsewhere.
-                    tbAutomaticFields = dtAuxAutomaticFields;
+                    // The loaded rows are copied into tbAutomaticFields, in place of the rows it
+                    // held: the grid is bound to that table, and SaveForm rebuilds the list from
+                    // the grid's rows.
+                    tbAutomaticFields.Rows.Clear();
+                    foreach (DataRow drAutomaticField in dtAuxAutomaticFields.Rows)
+                        tbAutomaticFields.Rows.Add(drAutomaticField.ItemArray);
+                    tbAutomaticFields.AcceptChanges();
                     #endregion
                 }
             }
