@@ -140,7 +140,7 @@ namespace JalvaTec.Connector.Settings.Controls.MDFeFormulary
                     // Print jobs are refreshed only with remote printing on.
                     if (GeneralSettings.Instance.RemotePrintConfig.UseRemotePrint)
                     {
-                        _jobService.FindTorrelioJobByCTeFormularyId(dialog.Formulary.Id).ForEach(x =>
+                        _jobService.FindTorrelioJobByMdfeFormularyId(dialog.Formulary.Id).ForEach(x =>
                         {
                             _jobService.UpdateFormulariesDocs(x);
                         });

@@ -101,7 +101,7 @@ namespace JalvaTec.Connector.Settings.Controls.MDFeFormulary
                 // Jobs are refreshed only with remote printing on; the lookup goes by the edited
                 // form's id.
                 if (Services.Util.GeneralSettings.Instance.RemotePrintConfig.UseRemotePrint)
-                    _jobService.FindTorrelioJobByCTeFormularyId(diag.Formulary.Id).ForEach(x => _jobService.UpdateFormulariesDocs(x));
+                    _jobService.FindTorrelioJobByMdfeFormularyId(diag.Formulary.Id).ForEach(x => _jobService.UpdateFormulariesDocs(x));
             }
         }
 
