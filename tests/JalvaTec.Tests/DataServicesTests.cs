@@ -740,6 +740,33 @@ namespace JalvaTec.Tests
             Assert.Equal("35240198765432000198550010000000011000000019", Register(data, "DOCORIG_CHAVE.0"));
         }
 
+        // A rail MDF-e (1.00 and 3.00): each wagon's number prints in its own INFMODAL_FERROV_VAG_NVAG register, as the wagon's series does.
+        [Theory]
+        [InlineData("1.00")]
+        [InlineData("3.00")]
+        public void MDFe_rail_print_data_writes_the_wagon_number_in_its_register(string version)
+        {
+            var xml = XDocument.Parse(Setup(new TransformToXmlEngineMDFe300(), MDFe300Txt).TransformTextToXml(TransformEngineEnum.Send));
+            XNamespace mdfe = "http://www.portalfiscal.inf.br/mdfe";
+            xml.Descendants(mdfe + "infMDFe").Single().Attribute("versao").Value = version;
+            xml.Descendants(mdfe + "ide").Single().Element(mdfe + "modal").Value = "4";
+            xml.Descendants(mdfe + "rodo").Single().ReplaceWith(new XElement(mdfe + "ferrov",
+                new XElement(mdfe + "trem", new XElement(mdfe + "xPref", "T01"), new XElement(mdfe + "xOri", "SPO"), new XElement(mdfe + "xDest", "RJO"), new XElement(mdfe + "qVag", "1")),
+                new XElement(mdfe + "vag", new XElement(mdfe + "serie", "ABC"), new XElement(mdfe + "nVag", "12345"), new XElement(mdfe + "TU", "10.000"))));
+            var proc = new XElement(mdfe + "mdfeProc", new XAttribute("versao", version), xml.Descendants(mdfe + "MDFe").Single(),
+                new XElement(mdfe + "protMDFe", new XElement(mdfe + "infProt", new XElement(mdfe + "tpAmb", "2"), new XElement(mdfe + "cStat", "100"))));
+            XmlDataService.SetLogger(log4net.LogManager.GetLogger(typeof(DataServicesTests)));
+            var parameters = new MDFeXmlDataParameters { Xml = proc.ToString(), DocumentKey = "35240112345678000195580010000000011000000010", FilePath = "mdfe.xml",
+                FormularyMDFe = new FormularyMDFe { Id = 1 } };
+            parameters.Formulary.Add(new FormularyDefault { Id = 1, NumberItems = 10, TotalPrint = 1, Path = "damdfe.frm" });
+            parameters.FormularyMDFe.RailRoadModal.FileNameFirstPage = "damdfe_ferrov.frm";
+
+            var data = XmlDataService.GetXmlDataMDFe(parameters);
+
+            Assert.Equal("ABC", Register(data, "INFMODAL_FERROV_VAG_SERIE.0"));
+            Assert.Equal("12345", Register(data, "INFMODAL_FERROV_VAG_NVAG.0"));
+        }
+
         internal static string Register(string data, string name) =>
             System.Text.RegularExpressions.Regex.Match(data, "<attribute>" + System.Text.RegularExpressions.Regex.Escape(name) + "</attribute><value>([^<]*)</value>").Groups[1].Value;
 

@@ -343,7 +343,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Mappers
             _globalAttributes["trem.qVag"] = "INFMODAL_FERROV_TREM_QVAG";
 
             _globalAttributes["vag.serie"] = "INFMODAL_FERROV_VAG_SERIE";
-            _globalAttributes["vag.nVag"] = "INFMODAL_FERROV_VAG.NVAG";
+            _globalAttributes["vag.nVag"] = "INFMODAL_FERROV_VAG_NVAG";
             _globalAttributes["vag.nSeq"] = "INFMODAL_FERROV_VAG_NSEQ";
             _globalAttributes["vag.TU"] = "INFMODAL_FERROV_VAG_TU";
 

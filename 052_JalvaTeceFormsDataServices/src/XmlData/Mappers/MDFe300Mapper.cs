@@ -312,7 +312,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Mappers
             _globalAttributes["vag.pesoR"] = "INFMODAL_FERROV_VAG_PESOR";
             _globalAttributes["vag.tpVag"] = "INFMODAL_FERROV_VAG_TPVAG";
             _globalAttributes["vag.serie"] = "INFMODAL_FERROV_VAG_SERIE";
-            _globalAttributes["vag.nVag"] = "INFMODAL_FERROV_VAG.NVAG";
+            _globalAttributes["vag.nVag"] = "INFMODAL_FERROV_VAG_NVAG";
             _globalAttributes["vag.nSeq"] = "INFMODAL_FERROV_VAG_NSEQ";
             _globalAttributes["vag.TU"] = "INFMODAL_FERROV_VAG_TU";
 
