@@ -585,6 +585,30 @@ namespace JalvaTec.Tests
             Assert.Equal("L2", Register(data, "DET_PROD_RASTRO_NLOTE.1.0"));
         }
 
+        // Two formularies print the same items: an item's additional field (obs.0) is written on both, the second time
+        // under the name the first one already cut at the dot.
+        [Theory]
+        [InlineData("4.00")]
+        [InlineData("3.10")]
+        [InlineData("2.00")]
+        public void NFe_item_additional_field_prints_on_every_formulary(string version)
+        {
+            var xml = XDocument.Parse(Engine(NFe400Txt).TransformTextToXml(TransformEngineEnum.Send));
+            XNamespace nfe = "http://www.portalfiscal.inf.br/nfe";
+            xml.Descendants(nfe + "infNFe").Single().Attribute("versao").Value = version;
+            var proc = new XElement(nfe + "nfeProc", new XAttribute("versao", version), xml.Descendants(nfe + "NFe").Single(),
+                new XElement(nfe + "protNFe", new XAttribute("versao", version), new XElement(nfe + "infProt", new XElement(nfe + "tpAmb", "2"), new XElement(nfe + "cStat", "100"))));
+            XmlDataService.SetLogger(log4net.LogManager.GetLogger(typeof(DataServicesTests)));
+            var parameters = new NFeXmlDataParameters { Xml = proc.ToString(), DocumentKey = "35240112345678000195550010000000011000000019", FilePath = "nota.xml",
+                AddDataXml = "<dadosAdic><obs.0>LOTE 7</obs.0></dadosAdic>" };
+            parameters.Formulary.Add(new FormularyDefault { Id = 1, NumberItems = 10, TotalPrint = 1, IsDanfe = true, Path = "danfe.frm" });
+            parameters.Formulary.Add(new FormularyDefault { Id = 2, NumberItems = 10, TotalPrint = 1, Path = "romaneio.frm" });
+
+            var data = XmlDataService.GetXmlDataNFe(parameters);
+
+            Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(data, "<attribute>DADOSADIC_obs.0</attribute><value>LOTE 7</value>").Count);
+        }
+
         [Fact]
         public void CTe400_print_data_is_built_from_the_authorised_xml()
         {

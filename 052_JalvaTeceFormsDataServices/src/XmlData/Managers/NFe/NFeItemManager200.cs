@@ -444,8 +444,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.NFe
                     {
                         var indexOfPoint = field.Name.IndexOf(".");
                         // Keeps only the part of the name before the first dot. The change is
-                        // written back to the field, so the shortened name stays on the object.
-                        field.Name = field.Name.Substring(0, indexOfPoint);
+                        // written back to the field, so the shortened name stays on the object
+                        // and a later pass (the next formulary) finds no dot and leaves it.
+                        if (indexOfPoint > -1)
+                            field.Name = field.Name.Substring(0, indexOfPoint);
                         GetRegisterValue(sb, field.Name, field.Value, i - startIndex);
                     }
 

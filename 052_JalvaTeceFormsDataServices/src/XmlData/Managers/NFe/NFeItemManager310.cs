@@ -495,9 +495,11 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.NFe
                 foreach (ValueObjects.Fields.AdditionalField fields in item.Additionals)
                 {
                     // Only the part of the name before the first dot is printed. Name is changed
-                    // in place on the stored object.
+                    // in place on the stored object, so a second pass over the same item (the
+                    // next formulary) finds no dot and leaves it as it is.
                     int pos = fields.Name.IndexOf(".");
-                    fields.Name = fields.Name.Substring(0, pos);
+                    if (pos > -1)
+                        fields.Name = fields.Name.Substring(0, pos);
                     GetRegisterValue(sb, fields.Name, fields.Value, (i - startIndex));                    
                 }
                 foreach (NFeDynamicField310VO fields in item.Item.prod.dynamicField)

@@ -815,9 +815,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.NFe
                     {
                         var index2 = extraField.Name.IndexOf(".");
                         // Additional field names are cut at the first "." before writing; a name
-                        // without "." makes Substring throw, and a second page pass finds the name
-                        // already cut.
-                        extraField.Name = extraField.Name.Substring(0, index2);
+                        // without "." is left as it is, as a second pass over the same item (the
+                        // next formulary) finds it already cut.
+                        if (index2 > -1)
+                            extraField.Name = extraField.Name.Substring(0, index2);
                         GetRegisterValue(sb, extraField.Name, extraField.Value, i - startIndex);
                     }
                     foreach (NFeDynamicField400VO registerValue in fullItem.Item.prod.dynamicField)
