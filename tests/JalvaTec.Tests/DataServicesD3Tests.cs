@@ -128,10 +128,12 @@ namespace JalvaTec.Tests
             Assert.Equal(Lines(txt), Lines(back).Where(l => !l.StartsWith("40000")));
         }
 
+        // The referenced document (infDocRef) prints as the first original document.
         [Fact]
         public void CTeOS_print_data_is_built_from_the_authorised_xml()
         {
             var xml = XDocument.Parse(Setup(new TransformToXmlEngineCTeOS400(), CTeOS400Txt).TransformTextToXml(TransformEngineEnum.NFeEnvAssinar));
+            xml.Descendants(Cte + "infServico").Single().AddAfterSelf(new XElement(Cte + "infDocRef", new XElement(Cte + "nDoc", "777"), new XElement(Cte + "serie", "1"), new XElement(Cte + "dEmi", "2024-01-10")));
 
             XmlDataService.SetLogger(log4net.LogManager.GetLogger(typeof(DataServicesD3Tests)));
             var parameters = new CTeOSXmlDataParameters
@@ -143,6 +145,7 @@ namespace JalvaTec.Tests
             };
             parameters.Formulary.Add(new FormularyDefault { Id = 1, NumberItems = 10, TotalPrint = 1, Path = "dacteos.frm" });
             parameters.FormularyCTeOS.RoadModal.FileNameFirstPage = "dacteos_rodo.frm";
+            parameters.FormularyCTeOS.RoadModal.DocOriginNumberItemsFirstPage = 10;
 
             var data = XmlDataService.GetXmlDataCTeOS(parameters);
 
@@ -150,6 +153,7 @@ namespace JalvaTec.Tests
             Assert.Equal("TOMADOR TESTE SA", Register(data, "TOMADOR_XNOME"));
             Assert.Equal("TRANSPORTE DE PESSOAS", Register(data, "INFCTENORM_INFSERVICO_XDESCSERV"));
             Assert.Equal("123456789012", Register(data, "INFCTENORM_INFMODAL_RODOOS_TAF"));
+            Assert.Equal("777", Register(data, "DOCORIG_NDOC.0"));
         }
 
         [Theory]
@@ -174,6 +178,7 @@ namespace JalvaTec.Tests
             parameters.Formulary.Add(new FormularyDefault { Id = 1, NumberItems = 10, TotalPrint = 1, Path = "dacte.frm" });
             parameters.FormularyCTe.RoadModal.FileNameFirstPage = "dacte_rodo.frm";
             parameters.FormularyCTe.RoadModal300.Burden.FileNameFirstPage = "dacte_carga.frm";
+            parameters.FormularyCTe.RoadModal300.Burden.DocOriginNumberItemsFirstPage = 10;
 
             var data = XmlDataService.GetXmlDataCTe(parameters);
 
@@ -190,6 +195,7 @@ namespace JalvaTec.Tests
                 Assert.Equal("RIO DE JANEIRO RJ", Register(data, "IDE_DESTINO"));
                 Assert.Equal("REMETENTE TESTE SA", Register(data, "REM_XNOME"));
                 Assert.Equal("12345678", Register(data, "INFCTENORM_INFMODAL_RODO_RNTRC"));
+                Assert.Equal("35240198765432000198550010000000011000000019", Register(data, "DOCORIGELE_CHAVE.0"));
             }
         }
     }

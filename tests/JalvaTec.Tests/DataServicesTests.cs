@@ -629,6 +629,7 @@ namespace JalvaTec.Tests
             parameters.Formulary.Add(new FormularyDefault { Id = 1, NumberItems = 10, TotalPrint = 1, Path = "dacte.frm" });
             parameters.FormularyCTe.RoadModal.FileNameFirstPage = "dacte_rodo.frm";
             parameters.FormularyCTe.RoadModal300.Burden.FileNameFirstPage = "dacte_carga.frm";
+            parameters.FormularyCTe.RoadModal300.Burden.DocOriginNumberItemsFirstPage = 10;
 
             var data = XmlDataService.GetXmlDataCTe(parameters);
 
@@ -636,6 +637,8 @@ namespace JalvaTec.Tests
             Assert.Equal("SAO PAULO SP", Register(data, "IDE_ORIGEM"));
             Assert.Equal("98.765.432/0001-98", Register(data, "REM_CPFCNPJ"));
             Assert.Equal("FRETE PESO", Register(data, "VPREST_COMP_XNOME.0"));
+            // The sender's NF-e (infNFe) prints as the first original document.
+            Assert.Equal("35240198765432000198550010000000011000000019", Register(data, "DOCORIGELE_CHAVE.0"));
         }
 
         // The authorised CT-e 4.00 of CTe400Txt, with an observation (compl/xObs) when one is given.

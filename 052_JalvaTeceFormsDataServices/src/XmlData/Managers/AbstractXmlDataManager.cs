@@ -57,8 +57,9 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers
 
         /// <summary>
         /// Fills obj (of type) from element: string fields from the child element of the same name
-        /// (or the attribute, for XmlAttribute fields), object fields from the child group, repeated
-        /// groups (ArrayList) from every child of that name.
+        /// (or the attribute, for XmlAttribute fields), object fields from the child group (or from
+        /// element itself when it bears the field's name), repeated groups (ArrayList) from every
+        /// child of that name.
         /// </summary>
         protected void ProcessType(Type type, string name, object obj, XElement element)
         {
@@ -111,7 +112,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers
                 }
                 else if (field.FieldType.IsClass)
                 {
-                    var child = Children(element, elementName).FirstOrDefault();
+                    // An item wrapper (CTeOriginalDocument400VO.infNFe) is given the item element
+                    // itself, which bears the field's name and has no child of that name.
+                    var child = Children(element, elementName).FirstOrDefault()
+                        ?? (element.Name.LocalName == elementName ? element : null);
                     if (child == null)
                         continue;
 
