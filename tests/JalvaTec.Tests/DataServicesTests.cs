@@ -11,6 +11,7 @@ using JalvaTec.eForms.DataServices.Extensions;
 using JalvaTec.eForms.DataServices.Extensions.Helper;
 using JalvaTec.eForms.DataServices.XmlData;
 using JalvaTec.eForms.DataServices.XmlData.Parameters;
+using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields;
 using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Formularies;
 using Xunit;
 
@@ -607,6 +608,39 @@ namespace JalvaTec.Tests
             var data = XmlDataService.GetXmlDataNFe(parameters);
 
             Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(data, "<attribute>DADOSADIC_obs.0</attribute><value>LOTE 7</value>").Count);
+        }
+
+        // A medicine's lot text (infAdProd) broken over rows by a DET_INFADPROD rule, with xProd and infAdProd clearable and the
+        // first medical line ignored or a medical summary line: the next product is merged into the first continuation row
+        // instead of a row of its own.
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void NFe400_lot_text_rows_take_the_next_product(bool summaryLine)
+        {
+            var xml = XDocument.Parse(Engine(NFe400Txt).TransformTextToXml(TransformEngineEnum.Send));
+            XNamespace nfe = "http://www.portalfiscal.inf.br/nfe";
+            var det = xml.Descendants(nfe + "det").Single();
+            var next = new XElement(det);
+            next.Attribute("nItem").Value = "2";
+            next.Descendants(nfe + "xProd").Single().Value = "PRODUTO DOIS";
+            det.AddAfterSelf(next);
+            det.Element(nfe + "prod").Add(new XElement(nfe + "rastro", new XElement(nfe + "nLote", "L1"), new XElement(nfe + "qLote", "1.000"),
+                new XElement(nfe + "dFab", "2024-01-01"), new XElement(nfe + "dVal", "2025-01-01")));
+            var proc = new XElement(nfe + "nfeProc", new XAttribute("versao", "4.00"), xml.Descendants(nfe + "NFe").Single(),
+                new XElement(nfe + "protNFe", new XAttribute("versao", "4.00"), new XElement(nfe + "infProt", new XElement(nfe + "tpAmb", "2"), new XElement(nfe + "cStat", "100"))));
+            XmlDataService.SetLogger(log4net.LogManager.GetLogger(typeof(DataServicesTests)));
+            var parameters = new NFeXmlDataParameters { Xml = proc.ToString(), DocumentKey = "35240112345678000195550010000000011000000019", FilePath = "nota.xml",
+                AddRastroToInfAdProd = true, IgnoreFirstMedicalLine = !summaryLine, UseMedicalSummaryLine = summaryLine, ClearableFields = new ClearableFields(), DynamicField = new DynamicFields() };
+            parameters.ClearableFields.ClearableFieldsCollection.Add(new ClearableField("prod.xProd"));
+            parameters.ClearableFields.ClearableFieldsCollection.Add(new ClearableField("infAdProd"));
+            parameters.DynamicField.Fields.Add(new BreakField { FieldPDF = "DET_INFADPROD", CharacterAmount = 30 });
+            parameters.Formulary.Add(new FormularyDefault { Id = 1, NumberItems = 10, TotalPrint = 1, IsDanfe = true, Path = "danfe.frm" });
+
+            var data = XmlDataService.GetXmlDataNFe(parameters);
+
+            Assert.Equal("PRODUTO TESTE", Register(data, "DET_PROD_XPROD.0"));
+            Assert.Equal("PRODUTO DOIS", Register(data, "DET_PROD_XPROD.1"));
         }
 
         [Fact]

@@ -807,7 +807,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.NFe
             if (this.hashBreakField.Count > 0)
             {
                 List<NFeFullItem200VO> newDetTag = new List<NFeFullItem200VO>();
-                var mergeWithProdComplement = AllowMergeWithInfAdProd();
+                var mergeWithProdComplement = AllowMergeWithInfAdProd(items);
                 for (int i = 0; i < items.Count; i++)
                 {
                     var item = items[i];
@@ -864,10 +864,11 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.NFe
 
         /// <summary>
         /// Merging needs prod.xProd and infAdProd to be clearable, a DET_INFADPROD break field, and
-        /// a medical mode. It also requires the first medical row, position 1 with the summary line
-        /// and position 0 otherwise, to have batch data.
+        /// a medical mode. It also requires the first item, whose batch row comes after the summary
+        /// line when there is one, to have batch data. The items being broken are asked, as allItems
+        /// is only filled after this pass.
         /// </summary>
-        private bool AllowMergeWithInfAdProd() 
+        private bool AllowMergeWithInfAdProd(List<NFeFullItem200VO> items) 
         {
             if (_convert.ClearableFields == null)
             {
@@ -877,7 +878,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.NFe
             {
                 return false;
             }
-            if(allItems.Count == 0)
+            if(items.Count == 0)
             {
                 return false;
             }
@@ -891,11 +892,11 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.NFe
             }
             if(_convert.UseMedicalSummaryLine)
             {
-                return allItems.Count > 1 && allItems[1].Item.prod.med.Count > 0;
+                return items[0].Item.prod.med.Count > 0;
             }
             if(_convert.IgnoreFirstMedicalLine)
             {
-                return allItems[0].Item.prod.med.Count > 0;
+                return items[0].Item.prod.med.Count > 0;
             }
             return false;
         }

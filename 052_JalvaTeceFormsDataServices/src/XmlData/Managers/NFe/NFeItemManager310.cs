@@ -899,7 +899,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.NFe
                 List<NFeFullItem310VO> newList = new List<NFeFullItem310VO>();
 
                 // Verifica se o infAdProd está vazio, pois esse merge acarretaria uma nova página caso tivesse conteúdo
-                bool allowedMerge = AllowMergeWithInfAdProd();
+                bool allowedMerge = AllowMergeWithInfAdProd(items);
                 
                 for (int i = 0; i < items.Count; i++)
                 {
@@ -972,7 +972,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.NFe
         /// Verifica se o merge dos items da nota podem ser realizados em relação ao infAdProd
         /// </summary>
         /// <returns>Se o merge pode ser realizado ou não</returns>
-        private bool AllowMergeWithInfAdProd()
+        private bool AllowMergeWithInfAdProd(List<NFeFullItem310VO> items)
         {
             // Each check below rejects the merge. The last two accept it only if the row in
             // question is a medical batch row.
@@ -986,7 +986,8 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.NFe
                 return false;
             }
 
-            if (allItems.Count == 0)
+            // The items being broken are asked, as allItems is only filled after this pass.
+            if (items.Count == 0)
             {
                 return false;
             }
@@ -1003,14 +1004,14 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.NFe
 
             if (_convert.UseMedicalSummaryLine)
             {
-                // With a summary row, index 1 is the first batch row, since index 0 is the
-                // summary.
-                return allItems.Count > 1 && allItems[1].Item.prod.med.Count > 0;
+                // The summary row is only put before the batch rows after this pass, so the first
+                // batch row is still the first item here.
+                return items[0].Item.prod.med.Count > 0;
             }
 
             if (_convert.IgnoreFirstMedicalLine)
             {
-                return allItems[0].Item.prod.med.Count > 0;
+                return items[0].Item.prod.med.Count > 0;
             }
 
             return false;

@@ -1386,7 +1386,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.NFe
             if (this.hashBreakField.Count > 0)
             {
                 List<NFeFullItem400VO> newList = new List<NFeFullItem400VO>();
-                var allowMergeWithInfAdProd = AllowMergeWithInfAdProd();
+                var allowMergeWithInfAdProd = AllowMergeWithInfAdProd(items);
                 for (var i = 0; i < items.Count; i++)
                 {
                     NFeFullItem400VO item = items[i];
@@ -1457,10 +1457,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.NFe
 
         /// <summary>
         /// Merging continuation rows into following items needs prod.xProd and infAdProd clearable,
-        /// medical handling, a break rule on DET_INFADPROD, and lot data on the row this mode looks
-        /// at.
+        /// medical handling, a break rule on DET_INFADPROD, and lot data on the first item. It is
+        /// asked about the items being broken, as allItems is only filled after this pass.
         /// </summary>
-        private bool AllowMergeWithInfAdProd()
+        private bool AllowMergeWithInfAdProd(List<NFeFullItem400VO> items)
         {
             if (_convert.ClearableFields == null)
                 return false;
@@ -1469,7 +1469,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.NFe
                 !_convert.ClearableFields.ClearAbleFieldsEIds.Contains("infAdProd"))
                 return false;
 
-            if (allItems.Count == 0)
+            if (items.Count == 0)
                 return false;
 
             if (!_convert.UseMedicalSummaryLine && !_convert.IgnoreFirstMedicalLine)
@@ -1480,11 +1480,12 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.NFe
 
             if (_convert.UseMedicalSummaryLine)
             {
-                // With a summary line, the first lot row sits at index 1 after the summary row.
-                return allItems.Count > 1 && allItems[1].Item.prod.rastro.Count > 0;
+                // The summary row is only put before the lot rows after this pass, so the first lot
+                // row is still the first item here.
+                return items[0].Item.prod.rastro.Count > 0;
             }
 
-            return _convert.IgnoreFirstMedicalLine && allItems[0].Item.prod.rastro.Count > 0;
+            return _convert.IgnoreFirstMedicalLine && items[0].Item.prod.rastro.Count > 0;
         }
 
         private void CheckBreakFieldValues(Type itemType, String parentName, object obj, NFeFullItem400VO originalItem, List<NFeFullItem400VO> newList)
