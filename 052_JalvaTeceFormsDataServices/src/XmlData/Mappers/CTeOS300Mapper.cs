@@ -467,7 +467,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Mappers
             _globalArrayListTypes["seg"] = typeof(XmlData.DocumentObjects.CTeOS300.CTeOS_300_infCTe_infCTeNorm_seg_VO);
             _globalArrayListTypes["infQ"] = typeof(XmlData.DocumentObjects.CTeOS300.CTeOS_300_infCTe_infCTeNorm_infServico_infQ_VO);
             _globalArrayListTypes["dup"] = typeof(XmlData.DocumentObjects.CTeOS300.CTeOS_300_infCTe_infCTeNorm_cobr_dup_VO);
-            _globalArrayListTypes["infDoc.infNF"] = typeof(XmlData.DocumentObjects.CTeOS300.CTeOS_300_infCTe_ide_infPercurso_VO);
+            _globalArrayListTypes["infDoc.infNF"] = typeof(XmlData.DocumentObjects.CTe300.CTeInfDocInfNF300VO);
         }
 
 		#endregion

@@ -396,7 +396,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Mappers
 				{ "seg", typeof(CTeOS_400_infCTe_infCTeNorm_seg_VO) }, 
 				{ "infQ", typeof(CTeOS_400_infCTe_infCTeNorm_infServico_infQ_VO) }, 
 				{ "dup", typeof(CTeOS_400_infCTe_infCTeNorm_cobr_dup_VO) }, 
-				{ "infDoc.infNF", typeof(CTeOS_400_infCTe_ide_infPercurso_VO) }
+				{ "infDoc.infNF", typeof(XmlData.DocumentObjects.CTe400.CTeInfDocInfNF400VO) }
 			};
 		}
 	}
