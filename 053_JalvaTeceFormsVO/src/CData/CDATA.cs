@@ -156,9 +156,9 @@ namespace JalvaTec.eForms.VO.CData
                     // compressed block is missing from the result.
                     using (GZipStream stream = new GZipStream(ms, CompressionMode.Compress))
                     {
-                        // Encoding.Default is the machine code page, so reader and writer must run
-                        // with the same one for non-ASCII text to round-trip.
-                        byte[] buffer = Encoding.Default.GetBytes(txt);
+                        // UTF-8 holds every character and is the same on every machine, so the
+                        // reader gets the text back whatever its code page.
+                        byte[] buffer = Encoding.UTF8.GetBytes(txt);
                         stream.Write(buffer, 0, buffer.Length);
                     }
 
@@ -195,8 +195,8 @@ namespace JalvaTec.eForms.VO.CData
                         resultMs.Write(buffer, 0, bytes);
                 }
 
-                // Decoded with the same Encoding.Default used when compressing.
-                result = Encoding.Default.GetString(resultMs.ToArray());
+                // Decoded with the same UTF-8 used when compressing.
+                result = Encoding.UTF8.GetString(resultMs.ToArray());
             }
 
             return result;
