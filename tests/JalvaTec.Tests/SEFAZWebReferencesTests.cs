@@ -86,12 +86,14 @@ namespace JalvaTec.Tests
             Assert.True(ServicePointManager.SecurityProtocol.HasFlag(SecurityProtocolType.Tls12));
         }
 
-        [Fact]
-        public void GetWS_SaoPauloReceiptResult_PicksReceiptResultReference()
+        [Theory]
+        [InlineData(WSKindEnum.WSRetReceipt, 35, "NFeRetAutorizacao4.asmx", typeof(JalvaTec.eForms.SEFAZ.WebReferences.NFeSPRetAutorizacao400.NFeRetAutorizacao4))]
+        [InlineData(WSKindEnum.WSRegisterConsult, 13, "CadConsultaCadastro4.asmx", typeof(JalvaTec.eForms.SEFAZ.WebReferences.NFeConsultaCadastro400.CadConsultaCadastro4))]
+        public void GetWS_PicksTheReferenceOfTheStateAndService(WSKindEnum kind, int uf, string asmx, Type reference)
         {
-            var service = WSFacade.GetWS(Params(WSKindEnum.WSRetReceipt, 35, _sefaz.BaseUrl + "ws/NFeRetAutorizacao4.asmx", null));
+            var service = WSFacade.GetWS(Params(kind, uf, _sefaz.BaseUrl + "ws/" + asmx, null));
 
-            Assert.IsType<JalvaTec.eForms.SEFAZ.WebReferences.NFeSPRetAutorizacao400.NFeRetAutorizacao4>(service);
+            Assert.IsType(reference, service);
         }
 
         [Fact]

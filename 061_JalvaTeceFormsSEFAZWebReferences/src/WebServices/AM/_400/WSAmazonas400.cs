@@ -6,6 +6,7 @@ using JalvaTec.eForms.SEFAZ.WebReferences.NFeAMInutilizacao400;
 using JalvaTec.eForms.SEFAZ.WebReferences.NFeAMRecepcaoEvento400;
 using JalvaTec.eForms.SEFAZ.WebReferences.NFeAMRetAutorizacao400;
 using JalvaTec.eForms.SEFAZ.WebReferences.NFeAMStatusServico400;
+using JalvaTec.eForms.SEFAZ.WebReferences.NFeConsultaCadastro400;
 using JalvaTec.eForms.SEFAZ.WebReferences.VO;
 using JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default;
 using System.Net;
@@ -291,15 +292,15 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.AM._400
 
 		public override object GetWSRegisterConsult(WSParams wsParams)
 		{
-			var NfeConsulta4Soap = new NfeConsulta4Soap();
-			NfeConsulta4Soap.Url = wsParams.Url;
-			NfeConsulta4Soap.Timeout = wsParams.TimeOut;
+			var CadConsultaCadastro4 = new CadConsultaCadastro4();
+			CadConsultaCadastro4.Url = wsParams.Url;
+			CadConsultaCadastro4.Timeout = wsParams.TimeOut;
 
 			if (wsParams.Certificate != null)
-				NfeConsulta4Soap.ClientCertificates.Add(wsParams.Certificate);
+				CadConsultaCadastro4.ClientCertificates.Add(wsParams.Certificate);
 
 			if (wsParams.UseProxy)
-				NfeConsulta4Soap.Proxy = wsParams.Proxy;
+				CadConsultaCadastro4.Proxy = wsParams.Proxy;
 
 			ServicePointManager.ServerCertificateValidationCallback = delegate (object sender, X509Certificate certificate, System.Security.Cryptography.X509Certificates.X509Chain chain, SslPolicyErrors sslPolicyErrors) { return sslPolicyErrors == SslPolicyErrors.None; };
 
@@ -308,15 +309,15 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.AM._400
 			if (WSHelper.ValidDotVersion())
 				ServicePointManager.SecurityProtocol = (SecurityProtocolType)12288 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls | (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0);
 
-			return NfeConsulta4Soap;
+			return CadConsultaCadastro4;
 		}
 
 		public override string CallWSRegisterConsult(WSParams wsParams)
 		{
 			var call = GetWSRegisterConsult(wsParams);
-			using ((NfeConsulta4Soap)call)
+			using ((CadConsultaCadastro4)call)
 			{
-				return WSHelper.VerifyWSReturn(((NfeConsulta4Soap)call).nfeConsultaNF(WSHelper.GetXmlNode(wsParams.SendXml, "ConsCad")));
+				return WSHelper.VerifyWSReturn(((CadConsultaCadastro4)call).consultaCadastro(WSHelper.GetXmlNode(wsParams.SendXml, "ConsCad")));
 			}
 		}
 		#endregion
