@@ -1,10 +1,13 @@
 using System;
 using System.Linq;
 using JalvaTec.Core.DAL;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
 using JalvaTec.eForms.Services.Business.Authentication;
 using JalvaTec.eForms.VO;
 using JalvaTec.eForms.VO.Authentication;
+using JalvaTec.Services.Business.ConvertData;
 using JalvaTec.Services.Provider;
+using JalvaTec.Services.Util;
 using Microsoft.Win32;
 using MySql.Data.MySqlClient;
 using TORRELIO.eForms.CstatHelper.URLs.CTe;
@@ -107,6 +110,32 @@ namespace JalvaTec.Tests
 
             var pages = new[] { 1, 2 }.Select(page => users.FindAllUserPagingDC("", " NAME ", page, 1, new System.Collections.Generic.List<int> { group }).Single().Name);
             Assert.Equal(members.Select(m => m.Name), pages);
+        }
+
+        // The conversion service reads the layout version from the 00000 record with the separator the request names.
+        [Theory]
+        [InlineData(ValueSeparatorEnum.Semicolon, ';')]
+        [InlineData(ValueSeparatorEnum.Sharp, '#')]
+        [InlineData(ValueSeparatorEnum.ExclamationMark, '!')]
+        [InlineData(ValueSeparatorEnum.InterrogationMark, '?')]
+        public void ConvertData_CTeTxt_IsConvertedWithEachValueSeparator(ValueSeparatorEnum separator, char character)
+        {
+            if (GeneralSettings.Instance.CentralConfig == null)
+                GeneralSettings.Instance.CentralConfig = new JalvaTec.eForms.Services.Business.Config.ConfigCentralVO();
+            var requisition = new ConvertRequisition { Content = DataServicesTests.CTe400Txt.Replace(';', character), DocumentKind = (int)JobType.JobTypeCTe,
+                DocumentFormatKind = (int)FileType.FileTypeTxt, ValueSeparator = (int)separator, ProcessKind = (int)ProcessType.ProcessTypeSend };
+            char saved = AbstractTransformToXml.Separator;
+            try
+            {
+                ConvertResponse response = new ConvertDataHelper().ConvertDocument(requisition);
+
+                Assert.Equal(ConversionResponseKindEnum.Success, response.ResponseKind);
+                Assert.Contains("CTe35240112345678000195570010000000011000000016", response.Content);
+            }
+            finally
+            {
+                AbstractTransformToXml.Separator = saved;
+            }
         }
     }
 }

@@ -43,7 +43,7 @@ namespace JalvaTec.Services.Business.ConvertData
             string content = null;
 
             string version = GetVersion(requisition);
-            // Null when no line starts with "0000;" or "00000;".
+            // Null when no line starts with "0000" or "00000" and the request's separator.
             if (string.IsNullOrWhiteSpace(version))
                 return new ConvertResponse() { Content = "Versão não reconhecida", ResponseKind = ConversionResponseKindEnum.Error };
 
@@ -377,21 +377,27 @@ namespace JalvaTec.Services.Business.ConvertData
         }
 
         /// <summary>
-        /// Returns the second ';' field of the first line starting with "0000;" or "00000;". For
-        /// example, "0000;4.00;X" gives "4.00". It always splits on ';' whatever separator the
-        /// request names, and returns null when no such line exists.
+        /// Returns the second field of the first line starting with "0000" or "00000" and the
+        /// request's separator (';' for a value the helper does not map). For example,
+        /// "0000;4.00;X" gives "4.00", and "0000#4.00#X" with the sharp separator too. It returns
+        /// null when no such line exists.
         /// </summary>
         private string GetVersion(ConvertRequisition requisition)
         {
             var sr = new StringReader(requisition.Content);
             var version = sr.ReadLine();   // Pegar 0000 no REMESSA e 00000 no LOTE
 
+            ValueSeparatorEnum valueSeparator = (ValueSeparatorEnum)requisition.ValueSeparator;
+            char separator = valueSeparator == ValueSeparatorEnum.Sharp ? '#' :
+                                valueSeparator == ValueSeparatorEnum.ExclamationMark ? '!' :
+                                valueSeparator == ValueSeparatorEnum.InterrogationMark ? '?' : ';';
+
             string stringVersion = null;
             while (version != null)
             {
-                if (version.StartsWith("0000;") || version.StartsWith("00000;"))
+                if (version.StartsWith("0000" + separator) || version.StartsWith("00000" + separator))
                 {
-                    stringVersion = version.Split(';')[1];
+                    stringVersion = version.Split(separator)[1];
                     break;
                 }
                 version = sr.ReadLine();
