@@ -1,11 +1,14 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using JalvaTec.Core.DAL;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
 using JalvaTec.eForms.Services.Business.Authentication;
 using JalvaTec.eForms.VO;
 using JalvaTec.eForms.VO.Authentication;
 using JalvaTec.Services.Business.ConvertData;
+using JalvaTec.Services.Business.TorrelioJob;
+using JalvaTec.Services.Parser.TXT;
 using JalvaTec.Services.Provider;
 using JalvaTec.Services.Util;
 using Microsoft.Win32;
@@ -135,6 +138,31 @@ namespace JalvaTec.Tests
             finally
             {
                 AbstractTransformToXml.Separator = saved;
+            }
+        }
+
+        // A filter job's TXT with the configured '#' separator is recognised by its 0000 record, which gives the version;
+        // TXTParser.Parser() builds its engine here and drops the text, with no error, when none is built.
+        [Fact]
+        public void FilterJobTxt_WithTheConfiguredSharpSeparator_GetsAnEngineWithItsVersion()
+        {
+            char saved = AbstractTransformToXml.Separator;
+            var savedConfig = GeneralSettings.Instance.ConversionParametersConfig;
+            AbstractTransformToXml.Separator = '#';
+            GeneralSettings.Instance.ConversionParametersConfig = new JalvaTec.Services.Business.Config.ConfigConversionParametersVO();
+            try
+            {
+                var parser = new TXTParser { TorrelioJob = new TorrelioFilterJobVO(), DocumentPath = "notas-env.txt" };
+                var engine = (AbstractTransformToXmlEngine)typeof(TXTParser).GetMethod("CreateTransformEngine", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(parser, new object[] { "0000#4.00#1\n1000#000000000000001" });
+
+                Assert.NotNull(engine);
+                Assert.Equal("4.00", engine.Parans.AutomaticVersion);
+            }
+            finally
+            {
+                AbstractTransformToXml.Separator = saved;
+                GeneralSettings.Instance.ConversionParametersConfig = savedConfig;
             }
         }
     }

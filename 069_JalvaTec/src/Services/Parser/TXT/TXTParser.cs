@@ -76,8 +76,8 @@ namespace JalvaTec.Services.Parser.TXT
 			var txtengine = CreateTransformEngine(inputData);
 
 			// CreateTransformEngine returns null for filter jobs whose text does not start with
-			// "0000;" or has fewer than two lines. The call then ends with an empty xmlData and an
-			// empty error list.
+			// "0000" and the separator, or has fewer than two lines. The call then ends with an
+			// empty xmlData and an empty error list.
 			if (txtengine == null)
 			{
 				this.ConversionErrors = new List<TransformError>();
@@ -879,7 +879,7 @@ namespace JalvaTec.Services.Parser.TXT
 				}
 				else if (TorrelioJob is TorrelioFilterJobVO)
 				{
-					if (!dataFile.StartsWith("0000;"))
+					if (!dataFile.StartsWith("0000" + AbstractTransformToXml.Separator))
 					{
 						txtEngine = null;
 						return null;
@@ -890,9 +890,9 @@ namespace JalvaTec.Services.Parser.TXT
 					if (linhas.Count() < 2)
 						return null;
 
-					// The version is field 1 of the first "0000;" line. For example,
-					// "0000;4.00;..." gives "4.00".
-					version = linhas.FirstOrDefault(x => x.StartsWith("0000;")).Split(';')[1];
+					// The version is field 1 of the first "0000" line, split on the configured
+					// separator. For example, "0000;4.00;..." gives "4.00".
+					version = linhas.FirstOrDefault(x => x.StartsWith("0000" + AbstractTransformToXml.Separator)).Split(AbstractTransformToXml.Separator)[1];
 				}
 
 				if (TorrelioJob.TORRELIOLinkComponent != null && TorrelioJob.TORRELIOLinkComponent.OutputConnection != null)
