@@ -7,6 +7,7 @@ using JalvaTec.eForms.Services.Business.Authentication;
 using JalvaTec.eForms.VO;
 using JalvaTec.eForms.VO.Authentication;
 using JalvaTec.Services.Business.ConvertData;
+using JalvaTec.Services.Business.Integration;
 using JalvaTec.Services.Business.TorrelioJob;
 using JalvaTec.Services.Parser.TXT;
 using JalvaTec.Services.Provider;
@@ -164,6 +165,31 @@ namespace JalvaTec.Tests
                 AbstractTransformToXml.Separator = saved;
                 GeneralSettings.Instance.ConversionParametersConfig = savedConfig;
             }
+        }
+
+        // G17: a database integration's repository is checked against the integrations saved or removed after the first
+        // check on the same service, as the settings console checks each one it saves.
+        [Fact]
+        public void DatabaseIntegrationRepository_IsCheckedAgainstTheIntegrationsSavedSinceTheFirstCheck()
+        {
+            var service = new IntegrationServiceImpl();
+            var tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            Func<string, DatabaseIntegrationVO> database = name => new DatabaseIntegrationVO { Name = name + tag, FilePath = "/tmp/g17-" + tag,
+                DataBaseProvider = DBProviders.MySql, ConnectionString = ServicesFixture.ConnectionString, TableName = "TBERPRETURN", TypeFile = "xml" };
+            var first = database("first");
+            var second = database("second");
+            service.CheckIntegration(first);
+            first.Id = service.InsertIntegration(first);
+            try
+            {
+                Assert.Throws<BusinessException>(() => service.CheckIntegration(second));
+            }
+            finally
+            {
+                service.RemoveIntegration(first);
+            }
+            // Once the first is removed, its repository is free again.
+            service.CheckIntegration(second);
         }
     }
 }

@@ -22,8 +22,8 @@ namespace JalvaTec.Services.Business.Integration
 
         #region Variable
         /// <summary>
-        /// Integration Id to FilePath. It is filled on the first duplicate check and then kept for
-        /// the life of this instance, so integrations saved later are not seen by later checks.
+        /// Integration Id to FilePath. It is refilled from the database on every duplicate check,
+        /// so integrations saved or changed since the last check are seen.
         /// </summary>
         private Dictionary<long, string> _filePathDict;
         #endregion
@@ -307,9 +307,8 @@ namespace JalvaTec.Services.Business.Integration
                 if (string.IsNullOrEmpty(database.FilePath))
                     throw new BusinessException("O campo Repositório base deve estar preenchido");
 
-                // On the first call, this loads every integration of this type from the database.
-                // It only runs after the name and path checks, and before the provider and table
-                // checks.
+                // Each call loads every integration of this type from the database. It only runs
+                // after the name and path checks, and before the provider and table checks.
                 if (IsDuplicateFilePath(database))
                     throw new BusinessException("Repositório base utilizado por outra integração baseada em banco de dados.");
 
@@ -359,13 +358,12 @@ namespace JalvaTec.Services.Business.Integration
         /// <summary>
         /// True when another integration, one with a different Id, has exactly the same FilePath.
         /// Excluding the own Id lets an existing integration be saved again unchanged. The map is
-        /// built from the type of whichever integration is checked first on this instance. The
-        /// comparison is ordinal and case-sensitive, so "C:\Repo" and "c:\repo" do not match.
+        /// reloaded for the type of the checked integration on each call. The comparison is
+        /// ordinal and case-sensitive, so "C:\Repo" and "c:\repo" do not match.
         /// </summary>
         private bool IsDuplicateFilePath(AbstractIntegrationVO integration)
         {
-            if (_filePathDict == null)
-                LoadAllFilePaths(integration.Type);
+            LoadAllFilePaths(integration.Type);
 
             var filePath = getFilePath(integration);
 
