@@ -253,9 +253,9 @@ namespace JalvaTec.Services.DAO.Core
         public List<TorrelioJobVO> FindTorrelioJobByMdfeFormularyId(long formularyMdfeId)
         {
             List<TorrelioJobVO> jobList = new List<TorrelioJobVO>();
-            // MDFe jobs also keep the contingency form id in the CTEFORMULARYXML column, so the
-            // same text search is used with the MDFe kind.
-            string query = $"SELECT ID FROM TBNDDJOB WHERE (FORMULARYSETTINGSID = {formularyMdfeId} OR CTEFORMULARYXML LIKE '%<contingencyFormularyId>{formularyMdfeId}</contingencyFormularyId>%') AND KIND = {TorrelioJobType.MDFe.GetHashCode()}";
+            // MDFe jobs keep their form in MDFEFORMULARYSETTINGSID and the contingency form id in
+            // the MDFEFORMULARYXML column, searched as the CTe one is, with the MDFe kind.
+            string query = $"SELECT ID FROM TBNDDJOB WHERE (MDFEFORMULARYSETTINGSID = {formularyMdfeId} OR MDFEFORMULARYXML LIKE '%<contingencyFormularyId>{formularyMdfeId}</contingencyFormularyId>%') AND KIND = {TorrelioJobType.MDFe.GetHashCode()}";
 
             var jobId = DataBaseHelper.ExecuteScalar(this.dbConnection, dbTransaction, CommandType.Text, query);
             if (jobId != null)
