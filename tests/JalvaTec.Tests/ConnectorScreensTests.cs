@@ -1099,6 +1099,34 @@ namespace JalvaTec.Tests
             Assert.Equal(0L, Convert.ToInt64(eMonitorSite.Scalar("SELECT COUNT(*) FROM TBNDDJOB WHERE JOBNAME = '" + name + "'")));
         }
 
+        // An MDF-e job stored with an MDF-e formulary (saved as the MDF-e formularies screen saves it) as its portrait
+        // form is found by that formulary's id, the lookup the screen makes on saving the edited formulary with remote
+        // printing on.
+        [Fact]
+        public void MDFeJob_IsFoundByItsPortraitFormularyId()
+        {
+            var name = Unique("mdfefm");
+            GeneralSettings.Instance.Load();
+            var formulary = new JalvaTec.eForms.DataServices.XmlData.ValueObjects.Formularies.FormularyMDFe { SettingsName = name };
+            formulary.Id = ((JalvaTec.Services.Business.Formulary.IFormularyService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Formulary)).AddMDFeFormulary(formulary);
+            var input = new JalvaTec.Services.Business.InputConnection.FileInputConnectionVO { name = name, inputFilePath = "/tmp/" + name, kind = 0 };
+            ((JalvaTec.Services.Business.InputConnection.IInputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.InputConnection)).InsertInputConnection(input);
+            const string sefaz = "http://127.0.0.1:8089/";
+            var mdfe = new JalvaTec.eForms.Services.Business.OutputConnection.MdfeConnectionVO { name = name, Uf = 35, AmbientType = 2, OfflineMsg = "",
+                MdfeReceipt = sefaz, CabReceipt = "3.00", MdfeRegress = sefaz, CabRegress = "3.00", MdfeConsultation = sefaz, CabConsultation = "3.00", MdfeStatus = sefaz, CabStatus = "3.00",
+                MdfeEvent = sefaz, CabEvents = "3.00" };
+            ((IOutputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.OutputConnection)).InsertMdfeConnection(mdfe);
+            var job = new JalvaTec.Services.Business.TorrelioJob.TorrelioMDFeJobVO { jobName = name, kind = (int)JalvaTec.eForms.VO.Job.TorrelioJobType.MDFe,
+                InputConnection = input, JobKey = name.Substring(6), PortraitFormularyMDFe = formulary };
+            var links = new JalvaTec.Services.Business.TORRELIOLinkComponent.TORRELIOLinkGroupVO { OutputConnection = mdfe };
+            links.TORRELIOLinkComponent.Add(new JalvaTec.eForms.VO.Connection.OutputConnection.TORRELIOLinkComponentVO { OutputConnection = NewFileOutput(name) });
+            job.TORRELIOLinkComponent = links;
+            var jobs = (JalvaTec.Services.Business.TorrelioJob.ITorrelioJobService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TorrelioJob);
+            jobs.InsertTorrelioJob(job, false);
+
+            Assert.Equal(new[] { job.id }, jobs.FindTorrelioJobByMdfeFormularyId(formulary.Id).Select(found => found.id));
+        }
+
         // G19: on the synchronizer, a search of output documents for a job whose Cold keeps nullified documents, then a
         // search for another job, looks for the nullified documents of that other job's search only.
         [Fact]
